@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
+[System.Serializable]
 public class EnemyData
 {
     public const int C_DATA_COL_ID = 0;
@@ -144,6 +145,7 @@ public class EnemyData
 
     public UnitData m_EnemeyUnit;
 
+    [System.NonSerialized]
     public Color m_Color;
 
     public int m_AINo;

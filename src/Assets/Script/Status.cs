@@ -101,6 +101,9 @@ public class Status
 	public const int C_TYP_REVENGE					= 0x4B;												//状態：復讐魂
 	public const int C_TYP_EAT_ATTACK				= 0x4C;												//状態：修羅道
 	public const int C_TYP_STORM_BRINGER			= 0x4D;												//状態：嵐を呼ぶ剣
+
+	// 装備区分(ItemData.m_nItemDivEquipe の値)
+	public enum EQUIPE_DIV_MODE { HAND = 0, ARMOR = 1, HELMET = 2, SHOES = 3, RING = 4 }
 	
 	
 	public int C_DATA_COL_INDEX						= 0x00;

@@ -21,7 +21,7 @@ public class TextEdit {
 		text.text = strSetString;
 	}
 	
-	public Color SetGuiColor(string strObject,float? fRColor,float? fGColor,float? fBColor,float? fAlpha){
+	public Color SetGuiColor(string strObject,float? fRColor,float? fGColor = null,float? fBColor = null,float? fAlpha = null){
 		
 		Text text = (Text)GameObject.Find(strObject).GetComponent("Text");
 		

@@ -31,6 +31,7 @@ public class BuffData
 	public const int	C_DIV_PET_CONNECT	= 22;		// ペットと魂の契り
 	public const int	C_DIV_CARDUSE		= 23;		// カードを使用不可にする
 	public const int	C_DIV_SMORK			= 24;		// 使用した際に周囲5マスに煙幕
+	public enum C_BUF_DIV { POISON = C_DIV_POISON, FOOD = C_DIV_UPTURN_ADD, ALL_CLR = 99 }	// アイテム用のバフ区分(ALL_CLR:全解除)
 	
 	public const int	C_TMG_NONE	= 0;	// タイミングなし
 	public const int	C_TMG_ACTIVE	= 1;	// ターン開始時

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
+[System.Serializable]
 public class TrapData
 {
     public const int C_DATA_COL_ID = 0;

@@ -23,6 +23,10 @@ public class UnitData {
     public const int C_DIR_DR = 5;      // ↘
     public const int C_DIR_UL = 6;      // ↖
     public const int C_DIR_UR = 7;      // ↗
+    public const int C_DOWN = C_DIR_DOWN;   // ↓ (向き変更用の別名)
+    public const int C_LEFT = C_DIR_LEFT;   // ←
+    public const int C_RIGHT = C_DIR_RIGHT; // →
+    public const int C_UP = C_DIR_UP;       // ↑
     
     // 装備
     public const int C_EQP_RIGHT = 0;     // 右手
@@ -51,6 +55,7 @@ public class UnitData {
     public static int m_DamageFrame = 6;            // 被弾モーションフレーム数
     public static int m_FlyingFrame = 2;            // 飛行物モーションフレーム数
     public const int C_FRM_MOVE_DEFF = 6;           // 移動モーションフレーム数
+    public const int C_FRM_MOVE_LOW = C_FRM_MOVE_DEFF;  // 移動モーションフレーム数(通常速度)
     public const int C_FRM_ATTACK_DEFF = 6;         // 攻撃モーションフレーム数
     public const int C_FRM_ATTACK_HIGH = 4;         // 攻撃モーションフレーム数
     public const int C_FRM_DAMAGE_DEFF = 6;         // 被弾モーションフレーム数
@@ -1857,7 +1862,7 @@ public class UnitData {
     }
 
 
-    public static void LevelUpProc(UnitData ud, GameObject clsParent, int nUpNum, bool messageDisp) {
+    public static void LevelUpProc(UnitData ud, GameObject clsParent, int nUpNum, bool messageDisp = false) {
 
         int num = 0;
 
@@ -1881,7 +1886,7 @@ public class UnitData {
 
     }
 
-    public static void EnemyLevelUpProc(UnitData ud, GameObject clsParent, int nUpNum, bool messageDisp) {
+    public static void EnemyLevelUpProc(UnitData ud, GameObject clsParent, int nUpNum, bool messageDisp = false) {
 
         int num = 0;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 
+[Serializable]
 public class DungeonData
 {
     public const int C_DATA_COL_HED_DIV = 0;
@@ -217,6 +218,7 @@ public class DungeonData
         return buf;
     }
 
+    [Serializable]
     public class FloorInf
     {
         // 情報の格納
@@ -316,6 +318,7 @@ public class DungeonData
         }
     }
 
+    [Serializable]
     public class SoundInf
     {
         public int m_nFloorNo;

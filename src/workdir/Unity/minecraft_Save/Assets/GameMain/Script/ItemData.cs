@@ -28,6 +28,7 @@ public class ItemData {
     public const int C_MAIN_DIV_ITEM = 0;
     public const int C_MAIN_DIV_EQUIPE = 1;
     public const int C_MAIN_DIV_SELL = 2;
+    public enum C_ITEM_DIV_MODE { EQUIPE = C_MAIN_DIV_EQUIPE }
 
     /*----- どの設定を使うか（アイテムカテゴリー）-----*/
     public const int C_SUB_DIV_GLASS = 0;
@@ -63,6 +64,7 @@ public class ItemData {
     /*----- 持ち方の種類 -----*/
     public const int C_HAND_ONE = 0;  //片手持ち
     public const int C_HAND_TWO = 1;  //両手持ち
+    public enum C_ITEM_HAND_TYPE { ONE = C_HAND_ONE, TWO = C_HAND_TWO }
 
     /*----- 装備インデックス -----*/
     public const int C_DIV_IDX_ITM = 0;
@@ -92,6 +94,8 @@ public class ItemData {
 
     public const int C_ADD_RTE = 20;  //強化1回あたりの補正加算値
     public const int C_DRUG_BASE = 11;  //「薬草」の値を吸った時の回復量
+    public enum EQUIPE_TYPE_DIV { CURSED = EquipeTypeData.C_TYPE_NOROI }  //装備特性の効果区分（呪い）
+    public const int C_NON_NUM = int.MaxValue;  //バッグに無い時の番号（どのバッグ番号よりも大きい）
 
 	// アイテムアイテムID
 	public int				m_nItemId;

@@ -1,0 +1,129 @@
+// Stand-in for the Unity player, the host that runs the game: it loads a scene from its scene table,
+// runs frames, and turns the user's commands into input (see README.md for the commands).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Player
+{
+	/// <summary>What each scene file would hold: its objects and their scripts.</summary>
+	static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>
+	{
+		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
+		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
+		{ "gamemain", () => new GameObject("GameMain").AddComponent<GameMain>() },
+	};
+
+	/// <summary>The scripts on the root of each prefab that the code loads from Resources/Prefab.</summary>
+	static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>
+	{
+	};
+
+	/// <summary>Starts the game at the title scene.</summary>
+	public static void Start()
+	{
+		Engine.SceneBuilder = name => s_Scenes[name]();
+		Engine.PrefabScripts = s_Prefabs;
+		Engine.LoadScene("title");
+	}
+
+	public static int Main(string[] args)
+	{
+		Start();
+		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while ((line = input.ReadLine()) != null)
+			if (!Command(line, Console.Out)) break;
+		return 0;
+	}
+
+	/// <summary>Carries out one command line, then runs one frame; false after quit.</summary>
+	public static bool Command(string line, TextWriter output)
+	{
+		line = line.Trim();
+		if (line == "" || line.StartsWith("#")) return true;
+		string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+		string rest = w.Length > 1 ? w[1] : "";
+		switch (w[0])
+		{
+			case "quit": return false;
+			case "frames": for (int i = int.Parse(rest); i > 0; i--) Engine.Frame(); return true;
+			case "tap": Press(GameObject.Find(rest), 1); break;
+			case "hold":
+				int n = rest.LastIndexOf(' ');
+				Press(GameObject.Find(rest.Substring(0, n)), int.Parse(rest.Substring(n + 1)));
+				break;
+			case "click": Click(rest); break;
+			case "type":
+				string[] t = Split(rest);
+				GameObject.Find(t[0]).GetComponent<InputField>().text = t[1];
+				break;
+			case "slide":
+				string[] s = Split(rest);
+				GameObject.Find(s[0]).GetComponent<Slider>().value = float.Parse(s[1], CultureInfo.InvariantCulture);
+				break;
+			case "toggle":
+				string[] o = Split(rest);
+				GameObject.Find(o[0]).GetComponent<Toggle>().isOn = o[1] == "on";
+				break;
+			case "show": Show(rest, output); break;
+			default: output.WriteLine("unknown command: " + w[0]); return true;
+		}
+		Engine.Frame();
+		return true;
+	}
+
+	static string[] Split(string rest)
+	{
+		int i = rest.IndexOf(' ');
+		return i < 0 ? new[] { rest, "" } : new[] { rest.Substring(0, i), rest.Substring(i + 1) };
+	}
+
+	/// <summary>Presses on the object for the given frames, then releases over it.</summary>
+	static void Press(GameObject go, int frames)
+	{
+		if (go.GetComponents<Collider2D>().Length == 0) go.AddComponent<BoxCollider2D>();
+		Engine.PointerTarget = go;
+		Input.mousePosition = go.transform.position;
+		Input.mouseButton = true;
+		Input.touchCount = 1;
+		go.SendMessage("OnMouseDown");
+		for (int i = 0; i < frames; i++) Engine.Frame();
+		Input.mouseButton = false;
+		Input.touchCount = 0;
+		if (go != null) go.SendMessage("OnMouseUpAsButton");
+		Engine.PointerTarget = null;
+	}
+
+	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object.</summary>
+	static void Click(string rest)
+	{
+		string[] w = rest.Split(' ');
+		string[] cm = w[1].Split('.');
+		Component c = GameObject.Find(w[0]).GetComponent(cm[0]);
+		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length == (w.Length > 2 ? 1 : 0));
+		object[] args = w.Length > 2 ? new object[] { m.GetParameters()[0].ParameterType == typeof(int) ? (object)int.Parse(w[2]) : string.Join(" ", w, 2, w.Length - 2) } : new object[0];
+		try { m.Invoke(c, args); }
+		catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
+	}
+
+	/// <summary>Prints each active object under the path that has a Text, as "path: text".</summary>
+	static void Show(string path, TextWriter output)
+	{
+		IEnumerable<GameObject> roots = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
+		foreach (GameObject root in roots)
+			foreach (GameObject go in Engine.Walk(root, false))
+				foreach (Text text in go.GetComponents<Text>())
+					if (text.enabled) output.WriteLine(PathOf(go) + ": " + text.text.Replace("\n", "\\n"));
+	}
+
+	static string PathOf(GameObject go)
+	{
+		return go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+	}
+}
