@@ -21,22 +21,24 @@ public static class Play
 		Restart();
 	}
 
-	static Dictionary<FieldInfo, object> s_Statics;
+	static Dictionary<FieldInfo, object> s_Statics = new Dictionary<FieldInfo, object>();
+
+	/// <summary>Notes the scripts' statics as a new process has them, before any test runs.</summary>
+	[ModuleInitializer]
+	internal static void NoteStatics()
+	{
+		foreach (Type t in typeof(GameMain).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters) continue;
+			RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) s_Statics[f] = f.GetValue(null);
+		}
+	}
 
 	/// <summary>Quits and starts the game again on the same save folder: a new process, so the scripts' statics start over.</summary>
 	public static void Restart()
 	{
-		if (s_Statics == null)
-		{
-			s_Statics = new Dictionary<FieldInfo, object>();
-			foreach (Type t in typeof(GameMain).Assembly.GetTypes())
-			{
-				if (t.ContainsGenericParameters) continue;
-				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsLiteral && !f.IsInitOnly) s_Statics[f] = f.GetValue(null);
-			}
-		}
 		foreach (KeyValuePair<FieldInfo, object> kv in s_Statics)
 			kv.Key.SetValue(null, kv.Value is ICloneable && !(kv.Value is string) ? ((ICloneable)kv.Value).Clone() : kv.Value);
 		Engine.Exceptions.Clear();

@@ -22,6 +22,20 @@ public static class Player
 	/// <summary>The scripts on the root of each prefab that the code loads from Resources/Prefab.</summary>
 	static readonly Dictionary<string, Type[]> s_Prefabs = new Dictionary<string, Type[]>
 	{
+		{ "MenuButton", new[] { typeof(PublicMenuButton) } },
+		{ "DungeonMenuButton", new[] { typeof(DungeonButton) } },
+		{ "DungeonMessage", new[] { typeof(DungeonMessage) } },
+		{ "GameDispPanel", new[] { typeof(GameDisp) } },
+		{ "ResultPanel", new[] { typeof(ResultDisp) } },
+		{ "EquipeDetailMessage", new[] { typeof(EquipeDetail) } },
+		{ "PetDetailMessage", new[] { typeof(PetDetail) } },
+		{ "BreakMessage", new[] { typeof(BreakItem) } },
+		{ "CreateDrugMessage", new[] { typeof(CreatDrug) } },
+		{ "CreateFoodMessage", new[] { typeof(CreateFood) } },
+		{ "CreateBookMessage", new[] { typeof(CreateBook) } },
+		{ "AddTypeMessage", new[] { typeof(AddType) } },
+		{ "ChangeItemMessage", new[] { typeof(ChangeItem) } },
+		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
 	};
 
 	/// <summary>Starts the game at the title scene.</summary>
@@ -106,8 +120,16 @@ public static class Player
 		string[] w = rest.Split(' ');
 		string[] cm = w[1].Split('.');
 		Component c = GameObject.Find(w[0]).GetComponent(cm[0]);
-		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length == (w.Length > 2 ? 1 : 0));
-		object[] args = w.Length > 2 ? new object[] { m.GetParameters()[0].ParameterType == typeof(int) ? (object)int.Parse(w[2]) : string.Join(" ", w, 2, w.Length - 2) } : new object[0];
+		int given = w.Length > 2 ? 1 : 0;
+		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length >= given
+			&& x.GetParameters().Count(p => !p.IsOptional) <= given);
+		object[] args = m.GetParameters().Select(p => p.DefaultValue).ToArray();
+		if (given > 0)
+		{
+			string arg = string.Join(" ", w, 2, w.Length - 2);
+			Type pt = m.GetParameters()[0].ParameterType;
+			args[0] = pt == typeof(string) ? arg : Convert.ChangeType(arg, pt, CultureInfo.InvariantCulture);
+		}
 		try { m.Invoke(c, args); }
 		catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
 	}

@@ -96,6 +96,10 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c.m_GameObject = this;
 			m_Components.Add(c);
+			// as in the saved scene: a script's serialized arrays are empty, not null
+			if (type.Assembly != typeof(Object).Assembly)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (f.FieldType.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
