@@ -16,7 +16,9 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => new GameObject("GameMain").AddComponent<GameMain>() },
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>();
+			// the job detail's skill rows, whose ExtraButton holds the row for JobSkillSet
+			for (int i = 0; i < 5; i++) new GameObject("CRJobSkill_" + i).AddComponent<ExtraButton>().m_nButtonId = i; } },
 	};
 
 	/// <summary>The scripts on the root of each prefab that the code loads from Resources/Prefab.</summary>
@@ -36,6 +38,7 @@ public static class Player
 		{ "AddTypeMessage", new[] { typeof(AddType) } },
 		{ "ChangeItemMessage", new[] { typeof(ChangeItem) } },
 		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
+		{ "ImageButton", new[] { typeof(ExtraButton) } },
 	};
 
 	/// <summary>Starts the game at the title scene.</summary>

@@ -47,7 +47,7 @@ public class MenuCharacter : MonoBehaviour {
 	public GameObject m_DeckCardPanel;
 	public GameObject m_WaitCardPanel;
 	public bool[] m_bScrollDisp;
-	public string[] m_strEquipeName = new string[]{"CRRightValue", "CRLeftValue", "CRBodyValue", "CRFootValue", "CRAcs1Value", "CRAcs2Value"};
+	public string[] m_strEquipeName = new string[]{"CRRightValue", "CRLeftValue", "CRHedValue", "CRBodyValue", "CRFootValue", "CRAcs1Value", "CRAcs2Value"};
 	private bool m_DestroyFlg;
 	// Use this for initialization
 	void Start () {
@@ -111,6 +111,17 @@ public class MenuCharacter : MonoBehaviour {
 		objTemp.transform.SetParent(m_objPage[C_SUB_PAGE_IMG].transform, false);
 		//画像ボタン生成フラグを無効に
 		m_CreateImageButton = false;
+		//画像ボタンを画像の数だけ非表示で生成しておく（配置はUpdateImageChange）
+		m_ImgeButtonArray = new ArrayList ();
+		m_ImageIndex = GameMain.m_PlayerData.m_PlayerUnit.m_nImageIndex;
+		for (int iCount = 0; iCount < 101; iCount++) {
+			objTemp = (GameObject)Instantiate(Resources.Load("Prefab/ImageButton"));
+			objTemp.name = "ImageButton_" + iCount.ToString ("000");
+			objTemp.GetComponent<ExtraButton> ().m_nButtonId = iCount;
+			objTemp.GetComponent<Image> ().color = (iCount == m_ImageIndex) ? new Color (1f, 1f, 1f, 1f) : new Color (0.5f, 0.5f, 0.5f, 0.5f);
+			objTemp.SetActive (false);
+			m_ImgeButtonArray.Add (objTemp);
+		}
 
 		m_DeckButtonArray = new ArrayList ();
 		m_CardButtonArray = new ArrayList ();
