@@ -36,6 +36,40 @@ public static class Player
 		{ "AddTypeMessage", new[] { typeof(AddType) } },
 		{ "ChangeItemMessage", new[] { typeof(ChangeItem) } },
 		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
+		{ "UISettingMessage", new[] { typeof(UISettingMessage) } },
+	};
+
+	/// <summary>What some prefabs hold below their root that the scripts rely on: children and their inspector values.</summary>
+	static readonly Dictionary<string, Action<Transform>> s_PrefabParts = new Dictionary<string, Action<Transform>>
+	{
+		{ "OtherOption", p =>
+			{
+				foreach (string s in new[] { "SoundPanel/BGM/Slider", "SoundPanel/BGM/Value", "SoundPanel/SE/Slider", "SoundPanel/SE/Value", "OptEnemyLevel/LevelValue" }) p.Find(s);
+				p.Find("OptEnemyLevel/Slider").GetComponent<Slider>().wholeNumbers = true;
+				string[] buttons = { "GetButton", "FootButton", "NonButton", "DefaultOn", "DefaultOFF", "SpeedLowButton", "SpeedNormalButton", "SpeedHighButton" };
+				int[] subInf = { OptionData.C_ITEM_GET, OptionData.C_ITEM_FOOT, OptionData.C_ITEM_NON, 0, 1, 5, 4, 3 };
+				for (int i = 0; i < buttons.Length; i++) p.Find(buttons[i]).GetComponent<ExtraButton>().m_nSubInf = subInf[i];
+			} },
+		{ "OtherUIOption", p =>
+			{
+				string[] panels = { "Control", "Message", "Skill", "Map", "Foot", "Friend", "Card" };
+				for (int i = 0; i < panels.Length; i++) p.Find("Panel/UISettingPanel/" + panels[i] + "/SettingButton").GetComponent<ExtraButton>().m_nSubInf = i;
+			} },
+		{ "UISettingMessage", p =>
+			{
+				UISettingMessage ui = p.GetComponent<UISettingMessage>();
+				p.Find("AlertName");
+				ui.m_Width = p.Find("Width/Slider").GetComponent<Slider>();
+				ui.m_Height = p.Find("Height/Slider").GetComponent<Slider>();
+				ui.m_Width.minValue = ui.m_Height.minValue = 0.5f;
+				ui.m_Width.maxValue = ui.m_Height.maxValue = 2f;
+				ui.m_Back = p.Find("Back/Slider").GetComponent<Slider>();
+				ui.m_Front = p.Find("Front/Slider").GetComponent<Slider>();
+				ui.m_Width_Text = p.Find("Width/Value").GetComponent<Text>();
+				ui.m_Height_Text = p.Find("Height/Value").GetComponent<Text>();
+				ui.m_Back_Text = p.Find("Back/Value").GetComponent<Text>();
+				ui.m_Front_Text = p.Find("Front/Value").GetComponent<Text>();
+			} },
 	};
 
 	/// <summary>Starts the game at the title scene.</summary>
@@ -43,6 +77,7 @@ public static class Player
 	{
 		Engine.SceneBuilder = name => s_Scenes[name]();
 		Engine.PrefabScripts = s_Prefabs;
+		foreach (KeyValuePair<string, Action<Transform>> kv in s_PrefabParts) kv.Value(((GameObject)Resources.Load("Prefab/" + kv.Key)).transform);
 		Engine.LoadScene("title");
 	}
 

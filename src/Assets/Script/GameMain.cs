@@ -127,6 +127,8 @@ public class GameMain : MonoBehaviour
 		m_MenuBack = m_GameCanvas.transform.Find("MenuBack").gameObject;
 		m_MapCanvas = GameObject.Find("MapCanvas");
 		m_ControlCanvas = GameObject.Find("ControlCanvas");
+		//地図パネル（町でもUI設定が使う、フロアではGameDispがその階の地図に差し替える）
+		m_MapPanel = m_MapCanvas.transform.Find("MapMaskPanel/MiniMapPanel").gameObject;
 		Transform trControl = m_ControlCanvas.transform.Find("ControlMaskPanel");
 		m_ControlPanel = trControl.Find("ControlPanel").gameObject;
 		m_MessageLogPanel = trControl.Find("MessageLogPanel").gameObject;
