@@ -1488,13 +1488,13 @@ public class MenuItemDisp : MonoBehaviour
 		image.color = new Color(1, 1, 1, 1);
 		TE.SetGuiText(strTarget+"/UpgradeItemName", clsItem.GetName());
 
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGStrValue", clsItem.m_clsRealStatus.m_nStr.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGVitValue", clsItem.m_clsRealStatus.m_nVit.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGDexValue", clsItem.m_clsRealStatus.m_nDex.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGAgiValue", clsItem.m_clsRealStatus.m_nAgi.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGIntValue", clsItem.m_clsRealStatus.m_nInt.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGMndValue", clsItem.m_clsRealStatus.m_nMnd.ToString());
-		TE.SetGuiText(strTarget+"UpgradeStPanel/InfLabel/ITUGLucValue", clsItem.m_clsRealStatus.m_nLuc.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGStrValue", clsItem.m_clsRealStatus.m_nStr.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGVitValue", clsItem.m_clsRealStatus.m_nVit.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGDexValue", clsItem.m_clsRealStatus.m_nDex.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGAgiValue", clsItem.m_clsRealStatus.m_nAgi.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGIntValue", clsItem.m_clsRealStatus.m_nInt.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGMndValue", clsItem.m_clsRealStatus.m_nMnd.ToString());
+		TE.SetGuiText(strTarget+"/UpgradeStPanel/InfLabel/ITUGLucValue", clsItem.m_clsRealStatus.m_nLuc.ToString());
 	}
 	
 	//強化実行
@@ -1523,6 +1523,6 @@ public class MenuItemDisp : MonoBehaviour
 		m_UpgradeBefore.Upgrade( int.Parse( m_UpgradeInput.text ) );
 		
 		m_UpgradeRepaint = true;
-		SaveClass.ClearSave();
+		SaveClass.DataSave();
 	}
 }

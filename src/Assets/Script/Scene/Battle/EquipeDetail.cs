@@ -133,9 +133,9 @@ public class EquipeDetail : MonoBehaviour {
 		
 		switch ( targetItem.m_nItemDivEquipe ) {
 		case (int)Status.EQUIPE_DIV_MODE.HAND:
-			if ( targetItem.m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.TWO ) {
+			if ( targetItem.m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.ONE ) {
 				for ( int i = 0; i < 2; i++ ) {
-					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] != null && unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i].m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.ONE ) {
+					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] != null && unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i].m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.TWO ) {
 						break;
 					}
 					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] == null ) {
@@ -217,9 +217,9 @@ public class EquipeDetail : MonoBehaviour {
 		
 		switch ( targetItem.m_nItemDivEquipe ) {
 		case (int)Status.EQUIPE_DIV_MODE.HAND:
-			if ( targetItem.m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.TWO ) {
+			if ( targetItem.m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.ONE ) {
 				for ( int i = 0; i < 2; i++ ) {
-					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] != null && unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i].m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.ONE ) {
+					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] != null && unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i].m_nItemDivHand == (int)ItemData.C_ITEM_HAND_TYPE.TWO ) {
 						break;
 					}
 					if ( unitEquip[((int)Status.EQUIPE_DIV_MODE.HAND*2) + i] == null ) {
