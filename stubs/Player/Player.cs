@@ -110,7 +110,7 @@ public static class Player
 				int n = rest.LastIndexOf(' ');
 				Press(GameObject.Find(rest.Substring(0, n)), int.Parse(rest.Substring(n + 1)));
 				break;
-			case "click": Click(rest); break;
+			case "click": Click(rest, output); break;
 			case "type":
 				string[] t = Split(rest);
 				GameObject.Find(t[0]).GetComponent<InputField>().text = t[1];
@@ -153,11 +153,14 @@ public static class Player
 	}
 
 	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object.</summary>
-	static void Click(string rest)
+	static void Click(string rest, TextWriter output)
 	{
 		string[] w = rest.Split(' ');
 		string[] cm = w[1].Split('.');
-		Component c = GameObject.Find(w[0]).GetComponent(cm[0]);
+		GameObject go = GameObject.Find(w[0]);
+		foreach (Button b in go.GetComponents<Button>())
+			if (!b.interactable || !b.enabled) { output.WriteLine(w[0] + ": not interactable"); return; }
+		Component c = go.GetComponent(cm[0]);
 		int given = w.Length > 2 ? 1 : 0;
 		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length >= given
 			&& x.GetParameters().Count(p => !p.IsOptional) <= given);
