@@ -6,63 +6,17 @@ using System.Collections;
 /// 錬金メッセージ（GameMain.ItemSelectDisp 種別4：特性付与アイテムの使用）
 /// 持ち物の中から空きスロットのある装備品を選び、特性を付与する
 /// </summary>
-public class AddType : MonoBehaviour {
-
-	public int			m_SelectIndex = -1;		// 選択中の持ち物インデックス（-1:未選択）
-	public ItemData		m_TargetItem;			// 使用した特性付与アイテム
-	public ArrayList	m_ButtonArray;			// 選択肢ボタン
-	public Color		m_ColorOff;
-	public Color		m_ColorOn;
-
-	void Start () {
-		m_ColorOff = new Color( 0.75f, 0.75f, 0.75f );
-		m_ColorOn  = new Color( 1f, 1f, 1f );
-		m_SelectIndex = -1;
-
-		CreateButton();
-	}
+public class AddType : ItemSelectBase {
+	public ItemData	m_TargetItem;			// 使用した錬金アイテム
 
 	// 持ち物の中で特性を付与できる装備品をボタンにする
-	public void CreateButton() {
-		TextEdit TE = new TextEdit();
-		GameObject objParent = transform.Find( "SelectPanel/Panel" ).gameObject;
+	public override void CreateButton() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
-
-		m_ButtonArray = new ArrayList();
 		for( int i = 0; i < arrBag.Count; i++ ) {
 			ItemData clsItem = (ItemData)arrBag[i];
-			if( CanAdd( clsItem ) == false ) continue;
-
-			GameObject objButton = (GameObject)Instantiate( Resources.Load( "Prefab/AddTypeButton" ) );
-			objButton.name = "AddTypeButton_" + m_ButtonArray.Count.ToString( "000" );
-			objButton.transform.SetParent( objParent.transform, false );
-			objButton.GetComponent<ExtraButton>().m_nButtonId = i;						// 持ち物のインデックス
-			objButton.GetComponent<ExtraButton>().m_nSubInf   = m_ButtonArray.Count;	// 行番号
-
-			TE.SetGuiText( objButton, "ItemName", clsItem.GetName() );
-			TE.SetGuiText( objButton, "SubName", "特性 " + clsItem.m_arrSlot.Count + " / " + clsItem.m_nSlotNum );
-			objButton.transform.Find( "Image" ).GetComponent<Image>().sprite = ItemData.m_arrIcon[clsItem.m_nImageIndex];
-			objButton.GetComponent<Image>().color = m_ColorOff;
-
-			m_ButtonArray.Add( objButton );
+			if( CanAdd( clsItem ) ) AddItemButton( "AddTypeButton", i, "特性 " + clsItem.m_arrSlot.Count + " / " + clsItem.m_nSlotNum );
 		}
-
-		if( m_ButtonArray.Count > 0 ) {
-			TE.SetGuiText( gameObject, "GuideText", "特性を付与する装備品を選んでください" );
-		} else {
-			TE.SetGuiText( gameObject, "GuideText", "特性を付与できる装備品を持っていません" );
-		}
-	}
-
-	// 選択した行の色を変える
-	public void ButtonColor( int nRow ) {
-		if( m_ButtonArray == null ) return;
-		for( int i = 0; i < m_ButtonArray.Count; i++ ) {
-			((GameObject)m_ButtonArray[i]).GetComponent<Image>().color = m_ColorOff;
-		}
-		if( nRow >= 0 && nRow < m_ButtonArray.Count ) {
-			((GameObject)m_ButtonArray[nRow]).GetComponent<Image>().color = m_ColorOn;
-		}
+		SetGuide( "特性を付与する装備品を選んでください", "特性を付与できる装備品を持っていません" );
 	}
 
 	// 特性の付与を実行する
@@ -109,24 +63,5 @@ public class AddType : MonoBehaviour {
 			&& clsItem.m_bCheckFlg == true
 			&& clsItem.m_arrSlot != null
 			&& clsItem.m_arrSlot.Count < clsItem.m_nSlotNum;
-	}
-
-	// 持ち物画面を作り直させる
-	void BagRefresh() {
-		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
-		if( menuDisp.m_BagItemArray != null ) {
-			menuDisp.BagItemInitialize();
-		}
-	}
-
-	// 結果の表示（ダンジョンではログ、町ではメッセージ）
-	void DispResult( string strTitle, string strMessage ) {
-		if( GameMain.m_GameDispObject != null ) {
-			GameMain.SetMessageLog( strMessage );
-		} else {
-			SaveClass.DataSave();
-			MessageData message = new MessageData( 0, strTitle, strMessage );
-			message.DispMessage();
-		}
 	}
 }
