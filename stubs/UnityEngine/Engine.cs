@@ -46,6 +46,9 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			FrameCount++;
+			// Input handlers (a click, a tap) run inside the previous frame in Unity: what they destroyed is gone before this one.
+			foreach (Object o in s_DestroyQueue.ToArray()) DestroyNow(o);
+			s_DestroyQueue.Clear();
 			List<MonoBehaviour> scripts = ActiveScripts();
 			foreach (MonoBehaviour mb in scripts)
 			{

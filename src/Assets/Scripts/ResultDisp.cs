@@ -94,7 +94,7 @@ public class ResultDisp : MonoBehaviour {
 		}
 		
 		m_AfterLank.text = ClearData.GetClearString_Big(m_Lank);
-		m_BeforeLank.text = ClearData.GetClearString_Big(m_Lank);
+		m_BeforeLank.text = ClearData.GetClearString_Big(ClearData.GetFromMaster(GameMain.m_AdvInf.m_nDungeonId).nClearLank);
 		m_LankComment.text = ClearData.GetClearComment(m_Lank);
 		m_BeforeLank.color = ClearData.GetClearColor(m_Lank);
 		ClearData wClear;
@@ -152,7 +152,7 @@ public class ResultDisp : MonoBehaviour {
 							wStr.AppendLine("  ・" + ((DungeonData)GameMain.m_DungeonMaster[i]).m_strDungeonName);
 						}
 					}
-					if(wStr.ToString() != string.Empty){
+					if(wStr.ToString().Contains("・")){
 						GameMain.m_arrDispMessage.Add(new MessageData(4, "新ダンジョン開放", wStr.ToString()));
 					}
 				}

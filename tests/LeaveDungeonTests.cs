@@ -1,0 +1,195 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LeaveDungeonTests
+{
+	const string Stairs = "click MessageCanvas/StairsMessage ExtraButton.StairsYes";
+	const string ReturnYes = "click MessageCanvas/ReturnMessage/YES ExtraButton.ReturnYes";
+	const string ResultEnd = "click ResultCanvas/ResultPanel ResultDisp.ResultEnd";
+	const string CloseAlert = "click MessageCanvas/AlertMessage ExtraButton.DispAlertMessage";
+
+	/// <summary>Opens the n-th dungeon of the list and enters it.</summary>
+	static void Enter(int n)
+	{
+		Play.Do("click DungeonPanel_000/DungeonMenuButton_" + n.ToString("000") + " DungeonButton.ButtonSelect",
+			"click MessageCanvas/DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+	}
+
+	static string Show(string path) { return Play.Do("show " + path).Trim(); }
+
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+	[Fact]
+	public void ReturningFromTheLastFloorClearsTheDungeonAndBringsBackTheTown()
+	{
+		Play.ToTown();
+		Enter(0);
+		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2");
+		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.Equal("RstFloorValue: 3/3", Show("RstFloorValue"));
+		Assert.Equal("afterLank: Ａ", Show("afterLank"));
+		Assert.Equal("beforeLank: －", Show("beforeLank"));
+		Assert.Equal("lankComment: 踏破して、利益を持ち帰りました", Show("lankComment"));
+
+		Play.Do(ResultEnd, "frames 2");
+		Assert.True(GameMain.m_MenuArray[0].activeInHierarchy);
+		Assert.Contains("AlertText: 以下の新しいダンジョンが攻略可能になりました。\\n\\n  ・緑の森", Show("MessageCanvas"));
+		Assert.Equal(1, GameMain.m_PlayerData.m_Progress);
+		Assert.Equal(new object[] { 0 }, GameMain.m_PlayerData.m_LegendRecord.ToArray());
+		Assert.True(GameMain.m_objMenuBase.activeSelf && GameMain.m_UnderPanel.activeSelf && !GameMain.m_ControlCanvas.activeSelf);
+		Assert.False(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")));
+
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Equal(1, GameMain.m_PlayerData.m_Progress);
+		Assert.Equal(new object[] { 0 }, GameMain.m_PlayerData.m_LegendRecord.ToArray());
+	}
+
+	[Fact]
+	public void ReturnNoStaysOnTheFloor()
+	{
+		Play.ToTown();
+		Enter(0);
+		Play.Do("click MessageCanvas/ReturnMessage/NO ExtraButton.ReturnNo", "frames 2");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.NotNull(GameMain.m_GameDispObject);
+		Assert.False(GameMain.m_MessageObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheResultShowsGoldExpAndRankAndRaisesTheJobLevel()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		Enter(0);
+		Play.Do(Stairs, "frames 2", Stairs, "frames 2");
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(101, false));
+		GameMain.m_AdvInf.m_GetGold = 40;
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_lExp = 120;
+		Play.Do(ReturnYes, "frames 2");
+		string result = Play.Do("show RstExpValue", "show InItemGold", "show OutItemGold", "show GetGold", "show SumGold", "show afterLank");
+		Assert.Equal("RstExpValue: 120\nInItemGold: 10\nOutItemGold: 160\nGetGold: 40\nSumGold: 190\nafterLank: Ｓ\n", result.Replace("\r", ""));
+		Assert.Equal(2, GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_nJobLevel);
+		Assert.StartsWith("職業レベルが上がりました", Text("MessageCanvas/AlertMessage/AlertText"));
+
+		Play.Do(CloseAlert, "frames 2", ResultEnd, "frames 2");
+		ClearData clear = ClearData.GetFromMaster(0);
+		Assert.Equal(new long[] { ClearData.C_LANK_S, 190, 1, 0 },
+			new long[] { clear.nClearLank, clear.nClearGold, clear.nClearLevel, clear.nClearTurn });
+	}
+
+	[Fact]
+	public void TheDungeonListKeepsTheBestRecordAlsoAfterARestart()
+	{
+		Play.ToTown();
+		Enter(0);
+		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2", ResultEnd, "frames 2", CloseAlert, "frames 2");
+		// 2回目は1階で帰還：ランクＣ、記録は残る
+		Enter(0);
+		Play.Do(ReturnYes, "frames 2");
+		Assert.Equal("beforeLank: Ａ", Show("beforeLank"));
+		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
+		Play.Do(ResultEnd, "frames 2");
+		Assert.Empty(GameMain.m_arrDispMessage);
+		Assert.Equal(1, GameMain.m_PlayerData.m_Progress);
+
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Equal("A", Text("DungeonPanel_000/DungeonMenuButton_000/ClearLank_before"));
+		Assert.Equal("0", Text("DungeonPanel_000/DungeonMenuButton_000/ClearGold_before"));
+		Assert.Equal("-", Text("DungeonPanel_000/DungeonMenuButton_001/ClearLank_before"));
+		Assert.Equal("", Text("DungeonPanel_000/DungeonMenuButton_001/ClearGold_before"));
+	}
+
+	[Fact]
+	public void DeathReturnEmptiesTheBagHalvesTheGoldAndShowsTheResult()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
+		Enter(0);
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowHp = 0;
+		Play.Do("frames 2");
+		Assert.True(GameObject.Find("MessageCanvas/MessagePanel/DeathMessage").activeInHierarchy);
+
+		Play.Do("click MessageCanvas/MessagePanel/DeathMessage ExtraButton.DeathReturn", "frames 2");
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.Equal(50, GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold);
+		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
+		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
+		Play.Do(ResultEnd, "frames 2");
+		Assert.Equal(0, GameMain.m_gameMode);
+	}
+
+	[Fact]
+	public void DeathCmWithoutAnAdKeepsTheGoldAndReturnsWithTheMessage()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
+		Enter(0);
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowHp = 0;
+		Play.Do("frames 2", "click MessageCanvas/MessagePanel/DeathMessage/CMButton ExtraButton.DeathCm", "frames 2");
+		Assert.Equal("MessageCanvas/AlertMessage/AlertName: コンティニュー失敗", Show("MessageCanvas/AlertMessage").Split('\n')[0]);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
+		Assert.Equal(101, GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold);
+		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.NotNull(GameObject.Find("ResultCanvas/ResultPanel").GetComponent<ResultDisp>());
+	}
+
+	[Fact]
+	public void SurrenderFromTheMenuLeavesTheBagAndEquipmentBehind()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
+		Enter(0);
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		Play.Do("click GameCanvas/MenuBack ExtraButton.OpenMenu", "frames 2",
+			"click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 2");
+		Assert.Equal(2, GameMain.m_gameMode);
+		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
+
+		Play.Do("click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
+		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
+		Assert.Equal(101, GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold);
+		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
+	}
+
+	[Fact]
+	public void ContinueInTheEndlessDungeonStartsOverAtFloorOneAndItsClearOpensNoNewDungeon()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_Progress = 19;
+		SaveClass.DataSave();
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Enter(19);
+		for (int i = 1; i < 50; i++) Play.Do(Stairs);
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueNo", "frames 2");
+		Assert.Equal(50, GameMain.m_AdvInf.m_nNowFloor);
+
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 2");
+		Assert.Equal(1, GameMain.m_AdvInf.m_DungeonLoopCnt);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
+		Assert.Equal(1, GameObject.Find("GameCanvas/GameMaskPanel").transform.childCount);
+
+		// 2周目の50階から帰還：踏破、周回の成就、開放されるダンジョンは無い
+		for (int i = 1; i < 50; i++) Play.Do(Stairs);
+		Play.Do(ReturnYes, "frames 2");
+		Assert.Equal("RstFloorValue: 100/100", Show("RstFloorValue"));
+		Play.Do(ResultEnd, "frames 2");
+		Assert.Equal(20, GameMain.m_PlayerData.m_Progress);
+		Assert.Equal(new object[] { 19, 9000 }, GameMain.m_PlayerData.m_LegendRecord.ToArray());
+		Assert.Empty(GameMain.m_arrDispMessage);
+		Assert.False(GameMain.m_MessageObject.activeSelf);
+	}
+}
