@@ -16,6 +16,16 @@ public class LeaveDungeonTests
 			"click MessageCanvas/DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
 	}
 
+	/// <summary>In the first dungeon with 101 gold, a herb in the bag and a sword in hand.</summary>
+	static void EnterWithGoldBagAndWeapon()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
+		Enter(0);
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+	}
+
 	static string Show(string path) { return Play.Do("show " + path).Trim(); }
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text; }
@@ -25,6 +35,7 @@ public class LeaveDungeonTests
 	{
 		Play.ToTown();
 		Enter(0);
+		Assert.True(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")));
 		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2");
 		Assert.Equal(0, GameMain.m_gameMode);
 		Assert.Equal("RstFloorValue: 3/3", Show("RstFloorValue"));
@@ -59,22 +70,33 @@ public class LeaveDungeonTests
 	}
 
 	[Fact]
-	public void TheResultShowsGoldExpAndRankAndRaisesTheJobLevel()
+	public void TheResultShowsGoldExpAndRankAndTheJobReachesItsMaxLevel()
 	{
 		Play.ToTown();
 		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
 		Enter(0);
 		Play.Do(Stairs, "frames 2", Stairs, "frames 2");
+		// 探索中に拾った品・お金、倒した敵の経験値
 		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(101, false));
 		GameMain.m_AdvInf.m_GetGold = 40;
-		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_lExp = 120;
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_lExp = 3000;
 		Play.Do(ReturnYes, "frames 2");
 		string result = Play.Do("show RstExpValue", "show InItemGold", "show OutItemGold", "show GetGold", "show SumGold", "show afterLank");
-		Assert.Equal("RstExpValue: 120\nInItemGold: 10\nOutItemGold: 160\nGetGold: 40\nSumGold: 190\nafterLank: Ｓ\n", result.Replace("\r", ""));
-		Assert.Equal(2, GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_nJobLevel);
-		Assert.StartsWith("職業レベルが上がりました", Text("MessageCanvas/AlertMessage/AlertText"));
+		Assert.Equal("RstExpValue: 3000\nInItemGold: 10\nOutItemGold: 160\nGetGold: 40\nSumGold: 190\nafterLank: Ｓ\n", result.Replace("\r", ""));
+
+		Job job = GameMain.m_PlayerData.m_PlayerUnit.m_clsJob;
+		Assert.Equal(job.m_nMaxLevel + 1, job.m_nJobLevel);
+		Assert.Contains("レベル： 1 → 5", Text("MessageCanvas/AlertMessage/AlertText"));
+		Assert.Contains("  ・" + job.m_clsSkill[1].m_strName, Text("MessageCanvas/AlertMessage/AlertText"));
+		Play.Do(CloseAlert, "frames 2");
+		Assert.Equal("職業レベル最大", Text("MessageCanvas/AlertMessage/AlertName"));
+		Assert.True((bool)GameMain.m_PlayerData.m_SkillUse[job.m_clsSkill[0].m_nSkillIdSkill]);
+		Play.Do(CloseAlert, "frames 2");
+		Assert.Contains("  ・戦士", Text("MessageCanvas/AlertMessage/AlertText"));
+		Assert.Equal(2, ((Job)GameMain.m_PlayerData.m_JobInfo[1]).m_nSelectFlg);
 
 		Play.Do(CloseAlert, "frames 2", ResultEnd, "frames 2");
+		Assert.Equal(new object[] { 0, 1000 }, GameMain.m_PlayerData.m_LegendRecord.ToArray());
 		ClearData clear = ClearData.GetFromMaster(0);
 		Assert.Equal(new long[] { ClearData.C_LANK_S, 190, 1, 0 },
 			new long[] { clear.nClearLank, clear.nClearGold, clear.nClearLevel, clear.nClearTurn });
@@ -86,14 +108,18 @@ public class LeaveDungeonTests
 		Play.ToTown();
 		Enter(0);
 		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2", ResultEnd, "frames 2", CloseAlert, "frames 2");
-		// 2回目は1階で帰還：ランクＣ、記録は残る
+		// 2回目は持ち込んだ薬草を使って踏破：ランクＢ(損)、良い方の記録が残り、開放も成就も増えない
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
 		Enter(0);
-		Play.Do(ReturnYes, "frames 2");
+		GameMain.m_PlayerData.m_BagItemArray.Clear();
+		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2");
 		Assert.Equal("beforeLank: Ａ", Show("beforeLank"));
-		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
+		Assert.Equal("afterLank: Ｂ", Show("afterLank"));
+		Assert.Equal("SumGold: -10", Show("SumGold"));
 		Play.Do(ResultEnd, "frames 2");
 		Assert.Empty(GameMain.m_arrDispMessage);
 		Assert.Equal(1, GameMain.m_PlayerData.m_Progress);
+		Assert.Equal(new object[] { 0 }, GameMain.m_PlayerData.m_LegendRecord.ToArray());
 
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");
@@ -106,11 +132,7 @@ public class LeaveDungeonTests
 	[Fact]
 	public void DeathReturnEmptiesTheBagHalvesTheGoldAndShowsTheResult()
 	{
-		Play.ToTown();
-		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
-		Enter(0);
-		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
-		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		EnterWithGoldBagAndWeapon();
 		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowHp = 0;
 		Play.Do("frames 2");
 		Assert.True(GameObject.Find("MessageCanvas/MessagePanel/DeathMessage").activeInHierarchy);
@@ -121,17 +143,17 @@ public class LeaveDungeonTests
 		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
 		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
 		Play.Do(ResultEnd, "frames 2");
-		Assert.Equal(0, GameMain.m_gameMode);
+
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Equal(50, GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
 	}
 
 	[Fact]
 	public void DeathCmWithoutAnAdKeepsTheGoldAndReturnsWithTheMessage()
 	{
-		Play.ToTown();
-		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
-		Enter(0);
-		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
-		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		EnterWithGoldBagAndWeapon();
 		GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowHp = 0;
 		Play.Do("frames 2", "click MessageCanvas/MessagePanel/DeathMessage/CMButton ExtraButton.DeathCm", "frames 2");
 		Assert.Equal("MessageCanvas/AlertMessage/AlertName: コンティニュー失敗", Show("MessageCanvas/AlertMessage").Split('\n')[0]);
@@ -145,11 +167,7 @@ public class LeaveDungeonTests
 	[Fact]
 	public void SurrenderFromTheMenuLeavesTheBagAndEquipmentBehind()
 	{
-		Play.ToTown();
-		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = 101;
-		Enter(0);
-		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
-		GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = ItemData.Create(100, false);
+		EnterWithGoldBagAndWeapon();
 		Play.Do("click GameCanvas/MenuBack ExtraButton.OpenMenu", "frames 2",
 			"click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 2");
 		Assert.Equal(2, GameMain.m_gameMode);
@@ -161,6 +179,9 @@ public class LeaveDungeonTests
 		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
 		Assert.Equal(101, GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold);
 		Assert.Equal("afterLank: Ｃ", Show("afterLank"));
+		Play.Do(ResultEnd, "frames 2");
+		Assert.Equal(0, GameMain.m_PlayerData.m_Progress);
+		Assert.Empty(GameMain.m_PlayerData.m_LegendRecord);
 	}
 
 	[Fact]
