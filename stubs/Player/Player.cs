@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>();
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>();
 			// the job detail's skill rows, whose ExtraButton holds the row for JobSkillSet
 			for (int i = 0; i < 5; i++) new GameObject("CRJobSkill_" + i).AddComponent<ExtraButton>().m_nButtonId = i; } },
 	};

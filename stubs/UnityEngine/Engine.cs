@@ -46,6 +46,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			FrameCount++;
+			// Input handlers (a click, a tap) run inside the previous frame in Unity: what they destroyed is gone before this one.
+			DestroyQueued();
 			List<MonoBehaviour> scripts = ActiveScripts();
 			foreach (MonoBehaviour mb in scripts)
 			{
@@ -67,10 +69,15 @@ namespace UnityEngine
 			EndOfFrame();
 		}
 
-		internal static void EndOfFrame()
+		static void DestroyQueued()
 		{
 			foreach (Object o in s_DestroyQueue.ToArray()) DestroyNow(o);
 			s_DestroyQueue.Clear();
+		}
+
+		internal static void EndOfFrame()
+		{
+			DestroyQueued();
 			if (s_PendingScene != null)
 			{
 				string name = s_PendingScene;
