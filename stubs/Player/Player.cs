@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => new GameObject("GameMain").AddComponent<GameMain>() },
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); ControlButtons(); } },
 	};
 
 	/// <summary>The scripts on the root of each prefab that the code loads from Resources/Prefab.</summary>
@@ -36,6 +36,7 @@ public static class Player
 		{ "AddTypeMessage", new[] { typeof(AddType) } },
 		{ "ChangeItemMessage", new[] { typeof(ChangeItem) } },
 		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
+		{ "StairsMessage", new[] { typeof(ExtraButton) } },
 	};
 
 	/// <summary>Starts the game at the title scene.</summary>
@@ -43,7 +44,27 @@ public static class Player
 	{
 		Engine.SceneBuilder = name => s_Scenes[name]();
 		Engine.PrefabScripts = s_Prefabs;
+		// The tutorial screens' button (ExtraButton.tutoNext): the next screen (-1 ends); floor 1 shows 1-3, floor 2 4-7, floor 3 8.
+		for (int i = 1; i <= 8; i++)
+			((GameObject)Resources.Load("Tutorial/tuto" + i)).GetComponent<ExtraButton>().m_nButtonId = i == 3 || i == 7 || i == 8 ? -1 : i;
 		Engine.LoadScene("title");
+	}
+
+	/// <summary>The dungeon's control panel in the gamemain scene: the move keys, attack and the skill slots.</summary>
+	static void ControlButtons()
+	{
+		string[] keys = { "LU", "CU", "RU", "LC", "RC", "LD", "CD", "RD", "Attack" };
+		for (int i = 0; i < keys.Length; i++)
+			Key("ControlCanvas/ControlMaskPanel/ControlPanel/ButtonPanel/" + keys[i] + "Button", i < 8 ? GameButton.C_DIV_MOVE : GameButton.C_DIV_ATTACK, i);
+		for (int i = 0; i < 8; i++)
+			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
+	}
+
+	static void Key(string path, int div, int no)
+	{
+		GameButton key = GameObject.Find(path).AddComponent<GameButton>();
+		key.m_KeyDiv = div;
+		key.m_KeyNo = no;
 	}
 
 	public static int Main(string[] args)
