@@ -1,0 +1,108 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DungeonTests
+{
+	const string Keys = "ControlPanel/ButtonPanel/";
+
+	/// <summary>From a fresh start into the first dungeon, its three tutorial screens read.</summary>
+	static void Enter()
+	{
+		Play.ToTown();
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
+			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
+			"click MessageCanvas/tuto2 ExtraButton.tutoNext");
+	}
+
+	/// <summary>Taps a move key (or the attack key) and lets the turn play out.</summary>
+	static string Key(string key, int times = 1)
+	{
+		string output = "";
+		for (int i = 0; i < times; i++) output += Play.Do("tap " + Keys + key + "Button", "frames 12");
+		return output;
+	}
+
+	static UnitData Hero { get { return GameMain.m_PlayerData.m_PlayerUnit; } }
+	static string At { get { return Hero.m_clsPos.pX + "," + Hero.m_clsPos.pY; } }
+	static string Log { get { return Play.Do("show MessageLogText"); } }
+
+	[Fact]
+	public void TheListShowsTheReachedDungeonAndItsMessageEntersIt()
+	{
+		Play.ToTown();
+		string list = Play.Do("show DungeonCanvas");
+		Assert.Contains("DungeonMenuButton_000/DungeonName_before: はじまりの洞窟", list);
+		Assert.Contains("DungeonMenuButton_000/ClearLank_before: -", list);
+		Assert.DoesNotContain("DungeonMenuButton_001", list);
+
+		Assert.Contains("DungeonMessage/DungeonName: はじまりの洞窟", Play.Do("tap DungeonMenuButton_000", "show MessageCanvas"));
+		Assert.DoesNotContain("DungeonMessage", Play.Do("click DungeonMessage DungeonMessage.ButtonSelect_No", "show MessageCanvas"));
+		Assert.Equal(0, GameMain.m_gameMode);
+
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.Equal(0, GameMain.m_AdvInf.m_nDungeonId);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+	}
+
+	[Fact]
+	public void ANoItemsDungeonRefusesAFullBag()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_Progress = 11;
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		SaveClass.DataSave();
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Contains("DungeonMenuButton_011/DungeonName_before: 試練の塔", Play.Do("show DungeonCanvas"));
+
+		string alert = Play.Do("tap DungeonMenuButton_011", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "show MessageCanvas");
+		Assert.Contains("AlertText: 試練の塔はアイテム持込不可です持ち物を空にしてください", alert);
+		Assert.Null(GameMain.m_AdvInf);
+		Assert.Equal(0, GameMain.m_gameMode);
+	}
+
+	[Fact]
+	public void EnteringBuildsTheFirstFloorBehindTheTutorial()
+	{
+		Play.ToTown();
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
+		Assert.Equal("GameMaskPanel", GameMain.m_GameDispObject.transform.parent.name);
+		GameDisp disp = GameMain.m_GameDispObject.GetComponent<GameDisp>();
+		Assert.Equal("MiniMapPanel", disp.m_MiniMapPanel.name);
+		Assert.Equal("3,4", At);
+		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray);
+		Assert.True(GameButton.m_KeyStopFlg);
+
+		Play.Do("click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext");
+		Assert.True(GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/tuto2 ExtraButton.tutoNext");
+		Assert.False(GameButton.m_KeyStopFlg);
+		Assert.False(GameMain.m_MessageObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheKeysMoveTurnAndRestAndAWallStopsTheMove()
+	{
+		Enter();
+		Key("RC");
+		Assert.Equal("4,4", At);
+		Assert.Equal(2, Hero.m_nDirection);
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+
+		Key("LU", 2);
+		Assert.Equal("2,2", At);
+		Key("CU");
+		Assert.Equal("2,2", At);
+		Assert.Equal(3, GameMain.m_AdvInf.m_lNowTurn);
+
+		Play.Do("click ControlPanel/DirButton ExtraButton.ChangeDir");
+		Assert.Equal(UnitData.C_RIGHT, Hero.m_nDirection);
+
+		Play.Do("hold " + Keys + "AttackButton 30", "frames 12");
+		Assert.Equal(4, GameMain.m_AdvInf.m_lNowTurn);
+		Assert.Contains("テストは休憩して体力を回復した", Log);
+	}
+}
