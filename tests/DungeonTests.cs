@@ -105,4 +105,96 @@ public class DungeonTests
 		Assert.Equal(4, GameMain.m_AdvInf.m_lNowTurn);
 		Assert.Contains("テストは休憩して体力を回復した", Log);
 	}
+
+	/// <summary>From the first floor's start to the stairs, answered with the handler given.</summary>
+	static void ToStairs(string answer)
+	{
+		Key("RC", 7);
+		Key("RU");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton." + answer, "frames 3");
+	}
+
+	[Fact]
+	public void TheStairsTakeThePlayerToTheSecondFloorOrStay()
+	{
+		Enter();
+		ToStairs("StairsNo");
+		Assert.Equal("10,4", At);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.False(GameButton.m_KeyStopFlg);
+
+		Key("LC");
+		Key("RC");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		Assert.Equal(2, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.Equal("GameDispPanel_0002", GameMain.m_GameDispObject.name);
+		Assert.Single(GameObject.Find("GameMaskPanel").GetComponentsInChildren<GameDisp>());
+		Assert.Equal("3,5", At);
+		Assert.True(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")));
+		Assert.Equal("tuto4", Assert.Single(GameObject.Find("MessageCanvas").GetComponentsInChildren<ExtraButton>()).name);
+	}
+
+	/// <summary>Down the stairs, the second floor's tutorial read, and its short sword picked from the floor and equipped.</summary>
+	static void ArmedOnTheSecondFloor()
+	{
+		ToStairs("StairsYes");
+		Play.Do("click MessageCanvas/tuto4 ExtraButton.tutoNext", "click MessageCanvas/tuto4 ExtraButton.tutoNext",
+			"click MessageCanvas/tuto5 ExtraButton.tutoNext", "click MessageCanvas/tuto6 ExtraButton.tutoNext");
+		Key("RU", 2);
+		Key("RC");
+		Play.Do("click FootCommand/UseButton ExtraButton.FootCommand_Use");
+	}
+
+	[Fact]
+	public void AFightOnTheSecondFloorEndsWithTheEnemysDeath()
+	{
+		Enter();
+		GameMain.m_OptionData.m_ItemOnMotion = 1;
+		ArmedOnTheSecondFloor();
+		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		Key("RD", 2);
+		for (int turn = 0; turn < 60 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)
+		{
+			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
+			if (System.Math.Abs(dx) + System.Math.Abs(dy) == 1)
+			{
+				// 向きを変えてから攻撃
+				Key(dx > 0 ? "RC" : dx < 0 ? "LC" : dy > 0 ? "CD" : "CU");
+				Key("Attack");
+			}
+			else Key(System.Math.Abs(dx) > 1 || dy == 0 ? (dx > 0 ? "RC" : "LC") : (dy > 0 ? "CD" : "CU"));
+		}
+		Assert.Empty(GameMain.m_AdvInf.m_NowMapData.m_EnemyArray);
+		Assert.Contains("スライムを倒した：経験[3] 金[5]\\nテストは3の経験値を獲得した", Log);
+		Assert.Equal(3, Hero.m_clsRealStatus.m_lExp);
+	}
+
+	[Fact]
+	public void AnEquippedSkillCostsStaminaAndATurnItsCommentShowsOnHold()
+	{
+		Enter();
+		Hero.m_arrSkillNo.Add(0);
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap DungeonSkillButton_0", "frames 12");
+		Assert.Equal(95, Hero.m_clsRealStatus.m_nNowStamina);
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+		Assert.Contains("テストの強打", Log);
+		Assert.Contains("DSkillCommentName: 強打", Play.Do("hold DungeonSkillButton_0 16", "show DSkillCommentName"));
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+	}
+
+	[Fact]
+	public void ASkillIsRefusedWithoutStaminaOrTheRightWeapon()
+	{
+		Enter();
+		Hero.m_arrSkillNo.Add(0);
+		Hero.m_arrSkillNo.Add(86);
+		Hero.m_clsRealStatus.m_nNowStamina = 4;
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp");
+		Play.Do("tap DungeonSkillButton_0", "frames 12");
+		Assert.Contains("スタミナが足りないため発動しない", Log);
+		Play.Do("tap DungeonSkillButton_1", "frames 12");
+		Assert.Contains("対象外の装備のため発動しない", Log);
+		Assert.Equal(4, Hero.m_clsRealStatus.m_nNowStamina);
+		Assert.Equal(0, GameMain.m_AdvInf.m_lNowTurn);
+	}
 }
