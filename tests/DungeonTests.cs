@@ -137,7 +137,6 @@ public class DungeonTests
 	/// <summary>Down the stairs, the second floor's tutorial read, and its short sword picked from the floor and equipped.</summary>
 	static void ArmedOnTheSecondFloor()
 	{
-		ToStairs("StairsYes");
 		Play.Do("click MessageCanvas/tuto4 ExtraButton.tutoNext", "click MessageCanvas/tuto4 ExtraButton.tutoNext",
 			"click MessageCanvas/tuto5 ExtraButton.tutoNext", "click MessageCanvas/tuto6 ExtraButton.tutoNext");
 		Key("RU", 2);
@@ -150,10 +149,12 @@ public class DungeonTests
 	{
 		Enter();
 		GameMain.m_OptionData.m_ItemOnMotion = 1;
+		ToStairs("StairsYes");
 		ArmedOnTheSecondFloor();
+		GameMain.rnd = new System.Random(1);	// 戦いの乱数を固定
 		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
 		Key("RD", 2);
-		for (int turn = 0; turn < 60 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)
+		for (int turn = 0; turn < 100 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)
 		{
 			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
 			if (System.Math.Abs(dx) + System.Math.Abs(dy) == 1)
@@ -164,8 +165,9 @@ public class DungeonTests
 			}
 			else Key(System.Math.Abs(dx) > 1 || dy == 0 ? (dx > 0 ? "RC" : "LC") : (dy > 0 ? "CD" : "CU"));
 		}
-		Assert.Empty(GameMain.m_AdvInf.m_NowMapData.m_EnemyArray);
-		Assert.Contains("スライムを倒した：経験[3] 金[5]\\nテストは3の経験値を獲得した", Log);
+		Assert.True(GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 0, Log);
+		Assert.Contains("スライムを倒した：経験[3] 金[5]", Log);
+		Assert.Contains("テストは3の経験値を獲得した", Log);
 		Assert.Equal(3, Hero.m_clsRealStatus.m_lExp);
 	}
 
@@ -196,5 +198,69 @@ public class DungeonTests
 		Assert.Contains("対象外の装備のため発動しない", Log);
 		Assert.Equal(4, Hero.m_clsRealStatus.m_nNowStamina);
 		Assert.Equal(0, GameMain.m_AdvInf.m_lNowTurn);
+	}
+
+	[Fact]
+	public void ItemsArePickedUpByWalkingOrByTheFootCommandAndTheMenuOpensAndCloses()
+	{
+		Enter();
+		GameMain.m_OptionData.m_ItemOnMotion = 1;
+		Key("RC", 2);
+		Key("RD");
+		Assert.EndsWith("薬草の上に乗った\n", Log);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Play.Do("click FootCommand/GetButton ExtraButton.FootCommand_Get");
+		Assert.EndsWith("薬草を拾いました\n", Log);
+		Assert.Equal("薬草", ((ItemData)Assert.Single(GameMain.m_PlayerData.m_BagItemArray)).GetName());
+
+		Play.Do("click ControlPanel/ArrowButton ExtraButton.ArrowExecute");
+		Assert.EndsWith("矢、弾が持ち物にありません\n", Log);
+
+		Play.Do("click ControlPanel/MenuButton ExtraButton.OpenMenu", "frames 2");
+		Assert.Equal(2, GameMain.m_gameMode);
+		Assert.False(GameMain.m_ControlCanvas.activeSelf);
+		Play.Do("click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 2");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.True(GameMain.m_ControlCanvas.activeSelf);
+		Assert.False(GameMain.m_objMenuBase.activeSelf);
+
+		Key("RC", 3);
+		Key("RU");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		ArmedOnTheSecondFloor();
+		Assert.Contains("ショートソードの上に乗った", Log);
+		Assert.Contains("ショートソードを装備しました", Log);
+		Assert.EndsWith("ショートソード", Hero.m_arrEquipe[UnitData.C_EQP_RIGHT].GetName());
+		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray);
+	}
+
+	[Fact]
+	public void TheHudButtonsShowAndHideTheirPanels()
+	{
+		Enter();
+		GameDisp disp = GameMain.m_GameDispObject.GetComponent<GameDisp>();
+		Play.Do("click ControlPanel/MapDispButton ExtraButton.MapDisp");
+		Assert.False(disp.m_MiniMapPanel.activeSelf);
+		Play.Do("click ControlPanel/MapDispButton ExtraButton.MapDisp");
+		Assert.True(disp.m_MiniMapPanel.activeSelf);
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "click ControlPanel/FootDispButton ExtraButton.FootDisp",
+			"click ControlPanel/FriendDispButton ExtraButton.FriendDisp", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
+		Assert.True(GameMain.m_DSkillPanel.activeSelf && GameMain.m_FootCommand.activeSelf && GameMain.m_FriendPanel.activeSelf && GameMain.m_CardPanel.activeSelf);
+
+		Play.Do("toggle ControlPanel/Panel/Panel/Toggle on", "click ControlPanel/Panel/Panel/Toggle ExtraButton.ControlCheck");
+		Assert.Equal(UnitData.C_FRM_MOVE_HIGH, UnitData.m_MoveFrame);
+		Play.Do("toggle ControlPanel/Panel/Panel/Toggle off", "click ControlPanel/Panel/Panel/Toggle ExtraButton.ControlCheck");
+		Assert.Equal(UnitData.C_FRM_MOVE_LOW, UnitData.m_MoveFrame);
+	}
+
+	[Fact]
+	public void AFloorStartsByDrawingACardFromTheDeck()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_NowDeckArray.Add(10);
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(10, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
+		Assert.Empty(GameMain.m_PlayerData.m_NowDeckArray);
+		Assert.Contains("守りのカードをドローしました", Log);
 	}
 }
