@@ -201,7 +201,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void ItemsArePickedUpByWalkingOrByTheFootCommandAndTheMenuOpensAndCloses()
+	public void TheFootCommandsTakeAndEquipItemsAndTheMenuOpensAndCloses()
 	{
 		Enter();
 		GameMain.m_OptionData.m_ItemOnMotion = 1;
