@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>();
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>(); ControlButtons();
 			// the job detail's skill rows, whose ExtraButton holds the row for JobSkillSet
 			for (int i = 0; i < 5; i++) new GameObject("CRJobSkill_" + i).AddComponent<ExtraButton>().m_nButtonId = i; } },
 	};
@@ -40,6 +40,7 @@ public static class Player
 		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
 		{ "ImageButton", new[] { typeof(ExtraButton) } },
 		{ "UISettingMessage", new[] { typeof(UISettingMessage) } },
+		{ "StairsMessage", new[] { typeof(ExtraButton) } },
 	};
 
 	/// <summary>What some prefabs hold below their root that the scripts rely on: children and their inspector values.</summary>
@@ -81,7 +82,27 @@ public static class Player
 		Engine.SceneBuilder = name => s_Scenes[name]();
 		Engine.PrefabScripts = s_Prefabs;
 		foreach (KeyValuePair<string, Action<Transform>> kv in s_PrefabParts) kv.Value(((GameObject)Resources.Load("Prefab/" + kv.Key)).transform);
+		// The tutorial screens' button (ExtraButton.tutoNext): the next screen (-1 ends); floor 1 shows 1-3, floor 2 4-7, floor 3 8.
+		for (int i = 1; i <= 8; i++)
+			((GameObject)Resources.Load("Tutorial/tuto" + i)).GetComponent<ExtraButton>().m_nButtonId = i == 3 || i == 7 || i == 8 ? -1 : i;
 		Engine.LoadScene("title");
+	}
+
+	/// <summary>The dungeon's control panel in the gamemain scene: the move keys, attack and the skill slots.</summary>
+	static void ControlButtons()
+	{
+		string[] keys = { "LU", "CU", "RU", "LC", "RC", "LD", "CD", "RD", "Attack" };
+		for (int i = 0; i < keys.Length; i++)
+			Key("ControlCanvas/ControlMaskPanel/ControlPanel/ButtonPanel/" + keys[i] + "Button", i < 8 ? GameButton.C_DIV_MOVE : GameButton.C_DIV_ATTACK, i);
+		for (int i = 0; i < 8; i++)
+			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
+	}
+
+	static void Key(string path, int div, int no)
+	{
+		GameButton key = GameObject.Find(path).AddComponent<GameButton>();
+		key.m_KeyDiv = div;
+		key.m_KeyNo = no;
 	}
 
 	public static int Main(string[] args)

@@ -1,0 +1,266 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DungeonTests
+{
+	const string Keys = "ControlPanel/ButtonPanel/";
+
+	/// <summary>From a fresh start into the first dungeon, its three tutorial screens read.</summary>
+	static void Enter()
+	{
+		Play.ToTown();
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
+			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
+			"click MessageCanvas/tuto2 ExtraButton.tutoNext");
+	}
+
+	/// <summary>Taps a move key (or the attack key) and lets the turn play out.</summary>
+	static string Key(string key, int times = 1)
+	{
+		string output = "";
+		for (int i = 0; i < times; i++) output += Play.Do("tap " + Keys + key + "Button", "frames 12");
+		return output;
+	}
+
+	static UnitData Hero { get { return GameMain.m_PlayerData.m_PlayerUnit; } }
+	static string At { get { return Hero.m_clsPos.pX + "," + Hero.m_clsPos.pY; } }
+	static string Log { get { return Play.Do("show MessageLogText"); } }
+
+	[Fact]
+	public void TheListShowsTheReachedDungeonAndItsMessageEntersIt()
+	{
+		Play.ToTown();
+		string list = Play.Do("show DungeonCanvas");
+		Assert.Contains("DungeonMenuButton_000/DungeonName_before: はじまりの洞窟", list);
+		Assert.Contains("DungeonMenuButton_000/ClearLank_before: -", list);
+		Assert.DoesNotContain("DungeonMenuButton_001", list);
+
+		Assert.Contains("DungeonMessage/DungeonName: はじまりの洞窟", Play.Do("tap DungeonMenuButton_000", "show MessageCanvas"));
+		Assert.DoesNotContain("DungeonMessage", Play.Do("click DungeonMessage DungeonMessage.ButtonSelect_No", "show MessageCanvas"));
+		Assert.Equal(0, GameMain.m_gameMode);
+
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.Equal(0, GameMain.m_AdvInf.m_nDungeonId);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+	}
+
+	[Fact]
+	public void ANoItemsDungeonRefusesAFullBag()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_Progress = 11;
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		SaveClass.DataSave();
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Contains("DungeonMenuButton_011/DungeonName_before: 試練の塔", Play.Do("show DungeonCanvas"));
+
+		string alert = Play.Do("tap DungeonMenuButton_011", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "show MessageCanvas");
+		Assert.Contains("AlertText: 試練の塔はアイテム持込不可です持ち物を空にしてください", alert);
+		Assert.Null(GameMain.m_AdvInf);
+		Assert.Equal(0, GameMain.m_gameMode);
+	}
+
+	[Fact]
+	public void EnteringBuildsTheFirstFloorBehindTheTutorial()
+	{
+		Play.ToTown();
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
+		Assert.Equal("GameMaskPanel", GameMain.m_GameDispObject.transform.parent.name);
+		GameDisp disp = GameMain.m_GameDispObject.GetComponent<GameDisp>();
+		Assert.Equal("MiniMapPanel", disp.m_MiniMapPanel.name);
+		Assert.Equal("3,4", At);
+		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray);
+		Assert.True(GameButton.m_KeyStopFlg);
+
+		Play.Do("click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext");
+		Assert.True(GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/tuto2 ExtraButton.tutoNext");
+		Assert.False(GameButton.m_KeyStopFlg);
+		Assert.False(GameMain.m_MessageObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheKeysMoveTurnAndRestAndAWallStopsTheMove()
+	{
+		Enter();
+		Key("RC");
+		Assert.Equal("4,4", At);
+		Assert.Equal(2, Hero.m_nDirection);
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+
+		Key("LU", 2);
+		Assert.Equal("2,2", At);
+		Key("CU");
+		Assert.Equal("2,2", At);
+		Assert.Equal(3, GameMain.m_AdvInf.m_lNowTurn);
+
+		Play.Do("click ControlPanel/DirButton ExtraButton.ChangeDir");
+		Assert.Equal(UnitData.C_RIGHT, Hero.m_nDirection);
+
+		Play.Do("hold " + Keys + "AttackButton 30", "frames 12");
+		Assert.Equal(4, GameMain.m_AdvInf.m_lNowTurn);
+		Assert.Contains("テストは休憩して体力を回復した", Log);
+	}
+
+	/// <summary>From the first floor's start to the stairs, answered with the handler given.</summary>
+	static void ToStairs(string answer)
+	{
+		Key("RC", 7);
+		Key("RU");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton." + answer, "frames 3");
+	}
+
+	[Fact]
+	public void TheStairsTakeThePlayerToTheSecondFloorOrStay()
+	{
+		Enter();
+		ToStairs("StairsNo");
+		Assert.Equal("10,4", At);
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.False(GameButton.m_KeyStopFlg);
+
+		Key("LC");
+		Key("RC");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		Assert.Equal(2, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.Equal("GameDispPanel_0002", GameMain.m_GameDispObject.name);
+		Assert.Single(GameObject.Find("GameMaskPanel").GetComponentsInChildren<GameDisp>());
+		Assert.Equal("3,5", At);
+		Assert.True(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")));
+		Assert.Equal("tuto4", Assert.Single(GameObject.Find("MessageCanvas").GetComponentsInChildren<ExtraButton>()).name);
+	}
+
+	/// <summary>Down the stairs, the second floor's tutorial read, and its short sword picked from the floor and equipped.</summary>
+	static void ArmedOnTheSecondFloor()
+	{
+		Play.Do("click MessageCanvas/tuto4 ExtraButton.tutoNext", "click MessageCanvas/tuto4 ExtraButton.tutoNext",
+			"click MessageCanvas/tuto5 ExtraButton.tutoNext", "click MessageCanvas/tuto6 ExtraButton.tutoNext");
+		Key("RU", 2);
+		Key("RC");
+		Play.Do("click FootCommand/UseButton ExtraButton.FootCommand_Use");
+	}
+
+	[Fact]
+	public void AFightOnTheSecondFloorEndsWithTheEnemysDeath()
+	{
+		Enter();
+		GameMain.m_OptionData.m_ItemOnMotion = 1;
+		ToStairs("StairsYes");
+		ArmedOnTheSecondFloor();
+		GameMain.rnd = new System.Random(1);	// 戦いの乱数を固定
+		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		Key("RD", 2);
+		for (int turn = 0; turn < 100 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)
+		{
+			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
+			if (System.Math.Abs(dx) + System.Math.Abs(dy) == 1)
+			{
+				// 向きを変えてから攻撃
+				Key(dx > 0 ? "RC" : dx < 0 ? "LC" : dy > 0 ? "CD" : "CU");
+				Key("Attack");
+			}
+			else Key(System.Math.Abs(dx) > 1 || dy == 0 ? (dx > 0 ? "RC" : "LC") : (dy > 0 ? "CD" : "CU"));
+		}
+		Assert.True(GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 0, Log);
+		Assert.Contains("スライムを倒した：経験[3] 金[5]", Log);
+		Assert.Contains("テストは3の経験値を獲得した", Log);
+		Assert.Equal(3, Hero.m_clsRealStatus.m_lExp);
+	}
+
+	[Fact]
+	public void AnEquippedSkillCostsStaminaAndATurnItsCommentShowsOnHold()
+	{
+		Enter();
+		Hero.m_arrSkillNo.Add(0);
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap DungeonSkillButton_0", "frames 12");
+		Assert.Equal(95, Hero.m_clsRealStatus.m_nNowStamina);
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+		Assert.Contains("テストの強打", Log);
+		Assert.Contains("DSkillCommentName: 強打", Play.Do("hold DungeonSkillButton_0 16", "show DSkillCommentName"));
+		Assert.Equal(1, GameMain.m_AdvInf.m_lNowTurn);
+	}
+
+	[Fact]
+	public void ASkillIsRefusedWithoutStaminaOrTheRightWeapon()
+	{
+		Enter();
+		Hero.m_arrSkillNo.Add(0);
+		Hero.m_arrSkillNo.Add(86);
+		Hero.m_clsRealStatus.m_nNowStamina = 4;
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp");
+		Play.Do("tap DungeonSkillButton_0", "frames 12");
+		Assert.Contains("スタミナが足りないため発動しない", Log);
+		Play.Do("tap DungeonSkillButton_1", "frames 12");
+		Assert.Contains("対象外の装備のため発動しない", Log);
+		Assert.Equal(4, Hero.m_clsRealStatus.m_nNowStamina);
+		Assert.Equal(0, GameMain.m_AdvInf.m_lNowTurn);
+	}
+
+	[Fact]
+	public void TheFootCommandsTakeAndEquipItemsAndTheMenuOpensAndCloses()
+	{
+		Enter();
+		GameMain.m_OptionData.m_ItemOnMotion = 1;
+		Key("RC", 2);
+		Key("RD");
+		Assert.EndsWith("薬草の上に乗った\n", Log);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Play.Do("click FootCommand/GetButton ExtraButton.FootCommand_Get");
+		Assert.EndsWith("薬草を拾いました\n", Log);
+		Assert.Equal("薬草", ((ItemData)Assert.Single(GameMain.m_PlayerData.m_BagItemArray)).GetName());
+
+		Play.Do("click ControlPanel/ArrowButton ExtraButton.ArrowExecute");
+		Assert.EndsWith("矢、弾が持ち物にありません\n", Log);
+
+		Play.Do("click ControlPanel/MenuButton ExtraButton.OpenMenu", "frames 2");
+		Assert.Equal(2, GameMain.m_gameMode);
+		Assert.False(GameMain.m_ControlCanvas.activeSelf);
+		Play.Do("click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 2");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.True(GameMain.m_ControlCanvas.activeSelf);
+		Assert.False(GameMain.m_objMenuBase.activeSelf);
+
+		Key("RC", 3);
+		Key("RU");
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		ArmedOnTheSecondFloor();
+		Assert.Contains("ショートソードの上に乗った", Log);
+		Assert.Contains("ショートソードを装備しました", Log);
+		Assert.EndsWith("ショートソード", Hero.m_arrEquipe[UnitData.C_EQP_RIGHT].GetName());
+		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray);
+	}
+
+	[Fact]
+	public void TheHudButtonsShowAndHideTheirPanels()
+	{
+		Enter();
+		GameDisp disp = GameMain.m_GameDispObject.GetComponent<GameDisp>();
+		Play.Do("click ControlPanel/MapDispButton ExtraButton.MapDisp");
+		Assert.False(disp.m_MiniMapPanel.activeSelf);
+		Play.Do("click ControlPanel/MapDispButton ExtraButton.MapDisp");
+		Assert.True(disp.m_MiniMapPanel.activeSelf);
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "click ControlPanel/FootDispButton ExtraButton.FootDisp",
+			"click ControlPanel/FriendDispButton ExtraButton.FriendDisp", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
+		Assert.True(GameMain.m_DSkillPanel.activeSelf && GameMain.m_FootCommand.activeSelf && GameMain.m_FriendPanel.activeSelf && GameMain.m_CardPanel.activeSelf);
+
+		Play.Do("toggle ControlPanel/Panel/Panel/Toggle on", "click ControlPanel/Panel/Panel/Toggle ExtraButton.ControlCheck");
+		Assert.Equal(UnitData.C_FRM_MOVE_HIGH, UnitData.m_MoveFrame);
+		Play.Do("toggle ControlPanel/Panel/Panel/Toggle off", "click ControlPanel/Panel/Panel/Toggle ExtraButton.ControlCheck");
+		Assert.Equal(UnitData.C_FRM_MOVE_LOW, UnitData.m_MoveFrame);
+	}
+
+	[Fact]
+	public void AFloorStartsByDrawingACardFromTheDeck()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_NowDeckArray.Add(10);
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(10, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
+		Assert.Empty(GameMain.m_PlayerData.m_NowDeckArray);
+		Assert.Contains("守りのカードをドローしました", Log);
+	}
+}
