@@ -263,4 +263,26 @@ public class DungeonTests
 		Assert.Empty(GameMain.m_PlayerData.m_NowDeckArray);
 		Assert.Contains("守りのカードをドローしました", Log);
 	}
+
+	[Fact]
+	public void AHandCardIsPlayedFromItsButtonAndAPassiveOneIsNot()
+	{
+		Play.ToTown();
+		((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
+		GameMain.m_PlayerData.m_NowDeckArray.Add(9);
+		GameMain.m_PlayerData.m_HandArray.Add(10);
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
+			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
+			"click MessageCanvas/tuto2 ExtraButton.tutoNext", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
+		Assert.Equal(new object[] { 10, 9 }, GameMain.m_PlayerData.m_HandArray.ToArray());
+
+		Play.Do("tap CardPanel/HandCardPanel/DungeonCardButton_0", "frames 10");
+		Assert.Equal(new object[] { 10, 9 }, GameMain.m_PlayerData.m_HandArray.ToArray());
+		Hero.m_clsRealStatus.m_nNowHp = 1;
+		Play.Do("tap CardPanel/HandCardPanel/DungeonCardButton_1", "frames 20");
+		Assert.Equal(new object[] { 10 }, GameMain.m_PlayerData.m_HandArray.ToArray());
+		Assert.Equal(new object[] { 9 }, GameMain.m_PlayerData.m_GraveyardArray.ToArray());
+		Assert.True(Hero.m_clsRealStatus.m_nNowHp > 1);
+		Assert.Equal(1, GameMain.m_CardPanel.transform.Find("HandCardPanel").childCount);
+	}
 }

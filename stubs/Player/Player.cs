@@ -96,6 +96,7 @@ public static class Player
 			Key("ControlCanvas/ControlMaskPanel/ControlPanel/ButtonPanel/" + keys[i] + "Button", i < 8 ? GameButton.C_DIV_MOVE : GameButton.C_DIV_ATTACK, i);
 		for (int i = 0; i < 8; i++)
 			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
+		GameObject.Find("ControlCanvas/ControlMaskPanel/CardPanel").AddComponent<CardHandDisp>();
 	}
 
 	static void Key(string path, int div, int no)
