@@ -265,6 +265,28 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TheMenusBagTrashesAnItemOntoTheFloorAndThrowsOneBackToIt()
+	{
+		Enter();
+		Key("RC", 2);
+		Key("RD");
+		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
+		string[] open = { "click GameCanvas/MenuBack ExtraButton.OpenMenu", "click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2",
+			"click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 3", "click ItemItemButton_000 ExtraButton.BagItemSelect" };
+		Play.Do(open);
+		Play.Do("click TrashButton ExtraButton.BagItemTrash", "click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 3");
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.Equal("薬草", ((ItemData)GameMain.m_AdvInf.m_NowMapData.GetCellData(Hero.m_clsPos).m_Item.m_Value).m_strRealName);
+
+		Play.Do("click FootCommand/GetButton ExtraButton.FootCommand_Get");
+		Play.Do(open);
+		Play.Do("click ThrowButton ExtraButton.BagItemThrow", "frames 20");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray.ToArray(), o => ((ItemData)((DungeonObject)o).m_Value).m_strRealName == "薬草");
+	}
+
+	[Fact]
 	public void AHandCardIsPlayedFromItsButtonAndAPassiveOneIsNot()
 	{
 		Play.ToTown();
