@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => new GameObject("GameMain").AddComponent<GameMain>() },
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); FloorControls(); } },
 	};
 
 	/// <summary>The scripts on the root of each prefab that the code loads from Resources/Prefab.</summary>
@@ -36,13 +36,50 @@ public static class Player
 		{ "AddTypeMessage", new[] { typeof(AddType) } },
 		{ "ChangeItemMessage", new[] { typeof(ChangeItem) } },
 		{ "SelectPetMessage", new[] { typeof(SelectPetMessage) } },
+		{ "FriendDispCell", new[] { typeof(FriendDispCell) } },
+		{ "MonsterColorChange", new[] { typeof(MonsterColorChange) } },
 	};
+
+	/// <summary>The references a prefab's root script holds to the prefab's own parts (set in the prefab file).</summary>
+	static readonly Dictionary<string, Action<GameObject>> s_PrefabParts = new Dictionary<string, Action<GameObject>>
+	{
+		{ "MonsterColorChange", go =>
+			{
+				MonsterColorChange m = go.GetComponent<MonsterColorChange>();
+				m.m_Image = go.transform.Find("Image").GetComponent<Image>();
+				m.m_RSlider = go.transform.Find("RSlider").GetComponent<Slider>();
+				m.m_GSlider = go.transform.Find("GSlider").GetComponent<Slider>();
+				m.m_BSlider = go.transform.Find("BSlider").GetComponent<Slider>();
+				m.m_RText = go.transform.Find("RSlider/Text").GetComponent<Text>();
+				m.m_GText = go.transform.Find("GSlider/Text").GetComponent<Text>();
+				m.m_BText = go.transform.Find("BSlider/Text").GetComponent<Text>();
+			} },
+	};
+
+	/// <summary>The gamemain scene's floor controls: the buttons with their GameButton kind and number, the pet panel.</summary>
+	static void FloorControls()
+	{
+		string panel = "ControlCanvas/ControlMaskPanel/";
+		string[] keys = { "LU", "CU", "RU", "LC", "RC", "LD", "CD", "RD" };
+		for (int i = 0; i < keys.Length; i++) KeyButton(panel + "ControlPanel/ButtonPanel/" + keys[i] + "Button", GameButton.C_DIV_MOVE, i);
+		KeyButton(panel + "ControlPanel/ButtonPanel/AttackButton", GameButton.C_DIV_ATTACK, 0);
+		for (int i = 0; i < 8; i++) KeyButton(panel + "DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
+		GameObject.Find(panel + "FriendPanel").AddComponent<FriendDisp>();
+	}
+
+	static void KeyButton(string path, int div, int no)
+	{
+		GameButton b = GameObject.Find(path).AddComponent<GameButton>();
+		b.m_KeyDiv = div;
+		b.m_KeyNo = no;
+	}
 
 	/// <summary>Starts the game at the title scene.</summary>
 	public static void Start()
 	{
 		Engine.SceneBuilder = name => s_Scenes[name]();
 		Engine.PrefabScripts = s_Prefabs;
+		foreach (KeyValuePair<string, Action<GameObject>> kv in s_PrefabParts) kv.Value((GameObject)Resources.Load("Prefab/" + kv.Key));
 		Engine.LoadScene("title");
 	}
 
