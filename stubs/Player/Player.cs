@@ -41,6 +41,8 @@ public static class Player
 		{ "ImageButton", new[] { typeof(ExtraButton) } },
 		{ "UISettingMessage", new[] { typeof(UISettingMessage) } },
 		{ "StairsMessage", new[] { typeof(ExtraButton) } },
+		{ "FriendDispCell", new[] { typeof(FriendDispCell) } },
+		{ "MonsterColorChange", new[] { typeof(MonsterColorChange) } },
 	};
 
 	/// <summary>What some prefabs hold below their root that the scripts rely on: children and their inspector values.</summary>
@@ -74,6 +76,17 @@ public static class Player
 				ui.m_Back_Text = p.Find("Back/Value").GetComponent<Text>();
 				ui.m_Front_Text = p.Find("Front/Value").GetComponent<Text>();
 			} },
+		{ "MonsterColorChange", p =>
+			{
+				MonsterColorChange m = p.GetComponent<MonsterColorChange>();
+				m.m_Image = p.Find("Image").GetComponent<Image>();
+				m.m_RSlider = p.Find("RSlider").GetComponent<Slider>();
+				m.m_GSlider = p.Find("GSlider").GetComponent<Slider>();
+				m.m_BSlider = p.Find("BSlider").GetComponent<Slider>();
+				m.m_RText = p.Find("RSlider/Text").GetComponent<Text>();
+				m.m_GText = p.Find("GSlider/Text").GetComponent<Text>();
+				m.m_BText = p.Find("BSlider/Text").GetComponent<Text>();
+			} },
 	};
 
 	/// <summary>Starts the game at the title scene.</summary>
@@ -97,6 +110,7 @@ public static class Player
 		for (int i = 0; i < 8; i++)
 			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
 		GameObject.Find("ControlCanvas/ControlMaskPanel/CardPanel").AddComponent<CardHandDisp>();
+		GameObject.Find("ControlCanvas/ControlMaskPanel/FriendPanel").AddComponent<FriendDisp>();
 	}
 
 	static void Key(string path, int div, int no)
