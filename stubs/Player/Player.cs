@@ -101,7 +101,7 @@ public static class Player
 		Engine.LoadScene("title");
 	}
 
-	/// <summary>The dungeon's control panel in the gamemain scene: the move keys, attack and the skill slots.</summary>
+	/// <summary>The dungeon's control panel in the gamemain scene: the move keys, attack, the skill slots, the card and pet panels.</summary>
 	static void ControlButtons()
 	{
 		string[] keys = { "LU", "CU", "RU", "LC", "RC", "LD", "CD", "RD", "Attack" };
