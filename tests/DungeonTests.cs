@@ -265,6 +265,24 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void AParalysisTrapSteppedOnHoldsThePlayer()
+	{
+		Enter();
+		DungeonObject trap = new DungeonObject();
+		trap.m_Value = ((TrapData)GameMain.m_TrapMaster[TrapData.C_TRAP_PARALYZE]).Create();
+		trap.m_ObjectDiv = 1;
+		trap.m_Pos = new Pos(4, 4);
+		MapData.CellData cell = GameMain.m_AdvInf.m_NowMapData.GetCellData(trap.m_Pos);
+		cell.m_Trap = trap;
+		cell.m_TrapObject = GameMain.m_GameDispObject.GetComponent<GameDisp>().CreateObjectChip(trap.m_Pos, null);
+		Key("RC");
+		Assert.Equal("4,4", At);
+		Assert.Single(Hero.m_clsRealStatus.m_arrBuffer);
+		Key("RC");
+		Assert.Equal("4,4", At);
+	}
+
+	[Fact]
 	public void TheMenusBagTrashesAnItemOntoTheFloorAndThrowsOneBackToIt()
 	{
 		Enter();
