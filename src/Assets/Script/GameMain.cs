@@ -495,22 +495,10 @@ public class GameMain : MonoBehaviour
 	public static void ItemSelectDisp(int nKind, SkillData clsSkill = null, ItemData clsItem = null)
 	{
 		GameObject obj = OpenMessage(C_SELECT_NAME[nKind]);
-		switch ((MS_KIND)nKind) {
-			case MS_KIND.TYPE_MESSAGE0:
-				obj.GetComponent<BreakItem>().m_SkillData = clsSkill;
-				break;
-			case MS_KIND.TYPE_MESSAGE1:
-				obj.GetComponent<CreatDrug>().m_SkillData = clsSkill;
-				break;
-			case MS_KIND.TYPE_MESSAGE2:
-				obj.GetComponent<CreateFood>().m_SkillData = clsSkill;
-				break;
-			case MS_KIND.TYPE_MESSAGE3:
-				obj.GetComponent<CreateBook>().m_SkillData = clsSkill;
-				break;
-			case MS_KIND.TYPE_MESSAGE4:
-				obj.GetComponent<AddType>().m_TargetItem = clsItem;
-				break;
+		//スキルから開いた時のスキル（各メッセージのプレハブが持つItemSelectBase）、錬金は使ったアイテム
+		obj.GetComponent<ItemSelectBase>().m_SkillData = clsSkill;
+		if ((MS_KIND)nKind == MS_KIND.TYPE_MESSAGE4) {
+			obj.GetComponent<AddType>().m_TargetItem = clsItem;
 		}
 		m_ItemSelectMessage = obj;
 	}
