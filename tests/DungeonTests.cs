@@ -254,14 +254,21 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void AFloorStartsByDrawingACardFromTheDeck()
+	public void TheDeckBuiltInTownIsDealtAndTheFirstFloorDrawsFromIt()
 	{
 		Play.ToTown();
-		GameMain.m_PlayerData.m_NowDeckArray.Add(10);
-		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
-		Assert.Equal(10, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
+		((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
+		GameMain.m_PlayerData.m_HandArray.Add(10);	// 前の冒険の手札と捨て札
+		GameMain.m_PlayerData.m_GraveyardArray.Add(9);
+		Play.Do("click UnderPanel/UnderButton_1 UnderButton.ButtonSelect", "click CharacterMenuButton_005 PublicMenuButton.ButtonSelect", "frames 2",
+			"tap WaitCardPanel/Panel/WaitCardButton_001", "click CharacterDeck/AddButton ExtraButton.AddCard",
+			"click UnderPanel/UnderButton_0 UnderButton.ButtonSelect", "frames 2",
+			"tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(1, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
 		Assert.Empty(GameMain.m_PlayerData.m_NowDeckArray);
-		Assert.Contains("守りのカードをドローしました", Log);
+		Assert.Empty(GameMain.m_PlayerData.m_GraveyardArray);
+		Assert.Equal(new object[] { 1 }, GameMain.m_PlayerData.m_BaseDeckArray.ToArray());
+		Assert.Contains("撃ち落しをドローしました", Log);
 	}
 
 	[Fact]
@@ -309,10 +316,10 @@ public class DungeonTests
 	{
 		Play.ToTown();
 		((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
-		GameMain.m_PlayerData.m_NowDeckArray.Add(9);
-		GameMain.m_PlayerData.m_HandArray.Add(10);
-		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
-			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
+		GameMain.m_PlayerData.m_BaseDeckArray.Add(9);
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		GameMain.m_PlayerData.m_HandArray.Insert(0, 10);
+		Play.Do("click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
 			"click MessageCanvas/tuto2 ExtraButton.tutoNext", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
 		Assert.Equal(new object[] { 10, 9 }, GameMain.m_PlayerData.m_HandArray.ToArray());
 

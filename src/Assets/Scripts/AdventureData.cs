@@ -45,6 +45,11 @@ public class AdventureData
 		// 持ち込んだアイテムの価値
 		m_lInItemGold = CalcBagGold();
 
+		// 町で組んだデッキを切り混ぜて山札に(手札と捨て札は空に)
+		GameMain.m_PlayerData.m_NowDeckArray = GameMain.m_PlayerData.DeckShuffle(GameMain.m_PlayerData.m_BaseDeckArray);
+		GameMain.m_PlayerData.m_HandArray = new ArrayList();
+		GameMain.m_PlayerData.m_GraveyardArray = new ArrayList();
+
 		// 1階を生成(TrapData.MoveFloor と同じ手順)
 		m_Ticks = System.DateTime.Now.Ticks;
 		SaveClass.TempSave(this);
