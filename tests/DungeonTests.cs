@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -287,6 +288,26 @@ public class DungeonTests
 		Assert.Single(Hero.m_clsRealStatus.m_arrBuffer);
 		Key("RC");
 		Assert.Equal("4,4", At);
+	}
+
+	static bool Open(string name) { return GameObject.Find("MessageCanvas").GetComponentsInChildren<Transform>().Any(t => t.name == name); }
+
+	[Fact]
+	public void TheSurrenderButtonOpensTheMessageWhoseYesEndsTheRun()
+	{
+		Enter();
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect");
+		Assert.True(Open("SurrenderMessage") && GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 1");
+		Assert.False(Open("SurrenderMessage") || GameButton.m_KeyStopFlg);
+		Assert.Equal(1, GameMain.m_gameMode);
+
+		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect",
+			"click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
+		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.StartsWith("afterLank: ", Play.Do("show afterLank"));
 	}
 
 	[Fact]

@@ -111,6 +111,7 @@ public static class Player
 			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
 		GameObject.Find("ControlCanvas/ControlMaskPanel/CardPanel").AddComponent<CardHandDisp>();
 		GameObject.Find("ControlCanvas/ControlMaskPanel/FriendPanel").AddComponent<FriendDisp>();
+		GameObject.Find("ControlCanvas/ControlMaskPanel/ControlPanel/SurrenderButton").AddComponent<ExtraButton>();	// the surrender button (SurrenderButtonSelect)
 	}
 
 	static void Key(string path, int div, int no)

@@ -1098,6 +1098,18 @@ public class ExtraButton : MonoBehaviour {
 
     }
 
+	// ダンジョン→降参ボタン
+	public void SurrenderButtonSelect(){
+
+		// 降参メッセージ
+		GameObject objSM = (GameObject)Instantiate((GameObject)Resources.Load("Prefab/SurrenderMessage"));
+		objSM.name = "SurrenderMessage";
+		GameMain.m_MessageObject.SetActive(true);
+		objSM.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
+		GameButton.m_KeyStopFlg = true;
+
+	}
+
     // 降参メッセージで「はい」処理
     public void SurrenderYes(){
 
