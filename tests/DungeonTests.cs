@@ -311,6 +311,32 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TheEndlessDungeonsLastFloorHasTheContinueCircleThatLoopsIt()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_Progress = 19;
+		SaveClass.DataSave();
+		Play.Restart();
+		Play.Do("tap Title", "frames 10", "tap DungeonMenuButton_019", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		GameMain.m_AdvInf.m_nNowFloor = 49;	// 49階の階段に乗ったところ
+		GameMain.m_GameDispObject.name = "GameDispPanel_0049";
+		((TrapData)GameMain.m_TrapMaster[TrapData.C_TRAP_STAIRS]).Create().TrapEffect(Hero);
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		Assert.Equal(50, GameMain.m_AdvInf.m_nNowFloor);
+
+		Key("RC");
+		Assert.True(Open("ContinueMessage") && GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueNo", "frames 1");
+		Assert.False(Open("ContinueMessage") || GameButton.m_KeyStopFlg);
+		Key("LC");
+		Key("RC");
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 3");
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.Equal(1, GameMain.m_AdvInf.m_DungeonLoopCnt);
+		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
+	}
+
+	[Fact]
 	public void TheMenusBagTrashesAnItemOntoTheFloorAndThrowsOneBackToIt()
 	{
 		Enter();
