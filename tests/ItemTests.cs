@@ -272,12 +272,15 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void AlchemyPowderAddsATraitToTheChosenEquipment()
+	public void AlchemyPowderBoughtAtTheShopAddsATraitToTheChosenEquipment()
 	{
 		Play.ToTown();
 		GameMain.rnd = new System.Random(2);
 		Get(true, 100);
-		Get(false, 91);
+		P.m_PlayerUnit.m_clsBaseStatus.m_lGold = 500;
+		Assert.Contains("ShopShopButton_009/ITShopItemName: 錬金の粉", Menu(2, "show ITSPShopPanel/Panel/ShopShopButton_009",
+			"click ShopShopButton_009 ExtraButton.ShopItemSelect", "click ITSPBuyButton ExtraButton.ShopToBuy", "frames 2"));
+		Assert.Equal(0, Gold);
 		ItemData sword = (ItemData)P.m_BagItemArray[0];
 		int traits = sword.m_arrSlot.Count;
 		Assert.True(traits < sword.m_nSlotNum);
