@@ -202,7 +202,7 @@ public class ItemTests
 		}
 		Assert.Equal(GameMain.C_BNK_ITEM_NUM, P.m_BankItemArray.Count);
 		Get(false, 1);
-		Assert.Contains("AlertText: 倉庫がいっぱいのため、これ以上預けられません", Menu(1, "toggle BagBankButton_000/MoveCheck on",
+		Assert.Contains("AlertText: 移動先がいっぱいのため、これ以上移せません", Menu(1, "toggle BagBankButton_000/MoveCheck on",
 			"click ITBKBankButton ExtraButton.BankItem", "frames 1", "show MessageCanvas"));
 		Assert.Single(P.m_BagItemArray);
 	}
