@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -254,14 +255,21 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void AFloorStartsByDrawingACardFromTheDeck()
+	public void TheDeckBuiltInTownIsDealtAndTheFirstFloorDrawsFromIt()
 	{
 		Play.ToTown();
-		GameMain.m_PlayerData.m_NowDeckArray.Add(10);
-		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
-		Assert.Equal(10, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
+		((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
+		GameMain.m_PlayerData.m_HandArray.Add(10);	// 前の冒険の手札と捨て札
+		GameMain.m_PlayerData.m_GraveyardArray.Add(9);
+		Play.Do("click UnderPanel/UnderButton_1 UnderButton.ButtonSelect", "click CharacterMenuButton_005 PublicMenuButton.ButtonSelect", "frames 2",
+			"tap WaitCardPanel/Panel/WaitCardButton_001", "click CharacterDeck/AddButton ExtraButton.AddCard",
+			"click UnderPanel/UnderButton_0 UnderButton.ButtonSelect", "frames 2",
+			"tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		Assert.Equal(1, (int)Assert.Single(GameMain.m_PlayerData.m_HandArray));
 		Assert.Empty(GameMain.m_PlayerData.m_NowDeckArray);
-		Assert.Contains("守りのカードをドローしました", Log);
+		Assert.Empty(GameMain.m_PlayerData.m_GraveyardArray);
+		Assert.Equal(new object[] { 1 }, GameMain.m_PlayerData.m_BaseDeckArray.ToArray());
+		Assert.Contains("撃ち落しをドローしました", Log);
 	}
 
 	[Fact]
@@ -280,6 +288,52 @@ public class DungeonTests
 		Assert.Single(Hero.m_clsRealStatus.m_arrBuffer);
 		Key("RC");
 		Assert.Equal("4,4", At);
+	}
+
+	static bool Open(string name) { return GameObject.Find("MessageCanvas").GetComponentsInChildren<Transform>().Any(t => t.name == name); }
+
+	[Fact]
+	public void TheSurrenderButtonOpensTheMessageWhoseYesEndsTheRun()
+	{
+		Enter();
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
+		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect");
+		Assert.True(Open("SurrenderMessage") && GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 1");
+		Assert.False(Open("SurrenderMessage") || GameButton.m_KeyStopFlg);
+		Assert.Equal(1, GameMain.m_gameMode);
+
+		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect",
+			"click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
+		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
+		Assert.StartsWith("afterLank: ", Play.Do("show afterLank"));
+	}
+
+	[Fact]
+	public void TheEndlessDungeonsLastFloorHasTheContinueCircleThatLoopsIt()
+	{
+		Play.ToTown();
+		GameMain.m_PlayerData.m_Progress = 19;
+		SaveClass.DataSave();
+		Play.Restart();
+		Play.Do("tap Title", "frames 10", "tap DungeonMenuButton_019", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		GameMain.m_AdvInf.m_nNowFloor = 49;	// 49階の階段に乗ったところ
+		GameMain.m_GameDispObject.name = "GameDispPanel_0049";
+		((TrapData)GameMain.m_TrapMaster[TrapData.C_TRAP_STAIRS]).Create().TrapEffect(Hero);
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
+		Assert.Equal(50, GameMain.m_AdvInf.m_nNowFloor);
+
+		Key("RC");
+		Assert.True(Open("ContinueMessage") && GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueNo", "frames 1");
+		Assert.False(Open("ContinueMessage") || GameButton.m_KeyStopFlg);
+		Key("LC");
+		Key("RC");
+		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 3");
+		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.Equal(1, GameMain.m_AdvInf.m_DungeonLoopCnt);
+		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
 	}
 
 	[Fact]
@@ -309,10 +363,10 @@ public class DungeonTests
 	{
 		Play.ToTown();
 		((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
-		GameMain.m_PlayerData.m_NowDeckArray.Add(9);
-		GameMain.m_PlayerData.m_HandArray.Add(10);
-		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
-			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
+		GameMain.m_PlayerData.m_BaseDeckArray.Add(9);
+		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
+		GameMain.m_PlayerData.m_HandArray.Insert(0, 10);
+		Play.Do("click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
 			"click MessageCanvas/tuto2 ExtraButton.tutoNext", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
 		Assert.Equal(new object[] { 10, 9 }, GameMain.m_PlayerData.m_HandArray.ToArray());
 

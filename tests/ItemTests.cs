@@ -202,7 +202,7 @@ public class ItemTests
 		}
 		Assert.Equal(GameMain.C_BNK_ITEM_NUM, P.m_BankItemArray.Count);
 		Get(false, 1);
-		Assert.Contains("AlertText: 倉庫がいっぱいのため、これ以上預けられません", Menu(1, "toggle BagBankButton_000/MoveCheck on",
+		Assert.Contains("AlertText: 移動先がいっぱいのため、これ以上移せません", Menu(1, "toggle BagBankButton_000/MoveCheck on",
 			"click ITBKBankButton ExtraButton.BankItem", "frames 1", "show MessageCanvas"));
 		Assert.Single(P.m_BagItemArray);
 	}
@@ -272,12 +272,15 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void AlchemyPowderAddsATraitToTheChosenEquipment()
+	public void AlchemyPowderBoughtAtTheShopAddsATraitToTheChosenEquipment()
 	{
 		Play.ToTown();
 		GameMain.rnd = new System.Random(2);
 		Get(true, 100);
-		Get(false, 91);
+		P.m_PlayerUnit.m_clsBaseStatus.m_lGold = 500;
+		Assert.Contains("ShopShopButton_009/ITShopItemName: 錬金の粉", Menu(2, "show ITSPShopPanel/Panel/ShopShopButton_009",
+			"click ShopShopButton_009 ExtraButton.ShopItemSelect", "click ITSPBuyButton ExtraButton.ShopToBuy", "frames 2"));
+		Assert.Equal(0, Gold);
 		ItemData sword = (ItemData)P.m_BagItemArray[0];
 		int traits = sword.m_arrSlot.Count;
 		Assert.True(traits < sword.m_nSlotNum);
