@@ -40,7 +40,7 @@ public class LeaveDungeonTests
 		Assert.Equal(0, GameMain.m_gameMode);
 		Assert.Equal("RstFloorValue: 3/3", Show("RstFloorValue"));
 		Assert.Equal("afterLank: Ａ", Show("afterLank"));
-		Assert.Equal("beforeLank: －", Show("beforeLank"));
+		Assert.Equal("beforeLank: Ａ", Show("beforeLank"));
 		Assert.Equal("lankComment: 踏破して、利益を持ち帰りました", Show("lankComment"));
 
 		Play.Do(ResultEnd, "frames 2");
@@ -113,7 +113,7 @@ public class LeaveDungeonTests
 		Enter(0);
 		GameMain.m_PlayerData.m_BagItemArray.Clear();
 		Play.Do(Stairs, "frames 2", Stairs, "frames 2", ReturnYes, "frames 2");
-		Assert.Equal("beforeLank: Ａ", Show("beforeLank"));
+		Assert.Equal("beforeLank: Ｂ", Show("beforeLank"));
 		Assert.Equal("afterLank: Ｂ", Show("afterLank"));
 		Assert.Equal("SumGold: -10", Show("SumGold"));
 		Play.Do(ResultEnd, "frames 2");

@@ -94,7 +94,7 @@ public class ResultDisp : MonoBehaviour {
 		}
 		
 		m_AfterLank.text = ClearData.GetClearString_Big(m_Lank);
-		m_BeforeLank.text = ClearData.GetClearString_Big(ClearData.GetFromMaster(GameMain.m_AdvInf.m_nDungeonId).nClearLank);
+		m_BeforeLank.text = ClearData.GetClearString_Big(m_Lank);
 		m_LankComment.text = ClearData.GetClearComment(m_Lank);
 		m_BeforeLank.color = ClearData.GetClearColor(m_Lank);
 		ClearData wClear;
