@@ -198,6 +198,28 @@ public class PetTests
 	}
 
 	[Fact]
+	public void ARunLeftOnTheSecondFloorGoesOnThereAfterARestartWithTheLevelAndThePetItBeganWith()
+	{
+		Tamer(1, 4);
+		EnterForest();
+		FaceOpenFloor();
+		UseFirstBagItem();
+		long petId = OnFloor("スライム0").m_FriendId;
+		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 10");
+		string cells = string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo)));
+		int level = Me.m_clsBaseStatus.m_nLevel;
+		Assert.True(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")) && level > 1);
+
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Equal(1, GameMain.m_gameMode);
+		Assert.Equal("GameDispPanel_0002", GameMain.m_GameDispObject.name);
+		Assert.Equal(cells, string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo))));
+		Assert.Equal(level, Me.m_clsBaseStatus.m_nLevel);
+		Assert.Same(GameMain.m_PlayerData.GetFriendData(petId), OnFloor("スライム0"));
+	}
+
+	[Fact]
 	public void AThirdPetIsNotCalledWhileTwoAreOut()
 	{
 		Tamer(3, 4);

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-[System.Serializable]
 public class EnemyData
 {
     public const int C_DATA_COL_ID = 0;
@@ -145,7 +144,6 @@ public class EnemyData
 
     public UnitData m_EnemeyUnit;
 
-    [System.NonSerialized]
     public Color m_Color;
 
     public int m_AINo;

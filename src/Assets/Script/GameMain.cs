@@ -108,11 +108,19 @@ public class GameMain : MonoBehaviour
 		if (m_PlayerData == null) {
 			m_PlayerData = SaveClass.DataLoad();
 		}
+		//中断データがあればその冒険の続き（プレイヤーはその階の開始時のまま）
+		object[] arrTemp = SaveClass.TempLoad();
+		if (arrTemp != null) {
+			m_AdvInf = (AdventureData)arrTemp[0];
+			m_PlayerData = (PlayerData)arrTemp[1];
+		}
 		if (m_OptionData == null) {
 			m_OptionData = (OptionData)SaveClass.OptionLoad();
 		}
 		PlayerDataInit();
-		m_PlayerData.m_PlayerUnit.PlayerStatusInit();
+		if (arrTemp == null) {
+			m_PlayerData.m_PlayerUnit.PlayerStatusInit();
+		}
 		m_PlayerData.m_PlayerUnit.m_sprImage = Resources.LoadAll<Sprite>("image/Player/Player_" + m_PlayerData.m_PlayerUnit.m_nImageIndex.ToString("000"));
 		ExpTableInit();
 		BankNumCheck();
@@ -208,6 +216,14 @@ public class GameMain : MonoBehaviour
 
 		m_OptionData.SetSoundVolume();
 		ChangeBgm("town22");
+
+		//中断した冒険：その階を保存した種から作り直し、UpdateのDungeonStartで画面を出す（TrapData.MoveFloorと同じ手順）
+		if (arrTemp != null) {
+			m_AdvInf.m_NowDungeonData = ((DungeonData)m_DungeonMaster[m_AdvInf.m_nDungeonId]).Create();
+			rnd = new System.Random((int)m_AdvInf.m_Ticks);
+			m_AdvInf.CreateFloor();
+			m_gameMode = 1;
+		}
 	}
 
 	void Update ()

@@ -46,8 +46,14 @@ public static class SaveClass
 	//-----------------------------------------------------------------------------
 	//---											中断データ
 	//-----------------------------------------------------------------------------
+	// 冒険情報とその階の開始時のプレイヤー情報(仲間の共有を保つため1つにまとめる)
 	public static void TempSave(AdventureData clsAdvInf) {
-		Save(C_FILE_TEMP, clsAdvInf);
+		Save(C_FILE_TEMP, new object[] { clsAdvInf, GameMain.m_PlayerData });
+	}
+
+	// 保存済みの中断データ({冒険情報, プレイヤー情報}、無ければnull)
+	public static object[] TempLoad() {
+		return (object[])Load(C_FILE_TEMP);
 	}
 
 	public static void TempDelete() {

@@ -5,11 +5,13 @@ using System.Collections;
 //-----------------------------------------------------------------------------
 //---											冒険情報クラス（ダンジョン1回分）
 //-----------------------------------------------------------------------------
-[Serializable]	// 中断データ(SaveClass.TempSave)として保存する
+[Serializable]	// 中断データ(SaveClass.TempSave)として保存する(ダンジョン情報とマップは再開時に作り直す)
 public class AdventureData
 {
 	public	int				m_nDungeonId;			// ダンジョンID
+	[NonSerialized]
 	public	DungeonData		m_NowDungeonData;		// ダンジョン情報(マスタの複製)
+	[NonSerialized]
 	public	MapData			m_NowMapData;			// 現在のフロアのマップ
 	public	int				m_nNowFloor;			// 現在の階層(1階から)
 	public	int				m_DungeonLoopCnt;		// ダンジョンの周回数
@@ -19,6 +21,7 @@ public class AdventureData
 	public	long			m_Ticks;				// フロア生成時の乱数の種
 	public	ArrayList		m_FriendArray;			// 次のフロアに連れて行く仲間(FriendData)
 	public	ArrayList		m_ItemCheckArray;		// 探索中に鑑定したアイテムID
+	[NonSerialized]
 	public	bool			m_UIDispSettingFlg;		// ゲーム画面のUI設定済みフラグ
 
 	//-----------------------------------------------------------------------------

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-[System.Serializable]
 public class TrapData
 {
     public const int C_DATA_COL_ID = 0;

@@ -4,7 +4,6 @@ using System.Collections;
 //-----------------------------------------------------------------------------
 //---											マップデータ・クラス
 //-----------------------------------------------------------------------------
-[System.Serializable]
 public class MapData
 {
 	//-----------------------------------------------------------------------------
@@ -818,7 +817,6 @@ public class MapData
 	//-----------------------------------------------------------------------------
 	//---											マップ保存馿
 	//-----------------------------------------------------------------------------
-	[System.Serializable]
 	public class CellData
 	{
 		public	Pos					m_Pos;					// 座檿
@@ -828,15 +826,10 @@ public class MapData
 		public	DungeonObject		m_Trap;					// ダンジョンオブジェク全要素デ朿
 		public	DungeonObject		m_Item;					// ダンジョンオブジェク全要素デ朿
 		public	DungeonObject		m_FlyingData;			// 飛んで行くデータ
-		[System.NonSerialized]
 		public 	GameObject 			m_UnitObject;			// 配置物ゲームオブシェク
-		[System.NonSerialized]
 		public 	GameObject 			m_ItemObject;			// アイテムゲームオブシェク
-		[System.NonSerialized]
 		public 	GameObject 			m_TrapObject;			// 罠ゲームオブシェク
-		[System.NonSerialized]
 		public 	GameObject 			m_MapChipObject;		// マップチップゲームオブシェク
-		[System.NonSerialized]
 		public 	GameObject 			m_FlyingObject;			// 飛んで行くゲームオブシェク
 		public	bool				m_MapDisp;				// マップ顕示
 		//--- ☆メンバ変巿-----------------------------------------------------------
@@ -886,7 +879,6 @@ public class MapData
 	//-----------------------------------------------------------------------------
 	//---											領域
 	//-----------------------------------------------------------------------------
-	[System.Serializable]
 	public class DungeonRect
 	{
 		public int id;
@@ -949,7 +941,6 @@ public class MapData
 	//-----------------------------------------------------------------------------
 	//---											領域の境堿
 	//-----------------------------------------------------------------------------
-	[System.Serializable]
 	public class Border
 	{
 		public Pos pFrom;           // 保存開姿

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-[Serializable]
 public class DungeonData
 {
     public const int C_DATA_COL_HED_DIV = 0;
@@ -218,7 +217,6 @@ public class DungeonData
         return buf;
     }
 
-    [Serializable]
     public class FloorInf
     {
         // 情報の格納
@@ -318,7 +316,6 @@ public class DungeonData
         }
     }
 
-    [Serializable]
     public class SoundInf
     {
         public int m_nFloorNo;
