@@ -151,7 +151,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void PortraitPageListsEveryPortraitAndChangesIt()
+	public void PortraitPageListsEveryPortraitAndChangesItAndLeavingTheGameInTownKeepsIt()
 	{
 		Play.ToTown();
 		Page(0, "click CharacterStatus(Clone)/ImageButton ExtraButton.ImageChangeButton", "frames 1");
@@ -163,6 +163,10 @@ public class CharacterTests
 		Assert.Equal("Player_005_1", Unit.m_sprImage[1].name);
 		Assert.Equal(new Color(1f, 1f, 1f, 1f), GameObject.Find("ImageButton_005").GetComponent<Image>().color);
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.5f), GameObject.Find("ImageButton_000").GetComponent<Image>().color);
+
+		Play.Restart();
+		Play.Do("tap Title", "frames 10");
+		Assert.Equal(5, Unit.m_nImageIndex);
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public static class Play
 	{
 		SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveDir);
-		Restart();
+		Start();
 	}
 
 	static Dictionary<FieldInfo, object> s_Statics = new Dictionary<FieldInfo, object>();
@@ -36,8 +36,16 @@ public static class Play
 		}
 	}
 
-	/// <summary>Quits and starts the game again on the same save folder: a new process, so the scripts' statics start over.</summary>
+	/// <summary>Quits (as the player's quit) and starts the game again on the same save folder.</summary>
 	public static void Restart()
+	{
+		Player.Quit();
+		Assert.True(Engine.Exceptions.Count == 0, "a script threw: " + string.Join("\n", Engine.Exceptions));
+		Start();
+	}
+
+	/// <summary>Starts the game at the title as a new process: the scripts' statics start over.</summary>
+	static void Start()
 	{
 		foreach (KeyValuePair<FieldInfo, object> kv in s_Statics)
 			kv.Key.SetValue(null, kv.Value is ICloneable && !(kv.Value is string) ? ((ICloneable)kv.Value).Clone() : kv.Value);

@@ -127,7 +127,14 @@ public static class Player
 		string line;
 		while ((line = input.ReadLine()) != null)
 			if (!Command(line, Console.Out)) break;
+		Quit();
 		return 0;
+	}
+
+	/// <summary>Leaving the game (quit, the end of the input): the scene's scripts get OnApplicationPause(true), as Unity sends when an Android app is left.</summary>
+	public static void Quit()
+	{
+		Engine.SendToScripts("OnApplicationPause", true);
 	}
 
 	/// <summary>Carries out one command line, then runs one frame; false after quit.</summary>

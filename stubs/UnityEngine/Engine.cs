@@ -137,6 +137,13 @@ namespace UnityEngine
 			Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
+		/// <summary>An application message (OnApplicationPause) to every started script on an active object, as Unity sends it.</summary>
+		public static void SendToScripts(string name, params object[] args)
+		{
+			foreach (MonoBehaviour mb in ActiveScripts())
+				if (mb.m_Started && !mb.m_Destroyed) Call(mb, name, args);
+		}
+
 		internal static void Send(GameObject go, string name)
 		{
 			foreach (Component c in go.m_Components.ToArray())

@@ -263,6 +263,14 @@ public class GameMain : MonoBehaviour
 		}
 	}
 
+	//アプリを離れる時（Androidでホームに戻る・終了）：町ではプレイヤー情報を保存（ダンジョン内は冒険の中断データがある）
+	void OnApplicationPause(bool bPause)
+	{
+		if (bPause && m_gameMode == 0) {
+			SaveClass.DataSave();
+		}
+	}
+
 	//指定のメニュー・ページを表示し、他を隠す
 	void DispChange(int nMode, int nSub)
 	{
