@@ -217,6 +217,9 @@ public class PetTests
 		Assert.Equal(cells, string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo))));
 		Assert.Equal(level, Me.m_clsBaseStatus.m_nLevel);
 		Assert.Same(GameMain.m_PlayerData.GetFriendData(petId), OnFloor("スライム0"));
+
+		Play.Do("click MessageCanvas/ReturnMessage/YES ExtraButton.ReturnYes", "frames 2", "click ResultCanvas/ResultPanel ResultDisp.ResultEnd", "frames 2");
+		Assert.False(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")));
 	}
 
 	[Fact]

@@ -219,6 +219,7 @@ public class GameMain : MonoBehaviour
 
 		//中断した冒険：その階を保存した種から作り直し、UpdateのDungeonStartで画面を出す（TrapData.MoveFloorと同じ手順）
 		if (arrTemp != null) {
+			clsDungeon.DungeonInit();	//町の画面を通らないので、冒険の後(ResultDisp.ResultEnd)に作り直すダンジョン一覧をここで作る
 			m_AdvInf.m_NowDungeonData = ((DungeonData)m_DungeonMaster[m_AdvInf.m_nDungeonId]).Create();
 			rnd = new System.Random((int)m_AdvInf.m_Ticks);
 			m_AdvInf.CreateFloor();
