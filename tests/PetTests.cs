@@ -206,7 +206,8 @@ public class PetTests
 		UseFirstBagItem();
 		long petId = OnFloor("スライム0").m_FriendId;
 		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 10");
-		string cells = string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo)));
+		System.Func<string> layout = () => string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo)));
+		string cells = layout();
 		int level = Me.m_clsBaseStatus.m_nLevel;
 		Assert.True(File.Exists(Path.Combine(Play.SaveDir, "temp.dat")) && level > 1);
 
@@ -214,7 +215,7 @@ public class PetTests
 		Play.Do("tap Title", "frames 10");
 		Assert.Equal(1, GameMain.m_gameMode);
 		Assert.Equal("GameDispPanel_0002", GameMain.m_GameDispObject.name);
-		Assert.Equal(cells, string.Join("", Map.m_MapData.SelectMany(row => row.Select(c => c.m_CellNo))));
+		Assert.Equal(cells, layout());
 		Assert.Equal(level, Me.m_clsBaseStatus.m_nLevel);
 		Assert.Same(GameMain.m_PlayerData.GetFriendData(petId), OnFloor("スライム0"));
 
