@@ -108,11 +108,19 @@ public class GameMain : MonoBehaviour
 		if (m_PlayerData == null) {
 			m_PlayerData = SaveClass.DataLoad();
 		}
+		//中断データがあればその冒険の続き（プレイヤーはその階の開始時のまま）
+		object[] arrTemp = SaveClass.TempLoad();
+		if (arrTemp != null) {
+			m_AdvInf = (AdventureData)arrTemp[0];
+			m_PlayerData = (PlayerData)arrTemp[1];
+		}
 		if (m_OptionData == null) {
 			m_OptionData = (OptionData)SaveClass.OptionLoad();
 		}
 		PlayerDataInit();
-		m_PlayerData.m_PlayerUnit.PlayerStatusInit();
+		if (arrTemp == null) {
+			m_PlayerData.m_PlayerUnit.PlayerStatusInit();
+		}
 		m_PlayerData.m_PlayerUnit.m_sprImage = Resources.LoadAll<Sprite>("image/Player/Player_" + m_PlayerData.m_PlayerUnit.m_nImageIndex.ToString("000"));
 		ExpTableInit();
 		BankNumCheck();
@@ -208,6 +216,15 @@ public class GameMain : MonoBehaviour
 
 		m_OptionData.SetSoundVolume();
 		ChangeBgm("town22");
+
+		//中断した冒険：その階を保存した種から作り直し、UpdateのDungeonStartで画面を出す（TrapData.MoveFloorと同じ手順）
+		if (arrTemp != null) {
+			clsDungeon.DungeonInit();	//町の画面を通らないので、冒険の後(ResultDisp.ResultEnd)に作り直すダンジョン一覧をここで作る
+			m_AdvInf.m_NowDungeonData = ((DungeonData)m_DungeonMaster[m_AdvInf.m_nDungeonId]).Create();
+			rnd = new System.Random((int)m_AdvInf.m_Ticks);
+			m_AdvInf.CreateFloor();
+			m_gameMode = 1;
+		}
 	}
 
 	void Update ()
@@ -244,6 +261,14 @@ public class GameMain : MonoBehaviour
 			MessageData clsMessage = (MessageData)m_arrDispMessage[0];
 			m_arrDispMessage.RemoveAt(0);
 			clsMessage.DispMessage();
+		}
+	}
+
+	//アプリを離れる時（Androidでホームに戻る・終了）：町ではプレイヤー情報を保存（ダンジョン内は冒険の中断データがある）
+	void OnApplicationPause(bool bPause)
+	{
+		if (bPause && m_gameMode == 0) {
+			SaveClass.DataSave();
 		}
 	}
 
