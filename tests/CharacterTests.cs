@@ -100,7 +100,7 @@ public class CharacterTests
 		Play.Do("click CRJobSkill_0 ExtraButton.JobSkillSet");
 		Assert.Contains("該当のスキルは既に装備されています", Alert());
 
-		Play.Do("click CharacterJob/ReturnButton ExtraButton.JobChangeButton_Return", "frames 1",
+		Play.Do("click JobDetail(Clone)/ReturnButton ExtraButton.JobChangeButton_Return", "frames 1",
 			"tap CRJobPanel/Panel/JobButton_001", "click CharacterJob/DetailButton ExtraButton.JobChangeButton_Detail", "frames 1",
 			"click CRJobSkill_0 ExtraButton.JobSkillSet");
 		Assert.Contains("現在の職業でこのスキルを装備するためには戦士の職業レベルを最大にしてください", Alert());

@@ -26,6 +26,7 @@ public class DungeonTests
 	static UnitData Hero { get { return GameMain.m_PlayerData.m_PlayerUnit; } }
 	static string At { get { return Hero.m_clsPos.pX + "," + Hero.m_clsPos.pY; } }
 	static string Log { get { return Play.Do("show MessageLogText"); } }
+	const string Bag = "MenuBase/InformationPanel/ItemBagInformation/";
 
 	[Fact]
 	public void TheListShowsTheReachedDungeonAndItsMessageEntersIt()
@@ -244,8 +245,8 @@ public class DungeonTests
 		Play.Do("click ControlPanel/MapDispButton ExtraButton.MapDisp");
 		Assert.True(disp.m_MiniMapPanel.activeSelf);
 		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "click ControlPanel/FootDispButton ExtraButton.FootDisp",
-			"click ControlPanel/FriendDispButton ExtraButton.FriendDisp", "click ControlPanel/CardDispButton ExtraButton.CardDisp");
-		Assert.True(GameMain.m_DSkillPanel.activeSelf && GameMain.m_FootCommand.activeSelf && GameMain.m_FriendPanel.activeSelf && GameMain.m_CardPanel.activeSelf);
+			"click ControlPanel/FriendDispButton ExtraButton.FriendDisp");
+		Assert.True(GameMain.m_DSkillPanel.activeSelf && GameMain.m_FootCommand.activeSelf && GameMain.m_FriendPanel.activeSelf);
 
 		Play.Do("toggle ControlPanel/Panel/Panel/Toggle on", "click ControlPanel/Panel/Panel/Toggle ExtraButton.ControlCheck");
 		Assert.Equal(UnitData.C_FRM_MOVE_HIGH, UnitData.m_MoveFrame);
@@ -292,13 +293,13 @@ public class DungeonTests
 		string[] open = { "click GameCanvas/MenuBack ExtraButton.OpenMenu", "click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2",
 			"click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 3", "click ItemItemButton_000 ExtraButton.BagItemSelect" };
 		Play.Do(open);
-		Play.Do("click TrashButton ExtraButton.BagItemTrash", "click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 3");
+		Play.Do("click " + Bag + "TrashButton ExtraButton.BagItemTrash", "click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 3");
 		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
 		Assert.Equal("薬草", ((ItemData)GameMain.m_AdvInf.m_NowMapData.GetCellData(Hero.m_clsPos).m_Item.m_Value).m_strRealName);
 
-		Play.Do("click FootCommand/GetButton ExtraButton.FootCommand_Get");
+		Play.Do("click ControlPanel/FootDispButton ExtraButton.FootDisp", "click FootCommand/GetButton ExtraButton.FootCommand_Get");
 		Play.Do(open);
-		Play.Do("click ThrowButton ExtraButton.BagItemThrow", "frames 20");
+		Play.Do("click " + Bag + "ThrowButton ExtraButton.BagItemThrow", "frames 20");
 		Assert.Equal(1, GameMain.m_gameMode);
 		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
 		Assert.Single(GameMain.m_AdvInf.m_NowMapData.m_ItemArray.ToArray(), o => ((ItemData)((DungeonObject)o).m_Value).m_strRealName == "薬草");

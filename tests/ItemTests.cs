@@ -213,18 +213,21 @@ public class ItemTests
 		Play.ToTown();
 		foreach (string button in new[] { "ItemMenuButton_003", "ItemMenuButton_004", "ItemMenuButton_005", "CharacterMenuButton_004", "CharacterMenuButton_005" })
 		{
-			string shown = Play.Do("click " + button + " PublicMenuButton.ButtonSelect", "frames 1", "show MessageCanvas",
+			string shown = Play.Do(Tab(button), "frames 2", "click " + button + " PublicMenuButton.ButtonSelect", "frames 1", "show MessageCanvas",
 				"click AlertMessage ExtraButton.DispAlertMessage", "frames 1");
 			Assert.Contains("AlertName: 使用不可", shown);
 			Assert.Null(GameMain.m_ItemSelectMessage);
 		}
 	}
 
+	/// <summary>The under tab of the menu that holds the town button (item or character).</summary>
+	static string Tab(string button) { return "click UnderPanel/UnderButton_" + (button.StartsWith("Item") ? 2 : 1) + " UnderButton.ButtonSelect"; }
+
 	/// <summary>Unlocks the job as a dungeon's result does, then opens the popup from its town button.</summary>
 	static string Popup(int job, string button)
 	{
 		((Job)P.m_JobInfo[job]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
-		return Play.Do("click " + button + " PublicMenuButton.ButtonSelect", "frames 2", "show MessageCanvas");
+		return Play.Do(Tab(button), "frames 2", "click " + button + " PublicMenuButton.ButtonSelect", "frames 2", "show MessageCanvas");
 	}
 
 	[Fact]
@@ -311,10 +314,10 @@ public class ItemTests
 		Play.Do("click UnderPanel/UnderButton_0 UnderButton.ButtonSelect", "frames 3", "tap DungeonMenuButton_000", "frames 2",
 			"click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 10", "click MenuButton ExtraButton.OpenMenu", "frames 3");
 		Menu(0, "click ItemItemButton_019 ExtraButton.BagItemSelect", "click TrashButton ExtraButton.BagItemTrash", "frames 2",
-			"click ReturnButton ReturnButton.ButtonSelect", "frames 2");
+			"click UnderPanel/UnderButton_0/ReturnButton ReturnButton.ButtonSelect", "frames 2");
 		Get(false, 30);
-		Assert.Contains("ChangeItemMessage/GuideText: ショートソードと入れ替える持ち物を選んでください",
-			Play.Do("click GetButton ExtraButton.FootCommand_Get", "frames 2", "show MessageCanvas"));
+		Assert.Contains("ChangeItemMessage/GuideText: ショートソードと入れ替える持ち物を選んでください", Play.Do("click ControlPanel/FootDispButton ExtraButton.FootDisp",
+			"click FootCommand/GetButton ExtraButton.FootCommand_Get", "frames 2", "show MessageCanvas"));
 		Play.Do("click ChangeItemButton_019 ExtraButton.ChangeItem_Select", "click ChangeItemMessage ExtraButton.ChangeItem_YES", "frames 2");
 		Assert.Equal(100, ((ItemData)P.m_BagItemArray[19]).m_nItemId);
 		Assert.Equal(-1, P.CheckBag(30));

@@ -160,11 +160,15 @@ public class OtherMenuTests
 		GameMain.m_ControlPanel.transform.localPosition = new Vector3(10f, 20f, 0f);
 		Assert.Equal("", Play.Do("click OtherUIOption/Panel/PosButton ExtraButton.UIPosSet", "show MessageCanvas"));
 		Assert.Equal(-415f, GameMain.m_OptionData.m_UI_Control.m_PosY);
+
+		Play.Do("click UnderPanel/UnderButton_0 UnderButton.ButtonSelect", "frames 2", "click DungeonMenuButton_000 DungeonButton.ButtonSelect",
+			"click MessageCanvas/DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 5");
+		GameMain.m_ControlPanel.transform.localPosition = new Vector3(10f, 20f, 0f);
 		Play.Do("click ControlCanvas/ControlMaskPanel/ControlPanel/ReturnButton ExtraButton.ControlReturn");
 		Assert.Equal(new Vector3(120f, -75f, 0f), GameMain.m_ControlPanel.transform.localPosition);
-
-		Play.Do("click DungeonMenuButton_000 DungeonButton.ButtonSelect", "click MessageCanvas/DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 5");
 		GameMain.m_ControlPanel.transform.localPosition = new Vector3(10f, 20f, 0f);
+		Play.Do("click GameCanvas/MenuBack ExtraButton.OpenMenu", "frames 2");
+		Page("Other", 4, 1);
 		Assert.Contains("AlertMessage/AlertName: UI現在配置記憶", Play.Do("click OtherUIOption/Panel/PosButton ExtraButton.UIPosSet", "show MessageCanvas"));
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");

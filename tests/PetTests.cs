@@ -44,7 +44,8 @@ public class PetTests
 
 	static void EnterForest()
 	{
-		Play.Do("click DungeonMenuButton_001 DungeonButton.ButtonSelect", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 10");
+		Play.Do("click DungeonMenuButton_001 DungeonButton.ButtonSelect", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 10",
+			"click ControlCanvas/ControlMaskPanel/ControlPanel/SkillDispButton ExtraButton.SkillDisp");
 		UnitData.LevelUpProc(Me, null, 10);	// 床で育った後
 	}
 
@@ -122,8 +123,7 @@ public class PetTests
 	{
 		Play.Do("click ControlCanvas/ControlMaskPanel/ControlPanel/MenuButton ExtraButton.OpenMenu", "frames 2",
 			"click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2", "click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 3",
-			"click MenuBase/ItemCanvas/ItemPanel_001/ItemBag(Clone) ExtraButton.BagItemSelect",
-			"click MenuBase/ItemCanvas/ItemPanel_001/ItemBag(Clone) ExtraButton.BagItemUse", "frames 20");
+			"click ItemItemButton_000 ExtraButton.BagItemSelect", "click MenuBase/InformationPanel/ItemBagInformation/UseButton ExtraButton.BagItemUse", "frames 20");
 	}
 
 	/// <summary>Steps once towards open floor, so that the cell in front is free.</summary>
@@ -255,16 +255,16 @@ public class PetTests
 		Play.Do("click SelectPetMessage ExtraButton.MonsterSelect_NO", "frames 2");
 
 		OpenPetInTown(0);
-		Assert.Contains("スライム0呼び出しの玉を持ち物に追加しました", Play.Do("click MessageCanvas/PetDetailMessage PetDetail.GetPet", "frames 2", "show MessageCanvas"));
+		Assert.Contains("スライム0呼び出しの玉を持ち物に追加しました", Play.Do("click MessageCanvas/PetDetailMessage/ExecuteButton PetDetail.GetPet", "frames 2", "show MessageCanvas"));
 		long id0 = ((FriendData)GameMain.m_PlayerData.m_FriendArray[0]).m_FriendId;
 		Assert.Equal(id0, Assert.Single(GameMain.m_PlayerData.m_BagItemArray.Cast<ItemData>()).m_nFriendArrayIndex);
 		Play.Do("click MessageCanvas/AlertMessage ExtraButton.DispAlertMessage", "frames 2");
 
 		OpenPetInTown(1);
-		Play.Do("click MessageCanvas/PetDetailMessage PetDetail.NameChangeButtonSelect", "frames 1", "type NameChangeMessage/NCMInput ポチ",
+		Play.Do("click MessageCanvas/PetDetailMessage/NameChangeButton PetDetail.NameChangeButtonSelect", "frames 1", "type NameChangeMessage/NCMInput ポチ",
 			"click NameChangeMessage ExtraButton.MonsNameChangeButton_No", "frames 1");
 		Assert.Equal("スライム1", GameMain.m_PlayerData.m_FriendArray.Cast<FriendData>().Last().m_FriendUnit.m_strName);
-		Assert.Contains("PetDetailMessage/InfPetName: ポチ", Play.Do("click MessageCanvas/PetDetailMessage PetDetail.NameChangeButtonSelect", "frames 1",
+		Assert.Contains("PetDetailMessage/InfPetName: ポチ", Play.Do("click MessageCanvas/PetDetailMessage/NameChangeButton PetDetail.NameChangeButtonSelect", "frames 1",
 			"type NameChangeMessage/NCMInput ポチ", "click NameChangeMessage ExtraButton.MonsNameChangeButton_YES", "frames 2", "show MessageCanvas"));
 
 		Play.Do("click MessageCanvas/PetDetailMessage PetDetail.ColorChangeButtonSelect", "frames 2", "slide ColorChangeMessage/RSlider 0.5",
@@ -284,9 +284,9 @@ public class PetTests
 		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
 
 		OpenPetInTown(1);
-		Play.Do("click MessageCanvas/PetDetailMessage PetDetail.PetRelease", "frames 1", "click PetReleaseMessage ExtraButton.PetReleaseNo", "frames 1");
+		Play.Do("click MessageCanvas/PetDetailMessage/ReleaseButton PetDetail.PetRelease", "frames 1", "click PetReleaseMessage ExtraButton.PetReleaseNo", "frames 1");
 		Assert.Equal(2, GameMain.m_PlayerData.m_FriendArray.Count);
-		Play.Do("click MessageCanvas/PetDetailMessage PetDetail.PetRelease", "frames 1");
+		Play.Do("click MessageCanvas/PetDetailMessage/ReleaseButton PetDetail.PetRelease", "frames 1");
 		Assert.Contains("モンスターを逃がしました", Play.Do("click PetReleaseMessage ExtraButton.PetReleaseYes", "frames 2", "show MessageCanvas"));
 		Assert.Equal(id0, Assert.Single(GameMain.m_PlayerData.m_FriendArray.Cast<FriendData>()).m_FriendId);
 		Assert.DoesNotContain("PetDetailMessage", Play.Do("show MessageCanvas"));
@@ -297,7 +297,7 @@ public class PetTests
 	{
 		Tamer(1);
 		OpenPetInTown(0);
-		Assert.Contains("既に持ち物に同一のモンスターがいます", Play.Do("click MessageCanvas/PetDetailMessage PetDetail.GetPet", "frames 2", "show MessageCanvas"));
+		Assert.Contains("既に持ち物に同一のモンスターがいます", Play.Do("click MessageCanvas/PetDetailMessage/ExecuteButton PetDetail.GetPet", "frames 2", "show MessageCanvas"));
 		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
 		Play.Do("click MessageCanvas/AlertMessage ExtraButton.DispAlertMessage", "frames 2");
 
@@ -305,7 +305,7 @@ public class PetTests
 		GameMain.m_PlayerData.m_BagItemArray.Clear();
 		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
 		OpenPetInTown(0);
-		Assert.Contains("既に持ち物の数が最大です", Play.Do("click MessageCanvas/PetDetailMessage PetDetail.GetPet", "frames 2", "show MessageCanvas"));
+		Assert.Contains("既に持ち物の数が最大です", Play.Do("click MessageCanvas/PetDetailMessage/ExecuteButton PetDetail.GetPet", "frames 2", "show MessageCanvas"));
 		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
 	}
 
@@ -314,9 +314,10 @@ public class PetTests
 	{
 		Tamer(1);
 		string detail = Play.Do("click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2", "click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 3",
-			"click MenuBase/ItemCanvas/ItemPanel_001/ItemBag(Clone) ExtraButton.BagItemSelect",
-			"click MenuBase/ItemCanvas/ItemPanel_001/ItemBag(Clone) ExtraButton.OpenBagEquipeDetail", "frames 2", "show MessageCanvas");
+			"click ItemItemButton_000 ExtraButton.BagItemSelect",
+			"click MenuBase/InformationPanel/ItemBagInformation/DetailButton ExtraButton.OpenBagEquipeDetail", "frames 2", "show MessageCanvas");
 		Assert.Contains("PetDetailMessage/InfPetName: スライム0", detail);
-		Assert.False(UnityEngine.GameObject.Find("MessageCanvas/PetDetailMessage/ExecuteButton").GetComponent<UnityEngine.UI.Button>().interactable);
+		Assert.Contains("ExecuteButton: not interactable", Play.Do("click MessageCanvas/PetDetailMessage/ExecuteButton PetDetail.GetPet", "frames 2"));
+		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
 	}
 }

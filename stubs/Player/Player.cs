@@ -76,6 +76,11 @@ public static class Player
 				ui.m_Back_Text = p.Find("Back/Value").GetComponent<Text>();
 				ui.m_Front_Text = p.Find("Front/Value").GetComponent<Text>();
 			} },
+		{ "ItemBagInformation", p =>
+			{
+				// the bag page's buttons, which MenuItemDisp.Start finds while the information panel is shown
+				foreach (string s in new[] { "UseButton", "EquipeButton", "UpgradeButton", "BankButton", "SelButton", "TrashButton", "ThrowButton", "DetailButton" }) p.Find(s);
+			} },
 		{ "MonsterColorChange", p =>
 			{
 				MonsterColorChange m = p.GetComponent<MonsterColorChange>();
@@ -141,10 +146,10 @@ public static class Player
 		{
 			case "quit": return false;
 			case "frames": for (int i = int.Parse(rest); i > 0; i--) Engine.Frame(); return true;
-			case "tap": Press(GameObject.Find(rest), 1); break;
+			case "tap": Press(rest, 1, output); break;
 			case "hold":
 				int n = rest.LastIndexOf(' ');
-				Press(GameObject.Find(rest.Substring(0, n)), int.Parse(rest.Substring(n + 1)));
+				Press(rest.Substring(0, n), int.Parse(rest.Substring(n + 1)), output);
 				break;
 			case "click": Click(rest, output); break;
 			case "type":
@@ -172,9 +177,11 @@ public static class Player
 		return i < 0 ? new[] { rest, "" } : new[] { rest.Substring(0, i), rest.Substring(i + 1) };
 	}
 
-	/// <summary>Presses on the object for the given frames, then releases over it.</summary>
-	static void Press(GameObject go, int frames)
+	/// <summary>Presses on the object for the given frames, then releases over it (nothing on an object not active in the hierarchy, as in Unity).</summary>
+	static void Press(string path, int frames, TextWriter output)
 	{
+		GameObject go = GameObject.Find(path);
+		if (!Active(go, path, output)) return;
 		if (go.GetComponents<Collider2D>().Length == 0) go.AddComponent<BoxCollider2D>();
 		Engine.PointerTarget = go;
 		Input.mousePosition = go.transform.position;
@@ -188,15 +195,26 @@ public static class Player
 		Engine.PointerTarget = null;
 	}
 
-	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object.</summary>
+	static bool Active(GameObject go, string path, TextWriter output)
+	{
+		if (!go.activeInHierarchy) output.WriteLine(path + ": not active");
+		return go.activeInHierarchy;
+	}
+
+	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object or its nearest parent that has that component.</summary>
 	static void Click(string rest, TextWriter output)
 	{
 		string[] w = rest.Split(' ');
 		string[] cm = w[1].Split('.');
 		GameObject go = GameObject.Find(w[0]);
+		if (!Active(go, w[0], output)) return;
 		foreach (Button b in go.GetComponents<Button>())
 			if (!b.interactable || !b.enabled) { output.WriteLine(w[0] + ": not interactable"); return; }
-		Component c = go.GetComponent(cm[0]);
+		// the component on the object or its nearest parent; none in the scene: the stand-in supplies it on the object, as GetComponent does
+		Type type = Engine.TypeByName(cm[0]);
+		Component c = null;
+		for (Transform t = go.transform; t != null && c == null; t = t.parent) c = t.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+		c = c ?? go.GetComponent(type);
 		int given = w.Length > 2 ? 1 : 0;
 		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length >= given
 			&& x.GetParameters().Count(p => !p.IsOptional) <= given);
@@ -211,11 +229,11 @@ public static class Player
 		catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
 	}
 
-	/// <summary>Prints each active object under the path that has a Text, as "path: text".</summary>
+	/// <summary>Prints each object active in the hierarchy under the path that has a Text, as "path: text".</summary>
 	static void Show(string path, TextWriter output)
 	{
 		IEnumerable<GameObject> roots = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
-		foreach (GameObject root in roots)
+		foreach (GameObject root in roots.Where(r => r.activeInHierarchy))
 			foreach (GameObject go in Engine.Walk(root, false))
 				foreach (Text text in go.GetComponents<Text>())
 					if (text.enabled) output.WriteLine(PathOf(go) + ": " + text.text.Replace("\n", "\\n"));
