@@ -71,6 +71,20 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AnEquipmentRowReleasesItsOwnSlot()
+	{
+		Play.ToTown();
+		Get(false, 100, 160);
+		string equip = "click ItemItemButton_000 ExtraButton.BagItemSelect";
+		Assert.Contains("ITLeftValue: 木の盾", Menu(0, equip, "click EquipeButton ExtraButton.BagItemEquipe", "frames 2",
+			equip, "click EquipeButton ExtraButton.BagItemEquipe", "frames 2", "show ITLeftValue"));
+		Play.Do("click ITLeftValue ExtraButton.BagItemRelease", "frames 2");
+		Assert.Null(P.m_PlayerUnit.m_arrEquipe[UnitData.C_EQP_LEFT]);
+		Assert.Equal("ショートソード", P.m_PlayerUnit.m_arrEquipe[UnitData.C_EQP_RIGHT].GetName());
+		Assert.Equal("160", Ids(P.m_BagItemArray));
+	}
+
+	[Fact]
 	public void BankDepositsWithdrawsAndKeepsItAfterARestart()
 	{
 		Play.ToTown();

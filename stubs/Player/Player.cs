@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>(); ControlButtons();
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>(); ControlButtons(); Menus();
 			// the job detail's skill rows, whose ExtraButton holds the row for JobSkillSet
 			for (int i = 0; i < 5; i++) new GameObject("CRJobSkill_" + i).AddComponent<ExtraButton>().m_nButtonId = i; } },
 	};
@@ -80,6 +80,9 @@ public static class Player
 			{
 				// the bag page's buttons, which MenuItemDisp.Start finds while the information panel is shown
 				foreach (string s in new[] { "UseButton", "EquipeButton", "UpgradeButton", "BankButton", "SelButton", "TrashButton", "ThrowButton", "DetailButton" }) p.Find(s);
+				// the equipment rows: ExtraButton.BagItemRelease releases the slot in m_nButtonId (UnitData.C_EQP_RIGHT .. C_EQP_ACS2)
+				string[] rows = { "ITRightValue", "ITLeftValue", "ITHedValue", "ITBodyValue", "ITFootValue", "ITAcs1Value", "ITAcs2Value" };
+				for (int i = 0; i < rows.Length; i++) p.Find(rows[i]).GetComponent<ExtraButton>().m_nButtonId = i;
 			} },
 		{ "MonsterColorChange", p =>
 			{
@@ -116,6 +119,18 @@ public static class Player
 			Key("ControlCanvas/ControlMaskPanel/DSkillPanel/DSkillButtonPanel/DungeonSkillButton_" + i, GameButton.C_DIV_SKILL, i);
 		GameObject.Find("ControlCanvas/ControlMaskPanel/CardPanel").AddComponent<CardHandDisp>();
 		GameObject.Find("ControlCanvas/ControlMaskPanel/FriendPanel").AddComponent<FriendDisp>();
+	}
+
+	/// <summary>The town's menus in the gamemain scene: each menu's script, the dungeon list's button prefab, the under tabs' menu numbers.
+	/// They come after GameMain in the scene, so their Start runs after GameMain.Start has made the pages they use.</summary>
+	static void Menus()
+	{
+		GameObject.Find("MenuBase/DungeonCanvas").AddComponent<MenuDungeon>().objButton = (GameObject)Resources.Load("Prefab/DungeonMenuButton");
+		GameObject.Find("MenuBase/CharacterCanvas").AddComponent<MenuCharacter>();
+		GameObject.Find("MenuBase/ItemCanvas").AddComponent<MenuItemDisp>();
+		GameObject.Find("MenuBase/CollectionCanvas").AddComponent<MenuCollection>();
+		GameObject.Find("MenuBase/OtherCanvas").AddComponent<MenuOther>();
+		for (int i = 0; i < 5; i++) GameObject.Find("UnderPanel/UnderButton_" + i).AddComponent<UnderButton>().nButtonId = i;
 	}
 
 	static void Key(string path, int div, int no)

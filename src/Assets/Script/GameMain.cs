@@ -172,18 +172,8 @@ public class GameMain : MonoBehaviour
 			}
 
 			m_UnderButton[i] = m_UnderPanel.transform.Find("UnderButton_" + i).gameObject;
-			m_UnderButton[i].GetComponent<UnderButton>().nButtonId = i;
 		}
-		MenuDungeon clsDungeon = m_MenuArray[(int)MENU_LIST.MENU_DUNGEON].GetComponent<MenuDungeon>();
-		if (clsDungeon.objButton == null) {
-			clsDungeon.objButton = (GameObject)Resources.Load("Prefab/DungeonMenuButton");
-		}
-		clsDungeon.m_CreateButtonFlg = true;
-		//各メニューのスクリプト（ページを使うのでページを作った後に付ける）
-		m_MenuArray[(int)MENU_LIST.MENU_CHARACTER].GetComponent<MenuCharacter>();
-		m_MenuArray[(int)MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
-		m_MenuArray[(int)MENU_LIST.MENU_COLLECTION].GetComponent<MenuCollection>();
-		m_MenuArray[(int)MENU_LIST.MENU_OTHER].GetComponent<MenuOther>();
+		m_MenuArray[(int)MENU_LIST.MENU_DUNGEON].GetComponent<MenuDungeon>().m_CreateButtonFlg = true;
 		//ダンジョン内ではメニューボタン0が戻るボタンになる
 		m_ReturnButton = m_UnderButton[0].transform.Find("ReturnButton").gameObject;
 
