@@ -16,7 +16,7 @@ public static class Player
 	{
 		{ "title", () => { GameObject go = new GameObject("Title"); go.AddComponent<Title>(); go.AddComponent<BoxCollider2D>(); } },
 		{ "loading", () => new GameObject("Loading").AddComponent<LodingDisp>() },
-		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>(); ControlButtons();
+		{ "gamemain", () => { new GameObject("GameMain").AddComponent<GameMain>(); new GameObject("UnityAds").AddComponent<UnityAdsScript>(); ControlButtons(); Menus();
 			// the job detail's skill rows, whose ExtraButton holds the row for JobSkillSet
 			for (int i = 0; i < 5; i++) new GameObject("CRJobSkill_" + i).AddComponent<ExtraButton>().m_nButtonId = i; } },
 	};
@@ -76,6 +76,14 @@ public static class Player
 				ui.m_Back_Text = p.Find("Back/Value").GetComponent<Text>();
 				ui.m_Front_Text = p.Find("Front/Value").GetComponent<Text>();
 			} },
+		{ "ItemBagInformation", p =>
+			{
+				// the bag page's buttons, which MenuItemDisp.Start finds while the information panel is shown
+				foreach (string s in new[] { "UseButton", "EquipeButton", "UpgradeButton", "BankButton", "SelButton", "TrashButton", "ThrowButton", "DetailButton" }) p.Find(s);
+				// the equipment rows: ExtraButton.BagItemRelease releases the slot in m_nButtonId (UnitData.C_EQP_RIGHT .. C_EQP_ACS2)
+				string[] rows = { "ITRightValue", "ITLeftValue", "ITHedValue", "ITBodyValue", "ITFootValue", "ITAcs1Value", "ITAcs2Value" };
+				for (int i = 0; i < rows.Length; i++) p.Find(rows[i]).GetComponent<ExtraButton>().m_nButtonId = i;
+			} },
 		{ "MonsterColorChange", p =>
 			{
 				MonsterColorChange m = p.GetComponent<MonsterColorChange>();
@@ -114,6 +122,18 @@ public static class Player
 		GameObject.Find("ControlCanvas/ControlMaskPanel/ControlPanel/SurrenderButton").AddComponent<ExtraButton>();	// the surrender button (SurrenderButtonSelect)
 	}
 
+	/// <summary>The town's menus in the gamemain scene: each menu's script, the dungeon list's button prefab, the under tabs' menu numbers.
+	/// They come after GameMain in the scene, so their Start runs after GameMain.Start has made the pages they use.</summary>
+	static void Menus()
+	{
+		GameObject.Find("MenuBase/DungeonCanvas").AddComponent<MenuDungeon>().objButton = (GameObject)Resources.Load("Prefab/DungeonMenuButton");
+		GameObject.Find("MenuBase/CharacterCanvas").AddComponent<MenuCharacter>();
+		GameObject.Find("MenuBase/ItemCanvas").AddComponent<MenuItemDisp>();
+		GameObject.Find("MenuBase/CollectionCanvas").AddComponent<MenuCollection>();
+		GameObject.Find("MenuBase/OtherCanvas").AddComponent<MenuOther>();
+		for (int i = 0; i < 5; i++) GameObject.Find("UnderPanel/UnderButton_" + i).AddComponent<UnderButton>().nButtonId = i;
+	}
+
 	static void Key(string path, int div, int no)
 	{
 		GameButton key = GameObject.Find(path).AddComponent<GameButton>();
@@ -149,10 +169,10 @@ public static class Player
 		{
 			case "quit": return false;
 			case "frames": for (int i = int.Parse(rest); i > 0; i--) Engine.Frame(); return true;
-			case "tap": Press(GameObject.Find(rest), 1); break;
+			case "tap": Press(rest, 1, output); break;
 			case "hold":
 				int n = rest.LastIndexOf(' ');
-				Press(GameObject.Find(rest.Substring(0, n)), int.Parse(rest.Substring(n + 1)));
+				Press(rest.Substring(0, n), int.Parse(rest.Substring(n + 1)), output);
 				break;
 			case "click": Click(rest, output); break;
 			case "type":
@@ -180,9 +200,11 @@ public static class Player
 		return i < 0 ? new[] { rest, "" } : new[] { rest.Substring(0, i), rest.Substring(i + 1) };
 	}
 
-	/// <summary>Presses on the object for the given frames, then releases over it.</summary>
-	static void Press(GameObject go, int frames)
+	/// <summary>Presses on the object for the given frames, then releases over it (nothing on an object not active in the hierarchy, as in Unity).</summary>
+	static void Press(string path, int frames, TextWriter output)
 	{
+		GameObject go = GameObject.Find(path);
+		if (!Active(go, path, output)) return;
 		if (go.GetComponents<Collider2D>().Length == 0) go.AddComponent<BoxCollider2D>();
 		Engine.PointerTarget = go;
 		Input.mousePosition = go.transform.position;
@@ -196,15 +218,26 @@ public static class Player
 		Engine.PointerTarget = null;
 	}
 
-	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object.</summary>
+	static bool Active(GameObject go, string path, TextWriter output)
+	{
+		if (!go.activeInHierarchy) output.WriteLine(path + ": not active");
+		return go.activeInHierarchy;
+	}
+
+	/// <summary>What a UI button's OnClick does: calls Component.Method [ARG] on the object or its nearest parent that has that component.</summary>
 	static void Click(string rest, TextWriter output)
 	{
 		string[] w = rest.Split(' ');
 		string[] cm = w[1].Split('.');
 		GameObject go = GameObject.Find(w[0]);
+		if (!Active(go, w[0], output)) return;
 		foreach (Button b in go.GetComponents<Button>())
 			if (!b.interactable || !b.enabled) { output.WriteLine(w[0] + ": not interactable"); return; }
-		Component c = go.GetComponent(cm[0]);
+		// the component on the object or its nearest parent; none in the scene: the stand-in supplies it on the object, as GetComponent does
+		Type type = Engine.TypeByName(cm[0]);
+		Component c = null;
+		for (Transform t = go.transform; t != null && c == null; t = t.parent) c = t.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+		c = c ?? go.GetComponent(type);
 		int given = w.Length > 2 ? 1 : 0;
 		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length >= given
 			&& x.GetParameters().Count(p => !p.IsOptional) <= given);
@@ -219,11 +252,11 @@ public static class Player
 		catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
 	}
 
-	/// <summary>Prints each active object under the path that has a Text, as "path: text".</summary>
+	/// <summary>Prints each object active in the hierarchy under the path that has a Text, as "path: text".</summary>
 	static void Show(string path, TextWriter output)
 	{
 		IEnumerable<GameObject> roots = path == "" ? Engine.Roots : new[] { GameObject.Find(path) };
-		foreach (GameObject root in roots)
+		foreach (GameObject root in roots.Where(r => r.activeInHierarchy))
 			foreach (GameObject go in Engine.Walk(root, false))
 				foreach (Text text in go.GetComponents<Text>())
 					if (text.enabled) output.WriteLine(PathOf(go) + ": " + text.text.Replace("\n", "\\n"));

@@ -180,18 +180,8 @@ public class GameMain : MonoBehaviour
 			}
 
 			m_UnderButton[i] = m_UnderPanel.transform.Find("UnderButton_" + i).gameObject;
-			m_UnderButton[i].GetComponent<UnderButton>().nButtonId = i;
 		}
-		MenuDungeon clsDungeon = m_MenuArray[(int)MENU_LIST.MENU_DUNGEON].GetComponent<MenuDungeon>();
-		if (clsDungeon.objButton == null) {
-			clsDungeon.objButton = (GameObject)Resources.Load("Prefab/DungeonMenuButton");
-		}
-		clsDungeon.m_CreateButtonFlg = true;
-		//各メニューのスクリプト（ページを使うのでページを作った後に付ける）
-		m_MenuArray[(int)MENU_LIST.MENU_CHARACTER].GetComponent<MenuCharacter>();
-		m_MenuArray[(int)MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
-		m_MenuArray[(int)MENU_LIST.MENU_COLLECTION].GetComponent<MenuCollection>();
-		m_MenuArray[(int)MENU_LIST.MENU_OTHER].GetComponent<MenuOther>();
+		m_MenuArray[(int)MENU_LIST.MENU_DUNGEON].GetComponent<MenuDungeon>().m_CreateButtonFlg = true;
 		//ダンジョン内ではメニューボタン0が戻るボタンになる
 		m_ReturnButton = m_UnderButton[0].transform.Find("ReturnButton").gameObject;
 
@@ -219,7 +209,6 @@ public class GameMain : MonoBehaviour
 
 		//中断した冒険：その階を保存した種から作り直し、UpdateのDungeonStartで画面を出す（TrapData.MoveFloorと同じ手順）
 		if (arrTemp != null) {
-			clsDungeon.DungeonInit();	//町の画面を通らないので、冒険の後(ResultDisp.ResultEnd)に作り直すダンジョン一覧をここで作る
 			m_AdvInf.m_NowDungeonData = ((DungeonData)m_DungeonMaster[m_AdvInf.m_nDungeonId]).Create();
 			rnd = new System.Random((int)m_AdvInf.m_Ticks);
 			m_AdvInf.CreateFloor();
