@@ -26,7 +26,6 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by the scripts' callbacks, as printed to the console.</summary>
 		public static List<Exception> Exceptions = new List<Exception>();
 		public static string LoadedScene { get; private set; }
-		public static int FrameCount { get; private set; }
 
 		public static IEnumerable<GameObject> Roots { get { return s_Roots.ToArray(); } }
 
@@ -45,7 +44,6 @@ namespace UnityEngine
 		/// <summary>One frame: Start then Update of every enabled script on an active object, coroutines, then pending Destroy and scene loads.</summary>
 		public static void Frame()
 		{
-			FrameCount++;
 			// Input handlers (a click, a tap) run inside the previous frame in Unity: what they destroyed is gone before this one.
 			DestroyQueued();
 			List<MonoBehaviour> scripts = ActiveScripts();
@@ -259,7 +257,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, false);
 			go.m_ActiveSelf = src.m_ActiveSelf;
-			go.tag = src.tag;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			for (int i = 1; i < src.m_Components.Count; i++)
@@ -306,20 +303,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	public class Debug
-	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine(message); }
-	}
-
-	public static class Time
-	{
-		public static float deltaTime { get { return 1f / 30f; } }
-		public static float time { get { return Engine.FrameCount / 30f; } }
-		public static int frameCount { get { return Engine.FrameCount; } }
-	}
-
 	public static class Application
 	{
 		public static int targetFrameRate;
@@ -339,8 +322,6 @@ namespace UnityEngine
 			}
 		}
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
-		public static void Quit() { }
-		public static void OpenURL(string url) { }
 	}
 
 	public static class Screen
@@ -380,13 +361,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture2D : Object { }
-
-	public class Sprite : Object
-	{
-		public Texture2D texture = new Texture2D();
-		public Rect rect;
-	}
+	public class Sprite : Object { }
 
 	public class AudioClip : Object { }
 
@@ -394,11 +369,9 @@ namespace UnityEngine
 	{
 		public float volume = 1f;
 		public AudioClip clip;
-		public bool loop, isPlaying;
-		public AudioClip lastPlayed;
-		public void Play() { isPlaying = true; lastPlayed = clip; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { lastPlayed = c; }
+		public bool loop;
+		public void Play() { }
+		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public static class Resources
@@ -441,37 +414,25 @@ namespace UnityEngine
 
 	public class WWW : IEnumerator
 	{
-		public string url;
 		public string text;
-		public string error;
-		public bool isDone = true;
 
 		/// <summary>Reads "jar:file://DATA!/assets/NAME" from DATA/StreamingAssets/NAME.</summary>
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url;
 			if (path.StartsWith("jar:file://")) path = path.Substring("jar:file://".Length);
 			else if (path.StartsWith("file://")) path = path.Substring("file://".Length);
 			path = path.Replace("!/assets/", "/StreamingAssets/");
 			try { text = File.ReadAllText(path); }
-			catch (IOException e) { error = e.Message; text = ""; }
+			catch (IOException) { text = ""; }
 		}
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return false; }
 		public void Reset() { }
 	}
 }
 
-namespace UnityEngine.SceneManagement
-{
-	public static class SceneManager
-	{
-		public static void LoadScene(string name) { Application.LoadLevel(name); }
-	}
-}
-
-// The scripts name these namespaces in using directives only.
-namespace UnityEngine.EventSystems { public class EventSystem : Behaviour { } }
+// The scripts name these namespaces in using directives only; a namespace reaches them through a type.
+namespace UnityEngine.SceneManagement { public static class SceneManager { } }
+namespace UnityEngine.EventSystems { public static class EventSystem { } }
 namespace UnityEngine.Sprites { public static class DataUtility { } }

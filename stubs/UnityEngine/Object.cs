@@ -22,7 +22,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && this == null); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -30,18 +29,13 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 		public static void Destroy(Object obj) { if (!ReferenceEquals(obj, null)) Engine.s_DestroyQueue.Add(obj); }
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 	}
 
 	public sealed class GameObject : Object
 	{
 		internal List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true;
-		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene)
 		{
@@ -53,7 +47,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_Components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 		public bool activeInHierarchy
 		{
@@ -78,18 +71,12 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (c is T) list.Add((T)(object)c);
 			return list.ToArray();
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.Walk(this, includeInactive))
+			foreach (GameObject go in Engine.Walk(this, false))
 				foreach (Component c in go.m_Components) if (c is T) list.Add((T)(object)c);
 			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : GetComponent<T>();
 		}
 		public Component AddComponent(Type type)
 		{
@@ -112,14 +99,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public new string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public void SendMessage(string method) { m_GameObject.SendMessage(method); }
 	}
 
@@ -141,8 +122,6 @@ namespace UnityEngine
 			if (Engine.Step(c)) m_Coroutines.Add(c);
 			return c;
 		}
-		public void StopAllCoroutines() { m_Coroutines.Clear(); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine
@@ -157,7 +136,6 @@ namespace UnityEngine
 		internal List<Transform> m_Children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localEulerAngles;
 
 		public Transform parent
@@ -170,10 +148,7 @@ namespace UnityEngine
 			get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
 			set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public int childCount { get { return m_Children.Count; } }
-		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -186,7 +161,6 @@ namespace UnityEngine
 			else Engine.s_Roots.Add(gameObject);
 			if (worldPositionStays) position = world;
 		}
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public Transform Find(string path) { return Engine.FindChild(this, path, true).transform; }
 		public Transform FindChild(string path) { return Find(path); }
 		public void SetSiblingIndex(int index)
@@ -196,20 +170,13 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
 		}
-		public int GetSiblingIndex() { return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0; }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void Rotate(float x, float y, float z) { localEulerAngles = localEulerAngles + new Vector3(x, y, z); }
-		public void Rotate(Vector3 e) { Rotate(e.x, e.y, e.z); }
-		public void Translate(Vector3 d) { localPosition = localPosition + d; }
+		public void Rotate(Vector3 e) { localEulerAngles = localEulerAngles + e; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f), offsetMin, offsetMax;
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }
