@@ -22,23 +22,15 @@ public class AddType : ItemSelectBase {
 	// 特性の付与を実行する
 	public void ExecuteAddItem() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
-		if( m_SelectIndex < 0 || m_SelectIndex >= arrBag.Count || CanAdd( (ItemData)arrBag[m_SelectIndex] ) == false ) {
+		if( m_SelectIndex >= arrBag.Count || CanAdd( (ItemData)arrBag[m_SelectIndex] ) == false ) {
 			DispResult( "錬金失敗", "特性を付与できませんでした" );
 			return;
 		}
 
 		ItemData clsEquipe = (ItemData)arrBag[m_SelectIndex];
 
-		// 付与する特性：アイテムの効果値の特性、指定がなければ抽選
-		EquipeTypeData clsType = null;
-		int nTypeId;
-		if( m_TargetItem != null && m_TargetItem.m_arrValue != null && m_TargetItem.m_arrValue.Count > 0
-			&& int.TryParse( (string)m_TargetItem.m_arrValue[0], out nTypeId ) ) {
-			clsType = EquipeTypeData.GetEquipeTypeFromMaster( nTypeId );
-		}
-		if( clsType == null ) {
-			clsType = EquipeTypeData.GetEquipeTypeFromMaster( EquipeTypeData.GetNewEquipeTypeIndex() );
-		}
+		// 付与する特性は抽選
+		EquipeTypeData clsType = EquipeTypeData.GetEquipeTypeFromMaster( EquipeTypeData.GetNewEquipeTypeIndex() );
 		if( clsType == null ) {
 			DispResult( "錬金失敗", "特性を付与できませんでした" );
 			return;

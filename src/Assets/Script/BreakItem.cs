@@ -21,7 +21,7 @@ public class BreakItem : ItemSelectBase {
 	// 分解を実行する
 	public void ExecuteBreak() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
-		if( m_SelectIndex < 0 || m_SelectIndex >= arrBag.Count
+		if( m_SelectIndex >= arrBag.Count
 			|| ((ItemData)arrBag[m_SelectIndex]).m_nItemDivMain != ItemData.C_MAIN_DIV_EQUIPE ) {
 			DispResult( "分解失敗", "分解できませんでした" );
 			return;
@@ -33,7 +33,7 @@ public class BreakItem : ItemSelectBase {
 		long lBefore = clsStatus.m_lGold;
 
 		// 売却と同じ値（特性の手数料込み）をお金にして持ち物から消す
-		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+		MenuItemDisp menuDisp = GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
 		menuDisp.ItemSell( arrBag, m_SelectIndex, false );
 		long lGet = clsStatus.m_lGold - lBefore;
 

@@ -83,11 +83,6 @@ public class CardData
 	public void CardExecute() {
 		UnitData clsPlayer = GameMain.m_PlayerData.m_PlayerUnit;
 
-		// パッシブは手札にあるだけで効く
-		if (m_nCardType == C_TYPE_PASSIVE) {
-			return;
-		}
-
 		// カード封じ中
 		if (clsPlayer.CheckBuff(BuffData.C_DIV_CARDUSE)) {
 			GameMain.SetMessageLog(clsPlayer.m_strName + "はカードを封じられていて" + m_strName + "を使えない");

@@ -22,7 +22,7 @@ public class ChangeItem : ItemSelectBase {
 	public void ExecuteChangeItem() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
 		ItemData clsFloor = GetFloorItem();
-		if( clsFloor == null || m_SelectIndex < 0 || m_SelectIndex >= arrBag.Count ) {
+		if( clsFloor == null || m_SelectIndex >= arrBag.Count ) {
 			DispResult( "入れ替え失敗", "足元のアイテムと入れ替えられませんでした" );
 			return;
 		}

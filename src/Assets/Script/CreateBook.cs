@@ -21,7 +21,7 @@ public class CreateBook : ItemSelectBase {
 	// 複製を実行する
 	public void ExecuteCreateBook() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
-		if( m_SelectIndex < 0 || m_SelectIndex >= arrBag.Count || IsBook( (ItemData)arrBag[m_SelectIndex] ) == false ) {
+		if( m_SelectIndex >= arrBag.Count || IsBook( (ItemData)arrBag[m_SelectIndex] ) == false ) {
 			DispResult( "複製失敗", "複製できませんでした" );
 			return;
 		}

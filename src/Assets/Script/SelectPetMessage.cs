@@ -27,7 +27,7 @@ public class SelectPetMessage : ItemSelectBase {
 	// 選んだ仲間の詳細を開く
 	public void ExecuteSelectPet() {
 		ArrayList arrFriend = GameMain.m_PlayerData.m_FriendArray;
-		if( m_SelectIndex < 0 || m_SelectIndex >= arrFriend.Count ) {
+		if( m_SelectIndex >= arrFriend.Count ) {
 			DispResult( "仲間選択", "仲間を選べませんでした" );
 			return;
 		}

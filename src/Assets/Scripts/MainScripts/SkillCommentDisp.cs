@@ -14,9 +14,6 @@ public class SkillCommentDisp : MonoBehaviour {
 	public int			m_FrameCnt;				// 長押し判定カウンター
 	public int			m_SkillNo = -1;			// スキルID（-1:なし）
 
-	void Start () {
-	}
-	
 	void Update () {
 		
 		bool hit = false;
