@@ -13,7 +13,7 @@ public class CreateFood : ItemSelectBase {
 	public override void CreateButton() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
 		for( int i = 0; i < arrBag.Count; i++ ) {
-			int nRecipe = GetRecipeIndex( (ItemData)arrBag[i] );
+			int nRecipe = GetRecipeIndex( (ItemData)arrBag[i], GameMain.m_FoodMaster );
 			if( nRecipe == -1 ) continue;
 			// 一度作ったことのある料理だけ名前を出す
 			string[] strResult = new string[2]{ "？？？", "？？？" };
@@ -30,15 +30,14 @@ public class CreateFood : ItemSelectBase {
 	public void ExecuteCreateFood() {
 		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
 		int nRecipe = -1;
-		if( m_SelectIndex >= 0 && m_SelectIndex < arrBag.Count ) {
-			nRecipe = GetRecipeIndex( (ItemData)arrBag[m_SelectIndex] );
+		if( m_SelectIndex < arrBag.Count ) {
+			nRecipe = GetRecipeIndex( (ItemData)arrBag[m_SelectIndex], GameMain.m_FoodMaster );
 		}
 		if( nRecipe == -1 ) {
 			DispResult( "料理失敗", "料理できませんでした" );
 			return;
 		}
 
-		ItemData clsBase = (ItemData)arrBag[m_SelectIndex];
 		CreateFoodData clsFood = CreateFoodData.GetFoodFromMaster_Index( nRecipe );
 
 		// ２つの出来上がりのどちらになるかは運次第
@@ -53,37 +52,15 @@ public class CreateFood : ItemSelectBase {
 			return;
 		}
 
-		// 食材が残るのに持ち物がいっぱいなら作れない
-		if( clsBase.m_nUseCnt > 1 && arrBag.Count >= GameMain.m_PlayerData.m_BagItemMax ) {
-			DispResult( "料理失敗", "持ち物がいっぱいのため料理できませんでした" );
-			return;
-		}
-
-		string strBase = clsBase.m_strRealName;
-
-		// 食材を1つ消費して料理を持ち物に入れる
-		ItemData.UseItemCountDown( clsBase, m_SelectIndex );
-		arrBag.Add( clsResult );
-		ItemData.ItemCollectionUpdate( clsResult );
-
-		// 料理図鑑に登録
-		GameMain.m_PlayerData.m_CookingCollection[nRecipe][nResult] = true;
-		GameMain.m_MenuArray[3].GetComponent<MenuCollection>().m_CookUpdateFlg = true;
-
-		SkillCost();
-		BagRefresh();
-		DispResult( "料理", strBase + "から" + clsResult.GetName() + "ができました" );
+		// 食材を1つ消費して料理を作り、料理図鑑に登録
+		MakeRecipe( clsResult, "料理", "持ち物がいっぱいのため料理できませんでした", "ができました", () => {
+			GameMain.m_PlayerData.m_CookingCollection[nRecipe][nResult] = true;
+			GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_COLLECTION].GetComponent<MenuCollection>().m_CookUpdateFlg = true;
+		} );
 	}
 
-	// 食材にできるアイテムなら料理レシピのインデックスを返す（不可は-1）
-	int GetRecipeIndex( ItemData clsItem ) {
-		if( clsItem.m_bCheckFlg == false ) return -1;			// 未鑑定は食材にしない
-		if( clsItem.m_nFriendArrayIndex != 0 ) return -1;		// 仲間の玉は食材にしない
-		for( int i = 0; i < GameMain.m_FoodMaster.Count; i++ ) {
-			if( CreateFoodData.GetFoodFromMaster_Index( i ).m_BaseItemNo == clsItem.m_nItemId ) {
-				return i;
-			}
-		}
-		return -1;
+	// 料理レシピの材料アイテムID
+	protected override int GetBaseItemNo( int nRecipe ) {
+		return CreateFoodData.GetFoodFromMaster_Index( nRecipe ).m_BaseItemNo;
 	}
 }

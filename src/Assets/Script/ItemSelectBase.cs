@@ -71,10 +71,46 @@ public class ItemSelectBase : MonoBehaviour {
 
 	// 持ち物画面を作り直させる
 	protected void BagRefresh() {
-		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+		MenuItemDisp menuDisp = GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
 		if( menuDisp.m_BagItemArray != null ) {
 			menuDisp.BagItemInitialize();
 		}
+	}
+
+	// レシピの材料アイテムID（調合・料理のメッセージ）
+	protected virtual int GetBaseItemNo( int nRecipe ) {
+		return -1;
+	}
+
+	// 素材にできるアイテムならレシピ（arrMaster）のインデックスを返す（不可は-1）
+	protected int GetRecipeIndex( ItemData clsItem, ArrayList arrMaster ) {
+		if( clsItem.m_bCheckFlg == false ) return -1;			// 未鑑定は素材にしない
+		if( clsItem.m_nFriendArrayIndex != 0 ) return -1;		// 仲間の玉は素材にしない
+		for( int i = 0; i < arrMaster.Count; i++ ) {
+			if( GetBaseItemNo( i ) == clsItem.m_nItemId ) {
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	// 選んだ素材を1つ使って出来上がりを持ち物に入れ、図鑑に登録する（素材が残るのに持ち物がいっぱいなら作れない）
+	protected void MakeRecipe( ItemData clsResult, string strTitle, string strFull, string strDone, System.Action Register ) {
+		ArrayList arrBag = GameMain.m_PlayerData.m_BagItemArray;
+		ItemData clsBase = (ItemData)arrBag[m_SelectIndex];
+		if( clsBase.m_nUseCnt > 1 && arrBag.Count >= GameMain.m_PlayerData.m_BagItemMax ) {
+			DispResult( strTitle + "失敗", strFull );
+			return;
+		}
+
+		ItemData.UseItemCountDown( clsBase, m_SelectIndex );
+		arrBag.Add( clsResult );
+		ItemData.ItemCollectionUpdate( clsResult );
+		Register();
+
+		SkillCost();
+		BagRefresh();
+		DispResult( strTitle, clsBase.m_strRealName + "から" + clsResult.GetName() + strDone );
 	}
 
 	// 結果の表示（ダンジョンではログ、町ではメッセージ）
