@@ -456,7 +456,7 @@ public class GameMain : MonoBehaviour
 	}
 
 	//メッセージ画面をMessageCanvasに開く
-	static GameObject OpenMessage(string strName)
+	public static GameObject OpenMessage(string strName)
 	{
 		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefab/" + strName));
 		obj.name = strName;

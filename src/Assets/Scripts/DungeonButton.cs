@@ -23,10 +23,7 @@ public class DungeonButton : MonoBehaviour
 
 		GameMain.PlaySe("system23");
 
-		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefab/DungeonMessage"));
-		obj.name = "DungeonMessage";
-		GameMain.m_MessageObject.SetActive(true);
-		obj.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
+		GameObject obj = GameMain.OpenMessage("DungeonMessage");
 		obj.GetComponent<DungeonMessage>().m_DungeonId = nButtonId;
 
 		// 行き先の名称と説明
