@@ -451,7 +451,7 @@ public class ExtraButton : MonoBehaviour {
 		PlayerData   pd                 = GameMain.m_PlayerData;
 
 		// アイテムの場合
-		if( idBagTmp.m_nItemDivMain == (int)ItemData.C_MAIN_DIV_EQUIPE ){
+		if( idBagTmp.m_nItemDivMain == (int)Item.E_MAIN_EQUIPE ){
 				
 				GameMain.EquipeDetailDisp( idBagTmp );
 
@@ -1272,7 +1272,7 @@ public class ExtraButton : MonoBehaviour {
 		if( cdTmp.m_Item != null ){
 
 			ItemData itemTmp = (ItemData)cdTmp.m_Item.m_Value;
-			if( itemTmp.m_nItemDivMain == (int)ItemData.C_MAIN_DIV_ITEM ){
+			if( itemTmp.m_nItemDivMain == (int)Item.E_MAIN_USE ){
 
 				// 使用
 				itemTmp.UseItem( -1 );
@@ -1282,7 +1282,7 @@ public class ExtraButton : MonoBehaviour {
 
 				GameDisp.ChangeTurn();
 
-			} else if( itemTmp.m_nItemDivMain == (int)ItemData.C_MAIN_DIV_EQUIPE ){
+			} else if( itemTmp.m_nItemDivMain == (int)Item.E_MAIN_EQUIPE ){
 
 				// 装備
 				int nRet = GameMain.m_PlayerData.m_PlayerUnit.ItemEquipe( itemTmp, (int)Unit.EQUIPE_INFO.BAG );
@@ -1350,9 +1350,9 @@ public class ExtraButton : MonoBehaviour {
 		MapData.CellData cdTmp = GameMain.m_AdvInf.m_NowMapData.GetCellData ( GameMain.m_PlayerData.m_PlayerUnit.m_clsPos );
 		if( cdTmp.m_Item != null ){
 			ItemData itemTmp = (ItemData)cdTmp.m_Item.m_Value;
-			if( itemTmp.m_nItemDivMain == (int)ItemData.C_MAIN_DIV_EQUIPE ){
+			if( itemTmp.m_nItemDivMain == (int)It.E_MAIN_EQUIPE ){
 				GameMain.EquipeDetailDisp ( (ItemData)cdTmp.m_Item.m_Value );
-			} else if ( itemTmp.m_nItemDivMain == (int)ItemData.C_MAIN_DIV_ITEM && itemTmp.m_nFriendArrayIndex != 0 ){
+			} else if ( itemTmp.m_nItemDivMain == (int)It.E_MAIN_USE && itemTmp.m_nFriendArrayIndex != 0 ){
 				GameMain.m_PlayerData.GetFriendData(itemTmp.m_nFriendArrayIndex).SetImage();
 				GameMain.PetMonsterDisp ( GameMain.m_PlayerData.GetFriendData(itemTmp.m_nFriendArrayIndex), true);
 			}

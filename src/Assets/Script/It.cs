@@ -5,6 +5,10 @@ using UnityEngine;
 //-----------------------------------------------------------------------------
 public static class It
 {
+	// アイテムの大区分(ItemData.m_nItemDivMain の値)
+	public const int E_MAIN_USE = ItemData.C_MAIN_DIV_ITEM;
+	public const int E_MAIN_EQUIPE = ItemData.C_MAIN_DIV_EQUIPE;
+
 	// 鍛冶職人判定(冒険中でも強化できる状態)
 	public const int E_OTHER_PURSUIT = Status.C_TYP_BLACKSMITH;
 
