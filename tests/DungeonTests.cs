@@ -10,9 +10,16 @@ public class DungeonTests
 	static void Enter()
 	{
 		Play.ToTown();
+		FirstFloor();
+	}
+
+	/// <summary>From the town into the first dungeon (its floors are fixed maps), its three tutorial screens read.</summary>
+	internal static void FirstFloor()
+	{
 		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3",
 			"click MessageCanvas/tuto1 ExtraButton.tutoNext", "click MessageCanvas/tuto1 ExtraButton.tutoNext",
 			"click MessageCanvas/tuto2 ExtraButton.tutoNext");
+		GameMain.rnd = new System.Random(1);	// 階の乱数（時刻から）を固定
 	}
 
 	/// <summary>Taps a move key (or the attack key) and lets the turn play out.</summary>
@@ -107,11 +114,12 @@ public class DungeonTests
 	}
 
 	/// <summary>From the first floor's start to the stairs, answered with the handler given.</summary>
-	static void ToStairs(string answer)
+	internal static void ToStairs(string answer)
 	{
 		Key("RC", 7);
 		Key("RU");
 		Play.Do("click MessageCanvas/StairsMessage ExtraButton." + answer, "frames 3");
+		GameMain.rnd = new System.Random(1);
 	}
 
 	[Fact]
@@ -134,11 +142,17 @@ public class DungeonTests
 		Assert.Equal("tuto4", Assert.Single(GameObject.Find("MessageCanvas").GetComponentsInChildren<ExtraButton>()).name);
 	}
 
-	/// <summary>Down the stairs, the second floor's tutorial read, and its short sword picked from the floor and equipped.</summary>
-	static void ArmedOnTheSecondFloor()
+	/// <summary>Down the stairs: the second floor's tutorial read.</summary>
+	internal static void SecondFloor()
 	{
 		Play.Do("click MessageCanvas/tuto4 ExtraButton.tutoNext", "click MessageCanvas/tuto4 ExtraButton.tutoNext",
 			"click MessageCanvas/tuto5 ExtraButton.tutoNext", "click MessageCanvas/tuto6 ExtraButton.tutoNext");
+	}
+
+	/// <summary>Down the stairs, the second floor's tutorial read, and its short sword picked from the floor and equipped.</summary>
+	static void ArmedOnTheSecondFloor()
+	{
+		SecondFloor();
 		Key("RU", 2);
 		Key("RC");
 		Play.Do("click FootCommand/UseButton ExtraButton.FootCommand_Use");
@@ -151,7 +165,8 @@ public class DungeonTests
 		GameMain.m_OptionData.m_ItemOnMotion = 1;
 		ToStairs("StairsYes");
 		ArmedOnTheSecondFloor();
-		GameMain.rnd = new System.Random(1);	// 戦いの乱数を固定
+		Hero.m_arrEquipe[UnitData.C_EQP_RIGHT] = ItemData.Create(100, false);	// 床の剣の特性は階の乱数（時刻）で決まるので特性なしに
+		Hero.SetRealStatus();
 		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
 		Key("RD", 2);
 		for (int turn = 0; turn < 100 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)

@@ -140,6 +140,7 @@ public class ItemTests
 	public void UpgradePreviewsExecutesAndIsSaved()
 	{
 		Play.ToTown();
+		GameMain.rnd = new System.Random(1);	// 呪いの特性が付かないドロップ
 		Get(true, 100);
 		Get(false, 100, 200, 1);
 		Menu(2, "click ITSPAllSelButton ExtraButton.ShopToAllSel", "toggle BagShopButton_000/MoveCheck off",

@@ -11,7 +11,7 @@ public class PetTests
 	const string Log = "ControlCanvas/ControlMaskPanel/MessageLogPanel";
 	const string Cells = "ControlCanvas/ControlMaskPanel/FriendPanel/CellPanel";
 
-	/// <summary>A saved tamer (job 5, skills capture and doll summon set, the forest open), restarted to the town.</summary>
+	/// <summary>A saved tamer (job 5, skills capture and doll summon set), restarted to the town.</summary>
 	static void Tamer(int pets = 0, int petJobLevel = 1)
 	{
 		Play.ToTown();
@@ -23,7 +23,6 @@ public class PetTests
 		pd.m_SkillUse[113] = true;
 		pd.m_PlayerUnit.m_arrSkillNo.Add(16);
 		pd.m_PlayerUnit.m_arrSkillNo.Add(113);
-		pd.m_Progress = 1;
 		// 捕獲と同じ手順で作った仲間とその呼び出しの玉
 		for (int i = 0; i < pets; i++)
 		{
@@ -40,12 +39,6 @@ public class PetTests
 		SaveClass.DataSave();
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");
-	}
-
-	static void EnterForest()
-	{
-		Play.Do("click DungeonMenuButton_001 DungeonButton.ButtonSelect", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 10");
-		UnitData.LevelUpProc(Me, null, 10);	// 床で育った後
 	}
 
 	/// <summary>Runs frames until the player may act again (his motion and the others' turns done).</summary>
@@ -145,7 +138,9 @@ public class PetTests
 	public void ATamerCapturesAWeakenedMonsterAndSummonsADoll()
 	{
 		Tamer();
-		EnterForest();
+		DungeonTests.FirstFloor();
+		DungeonTests.ToStairs("StairsYes");
+		DungeonTests.SecondFloor();
 		UnitData monster = FaceAMonster();
 		monster.m_clsRealStatus.m_nNowHp = 1;	// 弱らせてある
 		Pos at = monster.m_clsPos.Clone();
@@ -173,7 +168,7 @@ public class PetTests
 	public void ACalledPetFollowsThePlayerAndGoesDownTheStairsWithHim()
 	{
 		Tamer(1, 4);
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		UseFirstBagItem();
 
@@ -201,7 +196,7 @@ public class PetTests
 	public void AThirdPetIsNotCalledWhileTwoAreOut()
 	{
 		Tamer(3, 4);
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		for (int i = 0; i < 3; i++) UseFirstBagItem();
 
@@ -213,7 +208,7 @@ public class PetTests
 	public void ThePetPanelListsTheFloorsFriendsAndOpensTheirDetail()
 	{
 		Tamer();
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		Ready();
 		Play.Do("tap " + Skills + "1", "frames 30");
