@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -156,7 +157,7 @@ public class CharacterTests
 		Play.ToTown();
 		Page(0, "click CharacterStatus(Clone)/ImageButton ExtraButton.ImageChangeButton", "frames 1");
 		Assert.Equal(MenuCharacter.C_SUB_PAGE_IMG, GameMain.m_dispSubMode);
-		Assert.Equal(101, GameObject.Find("ImageListPanel/Panel").transform.childCount);
+		Assert.Equal(101, GameObject.Find("ImageListPanel/Panel").transform.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy));
 
 		Play.Do("click ImageButton_005 ExtraButton.ImageButton");
 		Assert.Equal(5, Unit.m_nImageIndex);

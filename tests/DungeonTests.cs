@@ -45,7 +45,7 @@ public class DungeonTests
 
 		Assert.Contains("DungeonMessage/DungeonName: はじまりの洞窟", Play.Do("tap DungeonMenuButton_000", "show MessageCanvas"));
 		Assert.DoesNotContain("DungeonMessage", Play.Do("click DungeonMessage DungeonMessage.ButtonSelect_No", "show MessageCanvas"));
-		Assert.Equal(0, GameMain.m_gameMode);
+		Assert.False(GameMain.m_MessageObject.activeSelf);
 
 		Play.Do("tap DungeonMenuButton_000", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
 		Assert.Equal(1, GameMain.m_gameMode);

@@ -337,13 +337,16 @@ public class ItemTests
 	public void TheStoreOpensAndClosesWithoutGrantingAnything()
 	{
 		Play.ToTown();
-		Play.Do("click UnderPanel/UnderButton_4 UnderButton.ButtonSelect", "frames 2", "click OtherMenuButton_004 PublicMenuButton.ButtonSelect",
-			"frames 1", "click KakinMessage ExtraButton.OpenStore", "frames 1");
+		Play.Do("click UnderPanel/UnderButton_4 UnderButton.ButtonSelect", "frames 2", "click OtherMenuButton_004 PublicMenuButton.ButtonSelect", "frames 1");
+		Assert.True(StoreOpen());	// 店の画面はメニューのボタンが開いたもの（Findが作ったものではない）
+		Play.Do("click KakinMessage ExtraButton.OpenStore", "frames 1");
 		Assert.Equal("Kakin", GameMain.m_KakinObject.transform.parent.name);
 		Play.Do("click KakinMessage ExtraButton.CloseKakin", "frames 1");
-		Assert.False(GameMain.m_MessageObject.activeSelf);
+		Assert.False(StoreOpen() || GameMain.m_MessageObject.activeSelf);
 		Assert.Equal(0, Gold);
 		Assert.Equal(GameMain.C_BNK_ITEM_DEFAULT, GameMain.C_BNK_ITEM_NUM);
 		Assert.Equal(0, P.m_BankNumUp + P.m_BokinUp + P.m_BokinCnt);
 	}
+
+	static bool StoreOpen() { return GameObject.Find("MessageCanvas").transform.Cast<Transform>().Any(t => t.name == "KakinMessage"); }
 }

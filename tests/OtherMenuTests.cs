@@ -92,21 +92,21 @@ public class OtherMenuTests
 		Play.ToTown();
 		Page("Other", 4, 0);
 		string shown = Play.Do("slide SoundPanel/BGM/Slider 0.8", "slide SoundPanel/SE/Slider 0.25", "slide OptEnemyLevel/Slider 1",
-			"click SpeedHighButton ExtraButton.ChangeMoveSpeed", "click FootButton ExtraButton.ChangeItemOnMotion",
+			"click SpeedLowButton ExtraButton.ChangeMoveSpeed", "click FootButton ExtraButton.ChangeItemOnMotion",
 			"click DefaultOn ExtraButton.ChangeSpeedDefault", "frames 1", "show OtherOption");
 		Assert.Contains("SoundPanel/BGM/Value: 80%", shown);
 		Assert.Contains("SoundPanel/SE/Value: 25%", shown);
 		Assert.Contains("OptEnemyLevel/LevelValue: +1", shown);
 		Assert.Equal(0.8f, GameMain.m_BgmSource.volume);
 		Assert.Equal(0.25f, GameMain.m_SeSource.volume);
-		Assert.Equal(3, UnitData.C_FRM_MOVE_HIGH);
-		Assert.False(Interactable("SpeedHighButton"));
+		Assert.Equal(5, UnitData.C_FRM_MOVE_HIGH);
+		Assert.False(Interactable("SpeedLowButton"));
 		Assert.True(Interactable("SpeedNormalButton"));
 
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");
 		OptionData od = GameMain.m_OptionData;
-		Assert.Equal(new object[] { 0.8f, 0.25f, 1, 3, OptionData.C_ITEM_FOOT, 0 },
+		Assert.Equal(new object[] { 0.8f, 0.25f, 1, 5, OptionData.C_ITEM_FOOT, 0 },
 			new object[] { od.m_BGM_Volume, od.m_SE_Volume, od.m_EnemyLevel, od.m_HighSpeedFrame, od.m_ItemOnMotion, od.m_HighSpeedDefault });
 		Assert.Equal(0.8f, GameMain.m_BgmSource.volume);
 		Page("Other", 4, 0);

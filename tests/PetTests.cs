@@ -62,7 +62,7 @@ public class PetTests
 	}
 
 	/// <summary>Taps the move keys along a shortest way until the player stands on a cell where goal holds.</summary>
-	static void WalkTo(System.Func<int, int, bool> goal, System.Action afterStep = null)
+	static void WalkTo(System.Func<int, int, bool> goal)
 	{
 		for (int step = 0; step < 200 && !goal(Me.m_clsPos.pX, Me.m_clsPos.pY); step++)
 		{
@@ -90,7 +90,6 @@ public class PetTests
 			if (EnemyAt(found.Item1, found.Item2) != null && found.Item1 != start.Item1 && found.Item2 != start.Item2) Play.Do("frames 20");
 			else if (EnemyAt(found.Item1, found.Item2) != null) Play.Do(key, "frames 2", "tap " + Keys + "AttackButton", "frames 30");
 			else Play.Do(key, "frames 20");
-			if (afterStep != null) afterStep();
 		}
 	}
 
@@ -177,12 +176,10 @@ public class PetTests
 		Assert.DoesNotContain(GameMain.m_PlayerData.m_BagItemArray.Cast<ItemData>(), i => i.m_nFriendArrayIndex == pet.m_FriendId);
 		Assert.Contains("スライム0を呼び出した", Play.Do("show " + Log));
 		Assert.Equal(pet.m_FriendUnit, Map.GetCellUnitData(pet.m_FriendUnit.m_clsPos));
-		HashSet<(int, int)> petCells = new HashSet<(int, int)> { (pet.m_FriendUnit.m_clsPos.pX, pet.m_FriendUnit.m_clsPos.pY) };
 		DungeonObject stairs = Map.m_TrapArray.Cast<DungeonObject>().First(o => ((TrapData)o.m_Value).m_TrapId == 0);
-		WalkTo((x, y) => x == stairs.m_Pos.pX && y == stairs.m_Pos.pY, () => petCells.Add((pet.m_FriendUnit.m_clsPos.pX, pet.m_FriendUnit.m_clsPos.pY)));
-		// 仲間も自分の番ごとに動く（ついて来るか、近くのモンスターを攻撃する）
-		Assert.True(petCells.Count > 1 || GameMain.m_MessageLogArray.Contains("スライム0の攻撃")
-			|| System.Math.Abs(pet.m_FriendUnit.m_clsPos.pX - Me.m_clsPos.pX) + System.Math.Abs(pet.m_FriendUnit.m_clsPos.pY - Me.m_clsPos.pY) == 1);
+		WalkTo((x, y) => x == stairs.m_Pos.pX && y == stairs.m_Pos.pY);
+		// 仲間も自分の番ごとに動いてついて来る（この階にモンスターはいない）
+		Assert.Equal(1, System.Math.Max(System.Math.Abs(pet.m_FriendUnit.m_clsPos.pX - Me.m_clsPos.pX), System.Math.Abs(pet.m_FriendUnit.m_clsPos.pY - Me.m_clsPos.pY)));
 		string[] log1 = GameMain.m_MessageLogArray.Cast<string>().ToArray();
 		Play.Do("frames 5", "click StairsMessage ExtraButton.StairsYes", "frames 10");
 
