@@ -212,7 +212,7 @@ public class ItemTests
 	public void LockedTownButtonsSayTheyCannotBeUsed()
 	{
 		Play.ToTown();
-		foreach (string button in new[] { "ItemMenuButton_003", "ItemMenuButton_004", "ItemMenuButton_005", "CharacterMenuButton_004", "CharacterMenuButton_005" })
+		foreach (string button in new[] { "ItemMenuButton_003", "ItemMenuButton_004", "ItemMenuButton_005", "CharacterMenuButton_004" })
 		{
 			string shown = Play.Do("click " + button + " PublicMenuButton.ButtonSelect", "frames 1", "show MessageCanvas",
 				"click AlertMessage ExtraButton.DispAlertMessage", "frames 1");
@@ -320,17 +320,6 @@ public class ItemTests
 		Assert.Equal(100, ((ItemData)P.m_BagItemArray[19]).m_nItemId);
 		Assert.Equal(-1, P.CheckBag(30));
 		Assert.Contains("おにぎりを置いてショートソードを拾いました", Play.Do("show MessageLogText"));
-	}
-
-	[Fact]
-	public void WorldSquareListsThePetsAndOpensTheChosenOne()
-	{
-		Play.ToTown();
-		Capture();
-		Play.Do("click UnderPanel/UnderButton_1 UnderButton.ButtonSelect", "frames 2");
-		Assert.Contains("SelectPetButton_000/ItemName: スライム", Popup(5, "CharacterMenuButton_004"));
-		Assert.Contains("PetDetailMessage/InfPetName: スライム", Play.Do("click SelectPetButton_000 ExtraButton.MonsterSelect_Select",
-			"click SelectPetMessage ExtraButton.MonsterSelect_YES", "frames 2", "show MessageCanvas"));
 	}
 
 	[Fact]

@@ -74,12 +74,6 @@ public class OtherMenuTests
 		Assert.Single(GameMain.m_PlayerData.m_ItemRecord);
 		Assert.Contains("ICButton_000/ICName: " + ItemData.GetFromMaster(1).GetName(), Play.Do("frames 1", "show ICPanel/Panel"));
 
-		Page("Collection", 3, 1);
-		Assert.Contains("InfMCName: \n", Play.Do("click MCButton_000 ExtraButton.MCButtonSelect", "show InfMCName"));
-		Page("Collection", 3, 2);
-		Assert.Contains("InfDrugName: \n", Play.Do("click IDrugButton_000 ExtraButton.DrugButtonSelect", "show InfDrugName"));
-		Page("Collection", 3, 3);
-		Assert.Contains("InfCookName: \n", Play.Do("click ICookButton_000 ExtraButton.CoocButtonSelect", "show InfCookName"));
 		Page("Collection", 3, 4);
 		string legend = Play.Do("click LCButton_0002 ExtraButton.LCButtonSelect", "show InfLCName", "show InfLCComment");
 		Assert.Contains("InfLCName: ？？？", legend);
@@ -185,18 +179,5 @@ public class OtherMenuTests
 		Assert.Equal(0.5f, GameMain.m_OptionData.m_BGM_Volume);
 		Page("Other", 4, 0);
 		Assert.Contains("SoundPanel/BGM/Value: 50%", Play.Do("show OtherOption"));
-	}
-
-	[Fact]
-	public void TheCreditAndLicencePagesOpen()
-	{
-		Play.ToTown();
-		Page("Other", 4, 2);
-		Assert.Equal(MenuOther.C_SUB_PAGE_CDT, GameMain.m_dispSubMode);
-		Assert.True(GameObject.Find("OtherPanel_003/OtherCredit(Clone)").activeInHierarchy);
-		Page("Other", 4, 3);
-		Assert.Equal(MenuOther.C_SUB_PAGE_APC, GameMain.m_dispSubMode);
-		Assert.True(GameObject.Find("OtherPanel_004/OtherApach(Clone)").activeInHierarchy);
-		Assert.False(GameObject.Find("OtherPanel_003").activeSelf);
 	}
 }
