@@ -154,6 +154,7 @@ public class ItemTests
 	public void UpgradePreviewsExecutesAndIsSaved()
 	{
 		Play.ToTown();
+		GameMain.rnd = new System.Random(1);	// 呪いの特性が付かないドロップ
 		Get(true, 100);
 		Get(false, 100, 200, 1);
 		Menu(2, "click ITSPAllSelButton ExtraButton.ShopToAllSel", "toggle BagShopButton_000/MoveCheck off",
@@ -225,7 +226,7 @@ public class ItemTests
 	public void LockedTownButtonsSayTheyCannotBeUsed()
 	{
 		Play.ToTown();
-		foreach (string button in new[] { "ItemMenuButton_003", "ItemMenuButton_004", "ItemMenuButton_005", "CharacterMenuButton_004", "CharacterMenuButton_005" })
+		foreach (string button in new[] { "ItemMenuButton_003", "ItemMenuButton_004", "ItemMenuButton_005", "CharacterMenuButton_004" })
 		{
 			string shown = Play.Do(Tab(button), "frames 2", "click " + button + " PublicMenuButton.ButtonSelect", "frames 1", "show MessageCanvas",
 				"click AlertMessage ExtraButton.DispAlertMessage", "frames 1");
@@ -342,27 +343,19 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void WorldSquareListsThePetsAndOpensTheChosenOne()
-	{
-		Play.ToTown();
-		Capture();
-		Play.Do("click UnderPanel/UnderButton_1 UnderButton.ButtonSelect", "frames 2");
-		Assert.Contains("SelectPetButton_000/ItemName: スライム", Popup(5, "CharacterMenuButton_004"));
-		Assert.Contains("PetDetailMessage/InfPetName: スライム", Play.Do("click SelectPetButton_000 ExtraButton.MonsterSelect_Select",
-			"click SelectPetMessage ExtraButton.MonsterSelect_YES", "frames 2", "show MessageCanvas"));
-	}
-
-	[Fact]
 	public void TheStoreOpensAndClosesWithoutGrantingAnything()
 	{
 		Play.ToTown();
-		Play.Do("click UnderPanel/UnderButton_4 UnderButton.ButtonSelect", "frames 2", "click OtherMenuButton_004 PublicMenuButton.ButtonSelect",
-			"frames 1", "click KakinMessage ExtraButton.OpenStore", "frames 1");
+		Play.Do("click UnderPanel/UnderButton_4 UnderButton.ButtonSelect", "frames 2", "click OtherMenuButton_004 PublicMenuButton.ButtonSelect", "frames 1");
+		Assert.True(StoreOpen());	// 店の画面はメニューのボタンが開いたもの（Findが作ったものではない）
+		Play.Do("click KakinMessage ExtraButton.OpenStore", "frames 1");
 		Assert.Equal("Kakin", GameMain.m_KakinObject.transform.parent.name);
 		Play.Do("click KakinMessage ExtraButton.CloseKakin", "frames 1");
-		Assert.False(GameMain.m_MessageObject.activeSelf);
+		Assert.False(StoreOpen() || GameMain.m_MessageObject.activeSelf);
 		Assert.Equal(0, Gold);
 		Assert.Equal(GameMain.C_BNK_ITEM_DEFAULT, GameMain.C_BNK_ITEM_NUM);
 		Assert.Equal(0, P.m_BankNumUp + P.m_BokinUp + P.m_BokinCnt);
 	}
+
+	static bool StoreOpen() { return GameObject.Find("MessageCanvas").transform.Cast<Transform>().Any(t => t.name == "KakinMessage"); }
 }

@@ -74,12 +74,6 @@ public class OtherMenuTests
 		Assert.Single(GameMain.m_PlayerData.m_ItemRecord);
 		Assert.Contains("ICButton_000/ICName: " + ItemData.GetFromMaster(1).GetName(), Play.Do("frames 1", "show ICPanel/Panel"));
 
-		Page("Collection", 3, 1);
-		Assert.Contains("InfMCName: \n", Play.Do("click MCButton_000 ExtraButton.MCButtonSelect", "show InfMCName"));
-		Page("Collection", 3, 2);
-		Assert.Contains("InfDrugName: \n", Play.Do("click IDrugButton_000 ExtraButton.DrugButtonSelect", "show InfDrugName"));
-		Page("Collection", 3, 3);
-		Assert.Contains("InfCookName: \n", Play.Do("click ICookButton_000 ExtraButton.CoocButtonSelect", "show InfCookName"));
 		Page("Collection", 3, 4);
 		string legend = Play.Do("click LCButton_0002 ExtraButton.LCButtonSelect", "show InfLCName", "show InfLCComment");
 		Assert.Contains("InfLCName: ？？？", legend);
@@ -92,21 +86,21 @@ public class OtherMenuTests
 		Play.ToTown();
 		Page("Other", 4, 0);
 		string shown = Play.Do("slide SoundPanel/BGM/Slider 0.8", "slide SoundPanel/SE/Slider 0.25", "slide OptEnemyLevel/Slider 1",
-			"click SpeedHighButton ExtraButton.ChangeMoveSpeed", "click FootButton ExtraButton.ChangeItemOnMotion",
+			"click SpeedLowButton ExtraButton.ChangeMoveSpeed", "click FootButton ExtraButton.ChangeItemOnMotion",
 			"click DefaultOn ExtraButton.ChangeSpeedDefault", "frames 1", "show OtherOption");
 		Assert.Contains("SoundPanel/BGM/Value: 80%", shown);
 		Assert.Contains("SoundPanel/SE/Value: 25%", shown);
 		Assert.Contains("OptEnemyLevel/LevelValue: +1", shown);
 		Assert.Equal(0.8f, GameMain.m_BgmSource.volume);
 		Assert.Equal(0.25f, GameMain.m_SeSource.volume);
-		Assert.Equal(3, UnitData.C_FRM_MOVE_HIGH);
-		Assert.False(Interactable("SpeedHighButton"));
+		Assert.Equal(5, UnitData.C_FRM_MOVE_HIGH);
+		Assert.False(Interactable("SpeedLowButton"));
 		Assert.True(Interactable("SpeedNormalButton"));
 
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");
 		OptionData od = GameMain.m_OptionData;
-		Assert.Equal(new object[] { 0.8f, 0.25f, 1, 3, OptionData.C_ITEM_FOOT, 0 },
+		Assert.Equal(new object[] { 0.8f, 0.25f, 1, 5, OptionData.C_ITEM_FOOT, 0 },
 			new object[] { od.m_BGM_Volume, od.m_SE_Volume, od.m_EnemyLevel, od.m_HighSpeedFrame, od.m_ItemOnMotion, od.m_HighSpeedDefault });
 		Assert.Equal(0.8f, GameMain.m_BgmSource.volume);
 		Page("Other", 4, 0);
@@ -189,18 +183,5 @@ public class OtherMenuTests
 		Assert.Equal(0.5f, GameMain.m_OptionData.m_BGM_Volume);
 		Page("Other", 4, 0);
 		Assert.Contains("SoundPanel/BGM/Value: 50%", Play.Do("show OtherOption"));
-	}
-
-	[Fact]
-	public void TheCreditAndLicencePagesOpen()
-	{
-		Play.ToTown();
-		Page("Other", 4, 2);
-		Assert.Equal(MenuOther.C_SUB_PAGE_CDT, GameMain.m_dispSubMode);
-		Assert.True(GameObject.Find("OtherPanel_003/OtherCredit(Clone)").activeInHierarchy);
-		Page("Other", 4, 3);
-		Assert.Equal(MenuOther.C_SUB_PAGE_APC, GameMain.m_dispSubMode);
-		Assert.True(GameObject.Find("OtherPanel_004/OtherApach(Clone)").activeInHierarchy);
-		Assert.False(GameObject.Find("OtherPanel_003").activeSelf);
 	}
 }

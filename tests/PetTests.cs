@@ -11,7 +11,7 @@ public class PetTests
 	const string Log = "ControlCanvas/ControlMaskPanel/MessageLogPanel";
 	const string Cells = "ControlCanvas/ControlMaskPanel/FriendPanel/CellPanel";
 
-	/// <summary>A saved tamer (job 5, skills capture and doll summon set, the forest open), restarted to the town.</summary>
+	/// <summary>A saved tamer (job 5, skills capture and doll summon set), restarted to the town.</summary>
 	static void Tamer(int pets = 0, int petJobLevel = 1)
 	{
 		Play.ToTown();
@@ -23,7 +23,6 @@ public class PetTests
 		pd.m_SkillUse[113] = true;
 		pd.m_PlayerUnit.m_arrSkillNo.Add(16);
 		pd.m_PlayerUnit.m_arrSkillNo.Add(113);
-		pd.m_Progress = 1;
 		// 捕獲と同じ手順で作った仲間とその呼び出しの玉
 		for (int i = 0; i < pets; i++)
 		{
@@ -42,6 +41,7 @@ public class PetTests
 		Play.Do("tap Title", "frames 10");
 	}
 
+	/// <summary>Into the forest, whose floors are made from the clock, with the skill panel shown.</summary>
 	static void EnterForest()
 	{
 		Play.Do("click DungeonMenuButton_001 DungeonButton.ButtonSelect", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 10",
@@ -70,7 +70,7 @@ public class PetTests
 	}
 
 	/// <summary>Taps the move keys along a shortest way until the player stands on a cell where goal holds.</summary>
-	static void WalkTo(System.Func<int, int, bool> goal, System.Action afterStep = null)
+	static void WalkTo(System.Func<int, int, bool> goal)
 	{
 		for (int step = 0; step < 200 && !goal(Me.m_clsPos.pX, Me.m_clsPos.pY); step++)
 		{
@@ -98,7 +98,6 @@ public class PetTests
 			if (EnemyAt(found.Item1, found.Item2) != null && found.Item1 != start.Item1 && found.Item2 != start.Item2) Play.Do("frames 20");
 			else if (EnemyAt(found.Item1, found.Item2) != null) Play.Do(key, "frames 2", "tap " + Keys + "AttackButton", "frames 30");
 			else Play.Do(key, "frames 20");
-			if (afterStep != null) afterStep();
 		}
 	}
 
@@ -145,12 +144,14 @@ public class PetTests
 	public void ATamerCapturesAWeakenedMonsterAndSummonsADoll()
 	{
 		Tamer();
-		EnterForest();
+		DungeonTests.FirstFloor();
+		DungeonTests.ToStairs("StairsYes");
+		DungeonTests.SecondFloor();
 		UnitData monster = FaceAMonster();
 		monster.m_clsRealStatus.m_nNowHp = 1;	// 弱らせてある
 		Pos at = monster.m_clsPos.Clone();
 		Ready();
-		Play.Do("tap " + Skills + "0", "frames 30");
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap " + Skills + "0", "frames 30");
 
 		FriendData pet = Assert.Single(GameMain.m_PlayerData.m_FriendArray.Cast<FriendData>());
 		Assert.Equal(monster.m_strName, pet.m_FriendUnit.m_strName);
@@ -173,7 +174,7 @@ public class PetTests
 	public void ACalledPetFollowsThePlayerAndGoesDownTheStairsWithHim()
 	{
 		Tamer(1, 4);
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		UseFirstBagItem();
 
@@ -182,12 +183,10 @@ public class PetTests
 		Assert.DoesNotContain(GameMain.m_PlayerData.m_BagItemArray.Cast<ItemData>(), i => i.m_nFriendArrayIndex == pet.m_FriendId);
 		Assert.Contains("スライム0を呼び出した", Play.Do("show " + Log));
 		Assert.Equal(pet.m_FriendUnit, Map.GetCellUnitData(pet.m_FriendUnit.m_clsPos));
-		HashSet<(int, int)> petCells = new HashSet<(int, int)> { (pet.m_FriendUnit.m_clsPos.pX, pet.m_FriendUnit.m_clsPos.pY) };
 		DungeonObject stairs = Map.m_TrapArray.Cast<DungeonObject>().First(o => ((TrapData)o.m_Value).m_TrapId == 0);
-		WalkTo((x, y) => x == stairs.m_Pos.pX && y == stairs.m_Pos.pY, () => petCells.Add((pet.m_FriendUnit.m_clsPos.pX, pet.m_FriendUnit.m_clsPos.pY)));
-		// 仲間も自分の番ごとに動く（ついて来るか、近くのモンスターを攻撃する）
-		Assert.True(petCells.Count > 1 || GameMain.m_MessageLogArray.Contains("スライム0の攻撃")
-			|| System.Math.Abs(pet.m_FriendUnit.m_clsPos.pX - Me.m_clsPos.pX) + System.Math.Abs(pet.m_FriendUnit.m_clsPos.pY - Me.m_clsPos.pY) == 1);
+		WalkTo((x, y) => x == stairs.m_Pos.pX && y == stairs.m_Pos.pY);
+		// 仲間も自分の番ごとに動いてついて来る（この階にモンスターはいない）
+		Assert.Equal(1, System.Math.Max(System.Math.Abs(pet.m_FriendUnit.m_clsPos.pX - Me.m_clsPos.pX), System.Math.Abs(pet.m_FriendUnit.m_clsPos.pY - Me.m_clsPos.pY)));
 		string[] log1 = GameMain.m_MessageLogArray.Cast<string>().ToArray();
 		Play.Do("frames 5", "click StairsMessage ExtraButton.StairsYes", "frames 10");
 
@@ -227,7 +226,7 @@ public class PetTests
 	public void AThirdPetIsNotCalledWhileTwoAreOut()
 	{
 		Tamer(3, 4);
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		for (int i = 0; i < 3; i++) UseFirstBagItem();
 
@@ -239,10 +238,10 @@ public class PetTests
 	public void ThePetPanelListsTheFloorsFriendsAndOpensTheirDetail()
 	{
 		Tamer();
-		EnterForest();
+		DungeonTests.FirstFloor();
 		FaceOpenFloor();
 		Ready();
-		Play.Do("tap " + Skills + "1", "frames 30");
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap " + Skills + "1", "frames 30");
 		Assert.True(Map.m_FriendArray.Count == 1, string.Join("|", GameMain.m_MessageLogArray.Cast<string>()));
 		Play.Do("click ControlCanvas/ControlMaskPanel/ControlPanel/FriendDispButton ExtraButton.FriendDisp", "frames 2");
 		FriendData doll = Assert.Single(Map.m_FriendArray.Cast<FriendData>());

@@ -236,7 +236,7 @@ public static class Player
 		// the component on the object or its nearest parent; none in the scene: the stand-in supplies it on the object, as GetComponent does
 		Type type = Engine.TypeByName(cm[0]);
 		Component c = null;
-		for (Transform t = go.transform; t != null && c == null; t = t.parent) c = t.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+		for (Transform t = go.transform; t != null && c == null; t = t.parent) c = t.gameObject.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
 		c = c ?? go.GetComponent(type);
 		int given = w.Length > 2 ? 1 : 0;
 		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == cm[1] && x.GetParameters().Length >= given
