@@ -306,51 +306,7 @@ public class DungeonTests
 		Assert.Equal("4,4", At);
 	}
 
-	static bool Open(string name) { return GameObject.Find("MessageCanvas").GetComponentsInChildren<Transform>().Any(t => t.name == name); }
-
-	[Fact]
-	public void TheSurrenderButtonOpensTheMessageWhoseYesEndsTheRun()
-	{
-		Enter();
-		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(1, false));
-		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect");
-		Assert.True(Open("SurrenderMessage") && GameButton.m_KeyStopFlg);
-		Play.Do("click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 1");
-		Assert.False(Open("SurrenderMessage") || GameButton.m_KeyStopFlg);
-		Assert.Equal(1, GameMain.m_gameMode);
-
-		Play.Do("click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect",
-			"click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
-		Assert.Equal(0, GameMain.m_gameMode);
-		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
-		Assert.StartsWith("afterLank: ", Play.Do("show afterLank"));
-	}
-
-	[Fact]
-	public void TheEndlessDungeonsLastFloorHasTheContinueCircleThatLoopsIt()
-	{
-		Play.ToTown();
-		GameMain.m_PlayerData.m_Progress = 19;
-		SaveClass.DataSave();
-		Play.Restart();
-		Play.Do("tap Title", "frames 10", "tap DungeonMenuButton_019", "click DungeonMessage DungeonMessage.ButtonSelect_Yes", "frames 3");
-		GameMain.m_AdvInf.m_nNowFloor = 49;	// 49階の階段に乗ったところ
-		GameMain.m_GameDispObject.name = "GameDispPanel_0049";
-		((TrapData)GameMain.m_TrapMaster[TrapData.C_TRAP_STAIRS]).Create().TrapEffect(Hero);
-		Play.Do("click MessageCanvas/StairsMessage ExtraButton.StairsYes", "frames 3");
-		Assert.Equal(50, GameMain.m_AdvInf.m_nNowFloor);
-
-		Key("RC");
-		Assert.True(Open("ContinueMessage") && GameButton.m_KeyStopFlg);
-		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueNo", "frames 1");
-		Assert.False(Open("ContinueMessage") || GameButton.m_KeyStopFlg);
-		Key("LC");
-		Key("RC");
-		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 3");
-		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
-		Assert.Equal(1, GameMain.m_AdvInf.m_DungeonLoopCnt);
-		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
-	}
+	internal static bool Open(string name) { return GameObject.Find("MessageCanvas").GetComponentsInChildren<Transform>().Any(t => t.name == name); }
 
 	[Fact]
 	public void TheMenusBagTrashesAnItemOntoTheFloorAndThrowsOneBackToIt()

@@ -7,6 +7,8 @@ public class LeaveDungeonTests
 	const string Stairs = "click MessageCanvas/StairsMessage ExtraButton.StairsYes";
 	const string ReturnYes = "click MessageCanvas/ReturnMessage/YES ExtraButton.ReturnYes";
 	const string ResultEnd = "click ResultCanvas/ResultPanel ResultDisp.ResultEnd";
+	const string Surrender = "click ControlPanel/SurrenderButton ExtraButton.SurrenderButtonSelect";
+	const string RC = "tap ControlPanel/ButtonPanel/RCButton";
 	const string CloseAlert = "click MessageCanvas/AlertMessage ExtraButton.DispAlertMessage";
 
 	/// <summary>Opens the n-th dungeon of the list and enters it.</summary>
@@ -165,15 +167,17 @@ public class LeaveDungeonTests
 	}
 
 	[Fact]
-	public void SurrenderFromTheMenuLeavesTheBagAndEquipmentBehind()
+	public void TheSurrenderButtonsYesLeavesTheBagAndEquipmentBehind()
 	{
 		EnterWithGoldBagAndWeapon();
-		Play.Do("click GameCanvas/MenuBack ExtraButton.OpenMenu", "frames 2",
-			"click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 2");
-		Assert.Equal(2, GameMain.m_gameMode);
+		Play.Do(Surrender);
+		Assert.True(DungeonTests.Open("SurrenderMessage") && GameButton.m_KeyStopFlg);
+		Play.Do("click MessageCanvas/SurrenderMessage/NO ExtraButton.SurrenderNo", "frames 2");
+		Assert.False(DungeonTests.Open("SurrenderMessage") || GameButton.m_KeyStopFlg);
+		Assert.Equal(1, GameMain.m_gameMode);
 		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
 
-		Play.Do("click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
+		Play.Do(Surrender, "click MessageCanvas/SurrenderMessage/YES ExtraButton.SurrenderYes", "frames 2");
 		Assert.Equal(0, GameMain.m_gameMode);
 		Assert.Empty(GameMain.m_PlayerData.m_BagItemArray);
 		Assert.Null(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
@@ -194,10 +198,14 @@ public class LeaveDungeonTests
 		Play.Do("tap Title", "frames 10");
 		Enter(19);
 		for (int i = 1; i < 50; i++) Play.Do(Stairs);
+		// 50階：開始位置の右が継続の魔法陣
+		Play.Do(RC, "frames 12");
+		Assert.True(DungeonTests.Open("ContinueMessage") && GameButton.m_KeyStopFlg);
 		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueNo", "frames 2");
+		Assert.False(DungeonTests.Open("ContinueMessage") || GameButton.m_KeyStopFlg);
 		Assert.Equal(50, GameMain.m_AdvInf.m_nNowFloor);
 
-		Play.Do("click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 2");
+		Play.Do("tap ControlPanel/ButtonPanel/LCButton", "frames 12", RC, "frames 12", "click MessageCanvas/ContinueMessage ExtraButton.ContinueYes", "frames 2");
 		Assert.Equal(1, GameMain.m_AdvInf.m_DungeonLoopCnt);
 		Assert.Equal(1, GameMain.m_AdvInf.m_nNowFloor);
 		Assert.Equal("GameDispPanel_0001", GameMain.m_GameDispObject.name);
