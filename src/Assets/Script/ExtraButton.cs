@@ -1102,11 +1102,7 @@ public class ExtraButton : MonoBehaviour {
 	public void SurrenderButtonSelect(){
 
 		// 降参メッセージ
-		GameObject objSM = (GameObject)Instantiate((GameObject)Resources.Load("Prefab/SurrenderMessage"));
-		objSM.name = "SurrenderMessage";
-		GameMain.m_MessageObject.SetActive(true);
-		objSM.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
-		GameButton.m_KeyStopFlg = true;
+		GameMain.OpenMessage("SurrenderMessage");
 
 	}
 
