@@ -78,6 +78,25 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void AJobBoundTraitWorksOnlyForItsJobsDivision()
+	{
+		Play.ToTown();
+		ItemData sword = ItemData.Create(100, false);
+		sword.m_arrSlot.Add(EquipeTypeData.GetEquipeTypeFromMaster(22).CreateEquipeType(sword)); // 戦士の誇り: 戦士系で連続攻撃(38)
+		Unit.ItemGet(sword);
+		Play.Do("click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 2",
+			"click ItemItemButton_000 ExtraButton.BagItemSelect", "click EquipeButton ExtraButton.BagItemEquipe", "frames 2");
+		Assert.Same(sword, Unit.m_arrEquipe[UnitData.C_EQP_RIGHT]);
+		Assert.False(Unit.m_clsRealStatus.CheckTypeList(38));
+
+		((Job)GameMain.m_PlayerData.m_JobInfo[1]).m_nSelectFlg = Job.C_JOB_STATUS_OKSELECT;
+		Page(1, "tap CRJobPanel/Panel/JobButton_001", "click CharacterJob/DetailButton ExtraButton.JobChangeButton_Detail", "frames 1",
+			"click JobDetail(Clone)/ChangeButton ExtraButton.JobChangeButton_YES");
+		Assert.Equal("戦士", Unit.m_clsJob.m_strName);
+		Assert.True(Unit.m_clsRealStatus.CheckTypeList(38));
+	}
+
+	[Fact]
 	public void AJobNotOwnedCannotBeOpenedNorTaken()
 	{
 		Play.ToTown();

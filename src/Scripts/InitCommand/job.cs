@@ -177,6 +177,7 @@ public class Job
 		retArray.m_nJobLevel = 1 ;
 		retArray.m_lExp = 0 ;
 		retArray.m_nJobNo = MstData.m_nJobNo ;
+		retArray.m_nJobDiv = MstData.m_nJobDiv ;
 		retArray.m_DispPos = MstData.m_DispPos.Clone( ) ;
 		return retArray ;
 	}
