@@ -170,7 +170,7 @@ public DungeonObject Create( Pos pos ){
         obj.m_EndFloor = m_EndFloor;
         obj.m_PopRate = m_PopRate;
         obj.m_Level = m_Level;
-        obj.m_Pos = m_Pos;
+        obj.m_Pos = pos;
 
         switch(m_ObjectDiv)
         {
@@ -361,7 +361,7 @@ public DungeonObject Create( Pos pos ){
             {
             for(int i=0;i<GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Count;i++)
                 {
-                    if(dstCell.m_FlyingData.m_Pos.Compare(( (DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_ItemArray[i] ).m_Pos))
+                    if(dstCell.m_FlyingData == GameMain.m_AdvInf.m_NowMapData.m_ItemArray[i])
                     {
                         GameMain.m_AdvInf.m_NowMapData.m_ItemArray.RemoveAt(i);
                         dstCell.m_FlyingData = null;

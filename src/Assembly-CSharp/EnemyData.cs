@@ -1593,7 +1593,7 @@ public class EnemyData
         Pos pos2 = new Pos(0, 0);
         for (int i = 0; i < nMoveNum; i++)
         {
-            pos = new Pos(pos.pX - pos2.pX, pos.pY - pos2.pY);
+            pos = new Pos(clsDistance.pX - pos2.pX, clsDistance.pY - pos2.pY);
             if (Mathf.Abs(pos.pX) + Mathf.Abs(pos.pY) == 1)
             {
                 break;

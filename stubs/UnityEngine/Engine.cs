@@ -419,7 +419,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : IEnumerator
+	public class WWW : IEnumerator, IDisposable
 	{
 		public string text;
 
@@ -436,6 +436,7 @@ namespace UnityEngine
 		public object Current { get { return null; } }
 		public bool MoveNext() { return false; }
 		public void Reset() { }
+		public void Dispose() { }
 	}
 }
 

@@ -633,9 +633,6 @@ public class GameButton : MonoBehaviour
 		//イメージを点滅エフェクト
 		SkillData.SetEffect (m_CardImage, 5, 4, 2, 5);
 
-		//キー操作をさせない
-		m_KeyStopFlg = true;
-
 		UnitData PlayerData = GameMain.m_PlayerData.m_PlayerUnit;
 		Pos Addpos = null;
 
@@ -652,6 +649,9 @@ public class GameButton : MonoBehaviour
 		if (m_KeyNo == -1) {
 			return;
 		}
+
+		//キー操作をさせない
+		m_KeyStopFlg = true;
 
 		//演出を始める
 		m_ExecuteFlg = true;

@@ -402,7 +402,7 @@ public class LodingDisp : MonoBehaviour
             }
 
             //どの処理も終わっていなければ待機
-            if (m_NameSetFlg == false && m_MenuCreateFlg == false && m_JobMasterFlg == false && m_SkillMasterFlg == false && m_ItemMasterFlg == false && m_MessageMasterFlg == false && m_ShopMasterFlg == false && m_EnemyMasterFlg == false && m_TrapMasterFlg == false && m_LegendMasterFlg == false && m_DrugMasterFlg == false && m_FoodMasterFlg == false && m_EquipeTypeMasterFlg == false && m_CardMasterFlg == false)
+            if (m_NameSetFlg == false || m_MenuCreateFlg == false || m_JobMasterFlg == false || m_SkillMasterFlg == false || m_DungeonMasterFlg == false || m_ItemMasterFlg == false || m_MessageMasterFlg == false || m_ShopMasterFlg == false || m_EnemyMasterFlg == false || m_TrapMasterFlg == false || m_LegendMasterFlg == false || m_DrugMasterFlg == false || m_FoodMasterFlg == false || m_EquipeTypeMasterFlg == false || m_CardMasterFlg == false)
             {
                 return;
             }

@@ -697,7 +697,7 @@ public class MenuItemDisp : MonoBehaviour
             Message.DispMessage();
             return;
         }
-        if ( arrBank.Count + 1 >= GameMain.C_BNK_ITEM_NUM )
+        if ( arrBank.Count >= GameMain.C_BNK_ITEM_NUM )
         {   //上限まで溜まってると処理しない
             MessageData.DispMessage(2);
             return;

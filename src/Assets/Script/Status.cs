@@ -374,7 +374,7 @@ public class Status
 				break;
 
 			case C_SET_DAT_EXP:
-				m_lExp = lData;
+				m_lExp += lData;
 				break;
 
 			case C_SET_DAT_AEXP:			
@@ -441,6 +441,7 @@ public class Status
 
 			case C_SET_DAT_NSTA:
 				m_nNowStamina += (int)lData;
+				if(m_nNowStamina > m_nMaxStamina) m_nNowStamina = m_nMaxStamina;
 				break;
 
 			case C_SET_DAT_MSTA:
@@ -448,7 +449,7 @@ public class Status
 				break;
 
 			case C_SET_DAT_EXP:
-				m_lExp = lData;
+				m_lExp += lData;
 				break;
 
 			case C_SET_DAT_AEXP:			

@@ -296,8 +296,13 @@ public class BuffData
                 m_nEnd--;
                 break;
 			case C_DIV_CONFUSE:											// 混乱処理
+                int nTried = 0;		// 試した移動先（周囲9マス）
                 while (true)
                 {
+                    if (nTried == 511)	//どこへも移動できない
+                    {
+                        return -1;
+                    }
                     if (m_Unit.CheckBuff(C_DIV_PARALYZE))	//麻痺状態中は移動しない
                     {
                         return -1;
@@ -315,6 +320,7 @@ public class BuffData
                         if (m_Unit.m_MotionDiv == 1)
                         {
                             Pos ps = m_Unit.m_MotionDst;
+                            nTried |= 1 << ((ps.pX - m_Unit.m_MotionDep.pX + 1) * 3 + ps.pY - m_Unit.m_MotionDep.pY + 1);
 
                             if (GameMain.m_AdvInf.m_NowMapData.GetCellData(ps).m_CellNo != 0)
                                 continue;

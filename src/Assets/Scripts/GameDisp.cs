@@ -209,6 +209,8 @@ public class GameDisp : MonoBehaviour
                                             pos = DungeonObject.CheckUnitSet(new Pos(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pX + 2, GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY + 2));
                                             if(pos == null) {
                                                 arrayObject.RemoveAt(i);
+                                                i--;
+                                                continue;
                                             }
                                         }
                                     }

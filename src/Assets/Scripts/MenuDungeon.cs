@@ -49,7 +49,7 @@ public class MenuDungeon : MonoBehaviour {
 
 		GameObject objPanel = GameObject.Find("DungeonPanel_000");
 		RectTransform rtTransform = objPanel.GetComponent<RectTransform>();
-		rtTransform.sizeDelta = new Vector2(rtTransform.sizeDelta.x,  GameMain.m_DungeonMaster.Count * 88f);
+		rtTransform.sizeDelta = new Vector2(rtTransform.sizeDelta.x,  arrValidList.Count * 88f);
 
 		arrButon = new ArrayList();
 		for (int i = 0; i < arrValidList.Count; i++) {

@@ -491,14 +491,14 @@ public class SkillData {
                       rate = 0;
                       if (st.m_nTrapRate == 10) {
                           rate = from.m_clsRealStatus.m_nAgi;
-                          if (rate > 10) rate = 20;
+                          if (rate > 10) rate = 10;
                       }
                       if (st.m_nTrapRate == 30) {
-                          rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nAgi / 8);
+                          rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nAgi / 8f);
                           if (rate > 20) rate = 20;
                       }
                       if (st.m_nTrapRate == 50) {
-                          rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nAgi / 15);
+                          rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nAgi / 15f);
                           if (rate > 30) rate = 30;
                       }
                       st.m_nTrapRate = this.m_clsStatus.m_nTrapRate + rate;
@@ -616,7 +616,7 @@ public class SkillData {
                   num_mv = Mathf.CeilToInt( 
                                 ( from.m_clsRealStatus.m_nStr - to.m_clsRealStatus.m_nVit ) 
                                 * ( this.m_clsStatus.m_nAtackRate / 100f )) ;
-                if (this.m_nSkillIdSkill == 128 && num > to.m_clsRealStatus.m_nNowHp * 0.7f) num = Mathf.FloorToInt(to.m_clsRealStatus.m_nMaxHp * 0.7f);
+                if (this.m_nSkillIdSkill == 128 && num > to.m_clsRealStatus.m_nNowHp * 0.7f) num = Mathf.FloorToInt(to.m_clsRealStatus.m_nNowHp * 0.7f);
 
                   UnitData.AtackCalc( from, to, ( num_mv + num + rate ) );
                   SetEffect(to);
@@ -775,14 +775,14 @@ public class SkillData {
                            item = (ItemData)GameMain.m_PlayerData.m_BagItemArray[rate] ;
                           m_BulletNum = item.m_nUseCnt;
                           BulletUse(from, -1, m_nItemId);
+                          if (from.m_arrEquipe[0] != null && from.m_arrEquipe[0].m_nItemId == 365) m_BulletNum += 5;
+                          if (from.m_arrEquipe[1] != null && from.m_arrEquipe[1].m_nItemId == 365) m_BulletNum += 5;
                           for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
                               enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
                               poscheck = enemyfrom.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
                               rate = Mathf.Abs(poscheck.pX) + Mathf.Abs(poscheck.pY);
                               if (rate <= 3 && rate != 0) {
                                   num_mv = BulletDamageCulc(from, enemyfrom.m_EnemeyUnit);
-                                  if (from.m_arrEquipe[0] != null && from.m_arrEquipe[0].m_nItemId == 365) m_BulletNum += 5;
-                                  if (from.m_arrEquipe[1] != null && from.m_arrEquipe[1].m_nItemId == 365) m_BulletNum += 5;
                                   UnitData.AtackCalc(from, enemyfrom.m_EnemeyUnit, num_mv * m_BulletNum);
                                   SetEffect(enemyfrom.m_EnemeyUnit);
                                   enemyfrom.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(enemyfrom.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
@@ -1015,7 +1015,6 @@ public class SkillData {
 					  friend_capture.m_FriendUnit.m_MotionFrame = 0 ;
 					  friend_capture.m_FriendUnit.m_MotionDiv = 0 ;
 					  friend_capture.m_FriendUnit.m_clsRealStatus.m_arrBuffer = new ArrayList() ;
-					  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "を玉に戻した" ) ;
 				  }
 				  break ;
 
@@ -1035,6 +1034,7 @@ public class SkillData {
                         if (GameMain.m_PlayerData.m_HandArray.Count > 5) {
                             card = CardData.GetFromMaster((int)GameMain.m_PlayerData.m_HandArray[0]);
                             GameMain.SetMessageLog(card.m_strName + "を手札の枚数が上限を超えたため墓地に送りました");
+                            GameMain.m_PlayerData.m_GraveyardArray.Add(GameMain.m_PlayerData.m_HandArray[0]);
                             GameMain.m_PlayerData.m_HandArray.RemoveAt(0);
                         }
                     }
@@ -1184,11 +1184,10 @@ public class SkillData {
                       if(rate >= 2)break ;
                   }
                   if( enemylist.Count == 2 ) {
-                      enemylist = GameMain.m_PlayerData.CheckBag( this.m_nItemId, 2 ) ;
-                      if (enemylist != null) {
+                      if (GameMain.m_PlayerData.CheckBag( this.m_nItemId, 2 ) != null) {
                           GameMain.SetMessageLog(from.m_strName + "は素早く銃を抜き発砲した");
-                          GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
-                          GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
+                          if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
+                          if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
                           GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[0]];
                           GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[1]];
                           GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[0]);
@@ -1225,8 +1224,8 @@ public class SkillData {
                   }
                   if( enemylist.Count == 2 ) {
                       GameMain.SetMessageLog(from.m_strName + "は素早く剣を抜き斬りつけた");
-                      GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
-                      GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
+                      if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
+                      if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
                       GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[0]];
                       GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[1]];
                       GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[0]);
@@ -1504,7 +1503,7 @@ public class SkillData {
                           }
                           trap.CreateObject(from.m_clsPos);
                           for (num = 0; num < this.m_nItemNum; num++) {
-                              ItemData.UseItemCountDown((ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[num] - num], (int)enemylist[num - num]);
+                              ItemData.UseItemCountDown((ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[num] - num], (int)enemylist[num] - num);
                           }
                       }
                       else {
@@ -1684,7 +1683,7 @@ public class SkillData {
 							GameMain.m_PlayerData.m_PlayerUnit.SetRealStatus();
 							break ;
 						}
-						else {
+						else if( num == 1 ) {
 							GameMain.SetMessageLog( "しかし壊すべき装備が存在しなかった" ) ;
 						}
 					}

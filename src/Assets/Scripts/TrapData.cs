@@ -114,12 +114,12 @@ public class TrapData
             case C_TRAP_BOMB:
                 SkillData sd = ((SkillData)GameMain.m_SkillMaster[C_SKILL_NO_BOMB]).Clone();
                 
-                m_value = Mathf.CeilToInt(m_value * magnify);
-                if (m_value < 0)
+                int nBomb = Mathf.CeilToInt(m_value * magnify);
+                if (nBomb < 0)
                 {
-                    m_value = 0;
+                    nBomb = 0;
                 }
-                sd.m_nExtraValue = m_value;
+                sd.m_nExtraValue = nBomb;
                 sd.ExecuteSkill(2, ud, null);
                 break;
 
@@ -185,12 +185,12 @@ public class TrapData
                     m_value = C_TRAP_EQP_DROP;
                 }
 
-                m_value = Mathf.CeilToInt(m_value * magnify);
+                int nEdge = Mathf.CeilToInt(m_value * magnify);
 
-                ud.m_clsRealStatus.m_nNowHp = ud.m_clsRealStatus.m_nNowHp - m_value;
+                ud.m_clsRealStatus.m_nNowHp = ud.m_clsRealStatus.m_nNowHp - nEdge;
 
-                GameMain.SetMessageLog(ud.m_strName + "は" + m_value + "のダメージを受けた");
-                ud.m_DamageArray.Add(m_value);
+                GameMain.SetMessageLog(ud.m_strName + "は" + nEdge + "のダメージを受けた");
+                ud.m_DamageArray.Add(nEdge);
 
                 MapData.CellData celldataEdge = GameMain.m_AdvInf.m_NowMapData.GetCellData(ud.m_clsPos);
                 if (ud.m_nUnitDiv == 0)

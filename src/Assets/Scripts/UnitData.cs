@@ -1418,7 +1418,7 @@ public class UnitData {
 
         // 回避計算
         int avo = 40;                                                   // 回避上限
-        if (clsFrom.m_clsRealStatus.CheckTypeList(37)) {    // 華麗
+        if (clsTo.m_clsRealStatus.CheckTypeList(37)) {    // 華麗
             avo = 80; // 回避上限
         }
         int add = toStat.m_nAgi/6 + toStat.m_nLuc - (fromStat.m_nDex / 5 + fromStat.m_nLuc);
@@ -1837,7 +1837,7 @@ public class UnitData {
 
         for (int i = ud.m_clsBaseStatus.m_nLevel; i < GameMain.m_ExpTable.Length; i++) {
 
-            if (ud.m_clsRealStatus.m_lExp <= GameMain.m_ExpTable[i]) { 
+            if (ud.m_clsRealStatus.m_lExp < GameMain.m_ExpTable[i]) { 
                 break;
             }
 
@@ -2095,6 +2095,7 @@ public class UnitData {
 
                         if (fData.m_ExpAddFlg == 1) {
 
+                            cnt = 0;
                             // 友軍の経験値データ入力
                             fData.m_FriendUnit.GetExpProc(cData.m_DropExp);
 

@@ -154,7 +154,7 @@ public class Job
 
 	//前ジョブの情報からジョブ情報を作る
 	public Job JobDataMove( int nIndex ) {
-		Job retArray = GetJobMasterData( nIndex ) ;
+		Job retArray = JobCreate( nIndex ) ;
 		retArray.m_nJobLevel = this.m_nJobLevel ;
 		retArray.m_lExp = this.m_lExp ;
 		retArray.m_nSelectFlg = this.m_nSelectFlg ;

@@ -267,6 +267,9 @@ public class MapData
 	//---											境界線抽造
 	//-----------------------------------------------------------------------------
 	public int CreateBorder(DungeonRect rect, int nBorderDir, int nBorderNum) {
+		if (nBorderNum <= 0) {
+			return nBorderNum;
+		}
 		DungeonRect[]rect2 = new DungeonRect[2];
 		rect2[1] = rect;
 		int checkDir = GameMain.rnd.Next(0, 2);

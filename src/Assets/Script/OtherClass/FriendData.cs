@@ -128,7 +128,7 @@ public class FriendData {
 						playerDir = DirToPos(WherePlayer(targetNearDirection));
 						m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 154, UnitData.m_AtackFrame, true);  
 					} else {
-						if (nearDistance == 1) {
+						if (distance == 1) {
 							if (m_FriendUnit.m_clsJob.m_nJobNo >= 2) {
 								if (GameMain.rnd.Next(0, 100) < 50) {
 									m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 121, UnitData.m_AtackFrame, true);
@@ -158,7 +158,7 @@ public class FriendData {
 							&& (GameMain.rnd.Next(0, 100) < 10)) {					
 							m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 150, UnitData.m_AtackFrame, true);								//ヒール
 						} else {
-							if (nearDistance == 1) {
+							if (distance == 1) {
 								if ((m_FriendUnit.m_clsJob.m_nJobNo >= 4) 						//12職以上
 									&& (GameMain.rnd.Next(0, 100) < 30)) {
 									m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 127, UnitData.m_AtackFrame, true);							//ディオ系
@@ -636,7 +636,7 @@ public class FriendData {
 
 
 		//スキルセット
-		for(int SkillCnt = m_FriendUnit.m_arrSkillNo.Count; SkillCnt < m_FriendUnit.m_clsRealStatus.m_nLevel / 5; SkillCnt++) {
+		for(int SkillCnt = m_FriendUnit.m_arrSkillNo.Count; SkillCnt < m_FriendUnit.m_clsRealStatus.m_nLevel / 5 && SkillCnt < m_SkillNo.Count; SkillCnt++) {
 				m_FriendUnit.m_arrSkillNo.Add((int)m_SkillNo[SkillCnt]);
 		}
 	}
@@ -766,8 +766,6 @@ public class FriendData {
 		var nAttack = 0;	//通常攻撃
 		switch (nAiNo) {
 		case	3:		//炎属性攻撃
-		case	4:		//氷属性攻撃・Ｂ
-		case	5:		//氷属性攻撃・Ａ
 			nAttack = C_ATTACK_FIRE;
 			break;
 		case	7:		//毒属性攻撃
@@ -779,6 +777,8 @@ public class FriendData {
 		case	17:		//レベルダウン属性攻撃
 			nAttack = C_ATTACK_LEVELDOWN;
 			break;
+		case	4:		//氷属性攻撃・Ｂ
+		case	5:		//氷属性攻撃・Ａ
 		case	23: //氷属性攻撃
 			nAttack = C_ATTACK_ICE;
 			break;

@@ -412,7 +412,11 @@ public class MenuCharacter : MonoBehaviour {
 			}
 			//選択中のボタンの色を更新
 			if (m_InfJobIndex != -1) {
-				((GameObject)m_JobButtonArray [m_InfJobIndex]).GetComponent<Image> ().color = m_ColorOn;
+				foreach (GameObject objButton in m_JobButtonArray) {
+					if (objButton.GetComponent<JobButton> ().m_nButtonId == m_InfJobIndex) {
+						objButton.GetComponent<Image> ().color = m_ColorOn;
+					}
+				}
 			}
 		}
 		return;

@@ -30,6 +30,7 @@ public class TextFile : MonoBehaviour {
 		WWW www = new WWW(m_strPath);
 		yield return www;
 		m_srRead = new StringReader(www.text);
+		www.Dispose();
 	
 		yield return 0 ;
 	

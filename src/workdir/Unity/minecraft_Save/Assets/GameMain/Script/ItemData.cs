@@ -411,6 +411,7 @@ public class ItemData {
         //単純代入
         clsData.m_nItemId               = this.m_nItemId;
         clsData.m_nItemDivMain          = this.m_nItemDivMain;
+        clsData.m_nItemDivSub           = this.m_nItemDivSub;
         clsData.m_nItemDivEquipe        = this.m_nItemDivEquipe;
         clsData.m_nItemDivWepon         = this.m_nItemDivWepon;
         clsData.m_nItemDivHand          = this.m_nItemDivHand;
@@ -432,6 +433,9 @@ public class ItemData {
         clsData.m_nMasterIndex          = this.m_nMasterIndex;
         clsData.m_nUseCnt               = this.m_nUseCnt;
         clsData.m_strEquipeType         = this.m_strEquipeType;
+        clsData.m_nNotCheck             = this.m_nNotCheck;
+        clsData.m_bCheckFlg             = this.m_bCheckFlg;
+        clsData.m_nSlotNum              = this.m_nSlotNum;
 
         for(int i = 0; i < this.m_arrSlot.Count; i++)
         {
@@ -737,9 +741,11 @@ public class ItemData {
             }
         }
 
-        //酒豪が装備されている場合酒の回復効果が上昇する
+        //酒豪が装備されている場合酒の回復効果が上昇する（この使用のときだけ）
+        ArrayList arrValue = this.m_arrValue;
         if (GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(36))
         {
+            this.m_arrValue = (ArrayList)arrValue.Clone();
             for (int i = 0; i < this.m_arrValue.Count; i++)
             {
                 string[] effectArray = ((string)this.m_arrValue[i]).Split(';');
@@ -763,6 +769,7 @@ public class ItemData {
         }
 
 		ItemEffect.EffectExecute(this, GameMain.m_PlayerData.m_PlayerUnit, 0);
+        this.m_arrValue = arrValue;
 		
         if (this.m_nItemDivSub == C_SUB_DIV_BOOK)
         {
