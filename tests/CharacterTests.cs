@@ -171,6 +171,18 @@ public class CharacterTests
 	}
 
 	[Fact]
+	public void TheSneakSkillAddsTenAndAtMostTenForAgilityToTheTrapRate()
+	{
+		Play.ToTown();
+		Unit.m_clsBaseStatus.m_nAgi = 30;
+		Unit.SetRealStatus();
+		int rate = Unit.m_clsRealStatus.m_nTrapRate;
+		Unit.m_arrSkillNo.Add(15);	// 忍び足
+		Unit.SetRealStatus();
+		Assert.Equal(rate + 20, Unit.m_clsRealStatus.m_nTrapRate);
+	}
+
+	[Fact]
 	public void PortraitPageListsEveryPortraitAndChangesItAndLeavingTheGameInTownKeepsIt()
 	{
 		Play.ToTown();

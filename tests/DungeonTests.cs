@@ -160,6 +160,23 @@ public class DungeonTests
 		Play.Do("click FootCommand/UseButton ExtraButton.FootCommand_Use");
 	}
 
+	/// <summary>Walks up to the second floor's slime and turns to it (a move key towards a monster only turns).</summary>
+	static UnitData FaceTheSlime()
+	{
+		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		for (int turn = 0; turn < 100; turn++)
+		{
+			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
+			if (System.Math.Abs(dx) + System.Math.Abs(dy) == 1)
+			{
+				Key(dx > 0 ? "RC" : dx < 0 ? "LC" : dy > 0 ? "CD" : "CU");
+				break;
+			}
+			Key(System.Math.Abs(dx) > 1 || dy == 0 ? (dx > 0 ? "RC" : "LC") : (dy > 0 ? "CD" : "CU"));
+		}
+		return slime;
+	}
+
 	[Fact]
 	public void AFightOnTheSecondFloorEndsWithTheEnemysDeath()
 	{
@@ -169,18 +186,11 @@ public class DungeonTests
 		ArmedOnTheSecondFloor();
 		Hero.m_arrEquipe[UnitData.C_EQP_RIGHT] = ItemData.Create(100, false);	// 床の剣の特性は階の乱数（時刻）で決まるので特性なしに
 		Hero.SetRealStatus();
-		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
 		Key("RD", 2);
 		for (int turn = 0; turn < 100 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count > 0; turn++)
 		{
-			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
-			if (System.Math.Abs(dx) + System.Math.Abs(dy) == 1)
-			{
-				// 向きを変えてから攻撃
-				Key(dx > 0 ? "RC" : dx < 0 ? "LC" : dy > 0 ? "CD" : "CU");
-				Key("Attack");
-			}
-			else Key(System.Math.Abs(dx) > 1 || dy == 0 ? (dx > 0 ? "RC" : "LC") : (dy > 0 ? "CD" : "CU"));
+			FaceTheSlime();
+			Key("Attack");
 		}
 		Assert.True(GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 0, Log);
 		Assert.Contains("スライムを倒した：経験[3] 金[5]", Log);
@@ -350,5 +360,80 @@ public class DungeonTests
 		Assert.Equal(new object[] { 9 }, GameMain.m_PlayerData.m_GraveyardArray.ToArray());
 		Assert.True(Hero.m_clsRealStatus.m_nNowHp > 1);
 		Assert.Equal(1, GameMain.m_CardPanel.transform.Find("HandCardPanel").childCount);
+	}
+
+	[Fact]
+	public void TheDefendersGracefulEvasionRaisesHisOwnCapAndAnEdgeTrapHurtsTheSameEachTime()
+	{
+		Enter();
+		ToStairs("StairsYes");
+		SecondFloor();
+		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		Hero.m_arrSkillNo.Add(175);	// 華麗な身のこなし（37）
+		Hero.SetRealStatus();
+		Hero.m_clsRealStatus.m_nAgi = 1000;
+		for (int i = 0; i < 100; i++) UnitData.AtackCalc(slime, Hero, 1);
+		Assert.InRange(Hero.m_DamageArray.Cast<int>().Count(d => d == 0), 70, 90);
+
+		Hero.m_clsRealStatus.m_arrTypeList.Add(34);	// 地雷魔
+		slime.m_clsRealStatus.m_nNowHp = 100;
+		TrapData edge = ((TrapData)GameMain.m_TrapMaster[TrapData.C_TRAP_EDGE]).Create();
+		edge.TrapEffect(slime);
+		edge.TrapEffect(slime);
+		Assert.Equal(70, slime.m_clsRealStatus.m_nNowHp);
+	}
+
+	[Fact]
+	public void AnItemThrownAtAMonsterStandingOnAnotherLeavesThatOneOnTheFloorsList()
+	{
+		Enter();
+		ToStairs("StairsYes");
+		ArmedOnTheSecondFloor();
+		Key("RD", 2);
+		UnitData slime = FaceTheSlime();
+		Assert.True(DungeonObject.CreateItemObject(slime.m_clsPos, ItemData.Create(1, false)));
+		DungeonObject under = GameMain.m_AdvInf.m_NowMapData.GetCellData(slime.m_clsPos).m_Item;
+		ItemData herb = ItemData.Create(1, false);
+		GameMain.m_PlayerData.m_BagItemArray.Insert(0, herb);
+		Play.Do("click GameCanvas/MenuBack ExtraButton.OpenMenu", "click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2",
+			"click ItemMenuButton_000 PublicMenuButton.ButtonSelect", "frames 3", "click ItemItemButton_000 ExtraButton.BagItemSelect",
+			"click " + Bag + "ThrowButton ExtraButton.BagItemThrow", "frames 20");
+		Assert.Contains(under, GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Cast<DungeonObject>());
+		Assert.DoesNotContain(GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Cast<DungeonObject>(), o => o.m_Value == herb);
+	}
+
+	[Fact]
+	public void QuickDrawSwapsTheTwoDaggersForTheBagsTwoGuns()
+	{
+		Enter();
+		Hero.m_arrEquipe[0] = ItemData.Create(110, false);
+		Hero.m_arrEquipe[1] = ItemData.Create(110, false);
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(180, false));
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(180, false));
+		GameMain.m_PlayerData.m_BagItemArray.Add(ItemData.Create(89, false));
+		Hero.m_arrSkillNo.Add(169);	// 早撃ち
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap DungeonSkillButton_0", "frames 20");
+		Assert.Contains("テストは素早く銃を抜き発砲した", Log);
+		Assert.Equal(180, Hero.m_arrEquipe[0].m_nItemId);
+		Assert.Equal(180, Hero.m_arrEquipe[1].m_nItemId);
+		Assert.Equal("110,110,89", string.Join(",", GameMain.m_PlayerData.m_BagItemArray.Cast<ItemData>().Select(i => i.m_nItemId)));
+	}
+
+	[Fact]
+	public void RuinsStrengthPartIsCappedAtSevenTenthsOfTheTargetsRemainingHp()
+	{
+		Enter();
+		ToStairs("StairsYes");
+		ArmedOnTheSecondFloor();
+		Key("RD", 2);
+		UnitData slime = FaceTheSlime();
+		Hero.m_arrSkillNo.Add(128);	// 破滅の一撃: 力の300%、ただし残りHPの7割まで
+		slime.m_clsRealStatus.m_nMaxHp = 1000;
+		slime.m_clsRealStatus.m_nNowHp = 10;
+		slime.m_clsRealStatus.m_nVit = Hero.m_clsRealStatus.m_nStr;
+		slime.m_clsRealStatus.m_nDex = 10000;	// 会心なし
+		Play.Do("click ControlPanel/SkillDispButton ExtraButton.SkillDisp", "tap DungeonSkillButton_0", "frames 30");
+		Assert.Contains("テストの破滅の一撃", Log);
+		Assert.Equal(3, slime.m_clsRealStatus.m_nNowHp);
 	}
 }

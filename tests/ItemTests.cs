@@ -71,6 +71,25 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AHeavyDrinkersBoostLastsForTheOneUse()
+	{
+		Play.ToTown();
+		Get(false, 30, 30);
+		int[] stamina = new int[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Menu(0);
+			P.m_PlayerUnit.m_clsRealStatus.m_arrTypeList.Add(36);	// 酒豪
+			P.m_PlayerUnit.m_clsRealStatus.m_nNowStamina = 0;
+			Play.Do("click ItemItemButton_000 ExtraButton.BagItemSelect", "click UseButton ExtraButton.BagItemUse", "frames 2");
+			stamina[i] = P.m_PlayerUnit.m_clsRealStatus.m_nNowStamina;
+		}
+		Assert.True(stamina[0] > 50);
+		Assert.Equal(stamina[0], stamina[1]);
+		Assert.Equal("2;50", ItemData.Create(30, false).m_arrValue[0]);
+	}
+
+	[Fact]
 	public void AnEquipmentRowReleasesItsOwnSlot()
 	{
 		Play.ToTown();
@@ -182,6 +201,7 @@ public class ItemTests
 	{
 		Play.ToTown();
 		Get(true, 100);
+		((ItemData)P.m_BagItemArray[0]).SetDispDataEquipe();	// 未鑑定
 		Play.Do("click UnderPanel/UnderButton_2 UnderButton.ButtonSelect", "frames 2");
 		Play.Do("click ItemMenuButton_001 PublicMenuButton.ButtonSelect", "frames 3", "click BagBankButton_000 ExtraButton.BankItemSelect",
 			"click ITBKUpGradeButton ExtraButton.MoveUpgradeFromBank", "frames 3");
@@ -189,8 +209,9 @@ public class ItemTests
 		Assert.Contains("AlertText: 対象のアイテムの強化回数が上限を超えています", over);
 		Assert.False(GameObject.Find("UpgradeExecuteButton").GetComponent<Button>().enabled);
 
-		string poor = Play.Do("click AlertMessage ExtraButton.DispAlertMessage", "type UpgradeInput 1", "frames 2",
+		string poor = Play.Do("click AlertMessage ExtraButton.DispAlertMessage", "type UpgradeInput 1", "frames 2", "show AfterPanel/UpgradeItemName",
 			"click UpgradeExecuteButton ExtraButton.UpgradeExecute", "frames 1", "show MessageCanvas");
+		Assert.Contains("AfterPanel/UpgradeItemName: (未鑑定)ショートソード\n", poor);
 		Assert.Contains("AlertText: お金が足りないため強化できません", poor);
 		Assert.Equal(0, ((ItemData)P.m_BagItemArray[0]).m_nUpgradeNum);
 	}

@@ -23,22 +23,28 @@ public class PetTests
 		pd.m_SkillUse[113] = true;
 		pd.m_PlayerUnit.m_arrSkillNo.Add(16);
 		pd.m_PlayerUnit.m_arrSkillNo.Add(113);
-		// 捕獲と同じ手順で作った仲間とその呼び出しの玉
 		for (int i = 0; i < pets; i++)
 		{
-			FriendData f = FriendData.CreateFriendData("スライム" + i, 61, new Pos(0, 0), 1, 0, FriendData.C_AI_PET_NORMAL, 3, new UnityEngine.Color(1, 1, 1, 1));
-			f.m_FriendId = FriendData.CreateFriendId();
-			f.m_IniStatus = ((EnemyData)GameMain.m_EnemyMaster[0]).Create(0).m_EnemeyUnit.m_clsBaseStatus.Clone();
-			f.m_FriendUnit.m_clsJob = Job.JobCreate(61);
-			f.m_FriendUnit.m_clsJob.m_nJobLevel = petJobLevel;
-			f.LevelInit();
-			f.SkillSet();
+			FriendData f = Pet(i, petJobLevel);
 			pd.m_FriendArray.Add(f);
 			pd.m_BagItemArray.Add(f.CreateCallItem());
 		}
 		SaveClass.DataSave();
 		Play.Restart();
 		Play.Do("tap Title", "frames 10");
+	}
+
+	/// <summary>A pet made the way the capture skill makes one (its call orb is made from it).</summary>
+	static FriendData Pet(int i, int jobLevel = 1)
+	{
+		FriendData f = FriendData.CreateFriendData("スライム" + i, 61, new Pos(0, 0), 1, 0, FriendData.C_AI_PET_NORMAL, 3, new UnityEngine.Color(1, 1, 1, 1));
+		f.m_FriendId = FriendData.CreateFriendId();
+		f.m_IniStatus = ((EnemyData)GameMain.m_EnemyMaster[0]).Create(0).m_EnemeyUnit.m_clsBaseStatus.Clone();
+		f.m_FriendUnit.m_clsJob = Job.JobCreate(61);
+		f.m_FriendUnit.m_clsJob.m_nJobLevel = jobLevel;
+		f.LevelInit();
+		f.SkillSet();
+		return f;
 	}
 
 	/// <summary>Into the forest, whose floors are made from the clock, with the skill panel shown.</summary>
@@ -344,5 +350,43 @@ public class PetTests
 		Assert.Contains("PetDetailMessage/InfPetName: スライム0", detail);
 		Assert.Contains("ExecuteButton: not interactable", Play.Do("click MessageCanvas/PetDetailMessage/ExecuteButton PetDetail.GetPet", "frames 2"));
 		Assert.Single(GameMain.m_PlayerData.m_BagItemArray);
+	}
+
+	[Fact]
+	public void AConfusedPlayerBoxedInBesideHisPetStaysWhereHeIs()
+	{
+		Tamer(1, 4);
+		DungeonTests.FirstFloor();
+		WalkTo((x, y) => x == 2 && y == 2);	// 部屋の左上の隅
+		UseFirstBagItem();
+		Ready();
+		Pos pet = OnFloor("スライム0").m_FriendUnit.m_clsPos.Clone();
+		(int, int) toPet = (pet.pX - 2, pet.pY - 2);
+		Assert.Contains(toPet, s_Moves.Keys);
+		foreach ((int dx, int dy) in s_Moves.Keys)
+			if ((dx, dy) != toPet) Map.m_MapData[2 + dy][2 + dx].m_CellNo = 1;	// 行き止まり
+		Me.SetBuff("混乱", BuffData.C_DIV_CONFUSE, null, 5, 143);
+		Play.Do("tap " + Keys + s_Moves[toPet] + "Button", "frames 20");
+		Assert.Equal((2, 2), (Me.m_clsPos.pX, Me.m_clsPos.pY));
+		Assert.Equal(Me, Map.GetCellUnitData(new Pos(2, 2)));
+	}
+
+	[Fact]
+	public void PetsWithNoRoomNearTheStartOfTheNextFloorStayBehindAndTheRestArePlaced()
+	{
+		Play.ToTown();
+		DungeonTests.FirstFloor();
+		DungeonObject stairs = Map.m_TrapArray.Cast<DungeonObject>().First(o => ((TrapData)o.m_Value).m_TrapId == 0);
+		WalkTo((x, y) => x == stairs.m_Pos.pX && y == stairs.m_Pos.pY);
+		for (int i = 0; i < 50; i++)
+		{
+			FriendData f = Pet(i);
+			f.m_ExpAddFlg = 1;
+			Map.m_FriendArray.Add(f);
+		}
+		Play.Do("frames 5", "click StairsMessage ExtraButton.StairsYes", "frames 10");
+		Assert.Equal(2, GameMain.m_AdvInf.m_nNowFloor);
+		Assert.InRange(Map.m_FriendArray.Count, 1, 49);
+		foreach (FriendData f in Map.m_FriendArray) Assert.Equal(f.m_FriendUnit, Map.GetCellUnitData(f.m_FriendUnit.m_clsPos));
 	}
 }
