@@ -160,10 +160,12 @@ public class DungeonTests
 		Play.Do("click FootCommand/UseButton ExtraButton.FootCommand_Use");
 	}
 
+	static UnitData Slime { get { return ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit; } }
+
 	/// <summary>Walks up to the second floor's slime and turns to it (a move key towards a monster only turns).</summary>
 	static UnitData FaceTheSlime()
 	{
-		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		UnitData slime = Slime;
 		for (int turn = 0; turn < 100; turn++)
 		{
 			int dx = slime.m_clsPos.pX - Hero.m_clsPos.pX, dy = slime.m_clsPos.pY - Hero.m_clsPos.pY;
@@ -368,7 +370,7 @@ public class DungeonTests
 		Enter();
 		ToStairs("StairsYes");
 		SecondFloor();
-		UnitData slime = ((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[0]).m_Value).m_EnemeyUnit;
+		UnitData slime = Slime;
 		Hero.m_arrSkillNo.Add(175);	// 華麗な身のこなし（37）
 		Hero.SetRealStatus();
 		Hero.m_clsRealStatus.m_nAgi = 1000;

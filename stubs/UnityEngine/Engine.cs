@@ -419,7 +419,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : IEnumerator, IDisposable
+	public class WWW : IEnumerator
 	{
 		public string text;
 
