@@ -115,7 +115,7 @@ public class DungeonObject
 		{
 		case C_DIV_STR_ENEMY:
 			m_ObjectDiv = C_OBJ_DIV_ENEMY;
-			m_Value  = ( (EnemyData)GameMain.m_EnemyMaster[m_TargetId]).Create( int.Parse( strData[7] ) );
+			m_Value  = ( (EnemyData)GameMain.m_EnemyMaster[m_TargetId]).Create( int.Parse( strData[C_DATA_COL_DTL_AI] ) );
 			break;
 		case C_DIV_STR_TRAP:
 			m_ObjectDiv = C_OBJ_DIV_TRAP;
@@ -244,8 +244,8 @@ public DungeonObject Create( Pos pos ){
 		if (m_MotionFrame > 1)
 		{
             // 投げアイテムを軌道に乗せて移動
-            offsetX = (float)(m_MotionDst.pX - m_MotionDep.pX);
-            offsetY = (float)(m_MotionDst.pY - m_MotionDep.pY);
+            offsetX = m_MotionDst.pX - m_MotionDep.pX;
+            offsetY = m_MotionDst.pY - m_MotionDep.pY;
             if (offsetX != 0) dx = offsetX * 50.0f / m_MotionNum;					// 横移動
             if (offsetY != 0) dy = offsetY * 65.0f / m_MotionNum * (-1.0f);	// 縦移動(上下逆)
             flyingObj = GameMain.m_AdvInf.m_NowMapData.GetCellData(m_MotionDst).m_FlyingObject;
@@ -268,29 +268,29 @@ public DungeonObject Create( Pos pos ){
           		tmp = (ItemData)m_Value;
 				if(dstCell.m_UnitData != null)
 				{
-          			if(tmp.m_nItemDivMain == 0){//ポーション
+          			if(tmp.m_nItemDivMain == ItemData.C_MAIN_DIV_ITEM){//ポーション
               			if(tmp.m_nItemDivSub != 1){//投げ以外
                   			ItemEffect.EffectExecute((ItemData)m_Value, dstCell.m_UnitData, 1);
               			}
-          			}else if(tmp.m_nItemDivMain == 1){//武器
+          			}else if(tmp.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE){//武器
               			if(tmp.m_nItemDivEquipe == 0){//装備して使う
                   			//ダメージ計算
                   			UnitData.AtackCalc(GameMain.m_PlayerData.m_PlayerUnit,dstCell.m_UnitData,tmp.m_clsRealStatus.m_nStr);
                   			dstCell.m_UnitData.MotionSet(
-                      			3,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
+                      			UnitData.C_MTN_DAMAGE,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
                       			null, -1, UnitData.m_DamageFrame, false
                   			);
               			}else{//装備しない時
 									UnitData.AtackCalc(GameMain.m_PlayerData.m_PlayerUnit,dstCell.m_UnitData,1);
 									dstCell.m_UnitData.MotionSet(
-										3,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
+										UnitData.C_MTN_DAMAGE,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
 										null, -1, UnitData.m_DamageFrame, false
 									);
 							}
 						}else{//その他
 							UnitData.AtackCalc(GameMain.m_PlayerData.m_PlayerUnit,dstCell.m_UnitData,1);
 							dstCell.m_UnitData.MotionSet(
-								3,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
+								UnitData.C_MTN_DAMAGE,GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( dstCell.m_UnitData.m_clsPos ),
 									null, -1, UnitData.m_DamageFrame, false
 							);
 						}
@@ -395,8 +395,8 @@ public DungeonObject Create( Pos pos ){
 		if (m_MotionFrame > 1)
 		{
             // 投げアイテムを軌道に乗せて移動
-            offsetX = (float)(m_MotionDst.pX - m_MotionDep.pX);
-            offsetY = (float)(m_MotionDst.pY - m_MotionDep.pY);
+            offsetX = m_MotionDst.pX - m_MotionDep.pX;
+            offsetY = m_MotionDst.pY - m_MotionDep.pY;
             if (offsetX != 0) dx = offsetX * 50.0f / m_MotionNum;					// 横移動
             if (offsetY != 0) dy = offsetY * 65.0f / m_MotionNum * (-1.0f);	// 縦移動(上下逆)
             flyingObj = GameMain.m_AdvInf.m_NowMapData.GetCellData(m_MotionDst).m_FlyingObject;
@@ -447,10 +447,10 @@ public DungeonObject Create( Pos pos ){
 				return true;	 //アニメチェンジ
 			}
 
-			if(m_clsUnit.CheckBuff(14))
+			if(m_clsUnit.CheckBuff(BuffData.C_DIV_DOUBLE_DAMAGE))
 			{
 				//反撃チャージ処理
-				m_clsUnit.ExecuteBuff(6);
+				m_clsUnit.ExecuteBuff(BuffData.C_TMG_DOUBLE_DAMAGE);
 			}
 			}
 			//マップから消す

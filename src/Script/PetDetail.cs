@@ -48,14 +48,14 @@ public class PetDetail : MonoBehaviour {
 		}
 
 		// 自身の持っている味方に見あたらない場合
-		bool m_Find = false;
+		bool bFind = false;
 		for (int i = 0; i < GameMain.m_PlayerData.m_FriendArray.Count; ++i) {
 			if (((FriendData)GameMain.m_PlayerData.m_FriendArray [i]).m_FriendId == m_TargetFriend.m_FriendId) {
-				m_Find = true;
+				bFind = true;
 				break;
 			}
 		}
-		if (!m_Find) {
+		if (!bFind) {
 			gameObject.transform.Find("NameChangeButton").GetComponent<Button>().interactable = false;
 			gameObject.transform.Find("ReleaseButton").GetComponent<Button>().interactable = false;
 		}
@@ -95,15 +95,15 @@ public class PetDetail : MonoBehaviour {
 	/// </summary>
 	public void GetPet(){
 
-        ItemData frUnit;
+        ItemData clsCallItem;
 
 		if (GameMain.m_PlayerData.m_BagItemMax > GameMain.m_PlayerData.m_BagItemArray.Count) {
 			//保有アイテムに味方アイテムを追加
-			frUnit = m_TargetFriend.CreateCallItem ();
+			clsCallItem = m_TargetFriend.CreateCallItem ();
 
 			// 他にいないか確認
 			for (int i = 0; i < GameMain.m_PlayerData.m_BagItemArray.Count; ++i) {
-				if (((ItemData)GameMain.m_PlayerData.m_BagItemArray [i]).m_nFriendArrayIndex == frUnit.m_nFriendArrayIndex) {
+				if (((ItemData)GameMain.m_PlayerData.m_BagItemArray [i]).m_nFriendArrayIndex == clsCallItem.m_nFriendArrayIndex) {
 					CloseDisp ();
 					MessageData message = new MessageData (0, "既にいる", "既に持ち物に同一のモンスターがいます");
 					message.DispMessage ();
@@ -111,13 +111,13 @@ public class PetDetail : MonoBehaviour {
 				}
 			}
 
-			GameMain.m_PlayerData.m_BagItemArray.Add (frUnit);
+			GameMain.m_PlayerData.m_BagItemArray.Add (clsCallItem);
 			GameObject objCommand;
-			objCommand = GameMain.m_MenuArray [2];
+			objCommand = GameMain.m_MenuArray [(int)GameMain.MENU_LIST.MENU_ITEM];
 			MenuItemDisp mid = objCommand.GetComponent<MenuItemDisp> ();
 			// メッセージを表示してプレーヤーにアイテム入手を知らせる
 			CloseDisp();
-			MessageData messageC = new MessageData (0, "連れて行く", frUnit.GetName()+"を持ち物に追加しました");
+			MessageData messageC = new MessageData (0, "連れて行く", clsCallItem.GetName()+"を持ち物に追加しました");
 			messageC.DispMessage ();
             SaveClass.DataSave();		// データをセーブする
 		} else {
@@ -143,13 +143,13 @@ public class PetDetail : MonoBehaviour {
 	public void NameChangeButtonSelect(){
 		string lastName;
 		GameObject go;
-		GameObject tutorItemMessage = (GameObject)Instantiate (Resources.Load ("Prefab/NameChangeMessage_monster"));
+		GameObject objNameChange = (GameObject)Instantiate (Resources.Load ("Prefab/NameChangeMessage_monster"));
 		lastName = "NameChangeMessage";
-		tutorItemMessage.name = lastName;
+		objNameChange.name = lastName;
 		GameMain.m_MessageObject.SetActive (true);					// 結果メッセージ画面の表示ON
 		go = GameObject.Find ("MessageCanvas");
-		tutorItemMessage.transform.SetParent (go.transform, false);	// 子オブジェクトとして追加する
-		tutorItemMessage.GetComponent<ExtraButton> ().m_lValue = m_TargetFriend.m_FriendId;
+		objNameChange.transform.SetParent (go.transform, false);	// 子オブジェクトとして追加する
+		objNameChange.GetComponent<ExtraButton> ().m_lValue = m_TargetFriend.m_FriendId;
 	}
 
 	/// <summary>
@@ -158,13 +158,13 @@ public class PetDetail : MonoBehaviour {
 	public void ColorChangeButtonSelect(){
 		string lastName;
 		GameObject go;
-		GameObject tutorItemMessage = (GameObject)Instantiate (Resources.Load ("Prefab/MonsterColorChange"));
+		GameObject objColorChange = (GameObject)Instantiate (Resources.Load ("Prefab/MonsterColorChange"));
 		lastName = "ColorChangeMessage";
-		tutorItemMessage.name = lastName;
+		objColorChange.name = lastName;
 		GameMain.m_MessageObject.SetActive (true);					// 結果メッセージ画面の表示ON
 		go = GameObject.Find ("MessageCanvas");
-		tutorItemMessage.transform.SetParent (go.transform, false);	// 子オブジェクトとして追加する
-		tutorItemMessage.GetComponent<MonsterColorChange> ().m_FriendData = m_TargetFriend;
+		objColorChange.transform.SetParent (go.transform, false);	// 子オブジェクトとして追加する
+		objColorChange.GetComponent<MonsterColorChange> ().m_FriendData = m_TargetFriend;
 	}
 
 	/// <summary>

@@ -171,11 +171,11 @@ public class GameButton : MonoBehaviour
 						//ターンを進める
 						GameDisp.ChangeTurn ();
 						//回復１
-						GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.AddData (0, GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nRegene);
+						GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.AddData (Status.C_SET_DAT_NHP, GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nRegene);
 						//回復パネルを追加する
 						GameMain.SetMessageLog (GameMain.m_PlayerData.m_PlayerUnit.m_strName + "は休憩して体力を回復した");
 						//ターン経過時の自分の体力回復
-						GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff (1);
+						GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff (BuffData.C_TMG_ACTIVE);
 					}
 					break;
 				case C_DIV_SKILL:
@@ -272,13 +272,13 @@ public class GameButton : MonoBehaviour
 	//--------------------------------------------------
 	void MoveExecute ()
 	{
-		UnitData PlayerData = GameMain.m_PlayerData.m_PlayerUnit;
+		UnitData clsPlayerUnit = GameMain.m_PlayerData.m_PlayerUnit;
 		GameDisp GameDisp = GameMain.m_GameDispObject.GetComponent<GameDisp> ();
 		Pos Addpos = null;
 		Pos Nextpos = null;
 
 		// モーション中は処理をしない
-		if (PlayerData.m_MotionFrame > 0) {
+		if (clsPlayerUnit.m_MotionFrame > 0) {
 			return;
 		}
 
@@ -290,56 +290,56 @@ public class GameButton : MonoBehaviour
 		switch (m_KeyNo) {
 		case C_KEY_LU:
 			Addpos = new Pos (-1, -1);
-			PlayerData.m_nDirection = 3;
+			clsPlayerUnit.m_nDirection = 3;
 			break;
 		case C_KEY_CU:
 			Addpos = new Pos (0, -1);
-			PlayerData.m_nDirection = 3;
+			clsPlayerUnit.m_nDirection = 3;
 			break;
 		case C_KEY_RU:
 			Addpos = new Pos (1, -1);
-			PlayerData.m_nDirection = 3;
+			clsPlayerUnit.m_nDirection = 3;
 			break;
 		case C_KEY_LC:
 			Addpos = new Pos (-1, 0);
-			PlayerData.m_nDirection = 1;
+			clsPlayerUnit.m_nDirection = 1;
 			break;
 		case C_KEY_RC:
 			Addpos = new Pos (1, 0);
-			PlayerData.m_nDirection = 2;
+			clsPlayerUnit.m_nDirection = 2;
 			break;
 		case C_KEY_LD:
 			Addpos = new Pos (-1, 1);
-			PlayerData.m_nDirection = 0;
+			clsPlayerUnit.m_nDirection = 0;
 			break;
 		case C_KEY_CD:
 			Addpos = new Pos (0, 1);
-			PlayerData.m_nDirection = 0;
+			clsPlayerUnit.m_nDirection = 0;
 			break;
 		case C_KEY_RD:
 			Addpos = new Pos (1, 1);
-			PlayerData.m_nDirection = 0;
+			clsPlayerUnit.m_nDirection = 0;
 			break;
 		}
 
 		//移動先の位置の作成
-		Nextpos = PlayerData.m_clsPos.Add (Addpos);
+		Nextpos = clsPlayerUnit.m_clsPos.Add (Addpos);
 
 		//移動先が壁の場合
-		if (GameMain.m_AdvInf.m_NowMapData.m_MapData [Nextpos.pY] [Nextpos.pX].m_CellNo != 0) {
+		if (GameMain.m_AdvInf.m_NowMapData.m_MapData [Nextpos.pY] [Nextpos.pX].m_CellNo != MapData.C_CELL_ROOM) {
 			return;
 		}
 
 		//移動先に別のユニットがいる場合
 		if (GameMain.m_AdvInf.m_NowMapData.GetCellData (Nextpos).m_UnitData != null) {
-			if (GameMain.m_AdvInf.m_NowMapData.GetCellData (Nextpos).m_UnitData.m_nUnitDiv != 2) {
+			if (GameMain.m_AdvInf.m_NowMapData.GetCellData (Nextpos).m_UnitData.m_nUnitDiv != UnitData.C_UNT_FRIEND) {
 				return;
 			}
 		}
 
 		// 移動 & 移動先表示
-		PlayerData.MotionSet (1, GameDisp.m_PlayerObject, PlayerData.m_clsPos.Add (Addpos), -1, UnitData.m_MoveFrame, false);
-		GameDisp.CameraMoveSet (PlayerData.m_clsPos, UnitData.m_MoveFrame);
+		clsPlayerUnit.MotionSet (UnitData.C_MTN_MOVE, GameDisp.m_PlayerObject, clsPlayerUnit.m_clsPos.Add (Addpos), -1, UnitData.m_MoveFrame, false);
+		GameDisp.CameraMoveSet (clsPlayerUnit.m_clsPos, UnitData.m_MoveFrame);
 
 		//ターンを進める
 		GameDisp.ChangeTurn ();
@@ -350,12 +350,12 @@ public class GameButton : MonoBehaviour
 	//--------------------------------------------------
 	void AttackExecute ()
 	{
-		UnitData PlayerData = GameMain.m_PlayerData.m_PlayerUnit;
+		UnitData clsPlayerUnit = GameMain.m_PlayerData.m_PlayerUnit;
 		GameDisp GameDisp = GameMain.m_GameDispObject.GetComponent<GameDisp> ();
 		Pos Addpos = null;
 
 		// モーション中は処理をしない
-		if (PlayerData.m_MotionFrame > 0) {
+		if (clsPlayerUnit.m_MotionFrame > 0) {
 			return;
 		}
 
@@ -364,27 +364,27 @@ public class GameButton : MonoBehaviour
 		}
 
 		//方向にあわせて攻撃先のセルの提示
-		switch (PlayerData.m_nDirection) {
+		switch (clsPlayerUnit.m_nDirection) {
 		case 3:
 			Addpos = new Pos (0, -1);
-			PlayerData.m_nDirection = 3;
+			clsPlayerUnit.m_nDirection = 3;
 			break;
 		case 1:
 			Addpos = new Pos (-1, 0);
-			PlayerData.m_nDirection = 1;
+			clsPlayerUnit.m_nDirection = 1;
 			break;
 		case 2:
 			Addpos = new Pos (1, 0);
-			PlayerData.m_nDirection = 2;
+			clsPlayerUnit.m_nDirection = 2;
 			break;
 		case 0:
 			Addpos = new Pos (0, 1);
-			PlayerData.m_nDirection = 0;
+			clsPlayerUnit.m_nDirection = 0;
 			break;
 		}
 
 		//攻撃を記載
-		PlayerData.MotionSet (2, GameDisp.m_PlayerObject, PlayerData.m_clsPos.Add (Addpos), -1, UnitData.m_AtackFrame, false);
+		clsPlayerUnit.MotionSet (UnitData.C_MTN_ATTACK, GameDisp.m_PlayerObject, clsPlayerUnit.m_clsPos.Add (Addpos), -1, UnitData.m_AtackFrame, false);
 
 		//ターンを進める
 		GameDisp.ChangeTurn ();
@@ -395,11 +395,11 @@ public class GameButton : MonoBehaviour
 	//--------------------------------------------------
 	void SkillExecute ()
 	{
-		UnitData PlayerData = GameMain.m_PlayerData.m_PlayerUnit;
+		UnitData clsPlayerUnit = GameMain.m_PlayerData.m_PlayerUnit;
 		Pos Addpos = null;
 
 		// モーション中は処理をしない
-		if (PlayerData.m_MotionFrame > 0) {
+		if (clsPlayerUnit.m_MotionFrame > 0) {
 			return;
 		}
 
@@ -413,22 +413,22 @@ public class GameButton : MonoBehaviour
 		}
 
 		//方向にあわせて攻撃先のセルの提示
-		switch (PlayerData.m_nDirection) {
+		switch (clsPlayerUnit.m_nDirection) {
 		case 3:
 			Addpos = new Pos (0, -1);
-			PlayerData.m_nDirection = 3;
+			clsPlayerUnit.m_nDirection = 3;
 			break;
 		case 1:
 			Addpos = new Pos (-1, 0);
-			PlayerData.m_nDirection = 1;
+			clsPlayerUnit.m_nDirection = 1;
 			break;
 		case 2:
 			Addpos = new Pos (1, 0);
-			PlayerData.m_nDirection = 2;
+			clsPlayerUnit.m_nDirection = 2;
 			break;
 		case 0:
 			Addpos = new Pos (0, 1);
-			PlayerData.m_nDirection = 0;
+			clsPlayerUnit.m_nDirection = 0;
 			break;
 		}
 
@@ -443,16 +443,16 @@ public class GameButton : MonoBehaviour
 		//武器指定対象の場合
 		if (SkillData.m_nWeponDiv != -1) {
 			//装備武器分だけループさせチェック
-			if (PlayerData.m_arrEquipe [1] != null && PlayerData.m_arrEquipe [1].m_nItemDivWepon == SkillData.m_nWeponDiv) {
+			if (clsPlayerUnit.m_arrEquipe [1] != null && clsPlayerUnit.m_arrEquipe [1].m_nItemDivWepon == SkillData.m_nWeponDiv) {
 				ExecuteFlg = true;
 			}
-			if (PlayerData.m_arrEquipe [0] != null && PlayerData.m_arrEquipe [0].m_nItemDivWepon == SkillData.m_nWeponDiv) {
+			if (clsPlayerUnit.m_arrEquipe [0] != null && clsPlayerUnit.m_arrEquipe [0].m_nItemDivWepon == SkillData.m_nWeponDiv) {
 				ExecuteFlg = true;
 			}
 
 			//素手扱いならTRUE
-			if (PlayerData.m_arrEquipe [1] == null || PlayerData.m_arrEquipe [0] == null) {
-				if (SkillData.m_nWeponDiv == 5) {
+			if (clsPlayerUnit.m_arrEquipe [1] == null || clsPlayerUnit.m_arrEquipe [0] == null) {
+				if (SkillData.m_nWeponDiv == ItemData.C_WEP_DIV_FIST) {
 					ExecuteFlg = true;
 				}
 			}
@@ -467,13 +467,13 @@ public class GameButton : MonoBehaviour
 		ExecuteFlg = true;
 		if (SkillData.m_nEffectNo == 244 || SkillData.m_nEffectNo == 249 || SkillData.m_nEffectNo == 117) {
 			//装備武器分だけループさせチェック
-			if (PlayerData.m_arrEquipe [1] != null && PlayerData.m_arrEquipe [1].m_nItemDivWepon != SkillData.m_nWeponDiv) {
+			if (clsPlayerUnit.m_arrEquipe [1] != null && clsPlayerUnit.m_arrEquipe [1].m_nItemDivWepon != SkillData.m_nWeponDiv) {
 				ExecuteFlg = false;
 			}
-			if (PlayerData.m_arrEquipe [0] != null && PlayerData.m_arrEquipe [0].m_nItemDivWepon != SkillData.m_nWeponDiv) {
+			if (clsPlayerUnit.m_arrEquipe [0] != null && clsPlayerUnit.m_arrEquipe [0].m_nItemDivWepon != SkillData.m_nWeponDiv) {
 				ExecuteFlg = false;
 			}
-			if (!ExecuteFlg || PlayerData.m_arrEquipe [1] == null || PlayerData.m_arrEquipe [0] == null) {
+			if (!ExecuteFlg || clsPlayerUnit.m_arrEquipe [1] == null || clsPlayerUnit.m_arrEquipe [0] == null) {
 				GameMain.SetMessageLog ("対象外の装備のため発動しない");
 				return;
 			}
@@ -482,21 +482,21 @@ public class GameButton : MonoBehaviour
 		ExecuteFlg = true;
 		//短剣＋武手
 		if (SkillData.m_nEffectNo == 243) {
-			if (PlayerData.m_arrEquipe [1] != null && PlayerData.m_arrEquipe [1].m_nItemDivWepon != 1 && PlayerData.m_arrEquipe [1].m_nItemDivWepon != 0) {
+			if (clsPlayerUnit.m_arrEquipe [1] != null && clsPlayerUnit.m_arrEquipe [1].m_nItemDivWepon != 1 && clsPlayerUnit.m_arrEquipe [1].m_nItemDivWepon != 0) {
 				ExecuteFlg = false;
 			}
-			if (ExecuteFlg && PlayerData.m_arrEquipe [0] != null && PlayerData.m_arrEquipe [0].m_nItemDivWepon != 1 && PlayerData.m_arrEquipe [0].m_nItemDivWepon != 0) {
+			if (ExecuteFlg && clsPlayerUnit.m_arrEquipe [0] != null && clsPlayerUnit.m_arrEquipe [0].m_nItemDivWepon != 1 && clsPlayerUnit.m_arrEquipe [0].m_nItemDivWepon != 0) {
 				ExecuteFlg = false;
 			}
-			if (!ExecuteFlg || PlayerData.m_arrEquipe [1] == null || PlayerData.m_arrEquipe [0] == null) {
+			if (!ExecuteFlg || clsPlayerUnit.m_arrEquipe [1] == null || clsPlayerUnit.m_arrEquipe [0] == null) {
 				GameMain.SetMessageLog ("対象外の装備のため発動しない");
 				return;
 			}
 		}
 
 		//スタミナを消費する
-		if (SkillData.m_nStamina <= PlayerData.m_clsRealStatus.m_nNowStamina) {
-			PlayerData.m_clsRealStatus.m_nNowStamina = PlayerData.m_clsRealStatus.m_nNowStamina - Mathf.CeilToInt (SkillData.m_nStamina * (PlayerData.m_clsRealStatus.m_nStaminaRate / 100.0f));
+		if (SkillData.m_nStamina <= clsPlayerUnit.m_clsRealStatus.m_nNowStamina) {
+			clsPlayerUnit.m_clsRealStatus.m_nNowStamina = clsPlayerUnit.m_clsRealStatus.m_nNowStamina - Mathf.CeilToInt (SkillData.m_nStamina * (clsPlayerUnit.m_clsRealStatus.m_nStaminaRate / 100.0f));
 		} else {
 			//ターンを使用しない
 			GameMain.SetMessageLog ("スタミナが足りないため発動しない");
@@ -507,7 +507,7 @@ public class GameButton : MonoBehaviour
 		GameDisp.ChangeTurn ();
 
 		//モーションセット
-		PlayerSkillMotionSet (PlayerData, SkillData, Addpos);
+		PlayerSkillMotionSet (clsPlayerUnit, SkillData, Addpos);
 
 		//音を再生
 		GameMain.PlaySe ("Flash01");
@@ -633,11 +633,11 @@ public class GameButton : MonoBehaviour
 		//イメージを点滅エフェクト
 		SkillData.SetEffect (m_CardImage, 5, 4, 2, 5);
 
-		UnitData PlayerData = GameMain.m_PlayerData.m_PlayerUnit;
+		UnitData clsPlayerUnit = GameMain.m_PlayerData.m_PlayerUnit;
 		Pos Addpos = null;
 
 		// モーション中は処理をしない
-		if (PlayerData.m_MotionFrame > 0) {
+		if (clsPlayerUnit.m_MotionFrame > 0) {
 			return;
 		}
 

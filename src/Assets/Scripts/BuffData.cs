@@ -102,14 +102,14 @@ public class BuffData
 			case C_DIV_ROCKON:					m_nTiming	= C_TMG_SHOT;			break;
 		}
 		
-		GameObject obj = GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_Unit.m_clsPos);
+		GameObject objUnit = GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_Unit.m_clsPos);
 		
-		GameObject buffPanelObj = GameObject.Find(obj.name + "/BuffPanel");
+		GameObject buffPanelObj = GameObject.Find(objUnit.name + "/BuffPanel");
 		// アニメーション用obj作成
 		if(buffPanelObj == null){
 			buffPanelObj = (GameObject)Object.Instantiate(Resources.Load("Prefab/BuffPanel"));
 			buffPanelObj.name = "BuffPanel";
-			buffPanelObj.transform.SetParent(obj.transform, false);
+			buffPanelObj.transform.SetParent(objUnit.transform, false);
 			buffPanelObj.GetComponent<BuffObject>().m_Unit = m_Unit;
 		}
 
@@ -260,22 +260,22 @@ public class BuffData
 		switch(m_nDiv)
 		{
 			case C_DIV_POISON:												// 毒処理
-                int nVal1 = Mathf.CeilToInt((float)(st.m_nMaxHp * 0.02));
-                st.m_nNowHp -= nVal1;
+                int nPoisonDamage = Mathf.CeilToInt((float)(st.m_nMaxHp * 0.02));
+                st.m_nNowHp -= nPoisonDamage;
                 m_nEnd--;
                 nFlg = -1;
-                GameMain.SetMessageLog(m_Unit.m_strName + "は" + m_strName + "により" + nVal1 + "のダメージを受けた");
+                GameMain.SetMessageLog(m_Unit.m_strName + "は" + m_strName + "により" + nPoisonDamage + "のダメージを受けた");
                 break;
 			case C_DIV_REGENE:												// リジェネ処理
-                int nVal2 = Mathf.CeilToInt((float)(st.m_nMaxHp * 0.1f));
-                st.m_nNowHp += nVal2;
+                int nHealValue = Mathf.CeilToInt(st.m_nMaxHp * 0.1f);
+                st.m_nNowHp += nHealValue;
                 if (st.m_nNowHp > st.m_nMaxHp)
                 {
                     st.m_nNowHp = st.m_nMaxHp;
                 }
                 m_nEnd--;
                 nFlg = -1;
-                GameMain.SetMessageLog(m_Unit.m_strName + "は" + m_strName + "によりHPが" + nVal2 + "回復した");
+                GameMain.SetMessageLog(m_Unit.m_strName + "は" + m_strName + "によりHPが" + nHealValue + "回復した");
                 break;
 			case C_DIV_PARALYZE:											// 麻痺処理
 			case C_DIV_STUN:												// 支配時間減少
@@ -307,7 +307,7 @@ public class BuffData
                     {
                         return -1;
                     }
-                    if (m_Unit.CheckBuff(C_DIV_NOTMOVE) && m_Unit.m_MotionDiv == 1)	//移動不可状態中は移動しない
+                    if (m_Unit.CheckBuff(C_DIV_NOTMOVE) && m_Unit.m_MotionDiv == UnitData.C_MTN_MOVE)	//移動不可状態中は移動しない
                     {
                         return -1;
                     }
@@ -317,7 +317,7 @@ public class BuffData
                         m_Unit.m_MotionDst = new Pos(m_Unit.m_MotionDep.pX + GameMain.rnd.Next(-1, 2), m_Unit.m_MotionDep.pY + GameMain.rnd.Next(-1, 2));
 
 
-                        if (m_Unit.m_MotionDiv == 1)
+                        if (m_Unit.m_MotionDiv == UnitData.C_MTN_MOVE)
                         {
                             Pos ps = m_Unit.m_MotionDst;
                             nTried |= 1 << ((ps.pX - m_Unit.m_MotionDep.pX + 1) * 3 + ps.pY - m_Unit.m_MotionDep.pY + 1);
@@ -332,7 +332,7 @@ public class BuffData
                                 continue;
                         }
 
-                        if (m_Unit.m_MotionDiv == 2 || m_Unit.m_MotionDiv == 4)
+                        if (m_Unit.m_MotionDiv == UnitData.C_MTN_ATTACK || m_Unit.m_MotionDiv == UnitData.C_MTN_FRONT_SKILL)
                         {
                             if (m_Unit.m_MotionDst.pX != 0 && m_Unit.m_MotionDst.pY != 0)
                             {
@@ -435,7 +435,7 @@ public class BuffData
 			case C_DIV_PET_CONNECT:											// ペットと魂の契り
                  if (nTiming == C_TMG_TURN)                           //発動タイミング確認
                  {
-                     if (m_Unit.m_nUnitDiv == 0)                      //プレイヤーキャラなら
+                     if (m_Unit.m_nUnitDiv == UnitData.C_UNT_PLAYER)    //プレイヤーキャラなら
                      {
                          if (m_Unit.m_clsRealStatus.m_nNowStamina > 0)
                          {
@@ -447,10 +447,10 @@ public class BuffData
                             m_nEnd = 0;
                             for (int i = 0; i < m_ConnectUnitArray.Count; i++)
                             {
-                                UnitData ud;
-                                ud = (UnitData)m_ConnectUnitArray[i];
-                                ud.GetBuffData(C_DIV_PET_CONNECT).m_nEnd = 0;
-                                Delete(ud);
+                                UnitData clsConnectUnit;
+                                clsConnectUnit = (UnitData)m_ConnectUnitArray[i];
+                                clsConnectUnit.GetBuffData(C_DIV_PET_CONNECT).m_nEnd = 0;
+                                Delete(clsConnectUnit);
                             }
                             Delete(m_Unit);
                         }
@@ -460,18 +460,18 @@ public class BuffData
                  {
                      for (int i = 0; i < m_ConnectUnitArray.Count; i++)
                      {
-                         UnitData ud1;
-                         ud1 = (UnitData)m_ConnectUnitArray[i];
+                         UnitData clsConnectUnit;
+                         clsConnectUnit = (UnitData)m_ConnectUnitArray[i];
 
                          for (int k = 0; k < m_Unit.m_DamageArray.Count;k++ )
                          {
-                             ud1.m_clsRealStatus.m_nNowHp -= (int)m_Unit.m_DamageArray[k];
-                             ud1.m_DamageArray.Add((int)m_Unit.m_DamageArray[k]);
-                             ud1.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellData(ud1.m_clsPos).m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
+                             clsConnectUnit.m_clsRealStatus.m_nNowHp -= (int)m_Unit.m_DamageArray[k];
+                             clsConnectUnit.m_DamageArray.Add((int)m_Unit.m_DamageArray[k]);
+                             clsConnectUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellData(clsConnectUnit.m_clsPos).m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
                          }
-                         if (ud1.m_clsRealStatus.m_nNowHp <= 0)
+                         if (clsConnectUnit.m_clsRealStatus.m_nNowHp <= 0)
                          {
-                             ud1.DeathProc();
+                             clsConnectUnit.DeathProc();
                          }
                      }
                  }
@@ -479,11 +479,11 @@ public class BuffData
                  {
                      for (int i = 0; i < m_ConnectUnitArray.Count; i++)
                      {
-                         UnitData ud2;
-                         ud2 = (UnitData)m_ConnectUnitArray[i];
+                         UnitData clsConnectUnit;
+                         clsConnectUnit = (UnitData)m_ConnectUnitArray[i];
 
-                         ud2.GetBuffData(C_DIV_PET_CONNECT).m_nEnd = 0;
-                         Delete(ud2);
+                         clsConnectUnit.GetBuffData(C_DIV_PET_CONNECT).m_nEnd = 0;
+                         Delete(clsConnectUnit);
                      }
                  }
                 break;
@@ -537,12 +537,12 @@ public class BuffData
 	{
 		switch (nBuffId)
 		{
-		case 1:
-			return 0;
-		case 2:
-			return 1;
-		case 3:
-			return 2;
+		case C_DIV_POISON:
+			return Status.C_TYP_NOT_POISON;
+		case C_DIV_PARALYZE:
+			return Status.C_TYP_NOT_PARALYZE;
+		case C_DIV_CONFUSE:
+			return Status.C_TYP_NOT_CONFUSE;
 		default:
 			return -1;
 		}
@@ -552,12 +552,12 @@ public class BuffData
 	{
 		switch (nBuffId)
 		{
-		case 1:
-			return 39;
-		case 2:
-			return 41;
-		case 3:
-			return 40;
+		case C_DIV_POISON:
+			return Status.C_TYP_POISON_LITTLE;
+		case C_DIV_PARALYZE:
+			return Status.C_TYP_PARALYZE_LITTLE;
+		case C_DIV_CONFUSE:
+			return Status.C_TYP_CONFUSE_LITTLE;
 		default:
 			return -1;
 		}

@@ -187,40 +187,40 @@ public class EnemyData
     public EnemyData(string[] strData)
     {
         this.m_EnemeyUnit = new UnitData();
-        this.m_EnemeyUnit.m_nUnitId = int.Parse(strData[0]);
-        this.m_EnemeyUnit.m_nUnitDiv = 1;
-        this.m_EnemeyUnit.m_strName = strData[1];
-        this.m_EnemeyUnit.m_clsJob = Job.JobCreate(int.Parse(strData[2]));
-        this.m_EnemeyUnit.m_nImageIndex = int.Parse(strData[3]);
-        string[] array = strData[6].Split(new char[]
+        this.m_EnemeyUnit.m_nUnitId = int.Parse(strData[C_DATA_COL_ID]);
+        this.m_EnemeyUnit.m_nUnitDiv = UnitData.C_UNT_ENEMY;
+        this.m_EnemeyUnit.m_strName = strData[C_DATA_COL_NAM];
+        this.m_EnemeyUnit.m_clsJob = Job.JobCreate(int.Parse(strData[C_DATA_COL_JOB]));
+        this.m_EnemeyUnit.m_nImageIndex = int.Parse(strData[C_DATA_COL_IMG]);
+        string[] array = strData[C_DATA_COL_COL].Split(new char[]
         {
             ';'
         });
         this.m_Color = new Color(float.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2]));
-        this.m_CaptureFlg = int.Parse(strData[4]);
-        this.m_Size = int.Parse(strData[5]);
+        this.m_CaptureFlg = int.Parse(strData[C_DATA_COL_CAPTURE]);
+        this.m_Size = int.Parse(strData[C_DATA_COL_SIZE]);
         this.m_EnemeyUnit.m_sprImage = this.GetEnemyImage(this.m_EnemeyUnit.m_nImageIndex);
         Status clsBaseStatus = this.m_EnemeyUnit.m_clsBaseStatus;
-        clsBaseStatus.m_nMaxHp = int.Parse(strData[7]);
-        clsBaseStatus.m_nStr = int.Parse(strData[8]);
-        clsBaseStatus.m_nVit = int.Parse(strData[9]);
-        clsBaseStatus.m_nDex = int.Parse(strData[10]);
-        clsBaseStatus.m_nAgi = int.Parse(strData[11]);
-        clsBaseStatus.m_nInt = int.Parse(strData[12]);
-        clsBaseStatus.m_nMnd = int.Parse(strData[13]);
-        clsBaseStatus.m_nLuc = int.Parse(strData[14]);
+        clsBaseStatus.m_nMaxHp = int.Parse(strData[C_DATA_COL_HP]);
+        clsBaseStatus.m_nStr = int.Parse(strData[C_DATA_COL_STR]);
+        clsBaseStatus.m_nVit = int.Parse(strData[C_DATA_COL_VIT]);
+        clsBaseStatus.m_nDex = int.Parse(strData[C_DATA_COL_DEX]);
+        clsBaseStatus.m_nAgi = int.Parse(strData[C_DATA_COL_AGI]);
+        clsBaseStatus.m_nInt = int.Parse(strData[C_DATA_COL_INT]);
+        clsBaseStatus.m_nMnd = int.Parse(strData[C_DATA_COL_MND]);
+        clsBaseStatus.m_nLuc = int.Parse(strData[C_DATA_COL_LUC]);
         this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp = clsBaseStatus.m_nMaxHp;
         this.m_EnemeyUnit.m_clsRealStatus.m_nNowStamina = clsBaseStatus.m_nMaxStamina;
-        this.m_DropExp = int.Parse(strData[15]);
-        this.m_DropGold = int.Parse(strData[16]);
-        this.m_Eye = int.Parse(strData[17]);
+        this.m_DropExp = int.Parse(strData[C_DATA_COL_EXP]);
+        this.m_DropGold = int.Parse(strData[C_DATA_COL_GLD]);
+        this.m_Eye = int.Parse(strData[C_DATA_COL_EYE]);
         this.m_AbsoluteDropItem = null;
-        this.m_ClComment = strData[22];
+        this.m_ClComment = strData[C_DATA_COL_CLCOMMET];
         if (strData.Length > 18)
         {
-            if (strData[18] != string.Empty)
+            if (strData[C_DATA_COL_STEEL] != string.Empty)
             {
-                array = strData[18].Split(new char[]
+                array = strData[C_DATA_COL_STEEL].Split(new char[]
                 {
                     ';'
                 });
@@ -231,9 +231,9 @@ public class EnemyData
             {
                 this.m_SteelItem = -1;
             }
-            if (strData[19] != string.Empty)
+            if (strData[C_DATA_COL_DROP1] != string.Empty)
             {
-                array = strData[19].Split(new char[]
+                array = strData[C_DATA_COL_DROP1].Split(new char[]
                 {
                     ';'
                 });
@@ -244,9 +244,9 @@ public class EnemyData
             {
                 this.m_DropItem1 = -1;
             }
-            if (strData[20] != string.Empty)
+            if (strData[C_DATA_COL_DROP2] != string.Empty)
             {
-                array = strData[20].Split(new char[]
+                array = strData[C_DATA_COL_DROP2].Split(new char[]
                 {
                     ';'
                 });
@@ -257,7 +257,7 @@ public class EnemyData
             {
                 this.m_DropItem2 = -1;
             }
-            array = strData[21].Split(new char[]
+            array = strData[C_DATA_COL_TYPE].Split(new char[]
             {
                 ';'
             });
@@ -303,13 +303,13 @@ public class EnemyData
         }
         Pos toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos);
         int num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-        int num2 = -999;
-        int num3 = 999;
+        int nMaxHate = -999;
+        int nMinDistance = 999;
         UnitData unitData = null;
-        if (num <= this.m_Eye && !GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(24))
+        if (num <= this.m_Eye && !GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(BuffData.C_DIV_SMORK))
         {
-            num2 = GameMain.m_PlayerData.m_PlayerUnit.m_Hate;
-            num3 = num;
+            nMaxHate = GameMain.m_PlayerData.m_PlayerUnit.m_Hate;
+            nMinDistance = num;
             unitData = GameMain.m_PlayerData.m_PlayerUnit;
         }
         for (int i = 0; i < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; i++)
@@ -319,16 +319,16 @@ public class EnemyData
             num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
             if (num <= this.m_Eye)
             {
-                if (num3 > num)
+                if (nMinDistance > num)
                 {
-                    num3 = num;
-                    num2 = friendData.m_FriendUnit.m_Hate;
+                    nMinDistance = num;
+                    nMaxHate = friendData.m_FriendUnit.m_Hate;
                     unitData = friendData.m_FriendUnit;
                 }
-                else if (num2 < friendData.m_FriendUnit.m_Hate)
+                else if (nMaxHate < friendData.m_FriendUnit.m_Hate)
                 {
                     unitData = friendData.m_FriendUnit;
-                    num2 = friendData.m_FriendUnit.m_Hate;
+                    nMaxHate = friendData.m_FriendUnit.m_Hate;
                 }
             }
         }
@@ -338,9 +338,9 @@ public class EnemyData
             num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
             switch (this.m_AINo)
             {
-                case 0:
-                case 2:
-                case 44:
+                case C_AI_WALK:
+                case C_AI_SERCH:
+                case C_AI_ROOT_MOVE:
                     if (num == 1)
                     {
                         this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
@@ -349,7 +349,7 @@ public class EnemyData
                     this.MoveToTarget(toDistance);
                     return;
 
-                case 33:
+                case C_AI_SPEED_MOVE:
                     if (num == 1)
                     {
                         this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
@@ -358,7 +358,7 @@ public class EnemyData
                     this.MoveToTarget_Speed(toDistance, 2);
                     return;
 
-                case 1:
+                case C_AI_STOP:
                     if (num == 1)
                     {
                         this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
@@ -366,7 +366,7 @@ public class EnemyData
                     }
                     return;
 
-                case 34:
+                case C_AI_KYOUGEKI:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 50)
@@ -384,8 +384,8 @@ public class EnemyData
                     }
                     return;
 
-                case 3:
-                case 46:
+                case C_AI_FIRE:
+                case C_AI_ROOT_FIRE:
                     if (!this.OutRangeAttack(toDistance, num, 132, 10))
                     {
                         this.MoveToTarget(toDistance);
@@ -393,7 +393,7 @@ public class EnemyData
                     }
                     break;
 
-                case 4:
+                case C_AI_HELFIRE:
                     if (!this.OutRangeAttack(toDistance, num, 135, 4))
                     {
                         this.MoveToTarget(toDistance);
@@ -401,7 +401,7 @@ public class EnemyData
                     }
                     break;
 
-                case 5:
+                case C_AI_HIFIRE:
                     if (!this.OutRangeAttack(toDistance, num, 137, 10))
                     {
                         this.MoveToTarget(toDistance);
@@ -409,7 +409,7 @@ public class EnemyData
                     }
                     break;
 
-                case 23:
+                case C_AI_QUEEN:
                     if (!this.OutRangeAttack(toDistance, num, 229, 10))
                     {
                         this.MoveToTarget(toDistance);
@@ -417,7 +417,7 @@ public class EnemyData
                     }
                     break;
 
-                case 7:
+                case C_AI_POISON:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 30)
@@ -434,7 +434,7 @@ public class EnemyData
                     }
                     return;
 
-                case 9:
+                case C_AI_WEPONNOCK:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
@@ -452,7 +452,7 @@ public class EnemyData
                     }
                     return;
 
-                case 13:
+                case C_AI_WEPONBREAK:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 10)
@@ -470,7 +470,7 @@ public class EnemyData
                     }
                     return;
 
-                case 14:
+                case C_AI_SUMI:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
@@ -487,7 +487,7 @@ public class EnemyData
                     }
                     return;
 
-                case 11:
+                case C_AI_GOLEM:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
@@ -513,7 +513,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 12:
+                case C_AI_LIZARD:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (num == 2)
@@ -540,7 +540,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 15:
+                case C_AI_DORAGON:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (num > 2)
@@ -576,7 +576,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 16:
+                case C_AI_WYVERN:
                     {
                         GameMain.rnd.Next(0, 100);
                         this.m_AiCnt++;
@@ -605,7 +605,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 18:
+                case C_AI_ASIBARAI:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
@@ -623,7 +623,7 @@ public class EnemyData
                     }
                     return;
 
-                case 17:
+                case C_AI_LEVELDOWN:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
@@ -641,7 +641,7 @@ public class EnemyData
                     }
                     return;
 
-                case 39:
+                case C_AI_DEVIL_LEADER:
                     if (num == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 70)
@@ -659,7 +659,7 @@ public class EnemyData
                     }
                     return;
 
-                case 22:
+                case C_AI_STAMINA:
                     if (num == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
@@ -669,7 +669,7 @@ public class EnemyData
                     this.MoveToTarget(toDistance);
                     return;
 
-                case 43:
+                case C_AI_HIGH_STAMINA:
                     if (num == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
@@ -679,7 +679,7 @@ public class EnemyData
                     this.MoveToTarget(toDistance);
                     return;
 
-                case 24:
+                case C_AI_STEAL:
                     {
                         if (this.m_AbsoluteDropItem != null)
                         {
@@ -704,7 +704,7 @@ public class EnemyData
                         }
                         return;
                     }
-                case 28:
+                case C_AI_ARMOR:
                     if (num == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
@@ -714,23 +714,23 @@ public class EnemyData
                     this.MoveToTarget(toDistance);
                     return;
 
-                case 25:
+                case C_AI_WAITFIRE:
                     this.OutRangeAttack(toDistance, num, 132, 10);
                     break;
 
-                case 26:
+                case C_AI_DEVILEYE:
                     if (this.m_AiCnt != 5)
                     {
-                        bool flag;
+                        bool bAttack;
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
-                            flag = this.OutRangeAttack(toDistance, num, 144, 10);
+                            bAttack = this.OutRangeAttack(toDistance, num, 144, 10);
                         }
                         else
                         {
-                            flag = this.OutRangeAttack(toDistance, num, 142, 10);
+                            bAttack = this.OutRangeAttack(toDistance, num, 142, 10);
                         }
-                        if (flag)
+                        if (bAttack)
                         {
                             this.m_AiCnt++;
                             return;
@@ -744,7 +744,7 @@ public class EnemyData
                         return;
                     }
 
-                case 27:
+                case C_AI_KUJIRA:
                     if (this.m_AiCnt >= 6)
                     {
                         this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
@@ -771,7 +771,7 @@ public class EnemyData
                     }
                     break;
 
-                case 29:
+                case C_AI_NECROMANCER:
                     if (this.m_AiCnt > 6)
                     {
                         this.m_AiCnt = 0;
@@ -792,7 +792,7 @@ public class EnemyData
                     this.m_AiCnt++;
                     return;
 
-                case 35:
+                case C_AI_MINOTAUROS:
                     if (num == 1)
                     {
                         if (this.m_AiCnt == 0)
@@ -810,7 +810,7 @@ public class EnemyData
                     this.MoveToTarget(toDistance);
                     return;
 
-                case 38:
+                case C_AI_GERYUON:
                     if (num == 1)
                     {
                         this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
@@ -819,7 +819,7 @@ public class EnemyData
                     this.OutRangeAttack(toDistance, num, 142, 10);
                     return;
 
-                case 19:
+                case C_AI_MAOU_1:
                     {
                         GameMain.rnd.Next(0, 100);
                         if (num > 3 && this.m_AiCnt == 0)
@@ -835,7 +835,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 20:
+                case C_AI_MAOU_2:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2)
@@ -912,7 +912,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 30:
+                case C_AI_MAOU_RE_BASE:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2)
@@ -943,7 +943,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 31:
+                case C_AI_MAOU_RE_RIGHT:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && num > 2)
@@ -976,7 +976,7 @@ public class EnemyData
                         this.MoveToTarget(toDistance);
                         return;
                     }
-                case 32:
+                case C_AI_MAOU_RE_LEFT:
                     {
                         int num4 = GameMain.rnd.Next(0, 100);
                         if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && num > 2)
@@ -1001,7 +1001,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 40:
+                case C_AI_SATAN:
                     {
                         GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp * 0.7f)
@@ -1021,7 +1021,7 @@ public class EnemyData
                         else
                         {
                             GameMain.SetMessageLog("フォームチェンジ・ベルゼブブ");
-                            this.m_AINo = 41;
+                            this.m_AINo = C_AI_BERUZEBUBU;
                             this.m_EnemeyUnit.m_strName = "蝿の王ベルゼブブ";
                             UnityEngine.Object.Destroy(GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject);
                             GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject = null;
@@ -1034,7 +1034,7 @@ public class EnemyData
                         }
                         break;
                     }
-                case 41:
+                case C_AI_BERUZEBUBU:
                     if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp * 0.4f)
                     {
                         if (this.m_AiCnt == 0 || (num > 4 && this.m_AiCnt < 5))
@@ -1055,7 +1055,7 @@ public class EnemyData
                     else
                     {
                         GameMain.SetMessageLog("フォームチェンジ・ルシファー");
-                        this.m_AINo = 42;
+                        this.m_AINo = C_AI_LUCIFER;
                         this.m_EnemeyUnit.m_strName = "黎明の堕天使ルシファー";
                         this.m_Size = 6;
                         UnityEngine.Object.Destroy(GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject);
@@ -1073,7 +1073,7 @@ public class EnemyData
                         return;
                     }
 
-                case 42:
+                case C_AI_LUCIFER:
                     if (this.m_AiCnt == 0)
                     {
                         this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 162, UnitData.m_AtackFrame, true);
@@ -1084,7 +1084,7 @@ public class EnemyData
                     {
                         GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "はアタックプラスを使用した");
                         GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は移動後に攻撃が可能になった");
-                        this.m_EnemeyUnit.m_clsRealStatus.m_arrTypeList.Add(38);
+                        this.m_EnemeyUnit.m_clsRealStatus.m_arrTypeList.Add(Status.C_TYP_ATTACK_PLUS);
                         this.m_AiCnt = 2;
                         SkillData.SetEffect(GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject, 15, 5, 1, 5);
                         return;
@@ -1110,7 +1110,7 @@ public class EnemyData
                     }
                     break;
 
-                case 45:
+                case C_AI_LAST_HERO:
                     if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp * 0.5f && this.m_AiCnt <= 12)
                     {
                         if (this.m_AiCnt % 6 == 0)
@@ -1234,23 +1234,23 @@ public class EnemyData
         }
         switch (this.m_AINo)
         {
-            case 0:
-            case 3:
-            case 4:
-            case 5:
-            case 7:
-            case 9:
-            case 13:
-            case 14:
-            case 17:
-            case 18:
-            case 21:
-            case 22:
-            case 33:
-            case 34:
-            case 35:
-            case 39:
-            case 43:
+            case C_AI_WALK:
+            case C_AI_FIRE:
+            case C_AI_HELFIRE:
+            case C_AI_HIFIRE:
+            case C_AI_POISON:
+            case C_AI_WEPONNOCK:
+            case C_AI_WEPONBREAK:
+            case C_AI_SUMI:
+            case C_AI_LEVELDOWN:
+            case C_AI_ASIBARAI:
+            case C_AI_PENGUIN:
+            case C_AI_STAMINA:
+            case C_AI_SPEED_MOVE:
+            case C_AI_KYOUGEKI:
+            case C_AI_MINOTAUROS:
+            case C_AI_DEVIL_LEADER:
+            case C_AI_HIGH_STAMINA:
                 {
                     Pos pDst = new Pos(GameMain.rnd.Next(-1, 2), GameMain.rnd.Next(-1, 2));
                     if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pDst)))
@@ -1260,8 +1260,8 @@ public class EnemyData
                     }
                     break;
                 }
-            case 44:
-            case 46:
+            case C_AI_ROOT_MOVE:
+            case C_AI_ROOT_FIRE:
                 {
                     Pos pDst = new Pos(0, 0);
                     if (this.m_AiCnt == 0)
@@ -1656,26 +1656,26 @@ public class EnemyData
     public void EscapeFromTarget(Pos clsDistance)
     {
         Pos pDst = new Pos(clsDistance.pX * -1, clsDistance.pY * -1);
-        bool flag = false;
+        bool bMoved = false;
         if (clsDistance.pX != 0 && clsDistance.pY != 0)
         {
             Pos pos = new Pos(clsDistance.pX / Mathf.Abs(clsDistance.pX), clsDistance.pY / Mathf.Abs(clsDistance.pY));
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
                 pos.pX = 0;
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
                 pos.pY = 0;
-                flag = true;
+                bMoved = true;
             }
         }
         else if (clsDistance.pX == 0 && clsDistance.pY != 0)
@@ -1684,17 +1684,17 @@ public class EnemyData
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
         }
         else if (clsDistance.pX != 0 && clsDistance.pY == 0)
@@ -1703,20 +1703,20 @@ public class EnemyData
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1))))
             {
                 this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);
-                flag = true;
+                bMoved = true;
             }
         }
-        if (!flag)
+        if (!bMoved)
         {
             this.MoveToTarget(new Pos(clsDistance.pX * -1, clsDistance.pY * -1));
         }
@@ -1734,9 +1734,9 @@ public class EnemyData
             {
                 ((EnemyData)dungeonObject.m_Value).m_EnemeyUnit.m_clsPos = dungeonObject.m_Pos;
                 ((EnemyData)dungeonObject.m_Value).CreateObject("ObjectEnemy_Add" + (GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count + i).ToString("00"), ((EnemyData)dungeonObject.m_Value).m_Color, new Vector2(50f, 65f));
-                Pos clsPos2 = ((EnemyData)dungeonObject.m_Value).m_EnemeyUnit.m_clsPos;
-                GameMain.m_AdvInf.m_NowMapData.m_MapData[clsPos2.pY][clsPos2.pX].m_Enemy = dungeonObject;
-                UnitData.EnemyLevelUpProc(GameMain.m_AdvInf.m_NowMapData.m_MapData[clsPos2.pY][clsPos2.pX].m_UnitData, null, GameMain.m_AdvInf.m_NowDungeonData.GetFloorInf(GameMain.m_AdvInf.m_nNowFloor).m_LevelUp, false);
+                Pos clsEnemyPos = ((EnemyData)dungeonObject.m_Value).m_EnemeyUnit.m_clsPos;
+                GameMain.m_AdvInf.m_NowMapData.m_MapData[clsEnemyPos.pY][clsEnemyPos.pX].m_Enemy = dungeonObject;
+                UnitData.EnemyLevelUpProc(GameMain.m_AdvInf.m_NowMapData.m_MapData[clsEnemyPos.pY][clsEnemyPos.pX].m_UnitData, null, GameMain.m_AdvInf.m_NowDungeonData.GetFloorInf(GameMain.m_AdvInf.m_nNowFloor).m_LevelUp, false);
                 nowMapData.m_EnemyArray.Add(arrObj[i]);
             }
         }
@@ -1793,15 +1793,15 @@ public class EnemyData
             return null;
         }
         GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
-        RectTransform component = gameObject.GetComponent<RectTransform>();
-        component.localPosition = new Vector3(component.localPosition.x + (float)(50 * this.m_EnemeyUnit.m_clsPos.pX), component.localPosition.y - (float)(65 * this.m_EnemeyUnit.m_clsPos.pY));
+        RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
+        rectTransform.localPosition = new Vector3(rectTransform.localPosition.x + (50 * this.m_EnemeyUnit.m_clsPos.pX), rectTransform.localPosition.y - (65 * this.m_EnemeyUnit.m_clsPos.pY));
         gameObject.transform.SetParent(GameMain.m_GameDispObject.transform, false);
         gameObject.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.01f);
-        GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UnitImage"));
-        gameObject2.transform.SetParent(gameObject.transform, false);
-        gameObject2.name = "UnitImage";
-        gameObject2.GetComponent<Image>().sprite = this.m_EnemeyUnit.m_sprImage[0];
-        gameObject2.GetComponent<Image>().color = color;
+        GameObject imageObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UnitImage"));
+        imageObject.transform.SetParent(gameObject.transform, false);
+        imageObject.name = "UnitImage";
+        imageObject.GetComponent<Image>().sprite = this.m_EnemeyUnit.m_sprImage[0];
+        imageObject.GetComponent<Image>().color = color;
         if (this.m_Size != 0 && this.m_Size != 6)
         {
             if (this.m_Size == 1)
@@ -1810,22 +1810,22 @@ public class EnemyData
             }
             else if (this.m_Size == 3)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(80f, 110f);
             }
             else if (this.m_Size == 4)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(60f, 80f);
             }
             else if (this.m_Size == 5)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(70f, 120f);
             }
             else if (this.m_Size == 7)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(70f, 120f);
             }
             else
@@ -1835,9 +1835,9 @@ public class EnemyData
         }
         else
         {
-            gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+            imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
         }
-        gameObject2.GetComponent<RectTransform>().sizeDelta = imageSize;
+        imageObject.GetComponent<RectTransform>().sizeDelta = imageSize;
         gameObject.name = strName;
         Pos clsPos = this.m_EnemeyUnit.m_clsPos;
         GameMain.m_AdvInf.m_NowMapData.m_MapData[clsPos.pY][clsPos.pX].m_UnitData = this.m_EnemeyUnit;
@@ -1850,15 +1850,15 @@ public class EnemyData
     {
         MapData nowMapData = GameMain.m_AdvInf.m_NowMapData;
         GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
-        RectTransform component = gameObject.GetComponent<RectTransform>();
-        component.localPosition = new Vector3(component.localPosition.x + (float)(50 * this.m_EnemeyUnit.m_clsPos.pX), component.localPosition.y - (float)(65 * this.m_EnemeyUnit.m_clsPos.pY));
+        RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
+        rectTransform.localPosition = new Vector3(rectTransform.localPosition.x + (50 * this.m_EnemeyUnit.m_clsPos.pX), rectTransform.localPosition.y - (65 * this.m_EnemeyUnit.m_clsPos.pY));
         gameObject.transform.SetParent(GameMain.m_GameDispObject.transform, false);
         gameObject.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.01f);
-        GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UnitImage"));
-        gameObject2.transform.SetParent(gameObject.transform, false);
-        gameObject2.name = "UnitImage";
-        gameObject2.GetComponent<Image>().sprite = this.m_EnemeyUnit.m_sprImage[0];
-        gameObject2.GetComponent<Image>().color = color;
+        GameObject imageObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UnitImage"));
+        imageObject.transform.SetParent(gameObject.transform, false);
+        imageObject.name = "UnitImage";
+        imageObject.GetComponent<Image>().sprite = this.m_EnemeyUnit.m_sprImage[0];
+        imageObject.GetComponent<Image>().color = color;
         if (this.m_Size != 0 && this.m_Size != 6)
         {
             if (this.m_Size == 1)
@@ -1867,22 +1867,22 @@ public class EnemyData
             }
             else if (this.m_Size == 3)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(80f, 110f);
             }
             else if (this.m_Size == 4)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(60f, 80f);
             }
             else if (this.m_Size == 5)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(70f, 120f);
             }
             else if (this.m_Size == 7)
             {
-                gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+                imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
                 imageSize = new Vector2(70f, 120f);
             }
             else
@@ -1892,9 +1892,9 @@ public class EnemyData
         }
         else
         {
-            gameObject2.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
+            imageObject.AddComponent<UnitChip>().m_UnitData = this.m_EnemeyUnit;
         }
-        gameObject2.GetComponent<RectTransform>().sizeDelta = imageSize;
+        imageObject.GetComponent<RectTransform>().sizeDelta = imageSize;
         gameObject.name = strName;
         Pos clsPos = this.m_EnemeyUnit.m_clsPos;
         GameMain.m_AdvInf.m_NowMapData.m_MapData[clsPos.pY][clsPos.pX].m_UnitData = this.m_EnemeyUnit;

@@ -234,10 +234,10 @@ public class GameDisp : MonoBehaviour
         m_NowCameraPos = new Pos(0, 0);
         CameraMoveSet(m_AdventureData.m_NowMapData.m_InitPos, 0);
 
-        GameObject temp1 = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/MiniMapPanel"));
-        temp1.transform.SetParent(GameObject.Find("MapMaskPanel").transform, false);
-        temp1.name = "MiniMapPanel";
-        m_MiniMapPanel = temp1;
+        GameObject miniMapPanel = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/MiniMapPanel"));
+        miniMapPanel.transform.SetParent(GameObject.Find("MapMaskPanel").transform, false);
+        miniMapPanel.name = "MiniMapPanel";
+        m_MiniMapPanel = miniMapPanel;
 
         m_MiniMapChip = new GameObject[mapdata.Length][];
         for (int i = 0; i < mapdata.Length; i++)
@@ -246,7 +246,7 @@ public class GameDisp : MonoBehaviour
             for (int j = 0; j < mapdata[i].Length; j++)
             {
                 MapData.CellData cell = mapdata[i][j];
-                if (cell.m_CellNo == 0)
+                if (cell.m_CellNo == MapData.C_CELL_ROOM)
                 {
                     GameObject temp = (GameObject)GameObject.Instantiate(Resources.Load("Prefab/MiniMapCell"));
                     temp.GetComponent<Image>().color = GetMiniMapColor(new Pos(j ,i));
@@ -301,7 +301,7 @@ public class GameDisp : MonoBehaviour
             GameMain.m_ControlPanel.transform.Find("Panel/Panel/Toggle").gameObject.GetComponent<Toggle>().isOn = bIsOn;
         }
 
-        if(((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg == 2) {
+        if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT) {
             GameMain.m_ControlPanel.transform.Find("CardDispButton").gameObject.SetActive(true);
         }
     }
@@ -332,12 +332,12 @@ public class GameDisp : MonoBehaviour
         }
 
         if(m_TurnChange) {
-            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == 1 && GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(13)) {
-                GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(5);
+            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == UnitData.C_MTN_MOVE && GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(BuffData.C_DIV_MOVE_BUFF)) {
+                GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(BuffData.C_TMG_MOVE_BUFF);
                 bIsChanceleTunCnahge = true;
             }
-            if(GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(15)) {
-                GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(7);
+            if(GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(BuffData.C_DIV_REMOVE)) {
+                GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(BuffData.C_TMG_REMOVE);
                 bIsChanceleTunCnahge = true;
             }
             if(bIsChanceleTunCnahge) {
@@ -350,7 +350,7 @@ public class GameDisp : MonoBehaviour
             m_TurnChange = false;
             m_AdventureData.m_lNowTurn++;
 
-            nDiffHp = GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(3);
+            nDiffHp = GameMain.m_PlayerData.m_PlayerUnit.ExecuteBuff(BuffData.C_TMG_TURN);
             if(m_MoveCount == GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nWalkStamina) {
                 GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowStamina--;
                 if(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowStamina < 0) {
@@ -366,7 +366,7 @@ public class GameDisp : MonoBehaviour
 
             if(m_RegeneCount == C_STAMINA_MINUS) {
                 if(nDiffHp == 0 && GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nNowStamina > 0) {
-                    GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.AddData(0, GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nRegene);
+                    GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.AddData(Status.C_SET_DAT_NHP, GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nRegene);
                 }
                 m_RegeneCount = 0;
             }
@@ -400,7 +400,7 @@ public class GameDisp : MonoBehaviour
         if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv != 0) {
             int nFloor = GameMain.m_AdvInf.m_nNowFloor;
             GameMain.m_PlayerData.m_PlayerUnit.Motion();
-            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == 2 || GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == 4 || GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == 5) {
+            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == UnitData.C_MTN_ATTACK || GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == UnitData.C_MTN_FRONT_SKILL || GameMain.m_PlayerData.m_PlayerUnit.m_MotionDiv == UnitData.C_MTN_NONTARGET_SKILL) {
                 return;
             }
 
@@ -408,7 +408,7 @@ public class GameDisp : MonoBehaviour
                 return;
             }
 
-            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionReserve == 1 && GameMain.m_PlayerData.m_PlayerUnit.m_MotionFrame == 0) {
+            if(GameMain.m_PlayerData.m_PlayerUnit.m_MotionReserve == UnitData.C_MTN_MOVE && GameMain.m_PlayerData.m_PlayerUnit.m_MotionFrame == 0) {
                 UnitData clsUnit = GameMain.m_PlayerData.m_PlayerUnit;
                 clsUnit.MotionSet(clsUnit.m_MotionReserve, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsUnit.m_clsPos), clsUnit.m_MotionRsvDst, clsUnit.m_RsvSkillId, clsUnit.m_MotionRsvFrm);
                 clsUnit.m_MotionReserve = 0;
@@ -419,7 +419,7 @@ public class GameDisp : MonoBehaviour
         for (int i = 0; i < arrayObject.Count; i++)
         {
             fData = ((FriendData)arrayObject[i]);
-            if (fData.m_FriendUnit.m_MotionDiv == 3)
+            if (fData.m_FriendUnit.m_MotionDiv == UnitData.C_MTN_DAMAGE)
             {
                 bMotionRet = fData.m_FriendUnit.Motion();
                 nDamageCount++;
@@ -463,7 +463,7 @@ public class GameDisp : MonoBehaviour
             if(nMotionCount == 0 && GameMain.m_PlayerData.m_PlayerUnit.m_MotionFrame == 0 && m_FlyingObject == null) {
                 for(int i = 0 ; i < arrayObject.Count ; i++) {
                     fData = ((FriendData)arrayObject[i]);
-                    nDiffHp = fData.m_FriendUnit.ExecuteBuff(3);
+                    nDiffHp = fData.m_FriendUnit.ExecuteBuff(BuffData.C_TMG_TURN);
                     if(fData.m_FriendUnit.m_clsRealStatus.m_nNowHp <= 0) {
                         fData.m_FriendUnit.DeathProc();
                     }
@@ -494,7 +494,7 @@ public class GameDisp : MonoBehaviour
             } else if(((FriendData)arrayObject[i]).m_FriendUnit.m_MotionFrame != 0) {
                 m_FriendTurn = true;
             }
-            if(((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == 2 || ((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == 4 || ((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == 5) {
+            if(((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == UnitData.C_MTN_ATTACK || ((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == UnitData.C_MTN_FRONT_SKILL || ((FriendData)arrayObject[i]).m_FriendUnit.m_MotionDiv == UnitData.C_MTN_NONTARGET_SKILL) {
                 nMotionCount++;
             }
         }
@@ -512,7 +512,7 @@ public class GameDisp : MonoBehaviour
         for (int i = 0; i < arrayObject.Count; i++)
         {
             eData = (EnemyData)((DungeonObject)arrayObject[i]).m_Value;
-            if (eData.m_EnemeyUnit.m_MotionDiv == 3)
+            if (eData.m_EnemeyUnit.m_MotionDiv == UnitData.C_MTN_DAMAGE)
             {
                 bMotionRet = eData.m_EnemeyUnit.Motion();
                 nItemCount++;
@@ -560,7 +560,7 @@ public class GameDisp : MonoBehaviour
                 for (int i = 0; i < arrayObject.Count; i++)
                 {
                     eData = (EnemyData)((DungeonObject)arrayObject[i]).m_Value;
-                    nDiffHp = eData.m_EnemeyUnit.ExecuteBuff(3);
+                    nDiffHp = eData.m_EnemeyUnit.ExecuteBuff(BuffData.C_TMG_TURN);
                     if(eData.m_EnemeyUnit.m_clsRealStatus.m_nNowHp <= 0) {
                         eData.m_EnemeyUnit.DeathProc();
                     }
@@ -568,7 +568,7 @@ public class GameDisp : MonoBehaviour
                 m_EnemyTurn = false;
                 SetMiniMapColor();
 
-                if(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(59)) {
+                if(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_IDATEN)) {
                     for(int i = 0 ; i < GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_arrBuffer.Count ; i++) {
                         BuffData buffData = (BuffData)GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_arrBuffer[i];
                         if(buffData.m_nDiv == 13 && buffData.m_strName == "韋駄天") {
@@ -689,11 +689,11 @@ public class GameDisp : MonoBehaviour
 
         if(cellTarget.m_MapDisp) {
             if(cellTarget.m_UnitData != null) {
-                if(cellTarget.m_UnitData.m_nUnitDiv == 0) {
+                if(cellTarget.m_UnitData.m_nUnitDiv == UnitData.C_UNT_PLAYER) {
                     colorRet = clrPlayer;
-                } else if(cellTarget.m_UnitData.m_nUnitDiv == 1) {
+                } else if(cellTarget.m_UnitData.m_nUnitDiv == UnitData.C_UNT_ENEMY) {
                     colorRet = clrEnemy;
-                } else if(cellTarget.m_UnitData.m_nUnitDiv == 2) {
+                } else if(cellTarget.m_UnitData.m_nUnitDiv == UnitData.C_UNT_FRIEND) {
                     colorRet = clrFriend;
                 }
             } else if(cellTarget.m_Item != null) {
@@ -710,7 +710,7 @@ public class GameDisp : MonoBehaviour
             colorRet = m_MapClearColor;
             if(cellTarget.m_Trap != null) {
                 trapData = (TrapData)cellTarget.m_Trap.m_Value;
-                if(trapData.m_TrapId == 0 && trapData.m_TrapId == 0 && GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(66)) {
+                if(trapData.m_TrapId == 0 && trapData.m_TrapId == 0 && GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_ARIADNE)) {
                     colorRet = clrItem;
                 }
             }
@@ -729,7 +729,7 @@ public class GameDisp : MonoBehaviour
             for (int j = 0; j < mapdata[i].Length; j++)
             {
                 cell = mapdata[i][j];
-                if (cell.m_CellNo == 0)
+                if (cell.m_CellNo == MapData.C_CELL_ROOM)
                 {
                     m_MiniMapChip[i][j].GetComponent<Image>().color = GetMiniMapColor(new Pos(j, i));
                 }

@@ -9,7 +9,7 @@ public class LevelDownPanel : MonoBehaviour {
 	void Start ()
 	{
 		m_AnimeCount = 10;
-		rct = (RectTransform)this.gameObject.transform.Find ("LevelMask").GetComponent<RectTransform>();
+		rct = this.gameObject.transform.Find ("LevelMask").GetComponent<RectTransform>();
 		
 	}
 	

@@ -61,23 +61,23 @@ public class TrapData
 
 	public TrapData Create()
 	{
-		TrapData	input	= new TrapData();
+		TrapData	clsCopy	= new TrapData();
 			
-		input.m_TrapId			= m_TrapId;
-		input.m_TrapName		= m_TrapName;
-		input.m_DeleteExists	= m_DeleteExists;
+		clsCopy.m_TrapId			= m_TrapId;
+		clsCopy.m_TrapName		= m_TrapName;
+		clsCopy.m_DeleteExists	= m_DeleteExists;
 
         //デフォルト階段以外は不可視
-        if (m_TrapId != 0)
+        if (m_TrapId != C_TRAP_STAIRS)
         {
-            input.m_DispFlg = false;
+            clsCopy.m_DispFlg = false;
         }
         else
         {
-            input.m_DispFlg = true;
+            clsCopy.m_DispFlg = true;
         }
 
-        return input;
+        return clsCopy;
 	}
 
     //罠の効果
@@ -88,7 +88,7 @@ public class TrapData
         float magnify = 1.0f;
         int addDiv = 0;
 
-        if (ud.m_nUnitDiv == 1 && GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(34) )
+        if (ud.m_nUnitDiv == UnitData.C_UNT_ENEMY && GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(34) )
         {
             //地雷魔なら敵は上昇する
             magnify = 1.5f;
@@ -107,7 +107,7 @@ public class TrapData
 
             //挟み罠：BUFF 攻撃ダウン 残10
             case C_TRAP_HASAMI:
-                ud.SetBuff(m_TrapName, 4, null, (C_TRAP_EQP_DROP+addDiv), 193);
+                ud.SetBuff(m_TrapName, BuffData.C_DIV_NOTMOVE, null, (10+addDiv), 193);
                 break;
 
             //爆発罠：回避＋即ダメージ＋経験値＋満腹
@@ -120,22 +120,22 @@ public class TrapData
                     nBomb = 0;
                 }
                 sd.m_nExtraValue = nBomb;
-                sd.ExecuteSkill(2, ud, null);
+                sd.ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, ud, null);
                 break;
 
             //混乱罠：BUFF 混乱 残5
             case C_TRAP_CONFUSE:
-                ud.SetBuff(m_TrapName, 3, null, (5+addDiv), 143);
+                ud.SetBuff(m_TrapName, BuffData.C_DIV_CONFUSE, null, (5+addDiv), 143);
                 break;
 
             //毒罠：BUFF 防御ダウン 残10
             case C_TRAP_POISON:
-                ud.SetBuff(m_TrapName, 1, null, (C_TRAP_EQP_DROP + addDiv), 147);
+                ud.SetBuff(m_TrapName, BuffData.C_DIV_POISON, null, (10 + addDiv), 147);
                 break;
 
             //麻痺罠：BUFF 麻痺 残5
             case C_TRAP_PARALYZE:
-                ud.SetBuff(m_TrapName, 2, null, (5+addDiv), 141);
+                ud.SetBuff(m_TrapName, BuffData.C_DIV_PARALYZE, null, (5+addDiv), 141);
                 break;
 
             //落し穴罠：フロア移動
@@ -167,13 +167,13 @@ public class TrapData
             //スキルを使用して、装備を強制外し後、プレイヤーに付加して終了
             case C_TRAP_EQP_DROP:
                 GameMain.SetMessageLog("装備外しの罠が発動した");
-                ((SkillData)GameMain.m_SkillMaster[C_SKILL_NO_EQUIPE]).ExecuteSkill(2, GameMain.m_PlayerData.m_PlayerUnit, null);
+                ((SkillData)GameMain.m_SkillMaster[C_SKILL_NO_EQUIPE]).ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, GameMain.m_PlayerData.m_PlayerUnit, null);
                 break;
 
             //転び罠
             case C_TRAP_BAG_DROP:
                 GameMain.SetMessageLog("転び罠が発動した");
-                ((SkillData)GameMain.m_SkillMaster[C_SKILL_NO_BAG]).ExecuteSkill(2, GameMain.m_PlayerData.m_PlayerUnit, null);
+                ((SkillData)GameMain.m_SkillMaster[C_SKILL_NO_BAG]).ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, GameMain.m_PlayerData.m_PlayerUnit, null);
                 break;
 
              //刃の罠
@@ -182,7 +182,7 @@ public class TrapData
                 SkillData sdEdge = SkillData.GetSkillFromMaster(C_SKILL_NO_EDGE);
                 if (m_value == -1)
                 {
-                    m_value = C_TRAP_EQP_DROP;
+                    m_value = 10;
                 }
 
                 int nEdge = Mathf.CeilToInt(m_value * magnify);
@@ -193,20 +193,20 @@ public class TrapData
                 ud.m_DamageArray.Add(nEdge);
 
                 MapData.CellData celldataEdge = GameMain.m_AdvInf.m_NowMapData.GetCellData(ud.m_clsPos);
-                if (ud.m_nUnitDiv == 0)
+                if (ud.m_nUnitDiv == UnitData.C_UNT_PLAYER)
                 {
-                    ud.MotionSet(3, celldataEdge.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
+                    ud.MotionSet(UnitData.C_MTN_DAMAGE, celldataEdge.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
                 }
                 else
                 {
-                    ud.MotionSet(3, celldataEdge.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
+                    ud.MotionSet(UnitData.C_MTN_DAMAGE, celldataEdge.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
                 }
                 if (ud.m_clsRealStatus.m_nNowHp <= 0)
                 {
 					ud.DeathProc();
                 }
 
-                sdEdge.ExecuteSkill(2, ud, null);
+                sdEdge.ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, ud, null);
                 break;
 
             //吹き飛ばし罠
@@ -215,7 +215,7 @@ public class TrapData
 
                 SkillData sdWind = SkillData.GetSkillFromMaster(C_SKILL_NO_WIND);
                 sdWind.m_nExtraValue = m_value;
-                sdWind.ExecuteSkill(2, ud, null);
+                sdWind.ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, ud, null);
                 break;
 
             //コンテニュー罠
@@ -246,7 +246,7 @@ public class TrapData
         DungeonObject dgnObject = new DungeonObject();
         dgnObject = new DungeonObject();
         dgnObject.m_Value = this;
-        dgnObject.m_ObjectDiv = 1;
+        dgnObject.m_ObjectDiv = DungeonObject.C_OBJ_DIV_TRAP;
         dgnObject.m_Pos = pos;
         GameMain.m_AdvInf.m_NowMapData.m_TrapArray.Add(dgnObject);
 
@@ -254,9 +254,9 @@ public class TrapData
         int floornum = -1;
         int.TryParse(GameMain.m_AdvInf.m_NowDungeonData.m_strFloor, out floornum);
 
-        if (((TrapData)dgnObject.m_Value).m_TrapId == 0 && GameMain.m_AdvInf.m_nNowFloor == floornum)
+        if (((TrapData)dgnObject.m_Value).m_TrapId == C_TRAP_STAIRS && GameMain.m_AdvInf.m_nNowFloor == floornum)
         {
-            ((TrapData)dgnObject.m_Value).m_TrapId = 9;
+            ((TrapData)dgnObject.m_Value).m_TrapId = C_TRAP_RETURN;
         }
         //罠を生成
         obj = (GameObject)Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
@@ -272,7 +272,7 @@ public class TrapData
         //表示フラグがない場合は、見えないようにしておく
         Image chip = obj.GetComponent<Image>();
 
-        if (!(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(TrapData.C_TRAP_BAG_DROP)))
+        if (!(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_SERCH)))
         {
             if (((TrapData)dgnObject.m_Value).m_DispFlg == false)
             {
@@ -316,9 +316,9 @@ public class TrapData
         int floornum = -1;
         int.TryParse(GameMain.m_AdvInf.m_NowDungeonData.m_strFloor, out floornum);
 
-        if (((TrapData)dgnObject.m_Value).m_TrapId == 0 && GameMain.m_AdvInf.m_nNowFloor == floornum)
+        if (((TrapData)dgnObject.m_Value).m_TrapId == C_TRAP_STAIRS && GameMain.m_AdvInf.m_nNowFloor == floornum)
         {
-            ((TrapData)dgnObject.m_Value).m_TrapId = 9;
+            ((TrapData)dgnObject.m_Value).m_TrapId = C_TRAP_RETURN;
         }
         //罠を生成
         obj = (GameObject)Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
@@ -334,7 +334,7 @@ public class TrapData
         //表示フラグがない場合は、見えないようにしておく
         Image chip = obj.GetComponent<Image>();
 
-        if (!(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(TrapData.C_TRAP_BAG_DROP)))
+        if (!(GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_SERCH)))
         {
             if (((TrapData)dgnObject.m_Value).m_DispFlg == false)
             {
@@ -347,8 +347,8 @@ public class TrapData
         }
 
         //罠の種類に応じて色をつける
-        Color torikoloer;
-        torikoloer = new Color();
+        Color colFloor;
+        colFloor = new Color();
         switch (((TrapData)dgnObject.m_Value).m_TrapId)
         {
             case TrapData.C_TRAP_POISON:
@@ -368,22 +368,22 @@ public class TrapData
                 {
                     //通常、火、氷、砂、闇
                     case 0:
-                        torikoloer = GameDisp.m_DgnNormalColor;
+                        colFloor = GameDisp.m_DgnNormalColor;
                         break;
                     case 1:
-                        torikoloer = GameDisp.m_DgnFireColor;
+                        colFloor = GameDisp.m_DgnFireColor;
                         break;
                     case 2:
-                        torikoloer = GameDisp.m_DgnIceColor;
+                        colFloor = GameDisp.m_DgnIceColor;
                         break;
                     case 3:
-                        torikoloer = GameDisp.m_DgnSandColor;
+                        colFloor = GameDisp.m_DgnSandColor;
                         break;
                     case 4:
-                        torikoloer = GameDisp.m_DgnDarkColor;
+                        colFloor = GameDisp.m_DgnDarkColor;
                         break;
                 }
-                chip.color = new Color(torikoloer.r, torikoloer.g, torikoloer.b, chip.color.a);
+                chip.color = new Color(colFloor.r, colFloor.g, colFloor.b, chip.color.a);
                 break;
             case TrapData.C_TRAP_CONTINUE:
                 chip.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
@@ -451,11 +451,11 @@ public class TrapData
         }
 
         //画面生成
-        GameObject obj2;
-        obj2 = (GameObject)Object.Instantiate(Resources.Load("Prefab/GameDispPanel"));
-        obj2.name = "GameDispPanel_" + GameMain.m_AdvInf.m_nNowFloor.ToString("0000");
-        obj2.transform.SetParent(GameObject.Find("GameMaskPanel").transform, false);
-        GameMain.m_GameDispObject = obj2;
+        GameObject objGameDisp;
+        objGameDisp = (GameObject)Object.Instantiate(Resources.Load("Prefab/GameDispPanel"));
+        objGameDisp.name = "GameDispPanel_" + GameMain.m_AdvInf.m_nNowFloor.ToString("0000");
+        objGameDisp.transform.SetParent(GameObject.Find("GameMaskPanel").transform, false);
+        GameMain.m_GameDispObject = objGameDisp;
         GameDisp.ChancelTurnChange();
         GameButton.m_KeyStopFlg = false;
         GameMain.PlaySe("stairs");
@@ -570,7 +570,7 @@ public class TrapData
 
 				if( trapdata.m_TrapId == index )
 				{
-					return (TrapData)trapdata.Create();
+					return trapdata.Create();
 				}
 			}
 

@@ -157,11 +157,11 @@ public class UnitData {
         m_clsRealStatus = tmpState;
 
         // 種別ごとの処理
-        if (m_nUnitDiv == 0) {   // プレイヤー
+        if (m_nUnitDiv == C_UNT_PLAYER) {   // プレイヤー
             // 手札所持量
-            GameMain.m_PlayerData.m_BagItemMax = 20;
+            GameMain.m_PlayerData.m_BagItemMax = PlayerData.C_BAG_DEFAULT_MAX;
             // デッキ量
-            GameMain.m_PlayerData.m_DeckMax = 20;
+            GameMain.m_PlayerData.m_DeckMax = PlayerData.C_DECK_DEFAULT_MAX;
             // 初期値
             GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nWalkStamina = 10;
             GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.m_nRegene = 1;
@@ -171,7 +171,7 @@ public class UnitData {
             for (int i = 0; i < GameMain.m_PlayerData.m_HandArray.Count; i++) {
                 CardData cd = CardData.GetFromMaster((int)GameMain.m_PlayerData.m_HandArray[i]);
 
-                if (cd != null && cd.m_nCardType == 3 && cd.m_nExtraValue == 0) {
+                if (cd != null && cd.m_nCardType == CardData.C_TYPE_PASSIVE && cd.m_nExtraValue == 0) {
                     m_clsRealStatus.AddData(cd.m_clsStatus);
                 }
 
@@ -181,7 +181,7 @@ public class UnitData {
                 }
             }
         }
-        else if (m_nUnitDiv == 2) { // 味方
+        else if (m_nUnitDiv == C_UNT_FRIEND) { // 味方
 
             if (GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_nJobId == 5) {
                 m_clsRealStatus.m_nGetExpRate += 50;
@@ -196,7 +196,7 @@ public class UnitData {
                 m_clsRealStatus.m_nGetJobExpRate += 100;
             }
 
-            if (GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(28)) {
+            if (GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_PET_EXP_UP)) {
                 m_clsRealStatus.m_nGetExpRate += 50;
                 m_clsRealStatus.m_nGetJobExpRate += 50;
             }
@@ -253,7 +253,7 @@ public class UnitData {
                 tmpStat.m_nMaxStamina = 0;
                 tmpStat.m_nStaminaRate = 100;
 
-                if (bd.m_nDiv == 22) {
+                if (bd.m_nDiv == BuffData.C_DIV_PET_CONNECT) {
                     m_clsRealStatus.AddData(tmpStat);
                 }
             }
@@ -262,8 +262,8 @@ public class UnitData {
         // スキル効果（前処理で可能なもの）
         for (int i = 0; i < m_arrSkillNo.Count; i++) {
             SkillData skill = SkillData.GetSkillFromMaster((int)m_arrSkillNo[i]);
-            if (skill.m_nSkillDiv == 0) {
-                skill.ExecuteSkill(5, this, null);
+            if (skill.m_nSkillDiv == SkillData.C_SKILL_KIND_PSV) {
+                skill.ExecuteSkill(SkillData.C_TMG_STATUS_EQUIPE, this, null);
             }
         }
 
@@ -273,7 +273,7 @@ public class UnitData {
         // バフ反映(ステータス補正その2)
         for (int i = 0; i < m_clsRealStatus.m_arrBuffer.Count; i++) {
             BuffData bd = (BuffData)m_clsRealStatus.m_arrBuffer[i];
-            if (bd.m_nDiv == 6 || bd.m_nDiv == 5) {
+            if (bd.m_nDiv == BuffData.C_DIV_DOWNTURN_ADD || bd.m_nDiv == BuffData.C_DIV_UPTURN_ADD) {
                 m_clsRealStatus.AddData(bd.m_clsStatus);
             }
         }
@@ -281,8 +281,8 @@ public class UnitData {
         // スキル効果（ステータス固定加算系処理）
         for (int i = 0; i < m_arrSkillNo.Count; i++) {
             SkillData skill = SkillData.GetSkillFromMaster((int)m_arrSkillNo[i]);
-            if (skill.m_nSkillDiv == 0) {
-                skill.ExecuteSkill(0, this, null);
+            if (skill.m_nSkillDiv == SkillData.C_SKILL_KIND_PSV) {
+                skill.ExecuteSkill(SkillData.C_TMG_STATUS_1, this, null);
             }
         }
 
@@ -297,7 +297,7 @@ public class UnitData {
         // バフ反映(ステータス補正その3)
         for (int i = 0; i < m_clsRealStatus.m_arrBuffer.Count; i++) {
             BuffData bd = (BuffData)m_clsRealStatus.m_arrBuffer[i];
-            if (bd.m_nDiv == 12 || bd.m_nDiv == 11 || bd.m_nDiv == 19 || bd.m_nDiv == 20) {
+            if (bd.m_nDiv == BuffData.C_DIV_DOWNTURN_MLP || bd.m_nDiv == BuffData.C_DIV_UPTURN_MLP || bd.m_nDiv == BuffData.C_DIV_DAINSLEIF || bd.m_nDiv == BuffData.C_DIV_TYRFING) {
                 m_clsRealStatus.MultipliedData(bd.m_clsStatus);
             }
         }
@@ -305,8 +305,8 @@ public class UnitData {
         // スキル効果（ステータス個別倍率処理処理）
         for (int i = 0; i < m_arrSkillNo.Count; i++) {
             SkillData skill = SkillData.GetSkillFromMaster((int)m_arrSkillNo[i]);
-            if (skill.m_nSkillDiv == 0) {
-                skill.ExecuteSkill(1, this, null);
+            if (skill.m_nSkillDiv == SkillData.C_SKILL_KIND_PSV) {
+                skill.ExecuteSkill(SkillData.C_TMG_STATUS_2, this, null);
             }
         }
 
@@ -319,13 +319,13 @@ public class UnitData {
         // スキル効果（ステータス倍率処理処理）
         for (int i = 0; i < m_arrSkillNo.Count; i++) {
             SkillData skill = SkillData.GetSkillFromMaster((int)m_arrSkillNo[i]);
-            if (skill.m_nSkillDiv == 0) {
-                skill.ExecuteSkill(6, this, null);
+            if (skill.m_nSkillDiv == SkillData.C_SKILL_KIND_PSV) {
+                skill.ExecuteSkill(SkillData.C_TMG_STATUS_LAST, this, null);
             }
         }
 
         // プレイヤー限定処理
-        if (m_nUnitDiv == 0) {
+        if (m_nUnitDiv == C_UNT_PLAYER) {
 
             // 移動スタミナ再設定
             m_clsRealStatus.m_nWalkStamina = m_clsRealStatus.m_nWalkStamina + (m_clsRealStatus.m_nAgi / 10);
@@ -350,7 +350,7 @@ public class UnitData {
                 m_clsRealStatus.m_nWalkStamina = 1;
             }
 
-            if (m_clsRealStatus.CheckTypeList(64)) {
+            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_TRAP_AVOID)) {
                 int num = GetEquipeTypeNum(66);
                 if (num == 0)
                     num = 1;
@@ -480,9 +480,9 @@ public class UnitData {
             m_InitColorB = img.color.b;
             m_InitColorA = img.color.a;
 
-            if (nMotionDiv == 1) {
+            if (nMotionDiv == C_MTN_MOVE) {
                 //移動処理
-                int check = ExecuteBuff(2);
+                int check = ExecuteBuff(BuffData.C_TMG_MOVE);
                 if (check == -1) {
                     m_MotionDep = null;
                     m_MotionDst = null;
@@ -529,9 +529,9 @@ public class UnitData {
                 }
 
             }
-            else if (nMotionDiv == 2 || nMotionDiv == 4) {
+            else if (nMotionDiv == C_MTN_ATTACK || nMotionDiv == C_MTN_FRONT_SKILL) {
                 // 攻撃処理
-                int check = ExecuteBuff(1);
+                int check = ExecuteBuff(BuffData.C_TMG_ACTIVE);
                 if (check == -1) {
                     m_MotionDep = null;
                     m_MotionDst = null;
@@ -644,10 +644,10 @@ public class UnitData {
 
                 if (m_nUnitDiv == UnitData.C_UNT_PLAYER) {
 
-                    if (GameMain.m_OptionData.m_ItemOnMotion == 0) {
+                    if (GameMain.m_OptionData.m_ItemOnMotion == OptionData.C_ITEM_GET) {
                         ItemGet();
                     }
-                    else if (GameMain.m_OptionData.m_ItemOnMotion == 1) {
+                    else if (GameMain.m_OptionData.m_ItemOnMotion == OptionData.C_ITEM_FOOT) {
 
                         cData = GameMain.m_AdvInf.m_NowMapData.GetCellData(m_MotionDst);
 
@@ -680,8 +680,8 @@ public class UnitData {
 
                         rnd = GameMain.rnd.Next(0, 100);
 
-                        if (rnd >= m_clsRealStatus.m_nTrapRate || trap.m_TrapId == 0 || trap.m_TrapId == 9) {
-                            if (((TrapData)cData.m_Trap.m_Value).TrapEffect(this) == 6) { // 即死トラップを使用した場合
+                        if (rnd >= m_clsRealStatus.m_nTrapRate || trap.m_TrapId == TrapData.C_TRAP_STAIRS || trap.m_TrapId == TrapData.C_TRAP_RETURN) {
+                            if (((TrapData)cData.m_Trap.m_Value).TrapEffect(this) == TrapData.C_TRAP_FALL) { // 即死トラップを使用した場合
                                 m_MotionDep = null;
                                 m_MotionDst = null;
                                 m_MotionNum = 0;
@@ -692,7 +692,7 @@ public class UnitData {
                         }
                         else {
 
-                            if (m_clsRealStatus.CheckTypeList(27)) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_GET_TRAP)) {
                                 
                                 GameMain.SetMessageLog(m_strName + "は足元の罠を解除した" );
                                 trap = null;
@@ -772,7 +772,7 @@ public class UnitData {
         GameObject obj;
 
         int cnt;
-        bool flg = false;
+        bool bAfterImage = false;
 
         if (m_MotionNum == m_MotionFrame) {
 
@@ -785,7 +785,7 @@ public class UnitData {
                     m_LoopNum = Mathf.CeilToInt(m_clsRealStatus.m_nAgi / 50.0f);
                 }
 
-                if (m_nUnitDiv == 0) {
+                if (m_nUnitDiv == C_UNT_PLAYER) {
                     // カード　攻撃回数増加
                     cnt = GameMain.m_PlayerData.ChecHandWaitCard(2);
                     if (cnt != -1) {
@@ -877,19 +877,19 @@ public class UnitData {
                                 GameMain.SetMessageLog(m_strName + "は残像を攻撃した");
                                 GameMain.m_PlayerData.m_GraveyardArray.Add(GameMain.m_PlayerData.m_HandArray[cnt]);
                                 GameMain.m_PlayerData.m_HandArray.RemoveAt(cnt);
-                                flg = true;
+                                bAfterImage = true;
                                 SkillData.SetEffect(map.m_Pos, 5, 4, 2, 5);
                             }
                         }
 
 
-                        if (!flg) {
+                        if (!bAfterImage) {
 
                             map.m_UnitData.MotionSet(C_MTN_DAMAGE, map.m_UnitObject, null, -1, m_DamageFrame);
 
                             ItemData item = null;
 
-                            if (map.m_UnitData.m_clsRealStatus.CheckTypeList(61)) {
+                            if (map.m_UnitData.m_clsRealStatus.CheckTypeList(Status.C_TYP_ACID)) {
                                 // 武器耐久値減少
                                 for (int j = 0; j <= C_EQP_LEFT; j++) {
                                     if (m_arrEquipe[j] != null) {
@@ -902,7 +902,7 @@ public class UnitData {
                                 }
                             }
 
-                            if (m_clsRealStatus.CheckTypeList(61) && GameMain.rnd.Next(0, 100) < 30) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_ACID) && GameMain.rnd.Next(0, 100) < 30) {
                                 // 防具耐久値減少
                                 for (int j = C_EQP_HED; j < map.m_UnitData.m_arrEquipe.Length; j++) {
                                     if (map.m_UnitData.m_arrEquipe[j] != null) {
@@ -916,7 +916,7 @@ public class UnitData {
                             }
 
                             // 貫通攻撃
-                            if (m_clsRealStatus.CheckTypeList(46)) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_PENETRATER)) {
                                 cnt = m_clsRealStatus.m_nStr - (map.m_UnitData.m_clsRealStatus.m_nVit / 2);
                             }
                             else {
@@ -924,14 +924,14 @@ public class UnitData {
                             }
 
                             // 炎上
-                            if (m_clsRealStatus.CheckTypeList(62)) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_FIRE_WEPON)) {
                                 cnt += Mathf.FloorToInt(m_clsRealStatus.m_nInt * 0.2f);
                             }
 
                             AtackCalc(this, map.m_UnitData, cnt);
 
                             // ソードブレイカー
-                            if (m_clsRealStatus.CheckTypeList(74)) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_WEPONBREAK)) {
                                 cnt = 30;
 
                                 if (m_clsJob.m_nJobDiv == 4) {
@@ -940,12 +940,12 @@ public class UnitData {
 
                                 Status tmp = new Status();
                                 tmp.m_nStr = cnt * -1;
-                                map.m_UnitData.SetBuff("ソードブレイカー", 11, tmp, 1, 156);
+                                map.m_UnitData.SetBuff("ソードブレイカー", BuffData.C_DIV_UPTURN_MLP, tmp, 1, 156);
                                 map.m_UnitData.SetRealStatus();
                             }
 
                             // 強奪
-                            if (m_clsRealStatus.CheckTypeList(76) && m_nUnitDiv == C_UNT_ENEMY && map.m_UnitData.m_nUnitDiv == C_UNT_PLAYER) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EAT_ATTACK) && m_nUnitDiv == C_UNT_ENEMY && map.m_UnitData.m_nUnitDiv == C_UNT_PLAYER) {
                                 if (GameMain.rnd.Next(0, 100) < 20) {
 
                                     ItemData iData = null;
@@ -980,30 +980,30 @@ public class UnitData {
                             }
 
                             // 吹き飛ばし
-                            if (m_clsRealStatus.CheckTypeList(47) && GameMain.rnd.Next(0, 100) < 10 + m_clsRealStatus.m_nLuc && !map.m_UnitData.m_clsRealStatus.CheckTypeList(15)) {
+                            if (m_clsRealStatus.CheckTypeList(Status.C_TYP_PUSH_ATTACK) && GameMain.rnd.Next(0, 100) < 10 + m_clsRealStatus.m_nLuc && !map.m_UnitData.m_clsRealStatus.CheckTypeList(15)) {
                                 GameDisp disp = GameMain.m_GameDispObject.GetComponent<GameDisp>();
 
-                                Pos tmp = GetForwordPos().Add(new Pos(m_clsPos.pX * -1, m_clsPos.pY * -1));
-                                Pos tmp2;
+                                Pos clsDir = GetForwordPos().Add(new Pos(m_clsPos.pX * -1, m_clsPos.pY * -1));
+                                Pos clsBlowPos;
                                 UnitData ud;
                                 GameObject go;
 
                                 for (int i = 0; i < 1; i++) {
 
                                     // 前提条件
-                                    tmp2 = GetForwordPos().Add(tmp.pX * (i + 1), tmp.pY * (i + 1));
-                                    if (GameMain.m_AdvInf.m_NowMapData.m_MapData.Length - 1 < tmp2.pY) {
+                                    clsBlowPos = GetForwordPos().Add(clsDir.pX * (i + 1), clsDir.pY * (i + 1));
+                                    if (GameMain.m_AdvInf.m_NowMapData.m_MapData.Length - 1 < clsBlowPos.pY) {
                                         continue;
                                     }
 
-                                    if (!(GameMain.m_AdvInf.m_NowMapData.GetCellUnitData(tmp2) == null && GameMain.m_AdvInf.m_NowMapData.GetCellData(tmp2).m_CellNo == 0)) {
+                                    if (!(GameMain.m_AdvInf.m_NowMapData.GetCellUnitData(clsBlowPos) == null && GameMain.m_AdvInf.m_NowMapData.GetCellData(clsBlowPos).m_CellNo == 0)) {
                                         continue;
                                     }
 
                                     ud = map.m_UnitData;
                                     go = map.m_UnitObject;
 
-                                    ud.MotionSet(C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(ud.m_clsPos), tmp2, -1, 3, false);
+                                    ud.MotionSet(C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(ud.m_clsPos), clsBlowPos, -1, 3, false);
                                     ud.MotionSet(C_MTN_DAMAGE, go, null, -1, m_DamageFrame, true);
 
                                     break;
@@ -1015,8 +1015,8 @@ public class UnitData {
                     m_AtkExtFlg = false;
 
                 }
-                else if(this.CheckBuff(14)) { // フォースストライク的な処理
-                    ExecuteBuff(6);
+                else if(this.CheckBuff(BuffData.C_DIV_DOUBLE_DAMAGE)) { // フォースストライク的な処理
+                    ExecuteBuff(BuffData.C_TMG_DOUBLE_DAMAGE);
                 }
 
                 map = GameMain.m_AdvInf.m_NowMapData.m_MapData[m_MotionDst.pY][m_MotionDst.pX];
@@ -1071,7 +1071,7 @@ public class UnitData {
 
         MapData.CellData map;
         GameObject obj;
-        int flg = 0;
+        int nHit = 0;
 
         if (m_MotionNum == m_MotionFrame) {
             GameMain.SetMessageLog(m_strName + "の" + clsSkill.m_strName);
@@ -1126,15 +1126,15 @@ public class UnitData {
                     map = GameMain.m_AdvInf.m_NowMapData.m_MapData[m_MotionDst.pY][m_MotionDst.pX];
 
                     if (map.m_UnitData != null) {
-                        flg = clsSkill.ExecuteSkill(2, this, map.m_UnitData);
+                        nHit = clsSkill.ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, this, map.m_UnitData);
                         ChainSkillProc(clsSkill);
                     }
 
                     m_AtkExtFlg = false;
 
                 }
-                else if (this.CheckBuff(14)) { // フォースストライク的な処理
-                    ExecuteBuff(6);
+                else if (this.CheckBuff(BuffData.C_DIV_DOUBLE_DAMAGE)) { // フォースストライク的な処理
+                    ExecuteBuff(BuffData.C_TMG_DOUBLE_DAMAGE);
                 }
 
                 map = GameMain.m_AdvInf.m_NowMapData.m_MapData[m_MotionDst.pY][m_MotionDst.pX];
@@ -1149,7 +1149,7 @@ public class UnitData {
 
 
                 //ループ処理（当たり判定があることが条件）
-                if (m_LoopCnt < m_LoopNum && (flg==1 || m_SkillId == 231 || m_SkillId == 232)) {
+                if (m_LoopCnt < m_LoopNum && (nHit==1 || m_SkillId == 231 || m_SkillId == 232)) {
                     m_MotionFrame = m_MotionNum;
                     m_LoopCnt++;
                     m_AtkExtFlg = true;
@@ -1193,7 +1193,7 @@ public class UnitData {
         if (m_MotionNum == m_MotionFrame) {
             GameMain.SetMessageLog(m_strName + "の" + clsSkill.m_strName);
 
-            clsSkill.ExecuteSkill(7, this, null);
+            clsSkill.ExecuteSkill(SkillData.C_TMG_EXECUTE_START, this, null);
         }
 
         if (m_MotionFrame > 1) {
@@ -1239,7 +1239,7 @@ public class UnitData {
                 }
 
                 // 攻撃処理
-                flg = clsSkill.ExecuteSkill(2, this, null);
+                flg = clsSkill.ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, this, null);
 
                 // モーション情報クリア
                 m_MotionDep = null;
@@ -1262,20 +1262,20 @@ public class UnitData {
 
         int rank = 0;
 
-        if (m_clsRealStatus.CheckTypeList(17)) {
+        if (m_clsRealStatus.CheckTypeList(Status.C_TYP_IAI_RATE)) {
             rank = 20;
         }
 
         switch (clsSkill.m_nSkillIdSkill) {
             case 116:
-                if (m_clsRealStatus.CheckTypeList(13)) { //薙ぎ払い
+                if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK1_1)) { //薙ぎ払い
                     rank += m_clsRealStatus.m_nAgi;
                     if (GameMain.rnd.Next(0, 100) < rank) {
                         m_SkillId = 87;
                         m_LoopNum++;
                     }
                 }
-                else if (m_clsRealStatus.CheckTypeList(22)) { // ツインエッジ
+                else if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK2_1)) { // ツインエッジ
                     if (m_nUnitDiv == C_UNT_PLAYER) {
                         if (this.m_arrEquipe[C_EQP_LEFT] == null || (this.m_arrEquipe[C_EQP_LEFT].m_nItemDivWepon != 0 && this.m_arrEquipe[C_EQP_LEFT].m_nItemDivWepon != 1)) {
                             break;
@@ -1293,7 +1293,7 @@ public class UnitData {
                 }
                 break;
             case 87: // なぎはらい
-                if (m_clsRealStatus.CheckTypeList(14)) { //つばめがえし
+                if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK1_2)) { //つばめがえし
                     rank += m_clsRealStatus.m_nAgi / 2;
                     if (GameMain.rnd.Next(0, 100) < rank) {
                         m_SkillId = 88;
@@ -1302,7 +1302,7 @@ public class UnitData {
                 }
                 break;
             case 88: // つばめがえし
-                if (m_clsRealStatus.CheckTypeList(21)) { //断魔ざん
+                if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK1_3)) { //断魔ざん
                     rank += m_clsRealStatus.m_nStr / 10 + m_clsRealStatus.m_nDex / 10 + m_clsRealStatus.m_nAgi / 10;
                     if (GameMain.rnd.Next(0, 100) < rank) {
                         m_SkillId = 89;
@@ -1317,7 +1317,7 @@ public class UnitData {
                 }
                 break;
             case 90: // ツインエッジ
-                if (m_clsRealStatus.CheckTypeList(23)) { //ブレードダンス
+                if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK2_2)) { //ブレードダンス
                     rank += m_clsRealStatus.m_nDex / 5 + m_clsRealStatus.m_nAgi / 5;
                     if (GameMain.rnd.Next(0, 100) < rank) {
                         m_SkillId = 91;
@@ -1326,7 +1326,7 @@ public class UnitData {
                 }
                 break;
             case 91: // ブレードダンス
-                if (m_clsRealStatus.CheckTypeList(24)) { // ブレードストーム
+                if (m_clsRealStatus.CheckTypeList(Status.C_TYP_EXT_ATTACK2_3)) { // ブレードストーム
                     rank += m_clsRealStatus.m_nDex / 7 + m_clsRealStatus.m_nAgi / 7;
                     if (GameMain.rnd.Next(0, 100) < rank) {
                         m_SkillId = 92;
@@ -1363,8 +1363,8 @@ public class UnitData {
 
         if (clsTo.m_DamageArray == null) clsTo.m_DamageArray = new ArrayList();
 
-        if (clsFrom.CheckBuff(20)) {
-            clsFrom.ExecuteBuff(11);
+        if (clsFrom.CheckBuff(BuffData.C_DIV_TYRFING)) {
+            clsFrom.ExecuteBuff(BuffData.C_TMG_ATTACK);
         }
 
         // 必殺率計算
@@ -1382,8 +1382,8 @@ public class UnitData {
         if (nDamage < 1)
             nDamage = 1;
 
-        if (!clsTo.m_clsRealStatus.CheckTypeList(4)) {
-            if (clsFrom.m_clsRealStatus.CheckTypeList(5) || clsFrom.m_clsRealStatus.CheckTypeList(8) || clsFrom.m_clsRealStatus.CheckTypeList(68)) {
+        if (!clsTo.m_clsRealStatus.CheckTypeList(Status.C_TYP_NOT_KILLING)) {
+            if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_KILLING) || clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_MURAMASA) || clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_DEATH_SCYTHE)) {
 
                 // 必殺の一撃
                 int lth = fromStat.m_nDex / 5 + fromStat.m_nLuc;
@@ -1392,14 +1392,14 @@ public class UnitData {
                 if (lth > 50)
                     lth = 50;
 
-                if (clsFrom.m_clsRealStatus.CheckTypeList(68)) {
+                if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_DEATH_SCYTHE)) {
                     lth += 10;
                 }
 
                 rnd = GameMain.rnd.Next(0, 100);
 
                 if(rnd < lth) {
-                    if (clsFrom.m_clsRealStatus.CheckTypeList(5) || clsFrom.m_clsRealStatus.CheckTypeList(68)) {
+                    if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_KILLING) || clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_DEATH_SCYTHE)) {
                         strMessage = clsFrom.m_strName + "は必殺の一撃を放った";
                     }
                     else {
@@ -1421,16 +1421,16 @@ public class UnitData {
         if (clsTo.m_clsRealStatus.CheckTypeList(37)) {    // 華麗
             avo = 80; // 回避上限
         }
-        int add = toStat.m_nAgi/6 + toStat.m_nLuc - (fromStat.m_nDex / 5 + fromStat.m_nLuc);
-        if (add > avo) { // 回避上限
-            add = avo;
+        int nAvoid = toStat.m_nAgi/6 + toStat.m_nLuc - (fromStat.m_nDex / 5 + fromStat.m_nLuc);
+        if (nAvoid > avo) { // 回避上限
+            nAvoid = avo;
         }
 
         if (clsTo.m_nUnitDiv == C_UNT_PLAYER && GameMain.m_PlayerData.ChecHandWaitCard(4) != -1) {
-            add += 5;
+            nAvoid += 5;
         }
 
-        if (GameMain.rnd.Next(0, 100) < add) {
+        if (GameMain.rnd.Next(0, 100) < nAvoid) {
             GameMain.SetMessageLog(clsTo.m_strName + "は攻撃を回避した");
             clsTo.m_DamageArray.Add(0);
             return;
@@ -1447,8 +1447,8 @@ public class UnitData {
         // 以下、追加処理群
 
         // 魔剣シバの威力増加
-        if (clsFrom.CheckBuff(14)) {
-            clsFrom.ExecuteBuff(6);
+        if (clsFrom.CheckBuff(BuffData.C_DIV_DOUBLE_DAMAGE)) {
+            clsFrom.ExecuteBuff(BuffData.C_TMG_DOUBLE_DAMAGE);
             nDamage *= 2;
         }
 
@@ -1460,7 +1460,7 @@ public class UnitData {
         // 魔人特効
         int num;
 
-        if (clsFrom.m_clsRealStatus.CheckTypeList(48) && clsTo.m_clsRealStatus.CheckTypeList(54)) {
+        if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_HOLY_BLADE) && clsTo.m_clsRealStatus.CheckTypeList(Status.C_TYP_DARK)) {
             // カード枚数確認
             num = clsFrom.GetEquipeTypeNum(40/*女神のカード*/);
             if (num == 0) {
@@ -1509,8 +1509,8 @@ public class UnitData {
         }
 
         // 遮断
-        if (clsTo.CheckBuff(9)) {
-            clsTo.ExecuteBuff(4);
+        if (clsTo.CheckBuff(BuffData.C_DIV_BARRIER)) {
+            clsTo.ExecuteBuff(BuffData.C_TMG_DAMAGE);
             clsTo.m_DamageArray.Add(0);
             GameMain.PlaySe("retro07");
             return;
@@ -1519,7 +1519,7 @@ public class UnitData {
         int rate;
 
         // 斥力
-        if (clsTo.m_clsRealStatus.CheckTypeList(6)) {
+        if (clsTo.m_clsRealStatus.CheckTypeList(Status.C_TYP_PARYNG)) {
             rate = toStat.m_nDex / 5 + toStat.m_nLuc;
             if (rate < 1)
                 rate = 1;
@@ -1584,7 +1584,7 @@ public class UnitData {
         clsTo.m_DamageArray.Add(nDamage);
 
         // 魔剣バルムンク
-        if (clsFrom.CheckBuff(20) || clsFrom.CheckBuff(19)) {
+        if (clsFrom.CheckBuff(BuffData.C_DIV_TYRFING) || clsFrom.CheckBuff(BuffData.C_DIV_DAINSLEIF)) {
             clsFrom.m_clsRealStatus.m_nNowHp += (nDamage / 2);
 
             if (clsFrom.m_clsRealStatus.m_nNowHp > clsFrom.m_clsRealStatus.m_nMaxHp) {
@@ -1595,9 +1595,9 @@ public class UnitData {
         }
 
         // 沈静剤
-        buf = clsTo.GetBuffData(22);
+        buf = clsTo.GetBuffData(BuffData.C_DIV_PET_CONNECT);
         if (buf != null)
-            buf.ExecuteBuff(13);
+            buf.ExecuteBuff(BuffData.C_TMG_CONNECT);
 
         GameMain.PlaySe("battle17");
 
@@ -1609,47 +1609,47 @@ public class UnitData {
             if (clsFrom.m_clsRealStatus.CheckTypeList(9)) {
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < (20 + clsFrom.m_clsRealStatus.m_nLuc / 2))
-                    clsTo.SetBuff("出血", 1, null, 20, 146);
+                    clsTo.SetBuff("出血", BuffData.C_DIV_POISON, null, 20, 146);
             }
 
             int epc;
 
             // 毒塗り
-            if (clsFrom.m_clsRealStatus.CheckTypeList(42)) {
+            if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_POISON_ATTACK)) {
                 epc = clsFrom.GetEquipeTypeNum(27);
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < (10 * epc + clsFrom.m_clsRealStatus.m_nLuc / 2))
-                    clsTo.SetBuff("毒", 1, null, 5, 147);
+                    clsTo.SetBuff("毒", BuffData.C_DIV_POISON, null, 5, 147);
             }
 
             // 猛毒塗り
-            if (clsFrom.m_clsRealStatus.CheckTypeList(43)) {
+            if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_CONFUSE_ATTACK)) {
                 epc = clsFrom.GetEquipeTypeNum(28);
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < (5 * epc + clsFrom.m_clsRealStatus.m_nLuc / 2))
-                    clsTo.SetBuff("混乱", 3, null, 5, 143);
+                    clsTo.SetBuff("混乱", BuffData.C_DIV_CONFUSE, null, 5, 143);
             }
 
             // 麻痺塗り
-            if (clsFrom.m_clsRealStatus.CheckTypeList(44)) {
+            if (clsFrom.m_clsRealStatus.CheckTypeList(Status.C_TYP_PARALYZE_ATTACK)) {
                 epc = clsFrom.GetEquipeTypeNum(29);
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < (5 * epc + clsFrom.m_clsRealStatus.m_nLuc / 2))
-                    clsTo.SetBuff("麻痺", 2, null, 3, 141);
+                    clsTo.SetBuff("麻痺", BuffData.C_DIV_PARALYZE, null, 3, 141);
             }
 
             // 痺れ付与
             if (clsFrom.m_clsRealStatus.CheckTypeList(65)) {
-                clsTo.SetBuff("毒", 1, null, 10, 147);
+                clsTo.SetBuff("毒", BuffData.C_DIV_POISON, null, 10, 147);
                 epc = clsFrom.GetEquipeTypeNum(28);
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < 15)
-                    clsTo.SetBuff("混乱", 3, null, 8, 143);
+                    clsTo.SetBuff("混乱", BuffData.C_DIV_CONFUSE, null, 8, 143);
 
                 epc = clsFrom.GetEquipeTypeNum(29);
                 rnd = GameMain.rnd.Next(0, 100);
                 if (rnd < 15)
-                    clsTo.SetBuff("麻痺", 2, null, 8, 141);
+                    clsTo.SetBuff("麻痺", BuffData.C_DIV_PARALYZE, null, 8, 141);
             }
 
 
@@ -1658,8 +1658,8 @@ public class UnitData {
 
             if(clsFrom.m_nUnitDiv == UnitData.C_UNT_PLAYER) {
                 // 撃破時のバフ処理
-                if (clsFrom.CheckBuff(19)) {
-                    clsFrom.ExecuteBuff(9);
+                if (clsFrom.CheckBuff(BuffData.C_DIV_DAINSLEIF)) {
+                    clsFrom.ExecuteBuff(BuffData.C_TMG_KILL);
                 }
 
                 // 敵を倒した場合の、装備処理
@@ -1853,8 +1853,8 @@ public class UnitData {
 
             // アイコン描画
             if (clsParent != null) {
-                GameObject parent = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
-                parent.transform.SetParent(clsParent.transform, false);
+                GameObject objLevelUp = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
+                objLevelUp.transform.SetParent(clsParent.transform, false);
             }
 
             GameMain.PlaySe("jingle05");
@@ -1880,8 +1880,8 @@ public class UnitData {
 
         // アイコン描画
         if (clsParent != null) {
-            GameObject parent = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
-            parent.transform.SetParent(clsParent.transform, false);
+            GameObject objLevelUp = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
+            objLevelUp.transform.SetParent(clsParent.transform, false);
         }
 
     }
@@ -1902,8 +1902,8 @@ public class UnitData {
 
         // アイコン描画
         if (clsParent != null) {
-            GameObject parent = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
-            parent.transform.SetParent(clsParent.transform, false);
+            GameObject objLevelUp = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelUpPanele"));
+            objLevelUp.transform.SetParent(clsParent.transform, false);
         }
 
     }
@@ -1982,8 +1982,8 @@ public class UnitData {
 
         // アイコン描画
         if (clsParent != null) {
-            GameObject parent = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelDownPanel"));
-            parent.transform.SetParent(clsParent.transform, false);
+            GameObject objLevelDown = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/LevelDownPanel"));
+            objLevelDown.transform.SetParent(clsParent.transform, false);
         }
 
         GameMain.PlaySe("magical28");
@@ -2056,8 +2056,8 @@ public class UnitData {
     /// </summary>
     public void DeathProc() {
 
-        if (CheckBuff(22)) {
-            ExecuteBuff(14);
+        if (CheckBuff(BuffData.C_DIV_PET_CONNECT)) {
+            ExecuteBuff(BuffData.C_TMG_DEATH);
         }
 
 
@@ -2135,12 +2135,12 @@ public class UnitData {
 
                     if (mId != -1) {
                         GameMain.m_PlayerData.m_MonsterRecord.Add(mId);
-                        GameMain.m_MenuArray[3].GetComponent<MenuCollection>().m_MonsterUpdateFlg = true;
+                        GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_COLLECTION].GetComponent<MenuCollection>().m_MonsterUpdateFlg = true;
                         GameMain.m_PlayerData.m_MonsterRecord.Sort();
                     }
 
                     // レジェンド図鑑入力
-                    LegendData.SetCollection(2, ((EnemyData)clsEnemyObj.m_Value).m_EnemeyUnit.m_nUnitId);
+                    LegendData.SetCollection(LegendData.C_TYPE_MONSATER, ((EnemyData)clsEnemyObj.m_Value).m_EnemeyUnit.m_nUnitId);
 
                     if (cData.m_AbsoluteDropItem == null) {
                         // 敵ドロップ
@@ -2183,7 +2183,7 @@ public class UnitData {
 
                 Application.targetFrameRate = 30;
 
-                ((SkillData)GameMain.m_SkillMaster[217]).ExecuteSkill(2, GameMain.m_PlayerData.m_PlayerUnit, null);
+                ((SkillData)GameMain.m_SkillMaster[217]).ExecuteSkill(SkillData.C_TMG_SKILL_EXECUTE, GameMain.m_PlayerData.m_PlayerUnit, null);
 
 
                 GameMain.SetMessageLog("賢者の石が光り輝き" + m_strName + "は立ち上がった");
@@ -2238,18 +2238,18 @@ public class UnitData {
     /// </summary>
     public int ExecuteBuff(int nTiming) {
         int nRet;
-        int cnt = 0;
+        int nResult = 0;
 
         for (int i = 0; i < m_clsRealStatus.m_arrBuffer.Count; i++) {
             nRet = ((BuffData)m_clsRealStatus.m_arrBuffer[i]).ExecuteBuff(nTiming);
             if (nRet < 0) {
-                cnt = nRet;
+                nResult = nRet;
             }
         }
 
         BuffData.Delete(this);
 
-        return cnt;
+        return nResult;
     }
 
     /// <summary>
@@ -2265,34 +2265,34 @@ public class UnitData {
         ArrayList arrBuff = m_clsRealStatus.m_arrBuffer;
         BuffData bf;
 
-        int kind = BuffData.BuffToType(nDiv);
-        int kind2 = BuffData.BuffToLittleType(nDiv);
+        int nInvalidType = BuffData.BuffToType(nDiv);
+        int nReduceType = BuffData.BuffToLittleType(nDiv);
         int cnt = 0;
 
         if (GameMain.m_GameDispObject == null) {
             return;
         }
 
-        if (this.CheckBuff(21)) {
+        if (this.CheckBuff(BuffData.C_DIV_BUFF_BARRIER)) {
             if (nDiv == 1 || nDiv == 2 || nDiv == 3 || nDiv == 4 || nDiv == 6 || nDiv == 8 || nDiv == 10 || nDiv == 11) {
-                this.ExecuteBuff(12);
+                this.ExecuteBuff(BuffData.C_TMG_BUFF_SET);
                 return;
             }
         }
 
         // 効かない
-        if (kind != -1 && this.m_clsRealStatus.CheckTypeList(kind)) {
+        if (nInvalidType != -1 && this.m_clsRealStatus.CheckTypeList(nInvalidType)) {
             GameMain.SetMessageLog(m_strName + "に" + strName + "は効果がなかった");
             return;
         }
 
-        if (kind2 != -1) {
-            if (this.m_clsRealStatus.CheckTypeList(kind2)) {
+        if (nReduceType != -1) {
+            if (this.m_clsRealStatus.CheckTypeList(nReduceType)) {
                 // 効かない
                 for (int i = 0; i < this.m_arrEquipe.Length; i++) {
                     if (m_arrEquipe[i] != null) {
                         for (int j = 0; j < this.m_arrEquipe[i].m_arrSlot.Count; j++) {
-                            if (((EquipeTypeData)this.m_arrEquipe[i].m_arrSlot[j]).m_nTypeEffect == 0 && ((EquipeTypeData)this.m_arrEquipe[i].m_arrSlot[j]).m_strExtraValue == kind2.ToString()) {
+                            if (((EquipeTypeData)this.m_arrEquipe[i].m_arrSlot[j]).m_nTypeEffect == 0 && ((EquipeTypeData)this.m_arrEquipe[i].m_arrSlot[j]).m_strExtraValue == nReduceType.ToString()) {
                                 cnt++;
                             }
                         }
@@ -2581,7 +2581,7 @@ public class UnitData {
         GameMain.m_PlayerData.m_BagItemArray.Add(item);
         GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[nTarget] = null;
         GameMain.m_PlayerData.m_PlayerUnit.SetRealStatus();
-        GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>().BagItemInitialize();
+        GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>().BagItemInitialize();
 
         return 0;
     }

@@ -100,7 +100,7 @@ public class MapData
 						else if (nVal == 9999) {
 							DungeonObject Pattern = new DungeonObject();
 							Pattern.m_Value = ((TrapData)GameMain.m_TrapMaster[0]).Create();
-							Pattern.m_ObjectDiv = 1;
+							Pattern.m_ObjectDiv = DungeonObject.C_OBJ_DIV_TRAP;
 							Pattern.m_Pos = new Pos(j, i);
 							// 配置場所リンクリストへの登録
 							m_TrapArray.Add(Pattern);
@@ -113,13 +113,13 @@ public class MapData
 									DungeonObject Pattern = ((DungeonObject)arrObject[k]).Create(new Pos(j, i));
 									Pattern.m_Pos = new Pos(j, i);
 									switch (Pattern.m_ObjectDiv) {
-										case 0:		// 敵
+										case DungeonObject.C_OBJ_DIV_ENEMY:		// 敵
 											m_EnemyArray.Add(Pattern);
 											break;
-										case 1:		// トラップ
+										case DungeonObject.C_OBJ_DIV_TRAP:		// トラップ
 											m_TrapArray.Add(Pattern);
 											break;
-										case 2:		// アイテム
+										case DungeonObject.C_OBJ_DIV_ITEM:		// アイテム
 											m_ItemArray.Add(Pattern);
 											break;
 									}
@@ -237,26 +237,26 @@ public class MapData
 		// 各オブジェク配置。
 		ArrayList arrTarget = new ArrayList();
 		// 敵配置
-		arrTarget = CreatePopRate(arrDungeonObj, 0);
+		arrTarget = CreatePopRate(arrDungeonObj, DungeonObject.C_OBJ_DIV_ENEMY);
 		m_EnemyArray = CreateDungeonObject(arrTarget, flrInf.m_EnemeyNum, 0, 0, m_mapWidth, m_mapHeight);
 		// トラップ配置
 		arrTarget = new ArrayList();
-		arrTarget = CreatePopRate(arrDungeonObj, 1);
+		arrTarget = CreatePopRate(arrDungeonObj, DungeonObject.C_OBJ_DIV_TRAP);
 		m_TrapArray = CreateDungeonObject(arrTarget, flrInf.m_TrapNum, 0, 0, m_mapWidth, m_mapHeight);
 		// アイテム配置
 		arrTarget = new ArrayList();
-		arrTarget = CreatePopRate(arrDungeonObj, 2);
+		arrTarget = CreatePopRate(arrDungeonObj, DungeonObject.C_OBJ_DIV_ITEM);
 		m_ItemArray = CreateDungeonObject(arrTarget, flrInf.m_ItemNum, 0, 0, m_mapWidth, m_mapHeight);
 		// 階段配置
 		Pos StepsPos;
 		while (true) {
 			StepsPos = new Pos(GameMain.rnd.Next(0, m_mapWidth), GameMain.rnd.Next(0, m_mapHeight));
 			if (m_MapData[StepsPos.pY][StepsPos.pX].m_CellNo == C_CELL_ROOM &&
-			ObjectSetCheck(StepsPos, 1, m_TrapArray)
+			ObjectSetCheck(StepsPos, DungeonObject.C_OBJ_DIV_TRAP, m_TrapArray)
 			) {
 				DungeonObject Pattern = new DungeonObject();
 				Pattern.m_Value = ((TrapData)GameMain.m_TrapMaster[0]).Create();
-				Pattern.m_ObjectDiv = 1;
+				Pattern.m_ObjectDiv = DungeonObject.C_OBJ_DIV_TRAP;
 				Pattern.m_Pos = StepsPos;
 				m_TrapArray.Add(Pattern);
 				break;
@@ -287,51 +287,51 @@ public class MapData
 				return nBorderNum;
 			}
 			// y軸に分けるX軸
-			int b = GameMain.rnd.Next(rect.pX + C_RECT_MIN, rect.pX + rect.width - C_RECT_MIN);
+			int nBorderX = GameMain.rnd.Next(rect.pX + C_RECT_MIN, rect.pX + rect.width - C_RECT_MIN);
 
-			Border border = new Border(b, rect.pY, b, rect.pY + rect.height - 1, nBorderDir);
+			Border border = new Border(nBorderX, rect.pY, nBorderX, rect.pY + rect.height - 1, nBorderDir);
 			border.rect2Id = m_arrRect.Count;
 			border.rect1Id = rect2[1].id;
 			m_arrBorder.Add(border);
 			// ボーダーの上下に道のデータ作り
 			for (int i = rect.pY - 1; i < rect.pY + rect.height + 1; i++) {
 				if (i >= 0 && i < m_mapHeight) {
-					if (m_MapData[i][b].m_CellNo == C_CELL_NULL) {
-						m_MapData[i][b].m_CellNo = C_CELL_ROAD;
+					if (m_MapData[i][nBorderX].m_CellNo == C_CELL_NULL) {
+						m_MapData[i][nBorderX].m_CellNo = C_CELL_ROAD;
 					} else {
-						m_MapData[i][b].m_CellNo -= 1;
+						m_MapData[i][nBorderX].m_CellNo -= 1;
 					}
 				}
 			}
 			// 右側分割rectを保存
-			rect2[0] = new DungeonRect(b + 1, rect.pY, rect.width - (b - rect.pX + 1), rect.height);
+			rect2[0] = new DungeonRect(nBorderX + 1, rect.pY, rect.width - (nBorderX - rect.pX + 1), rect.height);
 			rect2[0].id = m_arrRect.Count;
 			m_arrRect.Add(rect2[0]);
 			// 左側も、X軸の長さを変更して保存する。
-			rect2[1].width = b - rect.pX;
+			rect2[1].width = nBorderX - rect.pX;
 		} else {
 			// 横線はrectの高さが19以上の時だけ処理する。
 			if (rect.height < C_RECT_MIN * 2 + 1) {
 				return nBorderNum;
 			}
 			// X軸に分けるy軸
-			int a = GameMain.rnd.Next(rect.pY + C_RECT_MIN, rect.pY + rect.height - C_RECT_MIN);
-			Border border = new Border(rect.pX, a, rect.pX + rect.width - 1, a, nBorderDir);
+			int nBorderY = GameMain.rnd.Next(rect.pY + C_RECT_MIN, rect.pY + rect.height - C_RECT_MIN);
+			Border border = new Border(rect.pX, nBorderY, rect.pX + rect.width - 1, nBorderY, nBorderDir);
 			border.rect2Id = m_arrRect.Count;
 			border.rect1Id = rect2[1].id;
 			m_arrBorder.Add(border);
 			// ボーダーの左道右に道のデータ作り
 			for (int j = rect.pX - 1; j < rect.pX + rect.width + 1; j++) {
 				if (j >= 0 && j < m_mapWidth) {
-					m_MapData[a][j].m_CellNo -= 1;
+					m_MapData[nBorderY][j].m_CellNo -= 1;
 				}
 			}
 			// 下側分割rectを保存
-			rect2[0] = new DungeonRect(rect.pX, a + 1, rect.width, rect.height - (a - rect.pY + 1));
+			rect2[0] = new DungeonRect(rect.pX, nBorderY + 1, rect.width, rect.height - (nBorderY - rect.pY + 1));
 			rect2[0].id = m_arrRect.Count;
 			m_arrRect.Add(rect2[0]);
 			// 上側もY軸の長さを変更して保存する。
-			rect2[1].height = a - rect.pY;
+			rect2[1].height = nBorderY - rect.pY;
 		}
 		rect2[0].border = m_arrBorder[m_arrBorder.Count - 1] as Border;
 		rect2[1].border = m_arrBorder[m_arrBorder.Count - 1] as Border;
@@ -501,9 +501,9 @@ public class MapData
 						m_MapData[nowPos.pY][nowPos.pX].m_CellNo -= 1;
 						break;
 					} else {
-						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = 0;
-						m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = 1;
-						m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = 8;
+						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
+						m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = C_WALL_UP;
+						m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = C_WALL_DOWN;
 						nowPos.pX += nDir;
 					}
 				}
@@ -513,9 +513,9 @@ public class MapData
 						m_MapData[nowPos.pY][nowPos.pX].m_CellNo -= 1;
 						break;
 					} else {
-						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = 0;
-						m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = 2;
-						m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = 4;
+						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
+						m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = C_WALL_LEFT;
+						m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = C_WALL_RIGHT;
 						nowPos.pY += nDir;
 					}
 				}
@@ -563,18 +563,18 @@ public class MapData
 							m_MapData[nowPos.pY][nowPos.pX].m_CellNo -= 1;
 							break;
 						} else {
-							m_MapData[nowPos.pY][nowPos.pX].m_CellNo = 0;
+							m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
 							//壁があるのか壁以外でなっている場合は道を作る
 							if ( m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo == C_CELL_NULL ) {
-								m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = 1;
+								m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = C_WALL_UP;
 							} else {
-								m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = 0;
+								m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = C_CELL_ROOM;
 							}
 							//壁があるのか壁以外でなっている場合は道を作る
 							if ( m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo == C_CELL_NULL ) {
-								m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = 8;
+								m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = C_WALL_DOWN;
 							} else {
-								m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = 0;
+								m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = C_CELL_ROOM;
 							}
 							nowPos.pX += nDir;
 						}
@@ -586,18 +586,18 @@ public class MapData
 							m_MapData[nowPos.pY][nowPos.pX].m_CellNo -= 1;
 							break;
 						} else {
-							m_MapData[nowPos.pY][nowPos.pX].m_CellNo = 0;
+							m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
 							//壁があるのか壁以外でなっている場合は道を作る
 							if ( m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo == C_CELL_NULL ) {
-								m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = 2;
+								m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = C_WALL_LEFT;
 							} else {
-								m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = 0;
+								m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = C_CELL_ROOM;
 							}
 							//壁があるのか壁以外でなっている場合は道を作る
 							if ( m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo == C_CELL_NULL ) {
-								m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = 4;
+								m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = C_WALL_RIGHT;
 							} else {
-								m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = 0;
+								m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = C_CELL_ROOM;
 							}
 							nowPos.pY += nDir;
 						}
@@ -620,16 +620,16 @@ public class MapData
 					if (m_MapData[nowPos.pY][nowPos.pX].m_CellNo <= C_CELL_ROAD) {
 						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
 						if (m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = 1;
+							m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = C_WALL_UP;
 						}
 						if (m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = 8;
+							m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = C_WALL_DOWN;
 						}
 						if (m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = 2;
+							m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = C_WALL_LEFT;
 						}
 						if (m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = 4;
+							m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = C_WALL_RIGHT;
 						}
 					}
 					nowPos.pY++;
@@ -641,16 +641,16 @@ public class MapData
 					if (m_MapData[nowPos.pY][nowPos.pX].m_CellNo <= C_CELL_ROAD) {
 						m_MapData[nowPos.pY][nowPos.pX].m_CellNo = C_CELL_ROOM;
 						if (m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = 1;
+							m_MapData[nowPos.pY - 1][nowPos.pX].m_CellNo = C_WALL_UP;
 						}
 						if (m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = 8;
+							m_MapData[nowPos.pY + 1][nowPos.pX].m_CellNo = C_WALL_DOWN;
 						}
 						if (m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = 2;
+							m_MapData[nowPos.pY][nowPos.pX - 1].m_CellNo = C_WALL_LEFT;
 						}
 						if (m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo == C_CELL_NULL) {
-							m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = 4;
+							m_MapData[nowPos.pY][nowPos.pX + 1].m_CellNo = C_WALL_RIGHT;
 						}
 
 					}

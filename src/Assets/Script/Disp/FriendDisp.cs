@@ -33,8 +33,8 @@ public class FriendDisp : MonoBehaviour
 				OptionData.TextButtonSetting (GameMain.m_FriendPanel.transform.Find ("CellPanel").gameObject, GameMain.m_OptionData.m_UI_Friend);
 				continue;
 			}
-			FriendData FriendData = ((GameObject)m_ButtonArray [Cnt]).GetComponent<FriendDispCell> ().m_Friend;
-			if (FriendData.m_FriendId != ((FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[Cnt]).m_FriendId) {
+			FriendData clsCellFriend = ((GameObject)m_ButtonArray [Cnt]).GetComponent<FriendDispCell> ().m_Friend;
+			if (clsCellFriend.m_FriendId != ((FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[Cnt]).m_FriendId) {
 				((GameObject)m_ButtonArray [Cnt]).GetComponent<FriendDispCell> ().m_Friend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray [Cnt];
 			}
 		}

@@ -62,7 +62,7 @@ public class FriendData {
 	//コンストラクタ
 	public FriendData() {
 		m_FriendUnit = new UnitData();
-		m_FriendUnit.m_nUnitDiv = 2;
+		m_FriendUnit.m_nUnitDiv = UnitData.C_UNT_FRIEND;
 		m_ExpAddFlg = 0;
 		m_FriendUnit.m_clsBaseStatus.m_nMaxHp = 5;
 	    m_FriendUnit.m_clsBaseStatus.m_nNowHp = 5;
@@ -200,28 +200,28 @@ public class FriendData {
 					break;
 				case	C_AI_PET_NORMAL:												//ペット通常タイプ
 					switch(m_AttackType) {
-						case	0:	//通常攻撃
+						case	C_ATTACK_NORMAL:	//通常攻撃
 							if (distance == 1) {
 								m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 							} else {
 								MoveToTarget(targetNearDirection);
 							}
 							break;
-						case	1:	//ファイア
+						case	C_ATTACK_FIRE:	//ファイア
 							if(OutRangeAttack(targetNearDirection, distance, 132, 10)) {//炎属性攻撃
 								//何もなし
 							} else {
 								MoveToTarget(targetNearDirection);
 							}
 							break;
-						case	2:	//アイスバレット
+						case	C_ATTACK_ICE:	//アイスバレット
 							if(OutRangeAttack(targetNearDirection, distance, 229, 10)) {//通常属性攻撃
 								//何もなし
 							} else {
 								MoveToTarget(targetNearDirection);
 							}
 							break;
-						case	3:	//毒属性攻撃
+						case	C_ATTACK_POISON:	//毒属性攻撃
 							if (distance == 1) {
 								if (GameMain.rnd.Next(0, 100) < 30) {
 									OutRangeAttack(targetNearDirection, distance, 142, 10);	//毒属性攻撃
@@ -232,7 +232,7 @@ public class FriendData {
 								MoveToTarget(targetNearDirection);
 							}
 							break;
-						case	4:	//スミ属性攻撃
+						case	C_ATTACK_SUMI:	//スミ属性攻撃
 							if (distance == 1) {
 								if (GameMain.rnd.Next(0, 100) < 20) {
 									OutRangeAttack(targetNearDirection, distance, 226, 2);	//スミ属性攻撃
@@ -243,7 +243,7 @@ public class FriendData {
 								MoveToTarget(targetNearDirection);
 							}
 							break;
-						case	5:	//レベルダウン属性攻撃
+						case	C_ATTACK_LEVELDOWN:	//レベルダウン属性攻撃
 							if (distance == 1) {
 								if (GameMain.rnd.Next(0, 100) < 40) {
 									playerDir = DirToPos(WherePlayer(targetNearDirection));
@@ -412,7 +412,7 @@ public class FriendData {
 		Pos	getKakuDir = posFrom.GetToDistance(posTo);
 
 		//移動先のセルが0以外なら移動できない
-		if (GameMain.m_AdvInf.m_NowMapData.m_MapData[posTo.pY][posTo.pX].m_CellNo != 0) {
+		if (GameMain.m_AdvInf.m_NowMapData.m_MapData[posTo.pY][posTo.pX].m_CellNo != MapData.C_CELL_ROOM) {
 			return false;
 		}
 
@@ -422,8 +422,8 @@ public class FriendData {
 		}
 			
 		//進行方向の左右のいずれかに壁がある場合
-		if ((GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY][posFrom.pX + getKakuDir.pX].m_CellNo != 0)
-			|| (GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY + getKakuDir.pY][posFrom.pX].m_CellNo != 0)) {
+		if ((GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY][posFrom.pX + getKakuDir.pX].m_CellNo != MapData.C_CELL_ROOM)
+			|| (GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY + getKakuDir.pY][posFrom.pX].m_CellNo != MapData.C_CELL_ROOM)) {
 			return false;
 		}
 
@@ -763,23 +763,23 @@ public class FriendData {
 	//エネミーデータから攻撃タイプを取得する
 	public static int GetAttackType(int nAiNo)
 	{
-		var nAttack = 0;	//通常攻撃
+		var nAttack = C_ATTACK_NORMAL;	//通常攻撃
 		switch (nAiNo) {
-		case	3:		//炎属性攻撃
+		case	EnemyData.C_AI_FIRE:		//炎属性攻撃
 			nAttack = C_ATTACK_FIRE;
 			break;
-		case	7:		//毒属性攻撃
+		case	EnemyData.C_AI_POISON:		//毒属性攻撃
 			nAttack = C_ATTACK_POISON;
 			break;
-		case	14:		//スミ
+		case	EnemyData.C_AI_SUMI:		//スミ
 			nAttack = C_ATTACK_SUMI;
 			break;
-		case	17:		//レベルダウン属性攻撃
+		case	EnemyData.C_AI_LEVELDOWN:		//レベルダウン属性攻撃
 			nAttack = C_ATTACK_LEVELDOWN;
 			break;
-		case	4:		//氷属性攻撃・Ｂ
-		case	5:		//氷属性攻撃・Ａ
-		case	23: //氷属性攻撃
+		case	EnemyData.C_AI_HELFIRE:		//氷属性攻撃・Ｂ
+		case	EnemyData.C_AI_HIFIRE:		//氷属性攻撃・Ａ
+		case	EnemyData.C_AI_QUEEN: //氷属性攻撃
 			nAttack = C_ATTACK_ICE;
 			break;
 		}

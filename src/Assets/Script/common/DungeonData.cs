@@ -172,15 +172,15 @@ public class DungeonData
         for (int ii = 0; ii < m_DungeonObject.Count; ii++)
         {
             DeepCopy.m_DungeonObject.Add(((DungeonObject)m_DungeonObject[ii]).Clone());
-            if (((DungeonObject)DeepCopy.m_DungeonObject[ii]).m_ObjectDiv == 2)
+            if (((DungeonObject)DeepCopy.m_DungeonObject[ii]).m_ObjectDiv == DungeonObject.C_OBJ_DIV_ITEM)
             {
                 item_buf = (ItemData)((DungeonObject)DeepCopy.m_DungeonObject[ii]).m_Value;
 
-                if (item_buf.m_nItemDivMain == 0)
+                if (item_buf.m_nItemDivMain == ItemData.C_MAIN_DIV_ITEM)
                 {
                     item_buf.SetDispDataItem(DeepCopy.m_UnreadyString);
                 }
-                else if (item_buf.m_nItemDivMain == 1)
+                else if (item_buf.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE)
                 {
 					try
 					{
