@@ -59,9 +59,9 @@ public class CardButton : MonoBehaviour
 			
 			worldMousePos = Camera.main.ScreenToWorldPoint(mousePos);
 
-			Vector2 mP2 = worldMousePos;
+			Vector2 touchPos2d = worldMousePos;
 
-			Collider2D col = Physics2D.OverlapPoint(mP2);
+			Collider2D col = Physics2D.OverlapPoint(touchPos2d);
 
 			if(col == GetComponent<Collider2D>())
 			{

@@ -1088,13 +1088,13 @@ public class MenuCollection : MonoBehaviour {
 
 			// 発動後
 			if (bRecordFlag) {
-				textEdit.SetGuiText("InfLCName",	legendData.m_nLegendName );
-				textEdit.SetGuiText("InfLCComment", legendData.m_nAftString.Replace("\\n", Environment.NewLine));
+				textEdit.SetGuiText("InfLCName",	legendData.m_strLegendName );
+				textEdit.SetGuiText("InfLCComment", legendData.m_strAftString.Replace("\\n", Environment.NewLine));
 			}
 			// 発動前
 			else {
 				textEdit.SetGuiText("InfLCName",	"？？？" );
-				textEdit.SetGuiText("InfLCComment", legendData.m_nBefString );
+				textEdit.SetGuiText("InfLCComment", legendData.m_strBefString );
 			}
 		} else {
 			// 不明
@@ -1156,7 +1156,7 @@ public class MenuCollection : MonoBehaviour {
 			imageInfo.color			= m_ColorOff;
 		}
 		else {
-			textEdit.SetGuiText(targetName + "/LCName", lgdData.m_nLegendName);
+			textEdit.SetGuiText(targetName + "/LCName", lgdData.m_strLegendName);
 			
 			Image	imageInfo		= objTarget.GetComponent<Image>();
 			imageInfo.color			= m_ColorOn;

@@ -17,16 +17,16 @@ public class LegendData
 	public const int C_TYPE_EXTRA = 9;
 	
 	public int m_LegendId;
-	public string m_nLegendName;
-	public string m_nBefString;
-	public string m_nAftString;
+	public string m_strLegendName;
+	public string m_strBefString;
+	public string m_strAftString;
 	
 	public LegendData(string[] strData)
 	{
 		m_LegendId   = int.Parse(strData[C_DATA_COL_ID]);
-		m_nLegendName  = strData[C_DATA_COL_NAME];
-		m_nBefString  = strData[C_DATA_COL_BEF];
-		m_nAftString  = strData[C_DATA_COL_AFT];
+		m_strLegendName  = strData[C_DATA_COL_NAME];
+		m_strBefString  = strData[C_DATA_COL_BEF];
+		m_strAftString  = strData[C_DATA_COL_AFT];
 	}
 	
 	
@@ -60,11 +60,11 @@ public class LegendData
 		GameMain.m_MenuArray[3].GetComponent<MenuCollection>().m_LegendUpdateFlg = true;
 	}
 	
-	public static LegendData GetFromMaster(int index)
+	public static LegendData GetFromMaster(int nLegendId)
 	{
 		for(int i=0; i < GameMain.m_LegendMaster.Count; i++)
 		{
-			if(((LegendData)GameMain.m_LegendMaster[i]).m_LegendId == index ){
+			if(((LegendData)GameMain.m_LegendMaster[i]).m_LegendId == nLegendId ){
 				return (LegendData)GameMain.m_LegendMaster[i];
 			}
 		}

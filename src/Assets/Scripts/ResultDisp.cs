@@ -82,14 +82,14 @@ public class ResultDisp : MonoBehaviour {
 		m_SumValue.text = wSum.ToString();
 
 		if((GameMain.m_AdvInf.m_nNowFloor - 1).ToString() != GameMain.m_AdvInf.m_NowDungeonData.m_strFloor){
-			m_Lank = 0;
+			m_Lank = ClearData.C_LANK_FAILED;
 		}else{
 			if(GameMain.m_AdvInf.m_NowDungeonData.m_nSLankScore <= wOut){
-				m_Lank = 3;
+				m_Lank = ClearData.C_LANK_S;
 			}else if(wSum < 0){
-				m_Lank = 1;
+				m_Lank = ClearData.C_LANK_LOSS;
 			}else{
-				m_Lank = 2;
+				m_Lank = ClearData.C_LANK_PROFIT;
 			}
 		}
 		
@@ -132,15 +132,15 @@ public class ResultDisp : MonoBehaviour {
 			GameMain.m_UnderButton[i].SetActive(true);
 		}
 
-		int wID;
-		if(int.TryParse(GameMain.m_AdvInf.m_NowDungeonData.m_strFloor, out wID)){
-			if(GameMain.m_AdvInf.m_nNowFloor > wID){
-				LegendData.SetCollection(0, GameMain.m_AdvInf.m_nDungeonId);
+		int wMaxFloor;
+		if(int.TryParse(GameMain.m_AdvInf.m_NowDungeonData.m_strFloor, out wMaxFloor)){
+			if(GameMain.m_AdvInf.m_nNowFloor > wMaxFloor){
+				LegendData.SetCollection(LegendData.C_TYPE_DUNGEON, GameMain.m_AdvInf.m_nDungeonId);
 				if(GameMain.m_AdvInf.m_nDungeonId == 17){
-					LegendData.SetCollection(3, GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_nJobNo);
+					LegendData.SetCollection(LegendData.C_TYPE_UNMMEI, GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_nJobNo);
 				}
 				if(GameMain.m_AdvInf.m_nDungeonId == 19 && GameMain.m_AdvInf.m_DungeonLoopCnt > 0){
-					LegendData.SetCollection(9, 0);
+					LegendData.SetCollection(LegendData.C_TYPE_EXTRA, 0);
 				}
 				
 				if(GameMain.m_AdvInf.m_NowDungeonData.m_Progress == GameMain.m_PlayerData.m_Progress){
@@ -209,7 +209,7 @@ public class ResultDisp : MonoBehaviour {
 
 			//最大レベルになったときのメッセージ
 			if(wJobData.m_nJobLevel == wJobData.m_nMaxLevel + 1){
-                LegendData.SetCollection(1, wJobData.m_nJobId);
+                LegendData.SetCollection(LegendData.C_TYPE_JOB, wJobData.m_nJobId);
 				wStr = new System.Text.StringBuilder();
 				wStr.AppendLine("職業レベルが最大になったため、以下のスキルが全ての職業で使用可能になりました。" + System.Environment.NewLine);
 				for(int j = 0; j < wJobData.m_clsSkill.Length; j++){
@@ -255,11 +255,10 @@ public class ResultDisp : MonoBehaviour {
 					string wCommStr = "使用条件を満たしたため、以下の職業が使用可能になりました。" + System.Environment.NewLine;
 					GameMain.m_arrDispMessage.Add(new MessageData(2, "職業開放", wCommStr + System.Environment.NewLine + wStr.ToString()));
 
-					MenuCharacter wMenuCharacter1 = GameMain.m_MenuArray[1].GetComponent<MenuCharacter>();
-					wMenuCharacter1.m_CreateJobButton = false;
-					if(wMenuCharacter1.m_JobButtonArray != null){
-						for(int i = 0; i < wMenuCharacter1.m_JobButtonArray.Count; i++){
-							Destroy((GameObject)wMenuCharacter1.m_JobButtonArray[i]);
+					wMenuCharacter.m_CreateJobButton = false;
+					if(wMenuCharacter.m_JobButtonArray != null){
+						for(int i = 0; i < wMenuCharacter.m_JobButtonArray.Count; i++){
+							Destroy((GameObject)wMenuCharacter.m_JobButtonArray[i]);
 						}
 						
 					}

@@ -432,11 +432,11 @@ public class SkillData {
 		int num;
         int num_av = 0;
         int num_mv = 0;
-		int num_saveStamina = 0;
-		bool ret2;						// オブジェクト作成フラグ
+		int nValue = 0;
+		bool bCreated;						// オブジェクト作成フラグ
         string[] colorset;
 		UnitData unit;
-		EnemyData enemyfrom = null;
+		EnemyData clsEnemy = null;
 		Pos poscheck;
         Pos checkPos;
         BuffData bfd;
@@ -447,8 +447,8 @@ public class SkillData {
 		GameDisp gameDisp;		//ゲームオブジェクトにアタッチされたGameDispスクリプトを取得
 		GameObject obj;
         EffectObject eff;
-        ArrayList enemylist;
-        FriendData friend_capture = null;
+        ArrayList arrBagIndex;
+        FriendData clsFriend = null;
         MapData.CellData cell;
         TrapData trap;
         CardData card;
@@ -457,10 +457,10 @@ public class SkillData {
         case SkillData.C_TMG_STATUS_EQUIPE:			//装備変更時
             switch (this.m_nEffectNo) {
                 case C_ECT_SET_CHANGE:
-                    for (num = 8; num < SkillData.C_DATA_COL_DEX; num++) {
-                        num_saveStamina = this.m_clsStatus.GetData(num);
-                        if (num_saveStamina != 0) {
-                            if (num_saveStamina == 1) {
+                    for (num = Status.C_SET_DAT_STR; num <= Status.C_SET_DAT_LUC; num++) {
+                        nValue = this.m_clsStatus.GetData(num);
+                        if (nValue != 0) {
+                            if (nValue == 1) {
                                 num_mv = num;
                             }
                             else {
@@ -528,7 +528,7 @@ public class SkillData {
                   case SkillData.C_ECT_LVL_STR :	//レベルによる筋力補正
                     if (from.m_arrEquipe[1] != null && from.m_arrEquipe[1].m_nItemDivWepon != 5) { break; }
                     if (from.m_arrEquipe[0] != null && from.m_arrEquipe[0].m_nItemDivWepon != 5) { break; }
-                    from.m_clsRealStatus.AddData(8, (long)from.m_clsRealStatus.m_nLevel);
+                    from.m_clsRealStatus.AddData(Status.C_SET_DAT_STR, from.m_clsRealStatus.m_nLevel);
                     break;
 
                   case SkillData.C_ECT_RGN_UP :	//体力回復+3
@@ -643,8 +643,8 @@ public class SkillData {
                       if (rate < 5) rate = 5;
                       if (this.m_nSkillIdSkill == 74) rate += 10;
 
-                      if (GameMain.rnd.Next(0, SkillData.C_ECT_ATTACK) < rate) {
-                          to.SetBuff("気絶", 10, null, 2, 149);
+                      if (GameMain.rnd.Next(0, 100) < rate) {
+                          to.SetBuff("気絶", BuffData.C_DIV_STUN, null, 2, 149);
                       }
                       SetEffect(to);
                       to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
@@ -683,23 +683,23 @@ public class SkillData {
                   case SkillData.C_ECT_SHIELD:	//シールドバッシュ
                       num_mv = Mathf.CeilToInt(from.m_clsRealStatus.m_nVit * (this.m_clsStatus.m_nVit / 100f));
                       UnitData.AtackCalc(from, to, num_mv);
-                      to.SetBuff("気絶", 10, null, 2, 149);
+                      to.SetBuff("気絶", BuffData.C_DIV_STUN, null, 2, 149);
                       SetEffect(to);
                       to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       break;
 
                   case SkillData.C_ECT_TUMUJIKAZE:	//つむじ風一閃
                       for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
-                          enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
-                          poscheck = enemyfrom.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
+                          clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                          poscheck = clsEnemy.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
                           rate = Mathf.Abs(poscheck.pX) + Mathf.Abs(poscheck.pY);
                           if (rate <= 2 && rate != 0 && poscheck.pX != 2 && poscheck.pX != -2 && poscheck.pY != 2 && poscheck.pY != -2) {
                               num_mv = Mathf.CeilToInt(
-                                            (from.m_clsRealStatus.m_nStr - enemyfrom.m_EnemeyUnit.m_clsRealStatus.m_nVit)
+                                            (from.m_clsRealStatus.m_nStr - clsEnemy.m_EnemeyUnit.m_clsRealStatus.m_nVit)
                                             * (this.m_clsStatus.m_nAtackRate / 100f));
-                              UnitData.AtackCalc(from, enemyfrom.m_EnemeyUnit, num_mv);
-                              SetEffect(enemyfrom.m_EnemeyUnit);
-                              enemyfrom.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(enemyfrom.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                              UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, num_mv);
+                              SetEffect(clsEnemy.m_EnemeyUnit);
+                              clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                           }
                       }
                       break;
@@ -708,9 +708,9 @@ public class SkillData {
                       num_mv = Mathf.CeilToInt(
                                         (from.m_clsRealStatus.m_nStr - to.m_clsRealStatus.m_nVit)
                                             * (this.m_clsStatus.m_nAtackRate / 100f));
-                      rate = (SkillData.C_ECT_ATTACK * (Mathf.CeilToInt(from.m_clsRealStatus.m_nLuc / 20f)));
+                      rate = (100 * (Mathf.CeilToInt(from.m_clsRealStatus.m_nLuc / 20f)));
                       rate = GameMain.rnd.Next(0, rate);
-                      UnitData.AtackCalc(from, to, (num_mv + (num_mv * rate) / SkillData.C_ECT_ATTACK));
+                      UnitData.AtackCalc(from, to, (num_mv + (num_mv * rate) / 100));
                       SetEffect(to);
                       to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       if (to.m_clsRealStatus.m_nNowHp <= 0) { ret = 0; }
@@ -734,37 +734,37 @@ public class SkillData {
                       }
                       if (from.m_nUnitDiv == 1) {
                           for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++) {
-                              friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
-                              poscheck = friend_capture.m_FriendUnit.m_clsPos.GetToDistance(from.m_clsPos);
+                              clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
+                              poscheck = clsFriend.m_FriendUnit.m_clsPos.GetToDistance(from.m_clsPos);
                               rate = Mathf.Abs(poscheck.pX) + Mathf.Abs(poscheck.pY);
                               if (rate <= 4 && rate != 0) {
                                   rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nInt * (this.m_clsStatus.m_nInt / 100f));
-                                  rate = MagicDamageCommonCulc(rate, from, friend_capture.m_FriendUnit, true);
+                                  rate = MagicDamageCommonCulc(rate, from, clsFriend.m_FriendUnit, true);
 
                                   num_mv = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * (this.m_clsStatus.m_nStr / 100f));
-                                  UnitData.AtackCalc(from, friend_capture.m_FriendUnit, (num_mv + rate));
-                                  SetEffect(friend_capture.m_FriendUnit);
-                                  friend_capture.m_FriendUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(friend_capture.m_FriendUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                                  UnitData.AtackCalc(from, clsFriend.m_FriendUnit, (num_mv + rate));
+                                  SetEffect(clsFriend.m_FriendUnit);
+                                  clsFriend.m_FriendUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsFriend.m_FriendUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                                   if (this.m_nEffectNo == C_ECT_FIRE_RANGE) {
-                                      KomugiExprodProc(friend_capture.m_FriendUnit, from);
+                                      KomugiExprodProc(clsFriend.m_FriendUnit, from);
                                   }
                               }
                           }
                       }
                       for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
-                          enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
-                          poscheck = enemyfrom.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
+                          clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                          poscheck = clsEnemy.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
                           rate = Mathf.Abs(poscheck.pX) + Mathf.Abs(poscheck.pY);
                           if (rate <= 4 && rate != 0) {
                               rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nInt * (this.m_clsStatus.m_nInt / 100f));
-                              rate = MagicDamageCommonCulc(rate, from, enemyfrom.m_EnemeyUnit, true);
+                              rate = MagicDamageCommonCulc(rate, from, clsEnemy.m_EnemeyUnit, true);
 
                               num_mv = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * (this.m_clsStatus.m_nStr / 100f));
-                              UnitData.AtackCalc(from, enemyfrom.m_EnemeyUnit, (num_mv + rate));
-                              SetEffect(enemyfrom.m_EnemeyUnit);
-                              enemyfrom.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(enemyfrom.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                              UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, (num_mv + rate));
+                              SetEffect(clsEnemy.m_EnemeyUnit);
+                              clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                               if (this.m_nEffectNo == C_ECT_FIRE_RANGE) {
-                                  KomugiExprodProc(enemyfrom.m_EnemeyUnit, from);
+                                  KomugiExprodProc(clsEnemy.m_EnemeyUnit, from);
                               }
                           }
                       }
@@ -778,14 +778,14 @@ public class SkillData {
                           if (from.m_arrEquipe[0] != null && from.m_arrEquipe[0].m_nItemId == 365) m_BulletNum += 5;
                           if (from.m_arrEquipe[1] != null && from.m_arrEquipe[1].m_nItemId == 365) m_BulletNum += 5;
                           for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
-                              enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
-                              poscheck = enemyfrom.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
+                              clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                              poscheck = clsEnemy.m_EnemeyUnit.m_clsPos.GetToDistance(from.m_clsPos);
                               rate = Mathf.Abs(poscheck.pX) + Mathf.Abs(poscheck.pY);
                               if (rate <= 3 && rate != 0) {
-                                  num_mv = BulletDamageCulc(from, enemyfrom.m_EnemeyUnit);
-                                  UnitData.AtackCalc(from, enemyfrom.m_EnemeyUnit, num_mv * m_BulletNum);
-                                  SetEffect(enemyfrom.m_EnemeyUnit);
-                                  enemyfrom.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(enemyfrom.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                                  num_mv = BulletDamageCulc(from, clsEnemy.m_EnemeyUnit);
+                                  UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, num_mv * m_BulletNum);
+                                  SetEffect(clsEnemy.m_EnemeyUnit);
+                                  clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                               }
                           }                          
                       }
@@ -796,7 +796,7 @@ public class SkillData {
 
                   case SkillData.C_ECT_HEALING:	//回復
                       num = Mathf.CeilToInt(from.m_clsRealStatus.m_nMnd * (this.m_clsStatus.m_nMnd / 100f));
-                      from.m_clsRealStatus.AddData(0, num);
+                      from.m_clsRealStatus.AddData(Status.C_SET_DAT_NHP, num);
                       GameMain.SetMessageLog(from.m_strName + "は" + num.ToString() + "回復した");
                       DamageObject.Create(1, "Healing_" + System.DateTime.Now.Ticks.ToString(), from.m_clsPos, num, 6, false);
                       SetEffect(from);
@@ -842,7 +842,7 @@ public class SkillData {
                     }
                     else {
                         rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nLuc * 500f);
-                        rate = GameMain.rnd.Next(SkillData.C_ECT_ATTACK, rate);
+                        rate = GameMain.rnd.Next(100, rate);
                         if (GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold < rate) {
                             rate = (int)GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold;
                         }
@@ -893,8 +893,8 @@ public class SkillData {
                   break ;
 
                   case SkillData.C_ECT_BUFF_ADD:	//バフ付与
-                  if (this.m_nBuffId == 19) {
-                      bfd = GameMain.m_PlayerData.m_PlayerUnit.GetBuffData(19);
+                  if (this.m_nBuffId == BuffData.C_DIV_DAINSLEIF) {
+                      bfd = GameMain.m_PlayerData.m_PlayerUnit.GetBuffData(BuffData.C_DIV_DAINSLEIF);
                       if (bfd != null) {
                           if (bfd.m_nEnd == 2) {
                               bfd.m_nEnd = 0;
@@ -923,7 +923,7 @@ public class SkillData {
                   st = new Status();
                   num = Mathf.CeilToInt(from.m_clsRealStatus.m_nLuc / 5f);
                   GameMain.SetMessageLog(from.m_strName + "は全てを賭けたギャンブルを行う(成功率：" + num + "%)");
-                  rate = GameMain.rnd.Next(0, SkillData.C_ECT_ATTACK);
+                  rate = GameMain.rnd.Next(0, 100);
                   if (rate < num) {
                       GameMain.SetMessageLog("全てを賭けたギャンブルに勝利し、強力なバフを手に入れた");
                       from.SetBuff("勝利の栄光", 11, this.m_clsStatus, this.m_nTurnNum, 197);
@@ -963,12 +963,12 @@ public class SkillData {
 					    from.SetBuff( this.m_strName, this.m_nBuffId, this.m_clsStatus, 1 ,7) ;
                         bfd = from.GetBuffData(this.m_nBuffId);
                         for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++) {
-                            friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
-                            if (friend_capture.m_ExpAddFlg == 1) {
-                                bfd.m_ConnectUnitArray.Add(friend_capture.m_FriendUnit);
-                                friend_capture.m_FriendUnit.SetBuff(this.m_strName, this.m_nBuffId, this.m_clsStatus, 1, 7);
-                                friend_capture.m_FriendUnit.GetBuffData(this.m_nBuffId).m_ConnectUnitArray.Add(from);
-                                friend_capture.m_FriendUnit.SetRealStatus();
+                            clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
+                            if (clsFriend.m_ExpAddFlg == 1) {
+                                bfd.m_ConnectUnitArray.Add(clsFriend.m_FriendUnit);
+                                clsFriend.m_FriendUnit.SetBuff(this.m_strName, this.m_nBuffId, this.m_clsStatus, 1, 7);
+                                clsFriend.m_FriendUnit.GetBuffData(this.m_nBuffId).m_ConnectUnitArray.Add(from);
+                                clsFriend.m_FriendUnit.SetRealStatus();
                             }
                         }
                         from.SetRealStatus();
@@ -986,44 +986,44 @@ public class SkillData {
 				  break ;
 			      
 				case SkillData.C_ECT_RETURN :	//宝玉戻し
-				  friend_capture = null ;
+				  clsFriend = null ;
 				  for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
 					  if( (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]).m_ExpAddFlg == 1 ) {
-						friend_capture = (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]) ;
+						clsFriend = (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]) ;
 						break ;
 					  }
 				  }
-				  if( friend_capture != null ) {
-					  DungeonObject.CreateItemObject( friend_capture.m_FriendUnit.m_clsPos, friend_capture.CreateCallItem() ) ;
-					  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "を玉に戻した" ) ;
-					  if( friend_capture.m_FriendUnit.CheckBuff( 22 ) ) {
-						  friend_capture.m_FriendUnit.ExecuteBuff( SkillData.C_DATA_COL_VIT ) ;
+				  if( clsFriend != null ) {
+					  DungeonObject.CreateItemObject( clsFriend.m_FriendUnit.m_clsPos, clsFriend.CreateCallItem() ) ;
+					  GameMain.SetMessageLog( clsFriend.m_FriendUnit.m_strName + "を玉に戻した" ) ;
+					  if( clsFriend.m_FriendUnit.CheckBuff( BuffData.C_DIV_PET_CONNECT ) ) {
+						  clsFriend.m_FriendUnit.ExecuteBuff( BuffData.C_TMG_DEATH ) ;
 					  }
 					  for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
-						  if( ((FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]).m_FriendUnit == friend_capture.m_FriendUnit ) {
+						  if( ((FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]).m_FriendUnit == clsFriend.m_FriendUnit ) {
 							 GameMain.m_AdvInf.m_NowMapData.m_FriendArray.RemoveAt( num );
 							 num-- ;
 							 break ;
 						  }
 					  }
-					  GameMain.m_AdvInf.m_NowMapData.m_MapData[friend_capture.m_FriendUnit.m_clsPos.pY][friend_capture.m_FriendUnit.m_clsPos.pX].m_UnitData = null ;
+					  GameMain.m_AdvInf.m_NowMapData.m_MapData[clsFriend.m_FriendUnit.m_clsPos.pY][clsFriend.m_FriendUnit.m_clsPos.pX].m_UnitData = null ;
 
-					  GameObject.Destroy( GameMain.m_AdvInf.m_NowMapData.m_MapData[friend_capture.m_FriendUnit.m_clsPos.pY][friend_capture.m_FriendUnit.m_clsPos.pX].m_UnitObject );
-					  friend_capture.m_FriendUnit.m_MotionDep = null ;
-					  friend_capture.m_FriendUnit.m_MotionDst = null ;
-					  friend_capture.m_FriendUnit.m_MotionNum = 0 ;
-					  friend_capture.m_FriendUnit.m_MotionFrame = 0 ;
-					  friend_capture.m_FriendUnit.m_MotionDiv = 0 ;
-					  friend_capture.m_FriendUnit.m_clsRealStatus.m_arrBuffer = new ArrayList() ;
+					  GameObject.Destroy( GameMain.m_AdvInf.m_NowMapData.m_MapData[clsFriend.m_FriendUnit.m_clsPos.pY][clsFriend.m_FriendUnit.m_clsPos.pX].m_UnitObject );
+					  clsFriend.m_FriendUnit.m_MotionDep = null ;
+					  clsFriend.m_FriendUnit.m_MotionDst = null ;
+					  clsFriend.m_FriendUnit.m_MotionNum = 0 ;
+					  clsFriend.m_FriendUnit.m_MotionFrame = 0 ;
+					  clsFriend.m_FriendUnit.m_MotionDiv = 0 ;
+					  clsFriend.m_FriendUnit.m_clsRealStatus.m_arrBuffer = new ArrayList() ;
 				  }
 				  break ;
 
 				case SkillData.C_ECT_PET_BUFF :
-				  friend_capture = null ;
+				  clsFriend = null ;
 				  for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
 					  if( (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]).m_ExpAddFlg == 1 ) {
-						friend_capture = (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]) ;
-						friend_capture.m_FriendUnit.SetBuff( this.m_strName, this.m_nBuffId, this.m_clsStatus, this.m_nTurnNum, 160 ) ;
+						clsFriend = (( FriendData )GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num]) ;
+						clsFriend.m_FriendUnit.SetBuff( this.m_strName, this.m_nBuffId, this.m_clsStatus, this.m_nTurnNum, 160 ) ;
 					  }
 				  }
 				  break ;
@@ -1077,13 +1077,13 @@ public class SkillData {
 
                 case C_ECT_BARRIER_CNT:	//結界魔法
 				  rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nInt / 30f) ;
-				  from.SetBuff( this.m_strName, 9, null, rate, this.m_nImageIndex ) ;
+				  from.SetBuff( this.m_strName, BuffData.C_DIV_BARRIER, null, rate, this.m_nImageIndex ) ;
                   SetEffect(from);
 				  break ;
 
                   case C_ECT_BARRIER_BUFF:	//拡張結界魔法
 				  rate = Mathf.CeilToInt(from.m_clsRealStatus.m_nMnd / 50f) ;
-                  from.SetBuff(this.m_strName, 21, null, rate, this.m_nImageIndex);
+                  from.SetBuff(this.m_strName, BuffData.C_DIV_BUFF_BARRIER, null, rate, this.m_nImageIndex);
                   SetEffect(from);
                   break;
 
@@ -1093,7 +1093,7 @@ public class SkillData {
 					  GameMain.SetMessageLog( item.GetName() + "を作成しました" ) ;
 					  GameMain.m_PlayerData.m_BagItemArray.Add( item ) ;
                       ItemData.ItemCollectionUpdate(item);
-                      if (this.m_nItemId == C_CHAIN_IAI_12 && from.m_clsRealStatus.CheckTypeList(57)) {
+                      if (this.m_nItemId == 88 && from.m_clsRealStatus.CheckTypeList(57)) {
                           from.m_clsRealStatus.m_nNowStamina += Mathf.CeilToInt(this.m_nStamina * (from.m_clsRealStatus.m_nStaminaRate / 100f) * 0.5f);
                       }
                   }
@@ -1137,8 +1137,8 @@ public class SkillData {
                   case C_ECT_DOUBLE_SHOT:	//二連射
                   rate = 0 ;
                   item = null ;
-                  enemylist = GameMain.m_PlayerData.CheckBag( this.m_nItemId, 2 ) ;
-                  if (enemylist != null) {
+                  arrBagIndex = GameMain.m_PlayerData.CheckBag( this.m_nItemId, 2 ) ;
+                  if (arrBagIndex != null) {
                       GameMain.SetMessageLog(from.m_strName + "は銃を二発撃った");
                       colorset = m_strFlyingColor.Split(';');
                       setcol = new Color(float.Parse(colorset[0]), float.Parse(colorset[1]), float.Parse(colorset[2]));
@@ -1157,8 +1157,8 @@ public class SkillData {
                       GameMain.SetMessageLog(from.m_strName + "は全弾撃った");
                       item = (ItemData)GameMain.m_PlayerData.m_BagItemArray[rate];
                       m_BulletNum = item.m_nUseCnt;
-                      num_saveStamina = BulletUse(from, -1, this.m_nItemId);
-                      if(num_saveStamina == 1) {
+                      nValue = BulletUse(from, -1, this.m_nItemId);
+                      if(nValue == 1) {
                           if (from.m_arrEquipe[0] != null && from.m_arrEquipe[0].m_nItemId == 364) m_BulletNum = 18;
                           if (from.m_arrEquipe[1] != null && from.m_arrEquipe[1].m_nItemId == 364) m_BulletNum = 18;
                       }
@@ -1173,25 +1173,25 @@ public class SkillData {
                   
                   case C_ECT_QUICK_DRAW:	//早撃ち
                   rate = 0 ;
-                  enemylist = new ArrayList() ;
+                  arrBagIndex = new ArrayList() ;
                   for( num = 0; num < GameMain.m_PlayerData.m_BagItemArray.Count; num++ ) {
                       if(((ItemData)GameMain.m_PlayerData.m_BagItemArray[num]).m_nItemDivWepon == 8) {
                           if(((ItemData)GameMain.m_PlayerData.m_BagItemArray[num]).m_nItemDivHand == 0) {
-                          enemylist.Add(num);
+                          arrBagIndex.Add(num);
                           rate ++ ;
                           }
                       }
                       if(rate >= 2)break ;
                   }
-                  if( enemylist.Count == 2 ) {
+                  if( arrBagIndex.Count == 2 ) {
                       if (GameMain.m_PlayerData.CheckBag( this.m_nItemId, 2 ) != null) {
                           GameMain.SetMessageLog(from.m_strName + "は素早く銃を抜き発砲した");
                           if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
                           if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
-                          GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[0]];
-                          GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[1]];
-                          GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[0]);
-                          GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[1]-1);
+                          GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)arrBagIndex[0]];
+                          GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)arrBagIndex[1]];
+                          GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)arrBagIndex[0]);
+                          GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)arrBagIndex[1]-1);
                           ExtraButton.BagItemOneSort(GameMain.m_PlayerData.m_BagItemArray.Count - 1, 0);
                           ExtraButton.BagItemOneSort(GameMain.m_PlayerData.m_BagItemArray.Count - 1, 0);
                           GameMain.m_PlayerData.m_PlayerUnit.SetRealStatus();
@@ -1212,24 +1212,24 @@ public class SkillData {
 
                   case C_ECT_NUKIUTI:	//抜き撃ち
                   rate = 0 ;
-                  enemylist = new ArrayList() ;
+                  arrBagIndex = new ArrayList() ;
                   for( num = 0; num < GameMain.m_PlayerData.m_BagItemArray.Count; num++ ) {
                       if(((ItemData)GameMain.m_PlayerData.m_BagItemArray[num]).m_nItemDivWepon == 1 || ((ItemData)GameMain.m_PlayerData.m_BagItemArray[num]).m_nItemDivWepon == 0) {
                           if(((ItemData)GameMain.m_PlayerData.m_BagItemArray[num]).m_nItemDivHand == 0) {
-                              enemylist.Add(num);
+                              arrBagIndex.Add(num);
                               rate ++ ;
                           }
                       }
                       if(rate >= 2)break ;
                   }
-                  if( enemylist.Count == 2 ) {
+                  if( arrBagIndex.Count == 2 ) {
                       GameMain.SetMessageLog(from.m_strName + "は素早く剣を抜き斬りつけた");
                       if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0]);
                       if (GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] != null) GameMain.m_PlayerData.m_BagItemArray.Add(GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1]);
-                      GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[0]];
-                      GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[1]];
-                      GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[0]);
-                      GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)enemylist[1]-1);
+                      GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[0] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)arrBagIndex[0]];
+                      GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[1] = (ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)arrBagIndex[1]];
+                      GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)arrBagIndex[0]);
+                      GameMain.m_PlayerData.m_BagItemArray.RemoveAt((int)arrBagIndex[1]-1);
                       ExtraButton.BagItemOneSort(GameMain.m_PlayerData.m_BagItemArray.Count - 1, 0);
                       ExtraButton.BagItemOneSort(GameMain.m_PlayerData.m_BagItemArray.Count - 1, 0);
                       GameMain.m_PlayerData.m_PlayerUnit.SetRealStatus();
@@ -1254,14 +1254,14 @@ public class SkillData {
                     if (from.m_nUnitDiv == 0) {
                         for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
                             if (((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value).m_EnemeyUnit.m_clsPos.Compare(to.m_clsPos)) {
-                                enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                                clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
                             }
                         }
-                        if (enemyfrom != null) {
-                            if (enemyfrom.m_SteelItem != -1) {
-                                rate = GameMain.rnd.Next(0, SkillData.C_ECT_ATTACK);
-                                if (rate < enemyfrom.m_SteelRate + from.m_clsRealStatus.m_nDex / 10 + from.m_clsRealStatus.m_nLuc) {
-                                    item = ItemData.Create(enemyfrom.m_SteelItem, true);
+                        if (clsEnemy != null) {
+                            if (clsEnemy.m_SteelItem != -1) {
+                                rate = GameMain.rnd.Next(0, 100);
+                                if (rate < clsEnemy.m_SteelRate + from.m_clsRealStatus.m_nDex / 10 + from.m_clsRealStatus.m_nLuc) {
+                                    item = ItemData.Create(clsEnemy.m_SteelItem, true);
                                     GameMain.SetMessageLog(item.GetName() + "を盗んだ");
                                     if (GameMain.m_PlayerData.m_BagItemArray.Count < GameMain.m_PlayerData.m_BagItemMax) {
                                         GameMain.m_PlayerData.m_BagItemArray.Add(item);
@@ -1271,14 +1271,14 @@ public class SkillData {
                                         DungeonObject.CreateItemObject(from.m_clsPos, item);
                                         GameMain.SetMessageLog("持ち物がいっぱいのため床に置いた");
                                     }
-                                    enemyfrom.m_SteelItem = -1;
+                                    clsEnemy.m_SteelItem = -1;
                                 }
                                 else {
-                                    GameMain.SetMessageLog(enemyfrom.m_EnemeyUnit.m_strName + "から盗むのに失敗した");
+                                    GameMain.SetMessageLog(clsEnemy.m_EnemeyUnit.m_strName + "から盗むのに失敗した");
                                 }
                             }
                             else {
-                                GameMain.SetMessageLog(enemyfrom.m_EnemeyUnit.m_strName + "は盗めるものを持っていない");
+                                GameMain.SetMessageLog(clsEnemy.m_EnemeyUnit.m_strName + "は盗めるものを持っていない");
                             }
                         }
                     }
@@ -1287,12 +1287,12 @@ public class SkillData {
                         if (to.m_nUnitDiv == 0) {
                             for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
                                 if (((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value).m_EnemeyUnit.m_clsPos.Compare(from.m_clsPos)) {
-                                    enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                                    clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
                                 }
                             }
                             if (GameMain.m_PlayerData.m_BagItemArray.Count > 0) {
                                 item = (ItemData)GameMain.m_PlayerData.m_BagItemArray[0];
-                                enemyfrom.m_AbsoluteDropItem = item;
+                                clsEnemy.m_AbsoluteDropItem = item;
                                 GameMain.m_PlayerData.m_BagItemArray.RemoveAt(0);
                                 GameMain.SetMessageLog(from.m_strName + "は" + item.GetName() + "を盗んだ");
                             }
@@ -1322,7 +1322,7 @@ public class SkillData {
 				  break ;
 
                   case SkillData.C_ECT_REMOVE:	//解呪
-                  from.SetBuff(m_strName, C_DATA_COL_DEX, null, 1, m_nImageIndex);
+                  from.SetBuff(m_strName, BuffData.C_DIV_REMOVE, null, 1, m_nImageIndex);
                   SetEffect(from);
                   break;
 
@@ -1380,8 +1380,8 @@ public class SkillData {
                   }
                   rate = 0;
                   for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++) {
-                      friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
-                      if (!friend_capture.m_CardFlg && friend_capture.m_ExpAddFlg == 0) {
+                      clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
+                      if (!clsFriend.m_CardFlg && clsFriend.m_ExpAddFlg == 0) {
                           rate++;
                       }
                   }
@@ -1397,26 +1397,26 @@ public class SkillData {
                           switch (this.m_nExtraValue) {
                               case 0:
                                   num_av = Job.GetDollJobIndex(from.m_clsRealStatus.m_nDex, from.m_clsRealStatus.m_nInt, this.m_nExtraValue);
-                                  friend_capture = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 54, 0, 4, Color.white);
-                                  friend_capture.m_FriendUnit.m_strName = this.m_strName + "Type-" + (friend_capture.m_FriendUnit.m_clsJob.m_nJobNo + 1);
+                                  clsFriend = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 54, 0, 4, Color.white);
+                                  clsFriend.m_FriendUnit.m_strName = this.m_strName + "Type-" + (clsFriend.m_FriendUnit.m_clsJob.m_nJobNo + 1);
                                   break;
                               case 1:
                                   num_av = Job.GetDollJobIndex(from.m_clsRealStatus.m_nDex, from.m_clsRealStatus.m_nInt, this.m_nExtraValue);
-                                  friend_capture = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 6, 1, 5, Color.white);
-                                  friend_capture.m_FriendUnit.m_strName = this.m_strName + "Type-" + (friend_capture.m_FriendUnit.m_clsJob.m_nJobNo + 1);
+                                  clsFriend = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 6, 1, 5, Color.white);
+                                  clsFriend.m_FriendUnit.m_strName = this.m_strName + "Type-" + (clsFriend.m_FriendUnit.m_clsJob.m_nJobNo + 1);
                                   break;
                               case 2:
                                   num_av = Job.GetDollJobIndex(from.m_clsRealStatus.m_nDex, from.m_clsRealStatus.m_nInt, this.m_nExtraValue);
-                                  friend_capture = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 97, 2, 2, Color.white);
-                                  friend_capture.m_FriendUnit.m_strName = this.m_strName + "Type-" + (friend_capture.m_FriendUnit.m_clsJob.m_nJobNo + 1);
+                                  clsFriend = FriendData.CreateFriendData(string.Empty, num_av, poscheck, 0, 97, 2, 2, Color.white);
+                                  clsFriend.m_FriendUnit.m_strName = this.m_strName + "Type-" + (clsFriend.m_FriendUnit.m_clsJob.m_nJobNo + 1);
                                   break;
                           }
-                          friend_capture.SetImage();
-                          friend_capture.m_FriendId = FriendData.CreateFriendId();
-                          obj = friend_capture.CreateObject("ObjectFrend_" + GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count.ToString("00"), Color.white, new Vector2(35, 40));
-                          GameMain.SetMessageLog(friend_capture.m_FriendUnit.m_strName + "を召喚した");
-                          UnitData.LevelUpProc(friend_capture.m_FriendUnit, null, from.m_clsRealStatus.m_nLevel);
-                          GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Add(friend_capture);
+                          clsFriend.SetImage();
+                          clsFriend.m_FriendId = FriendData.CreateFriendId();
+                          obj = clsFriend.CreateObject("ObjectFrend_" + GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count.ToString("00"), Color.white, new Vector2(35, 40));
+                          GameMain.SetMessageLog(clsFriend.m_FriendUnit.m_strName + "を召喚した");
+                          UnitData.LevelUpProc(clsFriend.m_FriendUnit, null, from.m_clsRealStatus.m_nLevel);
+                          GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Add(clsFriend);
                       }
 
                   }
@@ -1427,13 +1427,13 @@ public class SkillData {
                       GameMain.SetMessageLog("人形がいないため爆発は起きなかった");
                   }
                   for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
-                      friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
-                      if (friend_capture.m_AINo == 0
-                          || friend_capture.m_AINo == 1
-                          || friend_capture.m_AINo == 2) {
-			                  poscheck = friend_capture.m_FriendUnit.m_clsPos ;
-                              friend_capture.m_FriendUnit.DeathProc();
-                              ExprodProc(poscheck, 3, friend_capture.m_FriendUnit.m_clsRealStatus.m_nInt);
+                      clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num];
+                      if (clsFriend.m_AINo == 0
+                          || clsFriend.m_AINo == 1
+                          || clsFriend.m_AINo == 2) {
+			                  poscheck = clsFriend.m_FriendUnit.m_clsPos ;
+                              clsFriend.m_FriendUnit.DeathProc();
+                              ExprodProc(poscheck, C_EXPLODE_DOLL, clsFriend.m_FriendUnit.m_clsRealStatus.m_nInt);
                               num--;
                       }
                   }
@@ -1441,7 +1441,7 @@ public class SkillData {
 
                   case C_ECT_CAPTURE:	//捕獲攻撃
                   num_mv = Mathf.CeilToInt(
-                                    (float)(from.m_clsRealStatus.m_nStr - to.m_clsRealStatus.m_nVit));
+                                    (from.m_clsRealStatus.m_nStr - to.m_clsRealStatus.m_nVit));
                   UnitData.AtackCalc(from, to, num_mv);
                   SetEffect(to);
                   to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
@@ -1453,28 +1453,28 @@ public class SkillData {
                           || GameMain.rnd.Next(0, 100) < (20 + from.m_clsRealStatus.m_nLuc) || from.m_clsRealStatus.CheckTypeList(20)) {
                           for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count; num++) {
                               if (((EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value).m_EnemeyUnit.m_clsPos.Compare(to.m_clsPos)) {
-                                  enemyfrom = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
-                                  enemyfrom.m_Eye = ((EnemyData)GameMain.m_EnemyMaster[enemyfrom.m_EnemeyUnit.m_nUnitId]).Create(enemyfrom.m_AINo).m_Eye;
+                                  clsEnemy = (EnemyData)((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_EnemyArray[num]).m_Value;
+                                  clsEnemy.m_Eye = ((EnemyData)GameMain.m_EnemyMaster[clsEnemy.m_EnemeyUnit.m_nUnitId]).Create(clsEnemy.m_AINo).m_Eye;
                               }
                           }
-                          if (enemyfrom == null) { break; }
-                          if (enemyfrom.m_CaptureFlg == 1) {
+                          if (clsEnemy == null) { break; }
+                          if (clsEnemy.m_CaptureFlg == 1) {
                               GameMain.SetMessageLog("対象は捕獲できません");
                               break;
                           }
-                          friend_capture = FriendData.CreateFriendData(to.m_strName, 0, new Pos(0, 0), 1, to.m_nImageIndex, 3, enemyfrom.m_Eye, enemyfrom.m_Color);
-                          friend_capture.m_FriendId = FriendData.CreateFriendId();
-                          friend_capture.m_IniStatus = enemyfrom.Create(0).m_EnemeyUnit.m_clsBaseStatus.Clone();
-                          friend_capture.m_FriendUnit.m_clsJob = Job.JobCreate(GameMain.rnd.Next(61, 67));
-                          friend_capture.SetPetJobData();
-                          friend_capture.m_FriendUnit.m_clsJob.m_strName = to.m_strName;
-                          friend_capture.m_AttackType = FriendData.GetAttackType(enemyfrom.m_AINo);
-                          friend_capture.LevelInit();
-                          friend_capture.SkillSet();
-                          friend_capture.m_FriendUnit.SetRealStatus();
-                          GameMain.m_PlayerData.m_FriendArray.Add(friend_capture);
-                          item = friend_capture.CreateCallItem();
-                          enemyfrom.m_AbsoluteDropItem = item;
+                          clsFriend = FriendData.CreateFriendData(to.m_strName, 0, new Pos(0, 0), 1, to.m_nImageIndex, 3, clsEnemy.m_Eye, clsEnemy.m_Color);
+                          clsFriend.m_FriendId = FriendData.CreateFriendId();
+                          clsFriend.m_IniStatus = clsEnemy.Create(0).m_EnemeyUnit.m_clsBaseStatus.Clone();
+                          clsFriend.m_FriendUnit.m_clsJob = Job.JobCreate(GameMain.rnd.Next(61, 67));
+                          clsFriend.SetPetJobData();
+                          clsFriend.m_FriendUnit.m_clsJob.m_strName = to.m_strName;
+                          clsFriend.m_AttackType = FriendData.GetAttackType(clsEnemy.m_AINo);
+                          clsFriend.LevelInit();
+                          clsFriend.SkillSet();
+                          clsFriend.m_FriendUnit.SetRealStatus();
+                          GameMain.m_PlayerData.m_FriendArray.Add(clsFriend);
+                          item = clsFriend.CreateCallItem();
+                          clsEnemy.m_AbsoluteDropItem = item;
                       }
                       else {
                           GameMain.SetMessageLog("モンスターの捕獲に失敗しました");
@@ -1484,8 +1484,8 @@ public class SkillData {
                   break;
 
                   case C_ECT_CREATE_TRAP:	//罠を設置する
-                  enemylist = GameMain.m_PlayerData.CheckBag(800,this.m_nItemNum);
-                  if (enemylist != null) {
+                  arrBagIndex = GameMain.m_PlayerData.CheckBag(800,this.m_nItemNum);
+                  if (arrBagIndex != null) {
                       cell = GameMain.m_AdvInf.m_NowMapData.GetCellData(from.m_clsPos);
                       if (cell.m_Trap == null) {
                           trap = TrapData.GetTrapFromMaster(this.m_nExtraValue);
@@ -1503,7 +1503,7 @@ public class SkillData {
                           }
                           trap.CreateObject(from.m_clsPos);
                           for (num = 0; num < this.m_nItemNum; num++) {
-                              ItemData.UseItemCountDown((ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)enemylist[num] - num], (int)enemylist[num] - num);
+                              ItemData.UseItemCountDown((ItemData)GameMain.m_PlayerData.m_BagItemArray[(int)arrBagIndex[num] - num], (int)arrBagIndex[num] - num);
                           }
                       }
                       else {
@@ -1520,21 +1520,21 @@ public class SkillData {
                   if (rate > -1) {
                       num_mv = 0 ;
                       for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
-					    friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
-					    if( friend_capture.m_ExpAddFlg == 1 ) { num_mv ++ ; }
+					    clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
+					    if( clsFriend.m_ExpAddFlg == 1 ) { num_mv ++ ; }
 					  }
                       if (num_mv >= 2) {
                           GameMain.SetMessageLog("テイムモンスターは２体までしか同時に行えません");
                       }
                       else {
                           item = (ItemData)GameMain.m_PlayerData.m_BagItemArray[rate];
-                          friend_capture = GameMain.m_PlayerData.GetFriendData(item.m_nFriendArrayIndex);
-                          friend_capture.CallPet(from.GetForwordPos(), item);
+                          clsFriend = GameMain.m_PlayerData.GetFriendData(item.m_nFriendArrayIndex);
+                          clsFriend.CallPet(from.GetForwordPos(), item);
                           num = 3;
                           if (from.m_clsRealStatus.CheckTypeList(72)) {
                               num += 3;
                           }
-                          UnitData.LevelUpProc(friend_capture.m_FriendUnit, null, num);
+                          UnitData.LevelUpProc(clsFriend.m_FriendUnit, null, num);
                           ItemData.UseItemCountDown(item, rate);
                       }
 				  }
@@ -1545,16 +1545,16 @@ public class SkillData {
 
 				case SkillData.C_ECT_ATACK_PET :	//テイムモンスターに攻撃命令
 				  for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
-					  friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
-					  if( friend_capture.m_ExpAddFlg == 1 ) {
-					  if( friend_capture.m_Eye != 6 ) { 
-						  friend_capture.m_Eye = 6 ; 
-						  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "に攻撃指示を出した" ) ;
+					  clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
+					  if( clsFriend.m_ExpAddFlg == 1 ) {
+					  if( clsFriend.m_Eye != 6 ) { 
+						  clsFriend.m_Eye = 6 ; 
+						  GameMain.SetMessageLog( clsFriend.m_FriendUnit.m_strName + "に攻撃指示を出した" ) ;
 					  }
 					  else { 
-						  if( friend_capture.m_InitEye == 0 ) { friend_capture.m_InitEye = 3 ; }
-						  friend_capture.m_Eye = friend_capture.m_InitEye ;
-						  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "の攻撃指示を解除した" ) ;
+						  if( clsFriend.m_InitEye == 0 ) { clsFriend.m_InitEye = 3 ; }
+						  clsFriend.m_Eye = clsFriend.m_InitEye ;
+						  GameMain.SetMessageLog( clsFriend.m_FriendUnit.m_strName + "の攻撃指示を解除した" ) ;
 					  }
 					  }
 				  }
@@ -1562,16 +1562,16 @@ public class SkillData {
 
 				case SkillData.C_ECT_WAIT_PET :	//テイムモンスターに待機命令
 				  for( num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++ ) {
-					  friend_capture = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
-					  if( friend_capture.m_ExpAddFlg == 1 ) {
-					  if( friend_capture.m_Eye != -1 ) { 
-						  friend_capture.m_Eye = -1 ; 
-						  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "に待機指示を出した" ) ;
+					  clsFriend = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[num] ;
+					  if( clsFriend.m_ExpAddFlg == 1 ) {
+					  if( clsFriend.m_Eye != -1 ) { 
+						  clsFriend.m_Eye = -1 ; 
+						  GameMain.SetMessageLog( clsFriend.m_FriendUnit.m_strName + "に待機指示を出した" ) ;
 					  }
 					  else { 
-						  if( friend_capture.m_InitEye == 0 ) { friend_capture.m_InitEye = 3 ; }
-						  friend_capture.m_Eye = friend_capture.m_InitEye ;
-						  GameMain.SetMessageLog( friend_capture.m_FriendUnit.m_strName + "の待機指示を解除した" ) ;
+						  if( clsFriend.m_InitEye == 0 ) { clsFriend.m_InitEye = 3 ; }
+						  clsFriend.m_Eye = clsFriend.m_InitEye ;
+						  GameMain.SetMessageLog( clsFriend.m_FriendUnit.m_strName + "の待機指示を解除した" ) ;
 					  }
 					  }
 				  }
@@ -1591,10 +1591,10 @@ public class SkillData {
 				if( GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList( 7 ) == false ) {
 					for( num = 0; num < GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe.Length; num++ ) {
 						if( GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] != null ) {
-							ret2 = DungeonObject.CreateItemObject(
+							bCreated = DungeonObject.CreateItemObject(
 												GameMain.m_PlayerData.m_PlayerUnit.m_clsPos,
 												GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] );
-							if( ret2 == true ) {
+							if( bCreated == true ) {
 								GameMain.SetMessageLog( 
 									GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num].GetName() + "が装備から外れた" ) ;
 								GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] = null ;
@@ -1619,10 +1619,10 @@ public class SkillData {
 					if( GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList( 7 ) == false ) {
 						for( num = 0; num < GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe.Length; num++ ) {
 							if( GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] != null ) {
-								ret2 = DungeonObject.CreateItemObject(
+								bCreated = DungeonObject.CreateItemObject(
 													GameMain.m_PlayerData.m_PlayerUnit.GetBackPos(),
 													GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] );
-								if( ret2 == true ) {
+								if( bCreated == true ) {
 									GameMain.SetMessageLog( 
 										GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num].GetName() + "が装備から外れた" ) ;
 									GameMain.m_PlayerData.m_PlayerUnit.m_arrEquipe[num] = null ;
@@ -1647,10 +1647,10 @@ public class SkillData {
 				if( to != null && to.m_nUnitDiv != 0 ) { break ; }
 				for( num = 0; num < GameMain.m_PlayerData.m_BagItemArray.Count; num++ ) {
 					if( GameMain.m_PlayerData.m_BagItemArray[num] != null ) {
-						ret2 = DungeonObject.CreateItemObject(
+						bCreated = DungeonObject.CreateItemObject(
 											GameMain.m_PlayerData.m_PlayerUnit.m_clsPos,
 											(ItemData)GameMain.m_PlayerData.m_BagItemArray[num] ) ;
-						if( ret2 == true ) {
+						if( bCreated == true ) {
 							GameMain.m_PlayerData.m_BagItemArray.RemoveAt( num ) ;
 							num-- ;
 							ret++ ;
@@ -1909,9 +1909,9 @@ public class SkillData {
 
 	#region 当たり判定更新
     public int ArrowDamageCulc(UnitData from, UnitData to) {
-        int inum = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * 0.25f) ;
-        int inum2 = Mathf.CeilToInt(from.m_clsRealStatus.m_nDex * 0.25f) ;
-        int iret = Mathf.CeilToInt((inum2 + inum) * ( this.m_clsStatus.m_nArrowRate / 100f )) ;
+        int nStrPart = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * 0.25f) ;
+        int nDexPart = Mathf.CeilToInt(from.m_clsRealStatus.m_nDex * 0.25f) ;
+        int iret = Mathf.CeilToInt((nDexPart + nStrPart) * ( this.m_clsStatus.m_nArrowRate / 100f )) ;
         iret = Mathf.CeilToInt( iret * ( from.m_clsRealStatus.m_nArrowRate / 100f ) ) ;
         return iret - to.m_clsRealStatus.m_nVit ;
 	}
@@ -1947,23 +1947,23 @@ public class SkillData {
 		return num ;
 	}
 	public bool ShotBlock(UnitData to) {
-		bool iret = false ;
+		bool bBlocked = false ;
         if (to.m_clsPos.Compare(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos)) {
             if (to.m_clsRealStatus.CheckTypeList(70)) {
                 GameMain.SetMessageLog("村雨より出た水が攻撃を打ち消す");
-                iret = true;
+                bBlocked = true;
             }
-            if (iret == false) {
-                int inum = GameMain.m_PlayerData.ChecHandWaitCard(1);
-                if (inum != -1) {
+            if (bBlocked == false) {
+                int nHandIndex = GameMain.m_PlayerData.ChecHandWaitCard(1);
+                if (nHandIndex != -1) {
                     GameMain.SetMessageLog("撃ち落しが発動した");
-                    GameMain.m_PlayerData.m_GraveyardArray.Add(GameMain.m_PlayerData.m_HandArray[inum]);
-                    GameMain.m_PlayerData.m_HandArray.RemoveAt(inum);
-                    iret = true;
+                    GameMain.m_PlayerData.m_GraveyardArray.Add(GameMain.m_PlayerData.m_HandArray[nHandIndex]);
+                    GameMain.m_PlayerData.m_HandArray.RemoveAt(nHandIndex);
+                    bBlocked = true;
                 }
             }
         }
-        return iret;
+        return bBlocked;
     }
 	#endregion
 
@@ -2073,7 +2073,7 @@ public class SkillData {
     /// <param name="nDamage"></param>
     private static void ExprodProc_Cell(Pos clsPos, int nDamageType, int nDamage = 0) {
         int damage = 0;
-        ItemData comp;
+        ItemData item;
         UnitData target;
         MapData.CellData cell = GameMain.m_AdvInf.m_NowMapData.GetCellData(clsPos);
 
@@ -2110,8 +2110,8 @@ public class SkillData {
         if (cell.m_Item != null) {
             for (int i = 0; i < GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Count; i++) {
                 if (cell.m_Item.m_Pos.Compare(((DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_ItemArray[i]).m_Pos)) {
-                    comp = (ItemData)cell.m_Item.m_Value;
-                    GameMain.SetMessageLog(comp.GetName()+"は燃え尽き灰になった");
+                    item = (ItemData)cell.m_Item.m_Value;
+                    GameMain.SetMessageLog(item.GetName()+"は燃え尽き灰になった");
                     GameMain.m_AdvInf.m_NowMapData.m_ItemArray.RemoveAt(i);
                     cell.m_Item = null;
                     GameObject.Destroy(cell.m_ItemObject);
@@ -2126,7 +2126,7 @@ public class SkillData {
         BuffData bd = target.GetBuffData(3);
         if (bd != null && bd.m_strName == "小麦粉投げ") {
             GameMain.SetMessageLog("粉塵爆発が発生した！");
-            ExprodProc(target.m_clsPos, 1, Mathf.CeilToInt(ud.m_clsRealStatus.m_nDex * 0.8f));
+            ExprodProc(target.m_clsPos, C_EXPLODE_KOMUGI, Mathf.CeilToInt(ud.m_clsRealStatus.m_nDex * 0.8f));
             for (int i = 0; i < target.m_clsRealStatus.m_arrBuffer.Count; i++) {
                 if (((BuffData)target.m_clsRealStatus.m_arrBuffer[i]).m_nDiv == 3) {
                     target.m_clsRealStatus.m_arrBuffer.RemoveAt(i);
@@ -2156,15 +2156,15 @@ public class SkillData {
 
         if (cell.m_UnitData != null) {
             target = cell.m_UnitData;
-            target.SetBuff("毒ガス", 1, null, 3, 147);
+            target.SetBuff("毒ガス", BuffData.C_DIV_POISON, null, 3, 147);
             target.m_DamageArray.Add(damage);
         }
     }
 
     private int BulletUse(UnitData from, int nUseNum, int nItemId) {
         ItemData item;
-        if (from.CheckBuff(17)) {
-            from.ExecuteBuff(C_DATA_COL_DEX);
+        if (from.CheckBuff(BuffData.C_DIV_ROCKON)) {
+            from.ExecuteBuff(BuffData.C_TMG_SHOT);
             return 1;
         }
         if (nUseNum == -1) {

@@ -34,8 +34,8 @@ public class SkillCommentDisp : MonoBehaviour {
 					if ( m_SkillNo == -1 ) {
 						return;
 					}
-					SkillData tmsk = SkillData.GetSkillFromMaster( m_SkillNo );
-					if ( tmsk == null ) {
+					SkillData clsSkill = SkillData.GetSkillFromMaster( m_SkillNo );
+					if ( clsSkill == null ) {
 						return;
 					}
 					m_SkillMessage = (GameObject)Instantiate( Resources.Load( "Prefab/DSkillComment" ) );
@@ -44,16 +44,16 @@ public class SkillCommentDisp : MonoBehaviour {
 					m_SkillMessage.name = "DSkillComment";
 
 					string strDiv;
-					if ( tmsk.m_nSkillDiv == 1 ) {
+					if ( clsSkill.m_nSkillDiv == SkillData.C_SKILL_KIND_ACV ) {
 						strDiv = "アクティブ";
 					} else {
 						strDiv = "パッシブ";
 					}
 
-					GameObject.Find( "DSkillCommentName" ).GetComponent<Text>().text = tmsk.m_strName;
-					GameObject.Find( "DSkillCommentName_Back" ).GetComponent<Text>().text = tmsk.m_strName;
-					GameObject.Find( "DSkillCommentText" ).GetComponent<Text>().text = tmsk.m_strComment;
-					GameObject.Find( "DSkillCommentText_Back" ).GetComponent<Text>().text = tmsk.m_strComment;
+					GameObject.Find( "DSkillCommentName" ).GetComponent<Text>().text = clsSkill.m_strName;
+					GameObject.Find( "DSkillCommentName_Back" ).GetComponent<Text>().text = clsSkill.m_strName;
+					GameObject.Find( "DSkillCommentText" ).GetComponent<Text>().text = clsSkill.m_strComment;
+					GameObject.Find( "DSkillCommentText_Back" ).GetComponent<Text>().text = clsSkill.m_strComment;
 					GameObject.Find( "DSkillDivText" ).GetComponent<Text>().text = strDiv;
 					GameObject.Find( "DSkillDivText_Back" ).GetComponent<Text>().text = strDiv;
 				}
