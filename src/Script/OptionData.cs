@@ -155,7 +155,7 @@ public class OptionData {
 				break;
 			case OptionData.C_OPT_CARD:
                 // カードモードが可能な場合のみ（節を越えた時はfalseに、デフォルトのままだとtrue）
-				if (((Job)GameMain.m_PlayerData.m_JobInfo [48]).m_nSelectFlg == 2) {
+				if (((Job)GameMain.m_PlayerData.m_JobInfo [Job.C_BTN_JOB_DUEL]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT) {
 					GameMain.m_CardPanel.SetActive (option.m_DispFlag);
 					GameMain.m_ControlPanel.transform.Find ("CardDispButton").gameObject.SetActive(true);
 				} else {
@@ -296,12 +296,12 @@ public class OptionData {
 
 	public static void TextButtonSetting(GameObject go,UIOption uio){
 		foreach (Transform child in go.transform) {
-			Button a = child.GetComponent<Button> ();
-			if (a == null) {
+			Button btnChild = child.GetComponent<Button> ();
+			if (btnChild == null) {
 			} else {
-				ButtonAlphaBlockChange (a, uio.m_BackAlpha);
-				foreach (Transform child1 in child.transform) {
-					TextColorChange(child1.GetComponent<Text>(), uio.m_FrontAlpha);
+				ButtonAlphaBlockChange (btnChild, uio.m_BackAlpha);
+				foreach (Transform trText in child.transform) {
+					TextColorChange(trText.GetComponent<Text>(), uio.m_FrontAlpha);
 				}
 			}
 		}
@@ -322,10 +322,10 @@ public class OptionData {
 	/// <param name="btn">Button.</param>
 	/// <param name="alpha">変更する透過値.</param>
 	public static void ButtonAlphaBlockChange(Button btn,float alpha){
-		ColorBlock bG = btn.colors;
-		bG.normalColor = new Color(bG.normalColor.r, bG.normalColor.g, bG.normalColor.b, alpha);
-		bG.highlightedColor = bG.normalColor;
-		btn.GetComponent<Button>().colors = bG;
+		ColorBlock cbColors = btn.colors;
+		cbColors.normalColor = new Color(cbColors.normalColor.r, cbColors.normalColor.g, cbColors.normalColor.b, alpha);
+		cbColors.highlightedColor = cbColors.normalColor;
+		btn.GetComponent<Button>().colors = cbColors;
 	}
 
 	/// <summary>

@@ -101,7 +101,7 @@ public class MenuCollection : MonoBehaviour {
 		this.m_bScrollDisp[C_SUB_PAGE_LGD]	= false;
 
 		// ページの取得
-		m_objPage	= (GameObject[])GameMain.m_MenuSubArray[3].ToArray(typeof(GameObject));
+		m_objPage	= (GameObject[])GameMain.m_MenuSubArray[(int)GameMain.MENU_LIST.MENU_COLLECTION].ToArray(typeof(GameObject));
 
 		// アイテムの情報作成
 		GameObject	objRes	= (GameObject)Instantiate(Resources.Load("Prefab/ICInformation"));
@@ -112,12 +112,12 @@ public class MenuCollection : MonoBehaviour {
 		objRes.SetActive(false);
 
 		// 情報
-		this.m_InfItem	= (GameObject)objRes;
+		this.m_InfItem	= objRes;
 
 		// アイテムの説明
 		objRes			= (GameObject)Instantiate(Resources.Load("Prefab/CollectionItem"));
 
-		objRes.transform.SetParent(this.m_objPage[1].transform, false);
+		objRes.transform.SetParent(this.m_objPage[C_SUB_PAGE_ITM].transform, false);
 
 		// 初期化
 		this.m_ItemIniFlg		= true;
@@ -132,12 +132,12 @@ public class MenuCollection : MonoBehaviour {
 		objRes.SetActive(false);
 
 		// 情報
-		this.m_InfMonster	= (GameObject)objRes;
+		this.m_InfMonster	= objRes;
 
 		// モンスターの説明
 		objRes			= (GameObject)Instantiate(Resources.Load("Prefab/CollectionMonster"));
 
-		objRes.transform.SetParent(this.m_objPage[2].transform, false);
+		objRes.transform.SetParent(this.m_objPage[C_SUB_PAGE_MNS].transform, false);
 
 		// 初期化
 		this.m_MonsterIniFlg	= true;
@@ -152,12 +152,12 @@ public class MenuCollection : MonoBehaviour {
 		objRes.SetActive(false);
 
 		// 情報
-		this.m_InfDrug	= (GameObject)objRes;
+		this.m_InfDrug	= objRes;
 
 		// 合成装備の説明
 		objRes			= (GameObject)Instantiate(Resources.Load("Prefab/CollectionDrug"));
 
-		objRes.transform.SetParent(this.m_objPage[3].transform, false);
+		objRes.transform.SetParent(this.m_objPage[C_SUB_PAGE_DRG].transform, false);
 
 		// 初期化
 		this.m_DrugIniFlg		= true;
@@ -172,12 +172,12 @@ public class MenuCollection : MonoBehaviour {
 		objRes.SetActive(false);
 
 		// 情報
-		this.m_InfCook	= (GameObject)objRes;
+		this.m_InfCook	= objRes;
 
 		// 料理の説明
 		objRes			= (GameObject)Instantiate(Resources.Load("Prefab/CollectionCook"));
 
-		objRes.transform.SetParent(this.m_objPage[4].transform, false);
+		objRes.transform.SetParent(this.m_objPage[C_SUB_PAGE_COC].transform, false);
 
 		// 初期化
 		this.m_CookIniFlg		= true;
@@ -192,14 +192,14 @@ public class MenuCollection : MonoBehaviour {
 		objRes.SetActive(false);
 
 		// 情報
-		this.m_InfLegend	= (GameObject)objRes;
+		this.m_InfLegend	= objRes;
 
 		// 伝説の説明
 		objRes	= (GameObject)Instantiate(Resources.Load("Prefab/CollectionLegend"));
 
 		objRes.name	= "ItemShop";
 
-		objRes.transform.SetParent(this.m_objPage[5].transform, false);
+		objRes.transform.SetParent(this.m_objPage[C_SUB_PAGE_LGD].transform, false);
 
 		// 初期化
 		this.m_LegendIniFlg		= true;
@@ -207,11 +207,11 @@ public class MenuCollection : MonoBehaviour {
 		this.m_InfLegendIndex	= -1;
 
 		// ページ閲覧の最低限データ公開
-		this.m_objPage[ 1 ].SetActive( false );
-		this.m_objPage[ 2 ].SetActive( false );
-		this.m_objPage[ 3 ].SetActive( false );
-		this.m_objPage[ 4 ].SetActive( false );
-		this.m_objPage[ 5 ].SetActive( false );
+		this.m_objPage[ C_SUB_PAGE_ITM ].SetActive( false );
+		this.m_objPage[ C_SUB_PAGE_MNS ].SetActive( false );
+		this.m_objPage[ C_SUB_PAGE_DRG ].SetActive( false );
+		this.m_objPage[ C_SUB_PAGE_COC ].SetActive( false );
+		this.m_objPage[ C_SUB_PAGE_LGD ].SetActive( false );
 	}
 
 	// 更新
@@ -224,12 +224,12 @@ public class MenuCollection : MonoBehaviour {
 			// 自動更新はその都度やらないとまずそう
 			GameMain.ScrollDisp(this.m_bScrollDisp[GameMain.m_dispSubMode]);
 
-			if (false == this.m_objPage[(int)GameMain.m_dispSubMode].activeSelf) {
+			if (false == this.m_objPage[GameMain.m_dispSubMode].activeSelf) {
 				return;
 			}
 
 			// アイテム
-			if (GameMain.m_dispSubMode == 1) {
+			if (GameMain.m_dispSubMode == C_SUB_PAGE_ITM) {
 				if (false == GameMain.m_InformationObject.activeSelf) {
 					GameMain.m_InformationObject.SetActive(true);
 					this.m_InfItem.SetActive(true);
@@ -240,7 +240,7 @@ public class MenuCollection : MonoBehaviour {
 			}
 
 			// モンスター
-			if (GameMain.m_dispSubMode == 2) {
+			if (GameMain.m_dispSubMode == C_SUB_PAGE_MNS) {
 				if (false == GameMain.m_InformationObject.activeSelf) {
 					GameMain.m_InformationObject.SetActive(true);
 					this.m_InfMonster.SetActive(true);
@@ -250,7 +250,7 @@ public class MenuCollection : MonoBehaviour {
 			}
 
 			// 合成装備
-			if (GameMain.m_dispSubMode == 3) {
+			if (GameMain.m_dispSubMode == C_SUB_PAGE_DRG) {
 				if (false == GameMain.m_InformationObject.activeSelf) {
 					GameMain.m_InformationObject.SetActive(true);
 					this.m_InfDrug.SetActive(true);
@@ -260,7 +260,7 @@ public class MenuCollection : MonoBehaviour {
 			}
 
 			// 料理
-			if (GameMain.m_dispSubMode == 4) {
+			if (GameMain.m_dispSubMode == C_SUB_PAGE_COC) {
 				if (false == GameMain.m_InformationObject.activeSelf) {
 					GameMain.m_InformationObject.SetActive(true);
 					this.m_InfCook.SetActive(true);
@@ -270,7 +270,7 @@ public class MenuCollection : MonoBehaviour {
 			}
 
 			// 伝説
-			if (GameMain.m_dispSubMode == 5) {
+			if (GameMain.m_dispSubMode == C_SUB_PAGE_LGD) {
 				if (false == GameMain.m_InformationObject.activeSelf) {
 					GameMain.m_InformationObject.SetActive(true);
 					this.m_InfLegend.SetActive(true);
@@ -454,7 +454,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			Image	imageInfo		= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			Image	imageInfo		= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color				= this.m_ColorClear;
 			
 			imageInfo					= objTarget.GetComponent<Image>();
@@ -465,7 +465,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			Image	imageInfo		= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			Image	imageInfo		= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color				= m_ColorOn;
 			imageInfo.sprite			= ItemData.m_arrIcon[itmData.m_nImageIndex];
 			
@@ -799,7 +799,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			imageInfo			= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			imageInfo			= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color		= this.m_ColorClear;
 			
 			imageInfo			= objTarget.GetComponent<Image>();
@@ -812,7 +812,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			imageInfo			= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			imageInfo			= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color		= m_ColorOn;
 			
 			imageInfo.sprite	= ItemData.m_arrIcon[itemData.m_nImageIndex];
@@ -965,7 +965,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			imageInfo			= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			imageInfo			= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color		= this.m_ColorClear;
 			
 			imageInfo			= objTarget.GetComponent<Image>();
@@ -978,7 +978,7 @@ public class MenuCollection : MonoBehaviour {
 			
 			string	targetPath	= targetName + "/Image";
 			
-			imageInfo			= (Image)GameObject.Find(targetPath).GetComponent<Image>();
+			imageInfo			= GameObject.Find(targetPath).GetComponent<Image>();
 			imageInfo.color		= m_ColorOn;
 			
 			imageInfo.sprite	= ItemData.m_arrIcon[itemData.m_nImageIndex];

@@ -26,7 +26,7 @@ public class ExtraButton : MonoBehaviour {
 	// ステータス→画像変更ボタン
 	public void ImageChangeButton(){
 
-		GameMain.m_changeDispSub = 4;
+		GameMain.m_changeDispSub = MenuCharacter.C_SUB_PAGE_IMG;
 
 	}
 
@@ -37,9 +37,9 @@ public class ExtraButton : MonoBehaviour {
 		MenuCharacter menuChara = GameMain.m_MenuArray[1].GetComponent<MenuCharacter>();
 
 		// 表示中の画像の色を白く
-		GameObject obtImage = (GameObject)MenuCharacter.m_ImgeButtonArray[menuChara.m_ImageIndex];
-		Image component = obtImage.GetComponent<Image>();
-		component.color = new Color (0.5f, 0.5f, 0.5f, 0.5f);
+		GameObject objBeforeImage = (GameObject)MenuCharacter.m_ImgeButtonArray[menuChara.m_ImageIndex];
+		Image imgBefore = objBeforeImage.GetComponent<Image>();
+		imgBefore.color = new Color (0.5f, 0.5f, 0.5f, 0.5f);
 
 		// 画像変更の反映
 		menuChara.m_ImageIndex 								        = m_nButtonId;
@@ -50,9 +50,9 @@ public class ExtraButton : MonoBehaviour {
         GameMain.m_PlayerData.m_PlayerUnit.m_sprImage      = Resources.LoadAll<Sprite>(strImageDir);
 
         // 選択されたボタンの色を濃く
-		GameObject obtImageDWHITE = (GameObject)MenuCharacter.m_ImgeButtonArray[m_nButtonId];
-		Image componentDWHITE = obtImageDWHITE.GetComponent<Image>();
-		componentDWHITE.color = new Color (1f, 1f, 1f, 1f);
+		GameObject objSelectImage = (GameObject)MenuCharacter.m_ImgeButtonArray[m_nButtonId];
+		Image imgSelect = objSelectImage.GetComponent<Image>();
+		imgSelect.color = new Color (1f, 1f, 1f, 1f);
 
 	}
 
@@ -143,7 +143,7 @@ public class ExtraButton : MonoBehaviour {
 	// ステータス→職業変更ボタン
 	public void JobChangeButton(){
 
-		GameMain.m_changeDispSub = 2;
+		GameMain.m_changeDispSub = MenuCharacter.C_SUB_PAGE_JOB;
 
 	}
 
@@ -162,7 +162,7 @@ public class ExtraButton : MonoBehaviour {
 		}
 		
 		// 職業未取得の場合
-		if( ( (Job)GameMain.m_PlayerData.m_JobInfo[menuChara.m_InfJobIndex] ).m_nSelectFlg != 2 ){
+		if( ( (Job)GameMain.m_PlayerData.m_JobInfo[menuChara.m_InfJobIndex] ).m_nSelectFlg != Job.C_JOB_STATUS_OKSELECT ){
 			return;
 		}
 		
@@ -211,12 +211,12 @@ public class ExtraButton : MonoBehaviour {
 		}
 		
 		// 職業未取得の場合
-		if( ( (Job)GameMain.m_PlayerData.m_JobInfo[menuChara.m_InfJobIndex] ).m_nSelectFlg != 2 ){
+		if( ( (Job)GameMain.m_PlayerData.m_JobInfo[menuChara.m_InfJobIndex] ).m_nSelectFlg != Job.C_JOB_STATUS_OKSELECT ){
 			return;
 		}
 
 		// 詳細画面の表示
-		GameMain.m_changeDispSub = 5;
+		GameMain.m_changeDispSub = MenuCharacter.C_SUB_PAGE_JOB_DTL;
 
 	}
 
@@ -283,8 +283,8 @@ public class ExtraButton : MonoBehaviour {
 	// ステータス→スキル画面へのボタン
 	public void MoveSkillPage(){
 
-		GameMain.m_changeDispMode = 1;
-		GameMain.m_changeDispSub  = 3;
+		GameMain.m_changeDispMode = (int)GameMain.MenuMode.MNCHARACTERMODE;
+		GameMain.m_changeDispSub  = MenuCharacter.C_SUB_PAGE_SKL;
 
 	}
 
@@ -400,8 +400,8 @@ public class ExtraButton : MonoBehaviour {
 	// バッグ→アイテム装備への移動
 	public void MoveEquipe(){
 		// 装備変更画面に移動
-		GameMain.m_changeDispMode = 2;
-		GameMain.m_changeDispSub  = 1;
+		GameMain.m_changeDispMode = (int)GameMain.MenuMode.MNITEMMODE;
+		GameMain.m_changeDispSub  = MenuItemDisp.C_SUB_PAGE_BAG;
 	}
 
 	// バッグ→倉庫への移動
@@ -641,7 +641,7 @@ public class ExtraButton : MonoBehaviour {
 
 		// 装備選択画面に移動
 		GameMain.m_changeDispMode		= (int)GameMain.MenuMode.MNITEMMODE;
-		GameMain.m_changeDispSub			= 4;
+		GameMain.m_changeDispSub			= MenuItemDisp.C_SUB_PAGE_UPD;
 		
 		// StatusのGameObjectの取得
 		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
@@ -656,7 +656,7 @@ public class ExtraButton : MonoBehaviour {
 
 		// 装備選択画面に移動
 		GameMain.m_changeDispMode		= (int)GameMain.MenuMode.MNITEMMODE;
-		GameMain.m_changeDispSub			= 4;
+		GameMain.m_changeDispSub			= MenuItemDisp.C_SUB_PAGE_UPD;
 		
 		// StatusのGameObjectの取得
 		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
@@ -779,13 +779,13 @@ public class ExtraButton : MonoBehaviour {
     // その他->UIの設定開く
     public void UISettingOpen() {
 
-        GameObject obj = (GameObject)Instantiate(Resources.Load("Prefab/UISettingMessage"));
-        obj.name = "UISettingMessage";
+        GameObject objSetting = (GameObject)Instantiate(Resources.Load("Prefab/UISettingMessage"));
+        objSetting.name = "UISettingMessage";
         GameMain.m_MessageObject.SetActive(true);
-        obj.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
+        objSetting.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
         GameButton.m_KeyStopFlg = true;
 
-        UISettingMessage ui = obj.GetComponent<UISettingMessage>();
+        UISettingMessage ui = objSetting.GetComponent<UISettingMessage>();
 
         switch( m_nSubInf ) {
             case 0:
@@ -862,10 +862,10 @@ public class ExtraButton : MonoBehaviour {
     // アラートメッセージを閉じる
     public void DispAlertMessage() {
 
-        GameObject obj = GameObject.Find("DungeonMessage");
+        GameObject objDungeonMes = GameObject.Find("DungeonMessage");
 
-        if (obj != null)
-            Destroy(obj);
+        if (objDungeonMes != null)
+            Destroy(objDungeonMes);
 
         Destroy(this.gameObject);
         GameMain.m_MessageObject.SetActive(false);
@@ -879,16 +879,16 @@ public class ExtraButton : MonoBehaviour {
 
         if (gameObject.GetComponent<Toggle>().isOn) {
             UnitData.m_MoveFrame    = UnitData.C_FRM_MOVE_HIGH;
-            UnitData.m_AtackFrame   = 4;
-            UnitData.m_DamageFrame  = 6;
-            UnitData.m_FlyingFrame  = 2;
+            UnitData.m_AtackFrame   = UnitData.C_FRM_ATTACK_HIGH;
+            UnitData.m_DamageFrame  = UnitData.C_FRM_DAMAGE_HIGH;
+            UnitData.m_FlyingFrame  = UnitData.C_FRM_FLYING_HIGH;
 
         } else {
 
             UnitData.m_MoveFrame    = UnitData.C_FRM_MOVE_LOW;
-            UnitData.m_AtackFrame   = 6;
-            UnitData.m_DamageFrame  = 6;
-            UnitData.m_FlyingFrame  = 2;
+            UnitData.m_AtackFrame   = UnitData.C_FRM_ATTACK_DEFF;
+            UnitData.m_DamageFrame  = UnitData.C_FRM_DAMAGE_DEFF;
+            UnitData.m_FlyingFrame  = UnitData.C_FRM_FLYING_DEFF;
 		}
 
 	}
@@ -932,11 +932,11 @@ public class ExtraButton : MonoBehaviour {
 		((GameObject)arrTmp[2]).SetActive(false);
 		
 		MenuItemDisp midisp = GameMain.m_MenuArray[(int)GameMain.MenuMode.MNITEMMODE].GetComponent<MenuItemDisp>();
-		if( !GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList( (int)It.E_OTHER_PURSUIT  ) ){
-			midisp.m_BagInfButton[2].SetActive(false);
+		if( !GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList( It.E_OTHER_PURSUIT  ) ){
+			midisp.m_BagInfButton[MenuItemDisp.C_BAG_INF_BTN_UPG].SetActive(false);
 		}
-		midisp.m_BagInfButton[4].SetActive(false);
-		midisp.m_BagInfButton[3].SetActive(false);
+		midisp.m_BagInfButton[MenuItemDisp.C_BAG_INF_BTN_SEL].SetActive(false);
+		midisp.m_BagInfButton[MenuItemDisp.C_BAG_INF_BTN_BNK].SetActive(false);
 		
 		midisp.m_BagTrashButton.SetActive (true);
 		midisp.m_BagThrowButton.SetActive (true);
@@ -1222,13 +1222,13 @@ public class ExtraButton : MonoBehaviour {
 		}
 
 		// 矢の所持を調べる
-		int nYa   = GameMain.m_PlayerData.CheckBag( (int)It.E_OTHER_YA );
+		int nYa   = GameMain.m_PlayerData.CheckBag( It.E_OTHER_YA );
 		if( nYa == -1 ){
 			nYa = ItemData.C_NON_NUM;
 		}
 
 		// 弾丸の所持を調べる
-		int nBall = GameMain.m_PlayerData.CheckBag( (int)It.E_OTHER_BULLET );
+		int nBall = GameMain.m_PlayerData.CheckBag( It.E_OTHER_BULLET );
 		if( nBall == -1 ){
 			nBall = ItemData.C_NON_NUM;
 		}
@@ -1236,14 +1236,14 @@ public class ExtraButton : MonoBehaviour {
 		// 値の小さい方で判断
 		// 矢を使う
 		if (nYa < nBall) {
-			((SkillData)GameMain.m_SkillMaster[(int)Skill.E_ADV_USE_YA]).ExecuteSkill (Skill.E_EFFECT_FIELD, GameMain.m_PlayerData.m_PlayerUnit, null);
+			((SkillData)GameMain.m_SkillMaster[Skill.E_ADV_USE_YA]).ExecuteSkill (Skill.E_EFFECT_FIELD, GameMain.m_PlayerData.m_PlayerUnit, null);
 
 			// ターンのチェンジ
 			GameDisp.ChangeTurn();
 
 		} else if (nYa > nBall) {
 			// 銃弾を使う
-			((SkillData)GameMain.m_SkillMaster[(int)Skill.E_ADV_USE_DAN]).ExecuteSkill (Skill.E_EFFECT_FIELD, GameMain.m_PlayerData.m_PlayerUnit, null);
+			((SkillData)GameMain.m_SkillMaster[Skill.E_ADV_USE_DAN]).ExecuteSkill (Skill.E_EFFECT_FIELD, GameMain.m_PlayerData.m_PlayerUnit, null);
 
 			// ターンのチェンジ
 			GameDisp.ChangeTurn();
@@ -1358,9 +1358,9 @@ public class ExtraButton : MonoBehaviour {
 		MapData.CellData cdTmp = GameMain.m_AdvInf.m_NowMapData.GetCellData ( GameMain.m_PlayerData.m_PlayerUnit.m_clsPos );
 		if( cdTmp.m_Item != null ){
 			ItemData itemTmp = (ItemData)cdTmp.m_Item.m_Value;
-			if( itemTmp.m_nItemDivMain == (int)It.E_MAIN_EQUIPE ){
+			if( itemTmp.m_nItemDivMain == It.E_MAIN_EQUIPE ){
 				GameMain.EquipeDetailDisp ( (ItemData)cdTmp.m_Item.m_Value );
-			} else if ( itemTmp.m_nItemDivMain == (int)It.E_MAIN_USE && itemTmp.m_nFriendArrayIndex != 0 ){
+			} else if ( itemTmp.m_nItemDivMain == It.E_MAIN_USE && itemTmp.m_nFriendArrayIndex != 0 ){
 				GameMain.m_PlayerData.GetFriendData(itemTmp.m_nFriendArrayIndex).SetImage();
 				GameMain.PetMonsterDisp ( GameMain.m_PlayerData.GetFriendData(itemTmp.m_nFriendArrayIndex), true);
 			}
@@ -1433,7 +1433,7 @@ public class ExtraButton : MonoBehaviour {
 	// バッグ アイテムソートの移動
 	public static void BagItemOneSort(int from, int to){
 
-		MenuItemDisp menuDisp = (MenuItemDisp)GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+		MenuItemDisp menuDisp = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
 		ArrayList arrAfter = new ArrayList();
 		ItemData idTmp = (ItemData)GameMain.m_PlayerData.m_BagItemArray[from];
 		
@@ -1845,11 +1845,11 @@ public class ExtraButton : MonoBehaviour {
                 id = (ItemData)cd.m_Item.m_Value;
                 if( id.m_nFriendArrayIndex == m_lValue ){
 
-                    for( int q = 0; q < GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Count; q++ ) {
-                        if( cd.m_Item.m_Pos.Compare( ( (DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_ItemArray[q] ).m_Pos ) ) {
+                    for( int i = 0; i < GameMain.m_AdvInf.m_NowMapData.m_ItemArray.Count; i++ ) {
+                        if( cd.m_Item.m_Pos.Compare( ( (DungeonObject)GameMain.m_AdvInf.m_NowMapData.m_ItemArray[i] ).m_Pos ) ) {
 
                             // DungeonInfのItemArrayから削除
-                            GameMain.m_AdvInf.m_NowMapData.m_ItemArray.RemoveAt( q );
+                            GameMain.m_AdvInf.m_NowMapData.m_ItemArray.RemoveAt( i );
 
                             // Cell上からItemを削除
                             cd.m_Item = null;

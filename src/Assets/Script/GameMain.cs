@@ -289,10 +289,10 @@ public class GameMain : MonoBehaviour
 		m_MessageLogArray.Clear();
 		DispMessageLog();
 
-		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefab/GameDispPanel"));
-		obj.name = "GameDispPanel_" + m_AdvInf.m_nNowFloor.ToString("0000");
-		obj.transform.SetParent(m_GameCanvas.transform.Find("GameMaskPanel"), false);
-		m_GameDispObject = obj;
+		GameObject objGameDisp = (GameObject)Instantiate(Resources.Load("Prefab/GameDispPanel"));
+		objGameDisp.name = "GameDispPanel_" + m_AdvInf.m_nNowFloor.ToString("0000");
+		objGameDisp.transform.SetParent(m_GameCanvas.transform.Find("GameMaskPanel"), false);
+		m_GameDispObject = objGameDisp;
 
 		//町の画面を閉じてダンジョンの画面を出す（ReturnBase・ReturnButtonの逆）
 		m_objMenuBase.SetActive(false);
@@ -472,21 +472,21 @@ public class GameMain : MonoBehaviour
 	//メッセージ画面をMessageCanvasに開く
 	public static GameObject OpenMessage(string strName)
 	{
-		GameObject obj = (GameObject)Instantiate(Resources.Load("Prefab/" + strName));
-		obj.name = strName;
+		GameObject objMessage = (GameObject)Instantiate(Resources.Load("Prefab/" + strName));
+		objMessage.name = strName;
 		m_MessageObject.SetActive(true);
-		obj.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
+		objMessage.transform.SetParent(GameObject.Find("MessageCanvas").transform, false);
 		GameButton.m_KeyStopFlg = true;
-		return obj;
+		return objMessage;
 	}
 
 	//お知らせの表示（閉じるのはExtraButton.DispAlertMessage）
 	public static void AlertDisp(int nKind, string strTitle, string strMessage)
 	{
-		GameObject obj = OpenMessage("AlertMessage");
+		GameObject objMessage = OpenMessage("AlertMessage");
 		TextEdit clsText = new TextEdit();
-		clsText.SetGuiText(obj, "AlertName", strTitle);
-		clsText.SetGuiText(obj, "AlertText", strMessage);
+		clsText.SetGuiText(objMessage, "AlertName", strTitle);
+		clsText.SetGuiText(objMessage, "AlertText", strMessage);
 	}
 
 	//装備品の詳細
@@ -498,22 +498,22 @@ public class GameMain : MonoBehaviour
 	//仲間の詳細（bItemFlg：持ち物・足元の玉から開いた時は「連れて行く」不可）
 	public static void PetMonsterDisp(FriendData clsFriend, bool bItemFlg)
 	{
-		GameObject obj = OpenMessage("PetDetailMessage");
-		obj.GetComponent<PetDetail>().m_TargetFriend = clsFriend;
+		GameObject objMessage = OpenMessage("PetDetailMessage");
+		objMessage.GetComponent<PetDetail>().m_TargetFriend = clsFriend;
 		if (bItemFlg) {
-			obj.transform.Find("ExecuteButton").GetComponent<Button>().interactable = false;
+			objMessage.transform.Find("ExecuteButton").GetComponent<Button>().interactable = false;
 		}
 	}
 
 	//持ち物を選ぶメッセージ（種類はMS_KIND）
 	public static void ItemSelectDisp(int nKind, SkillData clsSkill = null, ItemData clsItem = null)
 	{
-		GameObject obj = OpenMessage(C_SELECT_NAME[nKind]);
+		GameObject objMessage = OpenMessage(C_SELECT_NAME[nKind]);
 		//スキルから開いた時のスキル（各メッセージのプレハブが持つItemSelectBase）、錬金は使ったアイテム
-		obj.GetComponent<ItemSelectBase>().m_SkillData = clsSkill;
+		objMessage.GetComponent<ItemSelectBase>().m_SkillData = clsSkill;
 		if ((MS_KIND)nKind == MS_KIND.TYPE_MESSAGE4) {
-			obj.GetComponent<AddType>().m_TargetItem = clsItem;
+			objMessage.GetComponent<AddType>().m_TargetItem = clsItem;
 		}
-		m_ItemSelectMessage = obj;
+		m_ItemSelectMessage = objMessage;
 	}
 }

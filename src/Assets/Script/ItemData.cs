@@ -284,7 +284,6 @@ public class ItemData {
     public static ItemData Create(int nIndex, bool bAddFlg)
     {
         ItemData item = null;
-        ItemData retItem = new ItemData();
         int[] equipeSlotRate = { 50, 25, 10 };
 
         for (int i = 0; i < GameMain.m_ItemMaster.Count; i++)
@@ -301,9 +300,7 @@ public class ItemData {
             return null;
         }
 
-        retItem = item.Create(bAddFlg);
-    
-        return retItem;
+        return item.Create(bAddFlg);
     }
 
     /********************************
@@ -488,9 +485,9 @@ public class ItemData {
         //装備由来の計算
         for (int i = 0; i < target.m_arrSlot.Count; i++)
         {
-            EquipeTypeData EquipeTypeItem = EquipeTypeData.GetEquipeTypeFromMaster(((EquipeTypeData)target.m_arrSlot[i]).m_nTypeId);
-        	if (EquipeTypeItem.m_nTypeEffect == 0) {
-	            target.m_clsRealStatus.AddData(EquipeTypeItem.m_clsStatus);
+            EquipeTypeData clsEquipeType = EquipeTypeData.GetEquipeTypeFromMaster(((EquipeTypeData)target.m_arrSlot[i]).m_nTypeId);
+        	if (clsEquipeType.m_nTypeEffect == EquipeTypeData.C_TYPE_ADD) {
+	            target.m_clsRealStatus.AddData(clsEquipeType.m_clsStatus);
         	}
 	    }
 
@@ -518,7 +515,7 @@ public class ItemData {
 	********************************/
     public int Upgrade(int upgradeNum)
     {
-        int needGole = 0;
+        int nNeedGold = 0;
         int now = this.m_nUpgradeNum;
 
         this.m_nUpgradeNum += upgradeNum;
@@ -563,23 +560,23 @@ public class ItemData {
         {
             if ((now + i) < 5)
             {
-                needGole += (1 * 100);
+                nNeedGold += (1 * 100);
             }
             else if ((now + i) < 10)
             {
-                needGole += (10 * 100);
+                nNeedGold += (10 * 100);
             }
             else if ((now + i) < 20)
             {
-                needGole += (50 * 100);
+                nNeedGold += (50 * 100);
             }
             else
             {
-                needGole += (100 * 100);
+                nNeedGold += (100 * 100);
             }
         }
 
-        return needGole;
+        return nNeedGold;
     }
 
     /********************************
@@ -650,7 +647,7 @@ public class ItemData {
 
         if (this.m_bCheckFlg)
         {
-            nCurseFlg = ExecuteEquipeTypeArray(null, 3);
+            nCurseFlg = ExecuteEquipeTypeArray(null, EquipeTypeData.C_TYPE_NOROI);
 
             if (nCurseFlg == 1)
             {
@@ -750,7 +747,7 @@ public class ItemData {
             {
                 string[] effectArray = ((string)this.m_arrValue[i]).Split(';');
 
-                if (int.Parse(effectArray[0]) == 2)
+                if (int.Parse(effectArray[0]) == Status.C_SET_DAT_NSTA)
                 {
                     this.m_arrValue[i] = effectArray[0] + ";" + Mathf.CeilToInt(int.Parse(effectArray[1]) * 1.2f).ToString();
                     break;
@@ -780,7 +777,7 @@ public class ItemData {
         }
 		
 		//投擲消耗品はターンを減らさない
-		if (this.m_nEffectIndex == 32)
+		if (this.m_nEffectIndex == ItemEffect.C_EFT_EQUIPE_TYPE)
 		{
 			return;
 		}
@@ -912,7 +909,7 @@ public class ItemData {
 		
         for (int i = 0; i < this.m_arrSlot.Count; i++)
         {
-            if (((EquipeTypeData)this.m_arrSlot[i]).m_nTypeEffect == 3)
+            if (((EquipeTypeData)this.m_arrSlot[i]).m_nTypeEffect == EquipeTypeData.C_TYPE_NOROI)
             {
 				this.m_arrSlot.RemoveAt(i);
                 i--;
@@ -933,9 +930,9 @@ public class ItemData {
 	public ItemData AcidBreak()
 	{
         string strName = GetName();
-        int result = ExecuteEquipeTypeArray(null, 1);
+        int nAntiBreak = ExecuteEquipeTypeArray(null, EquipeTypeData.C_TYPE_ANTI_BREAK);
 
-        if (result != 0)
+        if (nAntiBreak != 0)
         {
             return this;
         }
@@ -992,7 +989,7 @@ public class ItemData {
                 }
             }
 
-            MenuItemDisp hoge = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+            MenuItemDisp menuItemDisp = GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
         }
     }
 
@@ -1014,7 +1011,7 @@ public class ItemData {
                 for (int i = 0; i < GameMain.m_AdvInf.m_NowDungeonData.m_DungeonObject.Count; i++)
                 {
                     DungeonObject targetObj = (DungeonObject)GameMain.m_AdvInf.m_NowDungeonData.m_DungeonObject[i];
-                    if (targetObj.m_ObjectDiv == 2)
+                    if (targetObj.m_ObjectDiv == DungeonObject.C_OBJ_DIV_ITEM)
                     {
                         ItemData targetItem = (ItemData)targetObj.m_Value;
                         if (clsItem.m_nItemId == targetItem.m_nItemId)
@@ -1044,7 +1041,7 @@ public class ItemData {
                 }
             }
             GameMain.SetMessageLog(clsItem.m_strDispName + "は" + clsItem.m_strRealName + "でした");
-            MenuItemDisp hoge = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+            MenuItemDisp menuItemDisp = GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
         }
     }
 
@@ -1152,7 +1149,7 @@ public class ItemData {
         }
 
         GameMain.m_PlayerData.m_ItemRecord.Add(item.m_nItemId);
-        GameMain.m_MenuArray[3].GetComponent<MenuCollection>().m_ItemUpdateFlg = true;
+        GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_COLLECTION].GetComponent<MenuCollection>().m_ItemUpdateFlg = true;
         GameMain.m_PlayerData.m_ItemRecord.Sort();
     }
 }

@@ -7,7 +7,7 @@ using System.Text;
 
 public class LodingDisp : MonoBehaviour
 {
-    public int addFlg;
+    public int m_nAlphaDir;
 
     public static bool m_InitFlg;              //データの初期化フラグ　true : 初期化    fales : 読み込み
     public static bool m_MenuCreateFlg;        //データの初期化フラグ　true : 初期化    fales : 読み込み
@@ -48,7 +48,7 @@ public class LodingDisp : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        addFlg = 1;
+        m_nAlphaDir = 1;
 
         //開始日時記録
         StartDate = System.DateTime.Now;
@@ -84,7 +84,7 @@ public class LodingDisp : MonoBehaviour
         }
 
         //プレイヤー情報ファイルの存在チェック
-        FileInfo fInfo = new FileInfo(Path.Combine(Application.persistentDataPath, "player.dat"));
+        FileInfo fInfo = new FileInfo(Path.Combine(Application.persistentDataPath, SaveClass.C_FILE_PLAYER));
         if (!fInfo.Exists)
         {   //存在しない
             GameMain.m_PlayerData = new PlayerData();   //初期化処理はここで行わないと、
@@ -107,7 +107,7 @@ public class LodingDisp : MonoBehaviour
         }
 
         //オプション情報ファイルの存在チェック
-        fInfo = new FileInfo(Path.Combine(Application.persistentDataPath, "option.dat"));
+        fInfo = new FileInfo(Path.Combine(Application.persistentDataPath, SaveClass.C_FILE_OPTION));
         if (!fInfo.Exists)
         {   //存在しない
             GameMain.m_OptionData = new OptionData();    //初期化
@@ -302,10 +302,10 @@ public class LodingDisp : MonoBehaviour
         TextEdit clsTextEdit = new TextEdit();
 
         //ガイダンス文字の表示
-        Color col = clsTextEdit.AddGuiColor("Before", null, null, null, 0.02f * addFlg);
-        if (col.a < 0.3 || col.a > 1.0f)
+        Color colGuide = clsTextEdit.AddGuiColor("Before", null, null, null, 0.02f * m_nAlphaDir);
+        if (colGuide.a < 0.3 || colGuide.a > 1.0f)
         {
-            addFlg = addFlg * -1;
+            m_nAlphaDir = m_nAlphaDir * -1;
         }
 
         //読み込みバーの更新
@@ -650,12 +650,12 @@ public class LodingDisp : MonoBehaviour
         }
 
         //アイテムアイコン画像を配列に設定
-        string rHead = "image/System/itemicon";
-        ItemData.m_arrIcon = Resources.LoadAll<Sprite>(rHead);
+        string strResPath = "image/System/itemicon";
+        ItemData.m_arrIcon = Resources.LoadAll<Sprite>(strResPath);
 
         //スキルアイコン画像を配列に設定
-        rHead = "image/System/EffectIcon";
-        SkillData.m_arrIcon = Resources.LoadAll<Sprite>(rHead);
+        strResPath = "image/System/EffectIcon";
+        SkillData.m_arrIcon = Resources.LoadAll<Sprite>(strResPath);
 
         //バフデフォルト値
         BuffData.m_nDefault = new int[17];
@@ -680,24 +680,24 @@ public class LodingDisp : MonoBehaviour
         //マップチップ
         GameMain.m_MapChipArray = new ArrayList();
         //ダンジョンマップ
-        rHead = "image/MapChip/dangeon";
-        ArrayList arr = new ArrayList();
-        Sprite[] spMapChip = Resources.LoadAll<Sprite>(rHead);
-        arr.Add(spMapChip[1]);
-        arr.Add(spMapChip[55]);
-        arr.Add(spMapChip[38]);
-        arr.Add(spMapChip[18]);
-        arr.Add(spMapChip[36]);
-        arr.Add(spMapChip[20]);
-        arr.Add(null);
-        arr.Add(null);
-        arr.Add(spMapChip[19]);
-        arr.Add(null);
-        arr.Add(spMapChip[54]);
-        arr.Add(null);
-        arr.Add(spMapChip[56]);
-        arr.Add(spMapChip[37]);
-        GameMain.m_MapChipArray.Add(arr);
+        strResPath = "image/MapChip/dangeon";
+        ArrayList arrDungeonChip = new ArrayList();
+        Sprite[] spMapChip = Resources.LoadAll<Sprite>(strResPath);
+        arrDungeonChip.Add(spMapChip[1]);
+        arrDungeonChip.Add(spMapChip[55]);
+        arrDungeonChip.Add(spMapChip[38]);
+        arrDungeonChip.Add(spMapChip[18]);
+        arrDungeonChip.Add(spMapChip[36]);
+        arrDungeonChip.Add(spMapChip[20]);
+        arrDungeonChip.Add(null);
+        arrDungeonChip.Add(null);
+        arrDungeonChip.Add(spMapChip[19]);
+        arrDungeonChip.Add(null);
+        arrDungeonChip.Add(spMapChip[54]);
+        arrDungeonChip.Add(null);
+        arrDungeonChip.Add(spMapChip[56]);
+        arrDungeonChip.Add(spMapChip[37]);
+        GameMain.m_MapChipArray.Add(arrDungeonChip);
 
         //罠イメージ
         TrapData.m_TrapImage = new Sprite[15];
@@ -719,8 +719,8 @@ public class LodingDisp : MonoBehaviour
 
 
         //飛翔エフェクト画像
-        rHead = "image/Effect/FlyingEffect";
-        spMapChip = Resources.LoadAll<Sprite>(rHead);
+        strResPath = "image/Effect/FlyingEffect";
+        spMapChip = Resources.LoadAll<Sprite>(strResPath);
         DungeonObject.m_FlyingImage = new Sprite[8];
         DungeonObject.m_FlyingImage[0] = spMapChip[0];
         DungeonObject.m_FlyingImage[1] = spMapChip[1];
@@ -732,12 +732,12 @@ public class LodingDisp : MonoBehaviour
         DungeonObject.m_FlyingImage[7] = spMapChip[6];
 
         //カード画像
-        rHead = "image/System/card_";
+        strResPath = "image/System/card_";
         CardData.m_CardImage = new Sprite[4];
-        CardData.m_CardImage[0] = Resources.Load<Sprite>(rHead + "0");
-        CardData.m_CardImage[1] = Resources.Load<Sprite>(rHead + "1");
-        CardData.m_CardImage[2] = Resources.Load<Sprite>(rHead + "2");
-        CardData.m_CardImage[3] = Resources.Load<Sprite>(rHead + "3");
+        CardData.m_CardImage[0] = Resources.Load<Sprite>(strResPath + "0");
+        CardData.m_CardImage[1] = Resources.Load<Sprite>(strResPath + "1");
+        CardData.m_CardImage[2] = Resources.Load<Sprite>(strResPath + "2");
+        CardData.m_CardImage[3] = Resources.Load<Sprite>(strResPath + "3");
 
         //画面テキスト表示
         clsTextEdit.SetGuiText("InfText", "データ展開中");
@@ -755,16 +755,16 @@ public class LodingDisp : MonoBehaviour
     public ArrayList ReadMasterFile(string strFileName)
     {
         string strRead;
-        ArrayList ret = new ArrayList();
+        ArrayList arrRet = new ArrayList();
         StreamReader srRead = new StreamReader(Path.Combine(Application.persistentDataPath, strFileName));
         strRead = srRead.ReadLine();
         while (strRead != string.Empty && strRead != null)
         {
-            ret.Add(strRead.Split('\t'));
+            arrRet.Add(strRead.Split('\t'));
             strRead = srRead.ReadLine();
         }
         srRead.Close();
-        return ret;
+        return arrRet;
     }
 
     /// <summary>
@@ -775,13 +775,13 @@ public class LodingDisp : MonoBehaviour
     public ArrayList ReadMasterFile(TextReader srRead)
     {
         string strRead;
-        ArrayList ret = new ArrayList();
+        ArrayList arrRet = new ArrayList();
         while ((strRead = srRead.ReadLine()) != string.Empty && strRead != null)
         {
-            ret.Add(strRead.Split('\t'));
+            arrRet.Add(strRead.Split('\t'));
         }
         srRead.Close();
-        return ret;
+        return arrRet;
     }
 
     /// <summary>
@@ -834,9 +834,9 @@ public class LodingDisp : MonoBehaviour
     public ArrayList CrateMasterFile(TextReader txtRead, string strFilePath)
     {
         string strRead;
-        ArrayList ret = new ArrayList();
+        ArrayList arrRet = new ArrayList();
 
-        StreamWriter wr = new StreamWriter(new FileStream(Path.Combine(Application.persistentDataPath, strFilePath), FileMode.Create), Encoding.GetEncoding("UTF-8"));
+        StreamWriter swWrite = new StreamWriter(new FileStream(Path.Combine(Application.persistentDataPath, strFilePath), FileMode.Create), Encoding.GetEncoding("UTF-8"));
 
         var strBuilder = new StringBuilder();
 
@@ -845,11 +845,11 @@ public class LodingDisp : MonoBehaviour
             strBuilder.AppendLine(strRead);
         }
 
-        wr.Write(strBuilder.ToString());
+        swWrite.Write(strBuilder.ToString());
 
-        wr.Close();
+        swWrite.Close();
         txtRead.Close();
-        return ret;
+        return arrRet;
     }
 
     /// <summary>

@@ -280,21 +280,21 @@ public class MenuItemDisp : MonoBehaviour
 		TextEdit TE = new TextEdit();
 		
 		//現在表示中のページに合わせて左下の値の表示を変更
-		UnitData un = GameMain.m_PlayerData.m_PlayerUnit;
-		ItemData[] arrEquipe = un.m_arrEquipe;
+		UnitData clsUnit = GameMain.m_PlayerData.m_PlayerUnit;
+		ItemData[] arrEquipe = clsUnit.m_arrEquipe;
 		
-		ItemData[] it = (ItemData[])GameMain.m_PlayerData.m_BagItemArray.ToArray( typeof( ItemData ) );
+		ItemData[] itBag = (ItemData[])GameMain.m_PlayerData.m_BagItemArray.ToArray( typeof( ItemData ) );
 		if( m_BagRepaint == true )
 		{
-			if( it != null)
+			if( itBag != null)
 			{
-				CreateItemButton( it, "ITBagItemPanel/Panel", "Item", m_BagItemArray );
+				CreateItemButton( itBag, "ITBagItemPanel/Panel", "Item", m_BagItemArray );
 			}
             BagBagButtonColor( -1 );
             m_BagRepaint = false;
         }
 
-        if ( it != null)
+        if ( itBag != null)
 		{
 			TE.SetGuiText("ITBagItemNumValue", m_BagItemArray.Count.ToString());
 		}
@@ -327,9 +327,9 @@ public class MenuItemDisp : MonoBehaviour
 		}
 
 		//=== 選択項目の情報を表示するスペース
-		if( m_InfBagIndex != -1 && it[m_InfBagIndex] != null)
+		if( m_InfBagIndex != -1 && itBag[m_InfBagIndex] != null)
 		{
-			ItemData clsItem = it[m_InfBagIndex];
+			ItemData clsItem = itBag[m_InfBagIndex];
 
 			//リアルステータス値
 			TE.SetGuiText("ITStrValue", clsItem.m_clsRealStatus.m_nStr.ToString("+0;-0"));
@@ -376,7 +376,7 @@ public class MenuItemDisp : MonoBehaviour
 
 			TE.SetGuiText("ItemDiv", GameMain.GetItemDivName(clsItem));
 			
-			if( (clsItem.m_nItemDivMain == 1) || (clsItem.m_nFriendArrayIndex != 0) )
+			if( (clsItem.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE) || (clsItem.m_nFriendArrayIndex != 0) )
 			{
 				m_BagEquipeDetaile.GetComponent<Button>().interactable = true;
 			}
@@ -440,18 +440,18 @@ public class MenuItemDisp : MonoBehaviour
 		int nRpIndex = -1;
 
 		clsItem = (ItemData)arrItems[nTarget];
-		if( clsItem.m_nItemDivMain != 1 ) return new Status();
+		if( clsItem.m_nItemDivMain != ItemData.C_MAIN_DIV_EQUIPE ) return new Status();
 
 		switch( clsItem.m_nItemDivEquipe )
 		{
-		case 0:
-			if( clsItem.m_nItemDivHand == 0 )
+		case ItemData.C_EQP_DIV_HAND:
+			if( clsItem.m_nItemDivHand == ItemData.C_HAND_ONE )
 			{
 				for(int i=0; i<2; i++)
 				{
 					if( arrEquipes[i] != null )
 					{
-						if( arrEquipes[i].m_nItemDivHand == 1 )
+						if( arrEquipes[i].m_nItemDivHand == ItemData.C_HAND_TWO )
 						{
 							break;
 						}
@@ -480,40 +480,40 @@ public class MenuItemDisp : MonoBehaviour
 				nRpIndex = 0;
 			}
 			break;
-		case 1:
-			if( arrEquipes[2] != null )
+		case ItemData.C_EQP_DIV_HED:
+			if( arrEquipes[UnitData.C_EQP_HED] != null )
 			{
-				arrReplace.Add( 2 );
+				arrReplace.Add( UnitData.C_EQP_HED );
 			}
-			nRpIndex = 2;
+			nRpIndex = UnitData.C_EQP_HED;
 			break;
-		case 2:
-			if( arrEquipes[3] != null )
+		case ItemData.C_EQP_DIV_BODY:
+			if( arrEquipes[UnitData.C_EQP_BODY] != null )
 			{
-				arrReplace.Add( 3 );
+				arrReplace.Add( UnitData.C_EQP_BODY );
 			}
-			nRpIndex = 3;
+			nRpIndex = UnitData.C_EQP_BODY;
 			break;
-		case 3:
-			if( arrEquipes[4] != null )
+		case ItemData.C_EQP_DIV_FOOT:
+			if( arrEquipes[UnitData.C_EQP_FOOT] != null )
 			{
-				arrReplace.Add( 4 );
+				arrReplace.Add( UnitData.C_EQP_FOOT );
 			}
-			nRpIndex = 4;
+			nRpIndex = UnitData.C_EQP_FOOT;
 			break;
-		case 4:
+		case ItemData.C_EQP_DIV_ACS:
 			for(int i=0; i<2; i++)
 			{
-				if( arrEquipes[5+i] == null )
+				if( arrEquipes[UnitData.C_EQP_ACS1+i] == null )
 				{
-					nRpIndex = 5+i;
+					nRpIndex = UnitData.C_EQP_ACS1+i;
 					break;
 				}
 			}
 			if( nRpIndex == -1 )
 			{
-				arrReplace.Add( 5 );
-				nRpIndex = 5;
+				arrReplace.Add( UnitData.C_EQP_ACS1 );
+				nRpIndex = UnitData.C_EQP_ACS1;
 			}
 			break;
 		}
@@ -623,22 +623,22 @@ public class MenuItemDisp : MonoBehaviour
 		ItemData clsItem = (ItemData)GameMain.m_PlayerData.m_BagItemArray[m_InfBagIndex];
 
 		//●使用　消耗品ならば使用可能
-		if( clsItem.m_nItemDivMain == 0 )
+		if( clsItem.m_nItemDivMain == ItemData.C_MAIN_DIV_ITEM )
 			ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_USE], true );
 		else
 			ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_USE], false );
 
 		//●装備　装備品ならば装備可能
-		if( clsItem.m_nItemDivMain == 1 )
+		if( clsItem.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE )
 			ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_EQP], true );
 		else
 			ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_EQP], false );
 
 		//強化可能な状態か町の中
-		if( GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(55) == true || GameMain.m_gameMode == 0 )
+		if( GameMain.m_PlayerData.m_PlayerUnit.m_clsRealStatus.CheckTypeList(Status.C_TYP_BLACKSMITH) == true || GameMain.m_gameMode == 0 )
 		{
 			//●強化  装備品ならば強化画面へ内ボタン
-			if( clsItem.m_nItemDivMain == 1 )
+			if( clsItem.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE )
 				ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_UPG], true );
 			else
 				ButtonActiveChange( m_BagInfButton[C_BAG_INF_BTN_UPG], false );
@@ -699,7 +699,7 @@ public class MenuItemDisp : MonoBehaviour
         }
         if ( arrBank.Count >= GameMain.C_BNK_ITEM_NUM )
         {   //上限まで溜まってると処理しない
-            MessageData.DispMessage(2);
+            MessageData.DispMessage(MessageData.C_MSG_ITM_MOV_ALT);
             return;
         }
         arrBank.Add(arrItems[nTarget]);
@@ -842,7 +842,7 @@ public class MenuItemDisp : MonoBehaviour
 			
 			TE.SetGuiText("BankDiv", GameMain.GetItemDivName(itTgt));
 			
-			if( itTgt.m_nItemDivMain == 1 )
+			if( itTgt.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE )
 			{
 				m_BankEquipeDetaile.GetComponent<Button>().interactable = true;
 			}
@@ -942,7 +942,7 @@ public class MenuItemDisp : MonoBehaviour
 			{
 				if(arrToData.Count + arrMoveTargets.Count >= nMaxNum )
 				{
-					MessageData.DispMessage(2);
+					MessageData.DispMessage(MessageData.C_MSG_ITM_MOV_ALT);
 					break;
 				}
 				int id = objTgt.GetComponent<ExtraButton>().m_nButtonId;
@@ -1022,7 +1022,7 @@ public class MenuItemDisp : MonoBehaviour
 		}
 
 		//装備品ならば強化へいざなう
-		if( clsItem.m_nItemDivMain == 1 )
+		if( clsItem.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE )
 			ButtonActiveChange( m_BankButton[C_BNK_BTN_UPG], true );
 		else
 			ButtonActiveChange( m_BankButton[C_BNK_BTN_UPG], false );
@@ -1109,7 +1109,7 @@ public class MenuItemDisp : MonoBehaviour
 			
 			TE.SetGuiText("ShopDiv", GameMain.GetItemDivName(itTgt));
 			
-			if( itTgt.m_nItemDivMain == 1 )
+			if( itTgt.m_nItemDivMain == ItemData.C_MAIN_DIV_EQUIPE )
 			{
 				m_ShopEquipeDetaile.GetComponent<Button>().interactable = true;
 			}
@@ -1137,7 +1137,7 @@ public class MenuItemDisp : MonoBehaviour
 	}
 	
 	//引数の配列見てアイテムの数だけボタンを作る
-	public void CreateShopButton( ItemData[] clsItemArray, string strParent, string strHedString, ArrayList arrList, int nBankInfDisp, int nTargetKnd = -1 )
+	public void CreateShopButton( ItemData[] clsItemArray, string strParent, string strHedString, ArrayList arrList, int nShopInfDisp, int nTargetKnd = -1 )
 	{
 		GameObject objParent = GameObject.Find(strParent);
 		for(int i=0; i<clsItemArray.Length; i++)
@@ -1153,7 +1153,7 @@ public class MenuItemDisp : MonoBehaviour
 			}
 			if( bCheck == true )
 			{
-				CreateShopButton( clsItemArray[i] ,objParent, strHedString, arrList, i, nBankInfDisp );
+				CreateShopButton( clsItemArray[i] ,objParent, strHedString, arrList, i, nShopInfDisp );
 			}
 		}
 	}
@@ -1300,14 +1300,14 @@ public class MenuItemDisp : MonoBehaviour
 				int nRet;
 				for(int i=0; i<sendItem.m_arrSlot.Count; i++)
 				{
-					nRet = ((EquipeTypeData)sendItem.m_arrSlot[i]).ExecuteEquipeType( null, 2 ); //売却手数料を引数にして実行　数値のチェックを行う
+					nRet = ((EquipeTypeData)sendItem.m_arrSlot[i]).ExecuteEquipeType( null, EquipeTypeData.C_TYPE_SELL ); //売却手数料を引数にして実行　数値のチェックを行う
 					if( nRet == 1 ) nPersantage -= 50;
 					else if( nRet == 2 ) nPersantage += 50;
 				}
 			}
 		}
 
-		lGoldPoint = (int)Mathf.CeilToInt( ((float)lGoldPoint) * (((float)nPersantage) / 100f) );
+		lGoldPoint = Mathf.CeilToInt( lGoldPoint * (nPersantage / 100f) );
 
 		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold + lGoldPoint;
 
@@ -1343,35 +1343,35 @@ public class MenuItemDisp : MonoBehaviour
 		if( GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold < ((ItemData)arrFromData[m_InfShopIndex]).m_nBuyPrice )
 		{
 			//金が足りないエラー
-			MessageData.DispMessage(5);
+			MessageData.DispMessage(MessageData.C_MSG_BUY_MNY_ALT);
 			return;
 		}
 		if(arrToData.Count+1 > nMaxNum )
 		{
 			//持ち物がいっぱいエラー
-			MessageData.DispMessage(4);
+			MessageData.DispMessage(MessageData.C_MSG_BUY_LMT_ALT);
 			return;
 		}
-		ItemData clssend = ((ItemData)arrFromData[m_InfShopIndex]).Create(false);
-		CreateShopButton( clssend ,GameObject.Find(strToParent), strHedString, arrToObj,  arrToData.Count, 0);
-		arrToData.Add( clssend );
+		ItemData clsBuyItem = ((ItemData)arrFromData[m_InfShopIndex]).Create(false);
+		CreateShopButton( clsBuyItem ,GameObject.Find(strToParent), strHedString, arrToObj,  arrToData.Count, 0);
+		arrToData.Add( clsBuyItem );
 
-		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold - clssend.m_nBuyPrice;
+		GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold = GameMain.m_PlayerData.m_PlayerUnit.m_clsBaseStatus.m_lGold - clsBuyItem.m_nBuyPrice;
 		ShopButtonColor( m_InfShopIndex, m_InfShopDisp );
-		ItemData.ItemCollectionUpdate( clssend );
+		ItemData.ItemCollectionUpdate( clsBuyItem );
 		SaveClass.DataSave();
 		GameMain.PlaySe( "Cash01" );
 	}
 	
 	//移動させたターゲットのボタンの情報を引きなおして、ボタンのオンオフを一旦切る
 	//それと各ボタンの情報も最初から振りなおす、最後に選択済み状態も切る＆アイテム詳細欄の更新
-	public void ButtonIdResetShop( ArrayList arrTarget, string strHedString, int nInfBankDisp )
+	public void ButtonIdResetShop( ArrayList arrTarget, string strHedString, int nInfShopDisp )
 	{
 		for(int j=0; j<arrTarget.Count; j++)
 		{
 			GameObject objTgt = (GameObject)arrTarget[j];
 			objTgt.GetComponent<ExtraButton>().m_nButtonId = j;
-			objTgt.GetComponent<ExtraButton>().m_nSubInf = nInfBankDisp;
+			objTgt.GetComponent<ExtraButton>().m_nSubInf = nInfShopDisp;
 			objTgt.name = strHedString + "ShopButton_" + j.ToString("000");
 			Toggle tgTarget = GameObject.Find(objTgt.name + "/MoveCheck").GetComponent<Toggle>();
 			tgTarget.isOn = false;
@@ -1516,7 +1516,7 @@ public class MenuItemDisp : MonoBehaviour
 		else
 		{
 			//金が足りないエラー
-			MessageData.DispMessage(3);
+			MessageData.DispMessage(MessageData.C_MSG_UPG_PRC_ALT);
 			return;
 		}
 		

@@ -195,16 +195,16 @@ public class Status
 	// 文字列でステータス配列を渡し、ステータスを設定する
 	public void SetData(string strData) {
 		
-		string[] str = strData.Split(';');
-		int		 Index  = int.Parse(str[C_DATA_COL_INDEX]);
+		string[] arrData = strData.Split(';');
+		int		 nIndex  = int.Parse(arrData[C_DATA_COL_INDEX]);
 		long	 lData = 0;
 		
-		if(Index != C_SET_DAT_TYP)
+		if(nIndex != C_SET_DAT_TYP)
 		{
-			lData = long.Parse(str[C_DATA_COL_DATA]);	
+			lData = long.Parse(arrData[C_DATA_COL_DATA]);	
 		}
 
-		switch(Index) {
+		switch(nIndex) {
 			case C_SET_DAT_NHP:
 				m_nNowHp = (int)lData;
 				break;
@@ -345,16 +345,16 @@ public class Status
 
 	public void AddData(string strData) {
 		
-		string[] str = strData.Split(';');
-		int		 Index  = int.Parse(str[C_DATA_COL_INDEX]);
+		string[] arrData = strData.Split(';');
+		int		 nIndex  = int.Parse(arrData[C_DATA_COL_INDEX]);
 		long	 lData = 0;
 		
-		if(Index != C_SET_DAT_TYP)
+		if(nIndex != C_SET_DAT_TYP)
 		{
-			lData = long.Parse(str[C_DATA_COL_DATA]);	
+			lData = long.Parse(arrData[C_DATA_COL_DATA]);	
 		}
 
-		switch(Index) {
+		switch(nIndex) {
 			case C_SET_DAT_NHP:
 				m_nNowHp += (int)lData;
 				if(m_nNowHp > m_nMaxHp)	m_nNowHp = m_nMaxHp;
@@ -559,25 +559,25 @@ public class Status
 		m_nLuc -= clsStatus.m_nLuc;
 	}
 	
-	public static Status CreateAddData(int add) {
+	public static Status CreateAddData(int nAdd) {
 		
-		Status ReturnStatus = new Status();
+		Status clsReturn = new Status();
 		
-		int n10 = add * 10;
-		int n100 = add * 100;
+		int nStatusAdd = nAdd * 10;
+		int nHpAdd = nAdd * 100;
 		
-		ReturnStatus.m_nNowHp = n100;
-		ReturnStatus.m_nMaxHp = n100;
+		clsReturn.m_nNowHp = nHpAdd;
+		clsReturn.m_nMaxHp = nHpAdd;
 		
-		ReturnStatus.m_nStr = n10;
-		ReturnStatus.m_nVit = n10;
-		ReturnStatus.m_nDex = n10;
-		ReturnStatus.m_nAgi = n10;
-		ReturnStatus.m_nInt = n10;
-		ReturnStatus.m_nMnd = n10;
-		ReturnStatus.m_nLuc = n10;
+		clsReturn.m_nStr = nStatusAdd;
+		clsReturn.m_nVit = nStatusAdd;
+		clsReturn.m_nDex = nStatusAdd;
+		clsReturn.m_nAgi = nStatusAdd;
+		clsReturn.m_nInt = nStatusAdd;
+		clsReturn.m_nMnd = nStatusAdd;
+		clsReturn.m_nLuc = nStatusAdd;
 		
-		return ReturnStatus;
+		return clsReturn;
 	}
 	
 	

@@ -5,12 +5,12 @@ using System;
 
 public class Title : MonoBehaviour {
 
-	public static int addFlg;
+	public static int m_nAlphaDir;
 	
 	// Use this for initialization
 	void Start () {
 		TextEdit edittext = new TextEdit();
-		addFlg = -1;
+		m_nAlphaDir = -1;
 		Screen.fullScreen = false;
 		edittext.SetGuiColor("Before",null,null,null,0.9f);
 		Application.targetFrameRate = 30;
@@ -38,24 +38,24 @@ public class Title : MonoBehaviour {
 		TextEdit edittext = new TextEdit();
 		
 		//MouseのClickの座標を割り出す
-		Vector3 tmp = Input.mousePosition;
-		tmp.z = 10f;
-		Vector3 pos = Camera.main.ScreenToWorldPoint(tmp);
-		Vector2 p = (Vector2)pos;
+		Vector3 vecMouse = Input.mousePosition;
+		vecMouse.z = 10f;
+		Vector3 vecWorld = Camera.main.ScreenToWorldPoint(vecMouse);
+		Vector2 vecTouch = (Vector2)vecWorld;
 		
-		Collider2D col = Physics2D.OverlapPoint(p);
+		Collider2D colHit = Physics2D.OverlapPoint(vecTouch);
 		
 		//Obエリアはワールド座標から取得
-		if((Collider2D)col == gameObject.GetComponent<Collider2D>()){
-			if ((Input.GetMouseButton(0) || Input.touchCount > 0)) {
+		if(colHit == gameObject.GetComponent<Collider2D>()){
+			if ((Input.GetMouseButton((int)Global.CST_MOUSEBTN.L) || Input.touchCount > 0)) {
 				//ページ遷移
 				Application.LoadLevel("loading");
 			}
 		}
 		
-		Color tmpColor = edittext.AddGuiColor ("Before",null,null,null, 0.02f * addFlg);
+		Color colText = edittext.AddGuiColor ("Before",null,null,null, 0.02f * m_nAlphaDir);
 		
-		if(tmpColor.a < 0.3f || tmpColor.a > 1.0f) addFlg = addFlg * (-1);	
+		if(colText.a < 0.3f || colText.a > 1.0f) m_nAlphaDir = m_nAlphaDir * (-1);	
 		
 	}
 }

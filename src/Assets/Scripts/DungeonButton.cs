@@ -19,19 +19,19 @@ public class DungeonButton : MonoBehaviour
 	// ダンジョン確認メッセージを開く
 	public void ButtonSelect()
 	{
-		DungeonData dungeon_data = (DungeonData)GameMain.m_DungeonMaster[nButtonId];
+		DungeonData clsDungeon = (DungeonData)GameMain.m_DungeonMaster[nButtonId];
 
 		GameMain.PlaySe("system23");
 
-		GameObject obj = GameMain.OpenMessage("DungeonMessage");
-		obj.GetComponent<DungeonMessage>().m_DungeonId = nButtonId;
+		GameObject objDungeonMessage = GameMain.OpenMessage("DungeonMessage");
+		objDungeonMessage.GetComponent<DungeonMessage>().m_DungeonId = nButtonId;
 
 		// 行き先の名称と説明
 		TextEdit text = new TextEdit();
-		text.SetGuiText(obj, "DungeonName", dungeon_data.m_strDungeonName);
-		text.SetGuiText(obj, "DungeonComment", dungeon_data.m_strComment);
+		text.SetGuiText(objDungeonMessage, "DungeonName", clsDungeon.m_strDungeonName);
+		text.SetGuiText(objDungeonMessage, "DungeonComment", clsDungeon.m_strComment);
 
-		m_objMessage = obj;
+		m_objMessage = objDungeonMessage;
 		m_DungeonKeyStopFlg = true;
 	}
 

@@ -75,8 +75,8 @@ public class MenuDungeon : MonoBehaviour {
 			ClearData clear_data = ClearData.GetFromMaster(dungeon_data.m_nDungeonId);
 			text.SetGuiText(name+ "/ClearLank_before",ClearData.GetClearString_Mini(clear_data.nClearLank));
 			text.SetGuiText(name+ "/ClearLank_back",ClearData.GetClearString_Mini(clear_data.nClearLank));
-			Color Col = ClearData.GetClearColor(clear_data.nClearLank);
-			text.SetGuiColor(name + "/ClearLank_before", Col.r, Col.g, Col.b, 1.0f);
+			Color colClear = ClearData.GetClearColor(clear_data.nClearLank);
+			text.SetGuiColor(name + "/ClearLank_before", colClear.r, colClear.g, colClear.b, 1.0f);
 
 			//空欄
 			if(clear_data.nClearLank < 0)
@@ -102,8 +102,8 @@ public class MenuDungeon : MonoBehaviour {
 				}
 			}
 
-			DungeonButton button = (DungeonButton) buttonobj.GetComponent<DungeonButton>();
-			button.nButtonId = dungeon_data.m_nDungeonId;
+			DungeonButton clsButton = buttonobj.GetComponent<DungeonButton>();
+			clsButton.nButtonId = dungeon_data.m_nDungeonId;
 		}
 
 
@@ -112,7 +112,7 @@ public class MenuDungeon : MonoBehaviour {
 			GameObject objData = (GameObject)arrOrder[arrOrder.Count-1-i];
 			objData.transform.SetParent (objPanel.transform, false);
 		}
-		GameObject scroll = (GameObject)GameObject.Find ("DungeonCanvas/Scrollbar");
+		GameObject scroll = GameObject.Find ("DungeonCanvas/Scrollbar");
 		scroll.GetComponent<Scrollbar> ().value = 0;
 	}
 

@@ -38,7 +38,7 @@ public class MenuOther : MonoBehaviour
         m_bScrollDisp[C_SUB_PAGE_CDT] = true;
         m_bScrollDisp[C_SUB_PAGE_APC] = false;
         GameMain.ScrollDisp(m_bScrollDisp[GameMain.m_dispSubMode]);
-        m_objPage = (GameObject[])GameMain.m_MenuSubArray[4].ToArray(typeof(GameObject));
+        m_objPage = (GameObject[])GameMain.m_MenuSubArray[(int)GameMain.MENU_LIST.MENU_OTHER].ToArray(typeof(GameObject));
         GameObject obj = Instantiate(Resources.Load("Prefab/OtherOption")) as GameObject;
         obj.name = "OtherOption";
         obj.transform.SetParent(m_objPage[C_SUB_PAGE_OPT].transform, false);
@@ -49,12 +49,12 @@ public class MenuOther : MonoBehaviour
 
         m_DispCheckBox = new UnityEngine.UI.Toggle[8];
         m_DispCheckBox[0] = null;
-        m_DispCheckBox[1] = obj.transform.Find("Panel/UISettingPanel/Message/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
-        m_DispCheckBox[2] = obj.transform.Find("Panel/UISettingPanel/Skill/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
-        m_DispCheckBox[3] = obj.transform.Find("Panel/UISettingPanel/Map/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
-        m_DispCheckBox[4] = obj.transform.Find("Panel/UISettingPanel/Foot/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
-        m_DispCheckBox[5] = obj.transform.Find("Panel/UISettingPanel/Friend/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
-        m_DispCheckBox[6] = obj.transform.Find("Panel/UISettingPanel/Card/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_MESSAGE] = obj.transform.Find("Panel/UISettingPanel/Message/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_SKILL] = obj.transform.Find("Panel/UISettingPanel/Skill/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_MAP] = obj.transform.Find("Panel/UISettingPanel/Map/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_FOOT] = obj.transform.Find("Panel/UISettingPanel/Foot/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_FRIEND] = obj.transform.Find("Panel/UISettingPanel/Friend/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
+        m_DispCheckBox[OptionData.C_OPT_CARD] = obj.transform.Find("Panel/UISettingPanel/Card/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
         m_DispCheckBox[7] = obj.transform.Find("Panel/UISettingPanel/MoveStopText/Toggle").gameObject.GetComponent<UnityEngine.UI.Toggle>();
         SetOptionToCheck();
 
@@ -78,7 +78,7 @@ public class MenuOther : MonoBehaviour
             //自身が表示されていない場合は、処理は行わない
             return;
         }
-        if (GameMain.m_dispSubMode == 1)
+        if (GameMain.m_dispSubMode == C_SUB_PAGE_OPT)
         {
             //オプションの場合
             if (m_BGMScroll == null)
@@ -155,7 +155,7 @@ public class MenuOther : MonoBehaviour
                 saveFlag = true;
             }
         }
-        if (GameMain.m_dispSubMode == 2)
+        if (GameMain.m_dispSubMode == C_SUB_PAGE_UOP)
         {
             for (int i = 1; i < GameMain.m_OptionData.m_UIOptionArray.Length; i++)
             {
@@ -176,7 +176,7 @@ public class MenuOther : MonoBehaviour
             }
             else
             {
-                if (((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg != 2)
+                if (((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg != Job.C_JOB_STATUS_OKSELECT)
                     m_CardLabel.SetActive(false);
                 else
                     m_CardLabel.SetActive(true);

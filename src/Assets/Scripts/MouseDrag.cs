@@ -30,9 +30,9 @@ public class MouseDrag : MonoBehaviour {
                         Input.mousePosition.y,
                         screenPoint.z);
         //マウスポインタの位置をワールド座標に変えて位置を決定 
-        Vector3 curPosition2 = Camera.main.ScreenToWorldPoint(curPosition) + offset;
+        Vector3 newPosition = Camera.main.ScreenToWorldPoint(curPosition) + offset;
         //オブジェクトの位置を更新
-        transform.parent.position = curPosition2;
+        transform.parent.position = newPosition;
     }
 
 }

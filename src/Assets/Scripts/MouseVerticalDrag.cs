@@ -78,9 +78,9 @@ public class MouseVerticalDrag : MonoBehaviour
         //マウスポインタの位置を取得
         Vector3 curPosition = new Vector3(0, Input.mousePosition.y, screenPoint.z);
         //マウスポインタの位置をワールド座標に変えて位置を決定 
-        Vector3 curPosition2 = Camera.main.ScreenToWorldPoint(curPosition) + offset;
+        Vector3 newPosition = Camera.main.ScreenToWorldPoint(curPosition) + offset;
         //オブジェクトの位置を更新
-        transform.position = curPosition2;
+        transform.position = newPosition;
 
         //上限、下限値の補正
         if (myRect.localPosition.y < parentRect.sizeDelta.y / 2)
@@ -107,7 +107,7 @@ public class MouseVerticalDrag : MonoBehaviour
             m_MovePanel = false;
             return;
         }
-        myRect.localPosition = new Vector2(myRect.localPosition.x, (float)scroll.value * (myRect.sizeDelta.y - parentRect.sizeDelta.y) + parentRect.sizeDelta.y / 2);
+        myRect.localPosition = new Vector2(myRect.localPosition.x, scroll.value * (myRect.sizeDelta.y - parentRect.sizeDelta.y) + parentRect.sizeDelta.y / 2);
     }
 
 }

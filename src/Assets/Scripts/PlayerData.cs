@@ -96,30 +96,30 @@ public class PlayerData{
 
 	}
 
-	public FriendData GetFriendData(long index){
+	public FriendData GetFriendData(long lFriendId){
 		FriendData wData = null;
 		for(int i = 0; i < m_FriendArray.Count; i++){
 			FriendData wFriend = (FriendData)m_FriendArray[i];
-			if(wFriend.m_FriendId == index){
+			if(wFriend.m_FriendId == lFriendId){
 				wData = wFriend;
 			}
 		}
 		return wData;
 	}
 
-	public void DeleteFriend(long index){
+	public void DeleteFriend(long lFriendId){
 		for(int i = 0; i < m_FriendArray.Count; i++){
 			FriendData wFriend = (FriendData)m_FriendArray[i];
-			if(wFriend.m_FriendId == index){
+			if(wFriend.m_FriendId == lFriendId){
 				m_FriendArray.RemoveAt(i);
 				break;
 			}
 		}
 		for(int j = 0; j < m_BagItemArray.Count; j++){
-			if(((ItemData)m_BagItemArray[j]).m_nFriendArrayIndex == index){
+			if(((ItemData)m_BagItemArray[j]).m_nFriendArrayIndex == lFriendId){
 				m_BagItemArray.RemoveAt(j);
 				j--;
-				GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>().BagItemInitialize();
+				GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>().BagItemInitialize();
 			}
 		}
 	}
@@ -132,11 +132,11 @@ public class PlayerData{
 			wSufArray.Add((int)target[i]);
 		}
 
-		int rnd = 0;
+		int nPick = 0;
 		while(wSufArray.Count > 0){
-			rnd = GameMain.rnd.Next(0, wSufArray.Count);
-			wArray.Add(wSufArray[rnd]);
-			wSufArray.RemoveAt(rnd);
+			nPick = GameMain.rnd.Next(0, wSufArray.Count);
+			wArray.Add(wSufArray[nPick]);
+			wSufArray.RemoveAt(nPick);
 		}
 		return wArray;
 	}
@@ -165,7 +165,7 @@ public class PlayerData{
 		int wRetFlg = -1;
 		for(int i = 0; i < GameMain.m_PlayerData.m_HandArray.Count; i++){
 			CardData wCard = CardData.GetFromMaster((int)GameMain.m_PlayerData.m_HandArray[i]);
-			if(wCard.m_nCardType == 3 && wCard.m_nExtraValue == nExtraIndex){
+			if(wCard.m_nCardType == CardData.C_TYPE_PASSIVE && wCard.m_nExtraValue == nExtraIndex){
 				wRetFlg = i;
 				break;
 			}
@@ -179,32 +179,32 @@ public class PlayerData{
 			return null;
 		}
 
-		GameObject o = (GameObject)Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
-		RectTransform rTransform = o.GetComponent<RectTransform>();
+		GameObject objChip = (GameObject)Object.Instantiate(Resources.Load("Prefab/ObjectChip"));
+		RectTransform rTransform = objChip.GetComponent<RectTransform>();
 		rTransform.localPosition = 
 			new Vector3(rTransform.localPosition.x + 50 * m_PlayerUnit.m_clsPos.pX
 			   , rTransform.localPosition.y - 65 * m_PlayerUnit.m_clsPos.pY);
 
-		o.transform.SetParent(GameMain.m_GameDispObject.transform, false);
-		o.GetComponent<Image>().color = new Color(1, 1, 1, 0.01f);
+		objChip.transform.SetParent(GameMain.m_GameDispObject.transform, false);
+		objChip.GetComponent<Image>().color = new Color(1, 1, 1, 0.01f);
 
-		GameObject o1 = (GameObject)Object.Instantiate(Resources.Load("Prefab/UnitImage"));
-		o1.transform.SetParent(o.transform, false);
-		o1.name = "UnitImage";
-		o1.GetComponent<Image>().sprite = m_PlayerUnit.m_sprImage[0];
-		o1.GetComponent<Image>().color = color;
-		o1.GetComponent<RectTransform>().sizeDelta = imageSize;
+		GameObject objImage = (GameObject)Object.Instantiate(Resources.Load("Prefab/UnitImage"));
+		objImage.transform.SetParent(objChip.transform, false);
+		objImage.name = "UnitImage";
+		objImage.GetComponent<Image>().sprite = m_PlayerUnit.m_sprImage[0];
+		objImage.GetComponent<Image>().color = color;
+		objImage.GetComponent<RectTransform>().sizeDelta = imageSize;
 
-		o1.AddComponent<UnitChip>();
-		o1.GetComponent<UnitChip>().m_UnitData = m_PlayerUnit;
+		objImage.AddComponent<UnitChip>();
+		objImage.GetComponent<UnitChip>().m_UnitData = m_PlayerUnit;
 
-		o.name = strName;
+		objChip.name = strName;
 
 		Pos wPos = m_PlayerUnit.m_clsPos; 
 		GameMain.m_AdvInf.m_NowMapData.m_MapData[wPos.pY][wPos.pX].m_UnitData = m_PlayerUnit;
-		GameMain.m_AdvInf.m_NowMapData.m_MapData[wPos.pY][wPos.pX].m_UnitObject = o;
+		GameMain.m_AdvInf.m_NowMapData.m_MapData[wPos.pY][wPos.pX].m_UnitObject = objChip;
 
 		m_PlayerUnit.SetRealStatus();
-		return o;
+		return objChip;
 	}
 }

@@ -21,11 +21,11 @@ public class PublicMenuButton : MonoBehaviour {
 	public void ButtonSelect(){
 		MessageData wMessage = new MessageData(0, "使用不可", "特定の職業を開放することで使用可能になります");
 		GameMain.PlaySe("system23");
-		if(nTargetMode == 2){
+		if(nTargetMode == (int)GameMain.MENU_LIST.MENU_ITEM){
 			//キャラクターメニュー内のボタンに対する動き
 			if(nButtonId == 3){
 				//道具箱メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[10]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_SMITH]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					GameMain.ItemSelectDisp(0);
 				}else{
 					wMessage.DispMessage();
@@ -33,7 +33,7 @@ public class PublicMenuButton : MonoBehaviour {
 				return;
 			}else if(nButtonId == 5){
 				//餌箱メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[12]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_COOK]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					GameMain.ItemSelectDisp(2);
 				}else{
 					wMessage.DispMessage();
@@ -41,18 +41,18 @@ public class PublicMenuButton : MonoBehaviour {
 				return;
 			}else if(nButtonId == 4){
 				//酒場メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[11]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DRUG]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					GameMain.ItemSelectDisp(1);
 				}else{
 					wMessage.DispMessage();
 				}
 				return;
 			}
-		}else if(nTargetMode == 1){
+		}else if(nTargetMode == (int)GameMain.MENU_LIST.MENU_CHARACTER){
 			//ショップ内メニューのボタンに対する動き
 			if(nButtonId == 4){
 				//世界の広場メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[5]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_TAMER]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					GameMain.ItemSelectDisp(6);
 				}else{
 					wMessage.DispMessage();
@@ -60,7 +60,7 @@ public class PublicMenuButton : MonoBehaviour {
 				return;
 			}else if(nButtonId == 5){
 				//骨董品屋メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					GameMain.m_changeDispSub = nButtonId + 1;
 				}else{
 					wMessage.DispMessage();
@@ -113,10 +113,10 @@ public class PublicMenuButton : MonoBehaviour {
 			m_FrameCnt = 0;
 			return;
 		}
-		if(nTargetMode == 2){
+		if(nTargetMode == (int)GameMain.MENU_LIST.MENU_ITEM){
 			if(nButtonId == 3){
 				//道具箱メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[10]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_SMITH]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					InnerTextEdit(m_ButtonString);
 				}else{
 					InnerTextEdit("？？？");
@@ -124,7 +124,7 @@ public class PublicMenuButton : MonoBehaviour {
 				}
 			}else if(nButtonId == 5){
 				//餌箱メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[12]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_COOK]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					InnerTextEdit(m_ButtonString);
 				}else{
 					InnerTextEdit("？？？");
@@ -132,18 +132,18 @@ public class PublicMenuButton : MonoBehaviour {
 				}
 			}else if(nButtonId == 4){
 				//酒場メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[11]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DRUG]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					InnerTextEdit(m_ButtonString);
 				}else{
 					InnerTextEdit("？？？");
 					return;
 				}
 			}
-		}else if(nTargetMode == 1){
+		}else if(nTargetMode == (int)GameMain.MENU_LIST.MENU_CHARACTER){
 			//ショップ内メニューのボタンに対する動き
 			if(nButtonId == 4){
 				//世界の広場メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[5]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_TAMER]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					InnerTextEdit(m_ButtonString);
 				}else{
 					InnerTextEdit("？？？");
@@ -151,7 +151,7 @@ public class PublicMenuButton : MonoBehaviour {
 				}
 			}else if(nButtonId == 5){
 				//骨董品屋メニュー
-				if(((Job)GameMain.m_PlayerData.m_JobInfo[48]).m_nSelectFlg == 2){
+				if(((Job)GameMain.m_PlayerData.m_JobInfo[Job.C_BTN_JOB_DUEL]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT){
 					InnerTextEdit(m_ButtonString);
 				}else{
 					InnerTextEdit("？？？");
@@ -165,11 +165,11 @@ public class PublicMenuButton : MonoBehaviour {
 		mousePos = Input.mousePosition;
 		mousePos.z = 10.0f; // Set this to be the distance you want the object to be placed in front of the camera.
 		worldMousePos = Camera.main.ScreenToWorldPoint(mousePos);
-		Vector2 v = (Vector2)worldMousePos;
-		Collider2D col = Physics2D.OverlapPoint(v);
+		Vector2 vecTouch = (Vector2)worldMousePos;
+		Collider2D colHit = Physics2D.OverlapPoint(vecTouch);
 		
-		if(col == this.GetComponent<Collider2D>()){
-			if(Input.GetMouseButton(0) || Input.touchCount > 0){
+		if(colHit == this.GetComponent<Collider2D>()){
+			if(Input.GetMouseButton((int)Global.CST_MOUSEBTN.L) || Input.touchCount > 0){
 				m_FrameCnt++;
 				gameObject.GetComponent<Image>().color = new Color(0.7f, 0.7f, 0.7f);
 				bHitFlg = true;

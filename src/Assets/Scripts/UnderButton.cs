@@ -3,7 +3,7 @@ using UnityEngine;
 public class UnderButton : MonoBehaviour 
 {
     public int nButtonId;
-    public void ButtonSelect(bool SoundFlg = true)
+    public void ButtonSelect(bool bSoundFlg = true)
     {
         //帰還の時は、音が重複する
         if (GameMain.m_gameMode == 2 && nButtonId == 0)
@@ -14,7 +14,7 @@ public class UnderButton : MonoBehaviour
 
         GameMain.m_changeDispMode = nButtonId;
         GameMain.m_changeDispSub = -1;
-        if (SoundFlg)
+        if (bSoundFlg)
         {
             GameMain.PlaySe("system23");
         }

@@ -40,7 +40,7 @@ public class JobButton : MonoBehaviour
 		if( m_KeyStopFlg ) {		//keyが誤作動防止のロック
             return ;
         }
-		bool		MouseDwn = false ;
+		bool		bMouseDown = false ;
 
 		mousePos = Input.mousePosition;
 		mousePos.z = 10;
@@ -51,7 +51,7 @@ public class JobButton : MonoBehaviour
 		if (hit == GetComponent<Collider2D>()) {
 			if (Input.GetMouseButton( (int)Global.CST_MOUSEBTN.L ) || Input.touchCount > 0 ) {
                 m_FrameCnt ++ ;
-				MouseDwn = true ;
+				bMouseDown = true ;
 			}
 		}
 	}

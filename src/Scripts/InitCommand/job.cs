@@ -154,41 +154,41 @@ public class Job
 
 	//前ジョブの情報からジョブ情報を作る
 	public Job JobDataMove( int nIndex ) {
-		Job retArray = JobCreate( nIndex ) ;
-		retArray.m_nJobLevel = this.m_nJobLevel ;
-		retArray.m_lExp = this.m_lExp ;
-		retArray.m_nSelectFlg = this.m_nSelectFlg ;
-		return retArray ;
+		Job clsJob = JobCreate( nIndex ) ;
+		clsJob.m_nJobLevel = this.m_nJobLevel ;
+		clsJob.m_lExp = this.m_lExp ;
+		clsJob.m_nSelectFlg = this.m_nSelectFlg ;
+		return clsJob ;
 	}
 
 	//絶対IDからジョブ情報を作る
 	public static Job JobCreate( int nIndex ) {
-		Job retArray = new Job() ;
-		Job MstData = (Job)GameMain.m_JobMaster[nIndex] ;
-		retArray.m_nJobId = MstData.m_nJobId ;
-		retArray.m_strName = MstData.m_strName ;
-		retArray.m_clsGrwRate = MstData.m_clsGrwRate.Clone( ) ;
-		retArray.m_clsIniStatus = MstData.m_clsIniStatus.Clone( ) ;
-		retArray.m_strComment = MstData.m_strComment ;
-		retArray.m_clsSkill = (SkillData[])MstData.m_clsSkill.Clone( ) ;
-		retArray.m_arrBefJob = (ArrayList)MstData.m_arrBefJob.Clone() ;
-		retArray.m_arrNxtJob = (ArrayList)MstData.m_arrNxtJob.Clone() ;
-		retArray.m_nMaxLevel = MstData.m_nMaxLevel ;
-		retArray.m_nJobLevel = 1 ;
-		retArray.m_lExp = 0 ;
-		retArray.m_nJobNo = MstData.m_nJobNo ;
-		retArray.m_nJobDiv = MstData.m_nJobDiv ;
-		retArray.m_DispPos = MstData.m_DispPos.Clone( ) ;
-		return retArray ;
+		Job clsJob = new Job() ;
+		Job clsMaster = (Job)GameMain.m_JobMaster[nIndex] ;
+		clsJob.m_nJobId = clsMaster.m_nJobId ;
+		clsJob.m_strName = clsMaster.m_strName ;
+		clsJob.m_clsGrwRate = clsMaster.m_clsGrwRate.Clone( ) ;
+		clsJob.m_clsIniStatus = clsMaster.m_clsIniStatus.Clone( ) ;
+		clsJob.m_strComment = clsMaster.m_strComment ;
+		clsJob.m_clsSkill = (SkillData[])clsMaster.m_clsSkill.Clone( ) ;
+		clsJob.m_arrBefJob = (ArrayList)clsMaster.m_arrBefJob.Clone() ;
+		clsJob.m_arrNxtJob = (ArrayList)clsMaster.m_arrNxtJob.Clone() ;
+		clsJob.m_nMaxLevel = clsMaster.m_nMaxLevel ;
+		clsJob.m_nJobLevel = 1 ;
+		clsJob.m_lExp = 0 ;
+		clsJob.m_nJobNo = clsMaster.m_nJobNo ;
+		clsJob.m_nJobDiv = clsMaster.m_nJobDiv ;
+		clsJob.m_DispPos = clsMaster.m_DispPos.Clone( ) ;
+		return clsJob ;
 	}
 
 	// ID指定でマスターデータを取得する(全職業情報)
-	public static Job GetJobMasterData( int index )
+	public static Job GetJobMasterData( int nJobId )
 	{
 		Job retData = null;
 		for (int i = 0; i < GameMain.m_JobMaster.Count; i++) {
 			retData = (Job)GameMain.m_JobMaster [i];
-			if (retData.m_nJobId == index) {
+			if (retData.m_nJobId == nJobId) {
 				break;
 			} else {
 				retData = null;

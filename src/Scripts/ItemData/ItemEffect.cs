@@ -48,7 +48,7 @@ public class ItemEffect : MonoBehaviour {
 		System.Text.StringBuilder strBuild = new System.Text.StringBuilder()  ;
 		Pos ComparePos;
 		SkillData clsSkill;
-		int nGoEditor, nUpValue ;
+		int nEatPlace, nUpValue ;
 		ItemData clsWkItem;
 		int nWkIndex;
 		MenuItemDisp clsItemDisp;
@@ -56,16 +56,16 @@ public class ItemEffect : MonoBehaviour {
 		FriendData clsFriend;
 	
 		switch( clsItem.m_nEffectIndex ){
-			case 0:
+			case C_EFT_ADD:
 				clsUnit.m_clsRealStatus.AddData( (string[])clsItem.m_arrValue.ToArray( typeof( string ))) ;
 				arrValue = ((string)clsItem.m_arrValue[0]).Split( new char[]{';'})  ;
-				if( arrValue[0] == (0).ToString() ) {
+				if( arrValue[0] == Status.C_SET_DAT_NHP.ToString() ) {
 					GameMain.SetMessageLog( clsUnit.m_strName + "の体力が" + arrValue[1] + " 回復しました" );
-				} else if( arrValue[0] == (2).ToString() ) {
+				} else if( arrValue[0] == Status.C_SET_DAT_NSTA.ToString() ) {
 					GameMain.SetMessageLog( clsUnit.m_strName + "のスタミナが" + arrValue[1] + " 回復しました" );
 				}
                 break;
-			case 1:
+			case C_EFT_MLP:
 				arrValue = ((string)clsItem.m_arrValue[0]).Split( new char[]{';'})  ;
 				clsUnit.m_clsRealStatus.m_nNowHp = clsUnit.m_clsRealStatus.m_nNowHp + Mathf.CeilToInt( clsUnit.m_clsRealStatus.m_nMaxHp *( int.Parse( arrValue[1] ) / 100f ));
 				GameMain.SetMessageLog( clsUnit.m_strName + "の体力が" + Mathf.CeilToInt( clsUnit.m_clsRealStatus.m_nMaxHp * ( int.Parse( arrValue[1] ) / 100f )) + " 回復しました" );
@@ -81,28 +81,28 @@ public class ItemEffect : MonoBehaviour {
 					}
 				}
                 break;
-			case 2:
+			case C_EFT_RETURN:
 				TrapData.ReturnBase( ) ;
                 break;
-			case 3:
-				((SkillData)GameMain.m_SkillMaster[214]).ExecuteSkill( 2, GameMain.m_PlayerData.m_PlayerUnit, null ) ;
+			case C_EFT_ARROW:
+				((SkillData)GameMain.m_SkillMaster[Skill.E_ADV_USE_YA]).ExecuteSkill( SkillData.C_TMG_SKILL_EXECUTE, GameMain.m_PlayerData.m_PlayerUnit, null ) ;
                 break;
-			case 4:
-				((SkillData)GameMain.m_SkillMaster[215]).ExecuteSkill( 2, GameMain.m_PlayerData.m_PlayerUnit, null  ) ;
+			case C_EFT_BULLET:
+				((SkillData)GameMain.m_SkillMaster[Skill.E_ADV_USE_DAN]).ExecuteSkill( SkillData.C_TMG_SKILL_EXECUTE, GameMain.m_PlayerData.m_PlayerUnit, null  ) ;
                 break;
-			case 5:
+			case C_EFT_STONE:
 				GameMain.SetMessageLog( "しかし何も起きなかった" ) ;
                 break;
-			case 6:
-				clsUnit.m_clsRealStatus.m_arrTypeList.Add( 9 ) ;
+			case C_EFT_FRUMBRG:
+				clsUnit.m_clsRealStatus.m_arrTypeList.Add( Status.C_TYP_FLAMBERG ) ;
                 break;
-			case 7:
-				clsUnit.m_clsRealStatus.m_arrTypeList.Add( 8 ) ;
+			case C_EFT_MURAMASA:
+				clsUnit.m_clsRealStatus.m_arrTypeList.Add( Status.C_TYP_MURAMASA ) ;
                 break;
-			case 8:
+			case C_EFT_BUFF:
 				clsUnit.SetBuff( clsItem.GetName( ), int.Parse(( string )clsItem.m_arrValue[0]), null, int.Parse(( string )clsItem.m_arrValue[1]), BuffData.m_nDefault[int.Parse(( string )clsItem.m_arrValue[0])] ) ;
                 break;
-			case 9:	//status cure
+			case C_EFT_CURE:	//status cure
 				for( nWork = 0 ; nWork < clsUnit.m_clsRealStatus.m_arrBuffer.Count ; nWork ++ ) {
 					if( (( BuffData )clsUnit.m_clsRealStatus.m_arrBuffer[nWork]).m_nDiv == int.Parse(( string )clsItem.m_arrValue[0]) ||  int.Parse(( string )clsItem.m_arrValue[0]) == (int)BuffData.C_BUF_DIV.ALL_CLR ) {
 						GameMain.SetMessageLog(  (( BuffData )clsUnit.m_clsRealStatus.m_arrBuffer[nWork]).m_strName + "を解除しました" );
@@ -111,20 +111,20 @@ public class ItemEffect : MonoBehaviour {
 					}
 				}
                 break;
-			case 10:	//status cure bad
+			case C_EFT_BADFOOD:	//status cure bad
 				clsUnit.SetBuff( clsItem.GetName(), int.Parse(( string )clsItem.m_arrValue[0]), null, int.Parse(( string )clsItem.m_arrValue[1]), BuffData.m_nDefault[int.Parse(( string )clsItem.m_arrValue[0])] ) ;
 				clsUnit.m_clsRealStatus.AddData( (string)clsItem.m_arrValue[2] ) ;
 				arrValue = ((string)clsItem.m_arrValue[2]).Split( new char[]{';'})  ;
-				if( arrValue[0] == (0).ToString() ) {
+				if( arrValue[0] == Status.C_SET_DAT_NHP.ToString() ) {
 					GameMain.SetMessageLog( clsUnit.m_strName + "の体力が" + arrValue[1] + " 回復しました" );
-				} else if( arrValue[0] == (2).ToString() ) {
+				} else if( arrValue[0] == Status.C_SET_DAT_NSTA.ToString() ) {
 					GameMain.SetMessageLog( clsUnit.m_strName + "のスタミナが" + arrValue[1] + " 回復しました" );
 				}
                 break;
 			case C_EFT_ALLATACK:
 			case C_EFT_ALLBUFF:
 				clsSkill =  (SkillData)GameMain.m_SkillMaster[int.Parse( (string)clsItem.m_arrValue[0] )] ;
-				if( clsItem.m_nItemDivSub == 1 && clsUnit.m_clsRealStatus.CheckTypeList( 19 ) ) {
+				if( clsItem.m_nItemDivSub == ItemData.C_SUB_DIV_BOOK && clsUnit.m_clsRealStatus.CheckTypeList( 19 ) ) {
 					if( clsItem.m_nEffectIndex == C_EFT_ALLATACK ) {
 						clsSkill = (SkillData)GameMain.m_SkillMaster[int.Parse( (string)clsItem.m_arrValue[1] )] ;
 					} else if( clsItem.m_nEffectIndex == C_EFT_ALLBUFF ) {
@@ -133,7 +133,7 @@ public class ItemEffect : MonoBehaviour {
 						clsSkill.m_nTurnNum = clsSkill.m_nTurnNum + 5 ;
 					}
 				}
-				clsSkill.ExecuteSkill( 2, clsUnit, null ) ;
+				clsSkill.ExecuteSkill( SkillData.C_TMG_SKILL_EXECUTE, clsUnit, null ) ;
                 break;
 			case C_EFT_SERCH:
 				for( nWkIndex = 0 ; nWkIndex < GameMain.m_PlayerData.m_BagItemArray.Count ; nWkIndex ++ ) {
@@ -145,23 +145,23 @@ public class ItemEffect : MonoBehaviour {
 				clsUnit.m_clsBaseStatus.AddData( (string[])clsItem.m_arrValue.ToArray( typeof( string ))) ;
 				for( nWork = 0 ; nWork < clsItem.m_arrValue.Count ; nWork ++ ) {
 					arrValue = ((string)clsItem.m_arrValue[nWork]).Split( new char[]{';'})  ;
-					if( arrValue[0] == (1).ToString() ) {
+					if( arrValue[0] == Status.C_SET_DAT_MHP.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "の最大体力が" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (3).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_MSTA.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "の最大スタミナが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (8).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_STR.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のSTRが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (9).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_VIT.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のVITが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (10).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_DEX.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のDEXが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (11).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_AGI.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のAGIが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (12).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_INT.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のINTが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (13).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_MND.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のMNDが" + arrValue[1] + " 上昇しました" );
-					} else if( arrValue[0] == (14).ToString() ) {
+					} else if( arrValue[0] == Status.C_SET_DAT_LUC.ToString() ) {
 						GameMain.SetMessageLog( clsUnit.m_strName + "のLUCが" + arrValue[1] + " 上昇しました" );
 					}
 				}
@@ -188,8 +188,8 @@ public class ItemEffect : MonoBehaviour {
 					nWork = 200 ;
 				}
 				clsData = new Status( ) ;
-				nGoEditor = GameMain.rnd.Next( 0, 7 ) ;
-				switch( nGoEditor ) {
+				nEatPlace = GameMain.rnd.Next( 0, 7 ) ;
+				switch( nEatPlace ) {
 					case 0:
 						clsData.m_nNowHp = Mathf.CeilToInt( clsUnit.m_clsRealStatus.m_nMaxHp / 2 * ( nWork / 100f ) ) ;
 						clsData.m_nNowStamina = Mathf.CeilToInt( 50 * ( nWork / 100f ) ) ;
@@ -281,7 +281,7 @@ public class ItemEffect : MonoBehaviour {
 				GameMain.SetMessageLog(  strBuild.ToString( ) );
 				break;
 			case C_EFT_HOLY_WARTER:
-				if( clsUnit.m_nUnitDiv == 0 ) {
+				if( clsUnit.m_nUnitDiv == UnitData.C_UNT_PLAYER ) {
 					for( i = 0 ; i < GameMain.m_PlayerData.m_BagItemArray.Count ; i++ ) {
 						((ItemData)GameMain.m_PlayerData.m_BagItemArray[i]).CurseRelease( ) ;
 					}
@@ -298,7 +298,7 @@ public class ItemEffect : MonoBehaviour {
 					clsUnit.m_DamageArray.Add( nWork );
 					StandCell = GameMain.m_AdvInf.m_NowMapData.m_MapData[clsUnit.m_clsPos.pY][clsUnit.m_clsPos.pX] ;
 					if( StandCell.m_UnitData != null ) {
-						clsUnit.MotionSet( 3, StandCell.m_UnitObject, null, -1, 3, false ) ;
+						clsUnit.MotionSet( UnitData.C_MTN_DAMAGE, StandCell.m_UnitObject, null, -1, 3, false ) ;
 					};
 					GameMain.SetMessageLog( "聖なる水が邪悪な者にダメージを与える！" );
 				}
@@ -310,21 +310,21 @@ public class ItemEffect : MonoBehaviour {
 				}
 				break;
 			case C_EFT_EQUIPE_TYPE:
-				GameMain.ItemSelectDisp( 4, null, clsItem ) ;
+				GameMain.ItemSelectDisp( (int)GameMain.MS_KIND.TYPE_MESSAGE4, null, clsItem ) ;
 				break;
 			case C_EFT_DMG_DRUG:
-				nWork = C_EFT_BADFOOD + clsItem.m_nUpgradeNum ;
+				nWork = 10 + clsItem.m_nUpgradeNum ;
 				clsUnit.m_clsRealStatus.m_nNowHp = clsUnit.m_clsRealStatus.m_nNowHp - nWork ;
 				clsUnit.m_DamageArray.Add( nWork );
 				if( GameMain.m_GameDispObject != null ) {
 					StandCell = GameMain.m_AdvInf.m_NowMapData.m_MapData[clsUnit.m_clsPos.pY][clsUnit.m_clsPos.pX] ;
 					if( StandCell.m_UnitData != null ) {
-						clsUnit.MotionSet( 3, StandCell.m_UnitObject, null, -1, 3, false ) ;
+						clsUnit.MotionSet( UnitData.C_MTN_DAMAGE, StandCell.m_UnitObject, null, -1, 3, false ) ;
 					};
 				}
 				break;
 			case C_EFT_EXPLODE:
-				SkillData.ExprodProc( clsUnit.m_clsPos, 2, C_EFT_BADFOOD + clsItem.m_nUpgradeNum ) ;
+				SkillData.ExprodProc( clsUnit.m_clsPos, 2, 10 + clsItem.m_nUpgradeNum ) ;
 				break;
 			case C_EFT_CALL_MONSTER:
 				clsFriend = GameMain.m_PlayerData.GetFriendData( clsItem.m_nFriendArrayIndex ) ;

@@ -58,13 +58,13 @@ public class MenuCharacter : MonoBehaviour {
 		//ｽｸﾛｰﾙﾊﾞｰ表示管理配列初期化
 		m_bScrollDisp = new bool[7]{true, true, false, false, false, true, false};
 		//サブメニューページからプレハブの子供を取得
-		m_objPage = (GameObject[])GameMain.m_MenuSubArray [1].ToArray (typeof(GameObject));
+		m_objPage = (GameObject[])GameMain.m_MenuSubArray [(int)GameMain.MENU_LIST.MENU_CHARACTER].ToArray (typeof(GameObject));
 		GameObject objTemp;
 
 		//プレハブのステータス画面をインスタンス化
 		objTemp = (GameObject)Instantiate(Resources.Load("Prefab/CharacterStatus"));
 		//親に子供としてくっつける
-		objTemp.transform.SetParent(m_objPage[1].transform, false);
+		objTemp.transform.SetParent(m_objPage[C_SUB_PAGE_STS].transform, false);
 
 		//設定ボタンを格納する
 		m_ButtonJob = GameObject.Find ("CRJobPanel/Button");
@@ -220,7 +220,7 @@ public class MenuCharacter : MonoBehaviour {
 		tEdit.SetGuiText ( "CRNowExpValue", sDat.m_lExp.ToString () );
 
 		string nextExp;
-		if( sDat.m_nLevel != 99 ){
+		if( sDat.m_nLevel != GameMain.C_LEVEL_MAX ){
 			nextExp = (GameMain.m_ExpTable [sDat.m_nLevel] - sDat.m_lExp).ToString ();
 		} else {
 			nextExp = "-";
@@ -270,14 +270,14 @@ public class MenuCharacter : MonoBehaviour {
 	public void UpdateJob()
 	{
 		GameObject objTemp;
-		GameObject objTemp2;
+		GameObject objJobPanel;
 		RectTransform rcT = null;
 		TextEdit tEdit = new TextEdit ();
 		Job jInfo = null;
 		Job jMstr = null;
-		Job objTemp3;
-		int objTemp4;
-		string objTemp5;
+		Job jBefore;
+		int nSelectFlg;
+		string strBefName;
 		StringBuilder sb = new StringBuilder ();
 
 		/***** スクロールバーはここでは出ない *****/
@@ -290,7 +290,7 @@ public class MenuCharacter : MonoBehaviour {
 			//職業ボタンの表示
 			m_JobButtonArray = new ArrayList ();
 			if (GameMain.m_PlayerData.m_JobInfo != null) {
-				objTemp2 = GameObject.Find ("CRJobPanel/Panel");
+				objJobPanel = GameObject.Find ("CRJobPanel/Panel");
 				//職業情報の数だけボタンを生成する
 				for (int iCount = 0; iCount < GameMain.m_PlayerData.m_JobInfo.Count; iCount++) {
 					jInfo = (Job)GameMain.m_PlayerData.m_JobInfo [iCount];
@@ -301,17 +301,17 @@ public class MenuCharacter : MonoBehaviour {
 					objTemp = 	(GameObject)Instantiate (Resources.Load ("Prefab/JobButton"));
 					string objName = "JobButton_" + iCount.ToString ("000");
 					objTemp.name = objName;
-					objTemp.transform.SetParent (objTemp2.transform, false);
+					objTemp.transform.SetParent (objJobPanel.transform, false);
 					objTemp.GetComponent<JobButton> ().m_nButtonId = iCount;
 					rcT = objTemp.GetComponent<RectTransform> ();
 					rcT.localPosition = new Vector3 (rcT.localPosition.x + ((iCount % 3) * 115), 0 - ((iCount / 3) * 55), 0);
 					//取得状態に合わせて表示非表示設定
-					objTemp4 = jInfo.m_nSelectFlg;
-					if(objTemp4 == 0){
+					nSelectFlg = jInfo.m_nSelectFlg;
+					if(nSelectFlg == Job.C_JOB_STATUS_NOSELECT){
 						tEdit.SetGuiText (objName + "/Text", "？？？");			//未取得
 						objTemp.SetActive (false);
 					}
-					else if(objTemp4 == 1){
+					else if(nSelectFlg == Job.C_JOB_STATUS_DISPONLY){
 						tEdit.SetGuiText (objName + "/Text", "？？？");			//条件派生
 					}
 					else{
@@ -320,7 +320,7 @@ public class MenuCharacter : MonoBehaviour {
 					m_JobButtonArray.Add (objTemp);
 				}
 				//ボタン配列の数に合わせてスクロールビューのサイズを変更
-				rcT = objTemp2.GetComponent<RectTransform> ();
+				rcT = objJobPanel.GetComponent<RectTransform> ();
 				rcT.sizeDelta = new Vector2 (rcT.sizeDelta.x, ((m_JobButtonArray.Count / 3) + 1) * 55);
 				//職業更新フラグを有効に設定
 				m_CreateJobButton = true;
@@ -345,7 +345,7 @@ public class MenuCharacter : MonoBehaviour {
 			//職業情報がNullかどうか
 			if (jInfo != null) {
 				//ステータスの取得フラグで分岐
-				if (jInfo.m_nSelectFlg == 2) {
+				if (jInfo.m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT) {
 					//職業レベルの表示
 					tEdit.SetGuiText ("JobLevel", jInfo.m_nJobLevel + " / " + (jMstr.m_nMaxLevel + 1));
 					//職業名の表示
@@ -361,23 +361,23 @@ public class MenuCharacter : MonoBehaviour {
 					tEdit.SetGuiText ("InfJobIntValue", jMstr.m_clsIniStatus.m_nInt.ToString ());
 					tEdit.SetGuiText ("InfJobMndValue", jMstr.m_clsIniStatus.m_nMnd.ToString ());
 					tEdit.SetGuiText ("InfJobLucValue", jMstr.m_clsIniStatus.m_nLuc.ToString ());
-				} else if (jInfo.m_nSelectFlg == 1) {
+				} else if (jInfo.m_nSelectFlg == Job.C_JOB_STATUS_DISPONLY) {
 					//段階情報の表示
 					tEdit.SetGuiText ("JobLevel", "？ / ？");
 					//職業名の表示
 					tEdit.SetGuiText ("InfJobName", "？？？");
-					objTemp3 = null;
+					jBefore = null;
 					//取得条件の生成
 					for (int iCount = 0; iCount < jInfo.m_arrBefJob.Count; iCount++) {
-						objTemp3 = (Job)(GameMain.m_PlayerData.m_JobInfo [(int)jInfo.m_arrBefJob [iCount]]);
-						if (objTemp3.m_nSelectFlg == 2) {
+						jBefore = (Job)(GameMain.m_PlayerData.m_JobInfo [(int)jInfo.m_arrBefJob [iCount]]);
+						if (jBefore.m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT) {
 							//既に取得済みの場合は職業名を表記
-							objTemp5 = objTemp3.m_strName;
+							strBefName = jBefore.m_strName;
 						} else {
 							//未取得の場合は？？？で表記
-							objTemp5 = "？？？";
+							strBefName = "？？？";
 						}
-						sb.Append ("と" + objTemp5);
+						sb.Append ("と" + strBefName);
 					}
 					//職業説明の表示
 					tEdit.SetGuiText ("InfJobComment", sb.ToString ().Substring (1) + "の職業レベルを最大値にすることで選択可能");
@@ -443,7 +443,7 @@ public class MenuCharacter : MonoBehaviour {
 					m_InfSkillIndex = (int)GameMain.m_PlayerData.m_PlayerUnit.m_arrSkillNo [0];
 				}
 				m_DispSkillKind = -2;
-				SkilKindChange (-1);
+				SkilKindChange (SkillData.C_SKILL_KIND_ALL);
 			} else {
 				return;
 			}
@@ -456,7 +456,7 @@ public class MenuCharacter : MonoBehaviour {
 			/***** スキル付替 画面左下部 の更新処理 *****/
 			if (sData != null) {
 				tEdit.SetGuiText ("InfSkillName", sData.m_strName);
-				if (sData.m_nSkillDiv == 0) {
+				if (sData.m_nSkillDiv == SkillData.C_SKILL_KIND_PSV) {
 					tEdit.SetGuiText ("InfSkillDiv", "パッシブ");
 					tEdit.SetGuiText ("InfStaminaValue", string.Empty);
 				} else {
@@ -659,7 +659,7 @@ public class MenuCharacter : MonoBehaviour {
 		for (int iCount = 0; iCount < m_WTSKLButtonArray.Count; iCount++) {
 			if ((bool)GameMain.m_PlayerData.m_SkillUse [iCount] == true) {
 				//種別が選択中の選択種別と同じ
-				if ((((SkillData)arrSkMaster [iCount]).m_nSkillDiv == m_DispSkillKind) || (m_DispSkillKind == -1)) {
+				if ((((SkillData)arrSkMaster [iCount]).m_nSkillDiv == m_DispSkillKind) || (m_DispSkillKind == SkillData.C_SKILL_KIND_ALL)) {
 					((GameObject)m_WTSKLButtonArray [iCount]).SetActive (true);
 					objGO = GameObject.Find (("WaitSkillButton_" + iCount.ToString("000") + "/EquipeCheck"));
 					if (objGO != null) {
@@ -684,7 +684,7 @@ public class MenuCharacter : MonoBehaviour {
 			}
 			sMstrData = (SkillData)(GameMain.m_SkillMaster [GameMain.m_PlayerData.m_PlayerUnit.m_clsJob.m_clsSkill [iCount].m_nSkillIdSkill]);
 			//種別が選択中の選択種別と同じ or 選択中種別が「＊」の場合
-			if ((sMstrData.m_nSkillDiv == m_DispSkillKind) || (m_DispSkillKind == -1)) {
+			if ((sMstrData.m_nSkillDiv == m_DispSkillKind) || (m_DispSkillKind == SkillData.C_SKILL_KIND_ALL)) {
 				((GameObject)m_WTSKLButtonArray [sMstrData.m_nSkillIdSkill]).SetActive (true);
 				objGO = GameObject.Find (("WaitSkillButton_" + sMstrData.m_nSkillIdSkill.ToString("000") + "/EquipeCheck"));
 				if (objGO != null) {
@@ -715,13 +715,13 @@ public class MenuCharacter : MonoBehaviour {
 		}
 
 		//全てを表示する場合
-		if (nDispKind == -1) {
+		if (nDispKind == SkillData.C_SKILL_KIND_ALL) {
 			btnAll.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 0x00 / 255f);
 			btnActive.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 1.0f);
 			btnPassive.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 1.0f);
 		}
 		//アクティブのみを表示する場合
-		else if (nDispKind == 1) {
+		else if (nDispKind == SkillData.C_SKILL_KIND_ACV) {
 			btnAll.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 1.0f);
 			btnActive.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 0x00 / 255f);
 			btnPassive.GetComponent<Image> ().color = new Color (1.0f, 1.0f, 1.0f);
@@ -775,11 +775,11 @@ public class MenuCharacter : MonoBehaviour {
 	{
 		int nCount;		//移動対象数
 		int nRest;		//残りの移動対象数
-		int nValue;		//鞄から倉庫へ移した数
-		int nBalue;		//鞄から捨てた数
+		int nMoveNum;		//鞄から倉庫へ移した数
+		int nDiscardNum;	//鞄から捨てた数
 
-		nValue = 0;
-		nBalue = 0;
+		nMoveNum = 0;
+		nDiscardNum = 0;
 		if (GameMain.m_PlayerData.m_BagItemMax < GameMain.m_PlayerData.m_BagItemArray.Count) {
 			//移動対象分のループを行う
 			nCount = (GameMain.m_PlayerData.m_BagItemArray.Count - GameMain.m_PlayerData.m_BagItemMax);
@@ -789,29 +789,29 @@ public class MenuCharacter : MonoBehaviour {
 				//該当のアイテムが倉庫送りになるか
 				if (GameMain.C_BNK_ITEM_NUM >= GameMain.m_PlayerData.m_BankItemArray.Count + nRest) {
 					//倉庫へ移す
-					MenuItemDisp mITD = (MenuItemDisp)GameMain.m_MenuArray [2].GetComponent<MenuItemDisp> ();
+					MenuItemDisp mITD = GameMain.m_MenuArray [(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp> ();
 					GameMain.m_PlayerData.m_BankItemArray.Add(GameMain.m_PlayerData.m_BagItemArray [GameMain.m_PlayerData.m_BagItemArray.Count - 1]);
 					GameMain.m_PlayerData.m_BagItemArray.RemoveAt (GameMain.m_PlayerData.m_BagItemArray.Count - 1);
 
 					nRest--;
-					nValue++;
+					nMoveNum++;
 				}
 				else{	//倉庫送りにならないなら消す
 					GameMain.m_PlayerData.m_BagItemArray.RemoveAt (GameMain.m_PlayerData.m_BagItemArray.Count - 1);
 
 					nRest--;
-					nBalue++;
+					nDiscardNum++;
 				}
 			}
 		}
 
 		//メッセージの表示を行う
 		StringBuilder sB = new StringBuilder ();
-		if (nValue != 0) {
-			sB.AppendLine ("持ち物が所持数限界を超えたため、" + nValue + "個のアイテムを倉庫に移動しました" + Environment.NewLine);
+		if (nMoveNum != 0) {
+			sB.AppendLine ("持ち物が所持数限界を超えたため、" + nMoveNum + "個のアイテムを倉庫に移動しました" + Environment.NewLine);
 		}
-		if (nBalue != 0) {
-			sB.AppendLine ("倉庫の上限を超えたため、" + nBalue + "個のアイテムを廃棄しました");
+		if (nDiscardNum != 0) {
+			sB.AppendLine ("倉庫の上限を超えたため、" + nDiscardNum + "個のアイテムを廃棄しました");
 		}
 		if (sB.ToString () != string.Empty) {
 			MessageData mD = new MessageData (0, "アイテム所持数上限", sB.ToString());
@@ -858,7 +858,7 @@ public class MenuCharacter : MonoBehaviour {
 		}
 		m_EQSKLButtonArray = new ArrayList ();
 		m_WTSKLButtonArray = new ArrayList ();
-		m_DispSkillKind = -1;
+		m_DispSkillKind = SkillData.C_SKILL_KIND_ALL;
 		m_CreateSkillButton = false;
 		m_CreateEqSkill = true;
 		m_CreateWtSkill = true;
@@ -1035,7 +1035,7 @@ public class MenuCharacter : MonoBehaviour {
 		/***** カード一覧画面 左下部 の更新処理 *****/
 		CardData cData = null;
 		if (m_InfCardIndex != -1) {
-			cData = (CardData)((CardData)GameMain.m_CardMaster [m_InfCardIndex]);
+			cData = (CardData)GameMain.m_CardMaster [m_InfCardIndex];
 		}
 		if (cData != null) {
 			tEdit.SetGuiText ("InfCardName", cData.m_strName);
@@ -1195,7 +1195,7 @@ public class MenuCharacter : MonoBehaviour {
 		for (int nCount = 0; nCount < GameMain.m_CardMaster.Count; nCount++) {
 			CardData card;
 			card = (CardData)GameMain.m_CardMaster [nCount];
-			if (((Job)GameMain.m_PlayerData.m_JobInfo [card.m_nCardIdJob]).m_nSelectFlg == 2) {
+			if (((Job)GameMain.m_PlayerData.m_JobInfo [card.m_nCardIdJob]).m_nSelectFlg == Job.C_JOB_STATUS_OKSELECT) {
 				CreateCardButton (card.m_nCardIdCard, m_WaitCardPanel, "Wait", m_CardButtonArray, 1, -1 );
 			}
 		}

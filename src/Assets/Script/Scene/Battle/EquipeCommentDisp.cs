@@ -34,8 +34,8 @@ public class EquipeCommentDisp : MonoBehaviour {
 			if ( Input.GetMouseButton(0) || Input.touchCount > 0 ) {
 				m_FrameCnt++;
 				if ( m_FrameCnt >= Application.targetFrameRate / 5 && m_SkillMessage == null ) {
-					EquipeTypeData tmeq = EquipeTypeData.GetEquipeTypeFromMaster( m_TypeNo );
-					if ( tmeq == null ) {
+					EquipeTypeData clsType = EquipeTypeData.GetEquipeTypeFromMaster( m_TypeNo );
+					if ( clsType == null ) {
 						return;
 					}
 					m_SkillMessage = (GameObject)Instantiate( Resources.Load( "Prefab/DSkillComment" ) );
@@ -43,10 +43,10 @@ public class EquipeCommentDisp : MonoBehaviour {
 					m_SkillMessage.GetComponent<RectTransform>().localScale = new Vector3( 1.33f, 1.33f );
 					m_SkillMessage.name = "DSkillComment";
 
-					GameObject.Find( "DSkillCommentName" ).GetComponent<Text>().text = tmeq.m_strName;
-					GameObject.Find( "DSkillCommentName_Back" ).GetComponent<Text>().text = tmeq.m_strName;
-					GameObject.Find( "DSkillCommentText" ).GetComponent<Text>().text = tmeq.m_strComment;
-					GameObject.Find( "DSkillCommentText_Back" ).GetComponent<Text>().text = tmeq.m_strComment;
+					GameObject.Find( "DSkillCommentName" ).GetComponent<Text>().text = clsType.m_strName;
+					GameObject.Find( "DSkillCommentName_Back" ).GetComponent<Text>().text = clsType.m_strName;
+					GameObject.Find( "DSkillCommentText" ).GetComponent<Text>().text = clsType.m_strComment;
+					GameObject.Find( "DSkillCommentText_Back" ).GetComponent<Text>().text = clsType.m_strComment;
 					GameObject.Find( "DSkillDivText" ).GetComponent<Text>().text = string.Empty;
 					GameObject.Find( "DSkillDivText_Back" ).GetComponent<Text>().text = string.Empty;
 				}

@@ -64,55 +64,55 @@ public class EquipeDetail : MonoBehaviour {
 	/**
 	 * ステータス詳細文字列描画
 	 */
-	void SetStatusString( string setTo1, string setTo2, Status sts ) {
+	void SetStatusString( string strPanel, string strColumn, Status sts ) {
 		TextEdit tedit = new TextEdit();
 
-		tedit.SetGuiText( setTo1 + "/StrLabel/" + setTo2, sts.m_nStr.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/VitLabel/" + setTo2, sts.m_nVit.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/DexLabel/" + setTo2, sts.m_nDex.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/AgiLabel/" + setTo2, sts.m_nAgi.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/IntLabel/" + setTo2, sts.m_nInt.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/MndLabel/" + setTo2, sts.m_nMnd.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/LucLabel/" + setTo2, sts.m_nLuc.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/HpLabel/" + setTo2, sts.m_nMaxHp.ToString("+0;-0") );
-		tedit.SetGuiText( setTo1 + "/StmLabel/" + setTo2, sts.m_nMaxStamina.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/StrLabel/" + strColumn, sts.m_nStr.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/VitLabel/" + strColumn, sts.m_nVit.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/DexLabel/" + strColumn, sts.m_nDex.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/AgiLabel/" + strColumn, sts.m_nAgi.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/IntLabel/" + strColumn, sts.m_nInt.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/MndLabel/" + strColumn, sts.m_nMnd.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/LucLabel/" + strColumn, sts.m_nLuc.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/HpLabel/" + strColumn, sts.m_nMaxHp.ToString("+0;-0") );
+		tedit.SetGuiText( strPanel + "/StmLabel/" + strColumn, sts.m_nMaxStamina.ToString("+0;-0") );
 		
-		SetDiffColor( setTo1 + "/StrLabel/" + setTo2, sts.m_nStr );
-		SetDiffColor( setTo1 + "/VitLabel/" + setTo2, sts.m_nVit );
-		SetDiffColor( setTo1 + "/DexLabel/" + setTo2, sts.m_nDex );
-		SetDiffColor( setTo1 + "/AgiLabel/" + setTo2, sts.m_nAgi );
-		SetDiffColor( setTo1 + "/IntLabel/" + setTo2, sts.m_nInt );
-		SetDiffColor( setTo1 + "/MndLabel/" + setTo2, sts.m_nMnd );
-		SetDiffColor( setTo1 + "/LucLabel/" + setTo2, sts.m_nLuc );
-		SetDiffColor( setTo1 + "/HpLabel/" + setTo2, sts.m_nMaxHp );
-		SetDiffColor( setTo1 + "/StmLabel/" + setTo2, sts.m_nMaxStamina );
+		SetDiffColor( strPanel + "/StrLabel/" + strColumn, sts.m_nStr );
+		SetDiffColor( strPanel + "/VitLabel/" + strColumn, sts.m_nVit );
+		SetDiffColor( strPanel + "/DexLabel/" + strColumn, sts.m_nDex );
+		SetDiffColor( strPanel + "/AgiLabel/" + strColumn, sts.m_nAgi );
+		SetDiffColor( strPanel + "/IntLabel/" + strColumn, sts.m_nInt );
+		SetDiffColor( strPanel + "/MndLabel/" + strColumn, sts.m_nMnd );
+		SetDiffColor( strPanel + "/LucLabel/" + strColumn, sts.m_nLuc );
+		SetDiffColor( strPanel + "/HpLabel/" + strColumn, sts.m_nMaxHp );
+		SetDiffColor( strPanel + "/StmLabel/" + strColumn, sts.m_nMaxStamina );
 	}
 
 	/**
 	 * 装備補正ステータス詳細文字列描画
 	 */
-	void SetDiffString( string setTo1, string setTo2, Status sts ) {
+	void SetDiffString( string strPanel, string strColumn, Status sts ) {
 		TextEdit tedit = new TextEdit();
 
-		tedit.SetGuiText( setTo1 + "/StrLabel/" + setTo2, sts.m_nStr.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/VitLabel/" + setTo2, sts.m_nVit.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/DexLabel/" + setTo2, sts.m_nDex.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/AgiLabel/" + setTo2, sts.m_nAgi.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/IntLabel/" + setTo2, sts.m_nInt.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/MndLabel/" + setTo2, sts.m_nMnd.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/LucLabel/" + setTo2, sts.m_nLuc.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/HpLabel/" + setTo2, sts.m_nMaxHp.ToString( "(+0);(-0)" ) );
-		tedit.SetGuiText( setTo1 + "/StmLabel/" + setTo2, sts.m_nMaxStamina.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/StrLabel/" + strColumn, sts.m_nStr.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/VitLabel/" + strColumn, sts.m_nVit.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/DexLabel/" + strColumn, sts.m_nDex.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/AgiLabel/" + strColumn, sts.m_nAgi.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/IntLabel/" + strColumn, sts.m_nInt.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/MndLabel/" + strColumn, sts.m_nMnd.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/LucLabel/" + strColumn, sts.m_nLuc.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/HpLabel/" + strColumn, sts.m_nMaxHp.ToString( "(+0);(-0)" ) );
+		tedit.SetGuiText( strPanel + "/StmLabel/" + strColumn, sts.m_nMaxStamina.ToString( "(+0);(-0)" ) );
 		
-		SetDiffColor( setTo1 + "/StrLabel/" + setTo2, sts.m_nStr );
-		SetDiffColor( setTo1 + "/VitLabel/" + setTo2, sts.m_nVit );
-		SetDiffColor( setTo1 + "/DexLabel/" + setTo2, sts.m_nDex );
-		SetDiffColor( setTo1 + "/AgiLabel/" + setTo2, sts.m_nAgi );
-		SetDiffColor( setTo1 + "/IntLabel/" + setTo2, sts.m_nInt );
-		SetDiffColor( setTo1 + "/MndLabel/" + setTo2, sts.m_nMnd );
-		SetDiffColor( setTo1 + "/LucLabel/" + setTo2, sts.m_nLuc );
-		SetDiffColor( setTo1 + "/HpLabel/" + setTo2, sts.m_nMaxHp );
-		SetDiffColor( setTo1 + "/StmLabel/" + setTo2, sts.m_nMaxStamina );
+		SetDiffColor( strPanel + "/StrLabel/" + strColumn, sts.m_nStr );
+		SetDiffColor( strPanel + "/VitLabel/" + strColumn, sts.m_nVit );
+		SetDiffColor( strPanel + "/DexLabel/" + strColumn, sts.m_nDex );
+		SetDiffColor( strPanel + "/AgiLabel/" + strColumn, sts.m_nAgi );
+		SetDiffColor( strPanel + "/IntLabel/" + strColumn, sts.m_nInt );
+		SetDiffColor( strPanel + "/MndLabel/" + strColumn, sts.m_nMnd );
+		SetDiffColor( strPanel + "/LucLabel/" + strColumn, sts.m_nLuc );
+		SetDiffColor( strPanel + "/HpLabel/" + strColumn, sts.m_nMaxHp );
+		SetDiffColor( strPanel + "/StmLabel/" + strColumn, sts.m_nMaxStamina );
 	}
 
 	/**

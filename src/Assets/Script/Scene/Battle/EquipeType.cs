@@ -224,13 +224,13 @@ public class EquipeTypeData {
 		case C_TYPE_GROW:
 			if ( m_EquipeItem.m_nUpgradeLimit > m_EquipeItem.m_nUpgradeNum ) {
 				m_nKillNum++;
-				if ( m_nKillNum > 5 + C_DATA_MND*m_nUpgradeNum ) {
+				if ( m_nKillNum > 5 + 10*m_nUpgradeNum ) {
 					string oldName = m_EquipeItem.GetName();
 					m_nUpgradeNum++;
 					m_nKillNum = 0;
 					m_EquipeItem.Upgrade( 1 );
 					GameMain.SetMessageLog( oldName + "は成長して" + m_EquipeItem.GetName() + "になった" );
-					MenuItemDisp menuItem = GameMain.m_MenuArray[2].GetComponent<MenuItemDisp>();
+					MenuItemDisp menuItem = GameMain.m_MenuArray[(int)GameMain.MENU_LIST.MENU_ITEM].GetComponent<MenuItemDisp>();
 
 				}
 			}
@@ -300,11 +300,11 @@ public class EquipeTypeData {
 	static public int GetNewEquipeTypeIndex() {
 		int equipeTypeIndex = 0;
 		// 最大値からランダム値を取得
-		int rnd = GameMain.rnd.Next( 0, (int)m_arrPopTable[m_arrPopTable.Count-1] );
+		int nLottery = GameMain.rnd.Next( 0, (int)m_arrPopTable[m_arrPopTable.Count-1] );
 
 		// 抽選値に該当するインデックスを検索
 		for ( int i = 0; i < m_arrPopTable.Count; i++ ) {
-			if ( rnd < (int)m_arrPopTable[i] ) {
+			if ( nLottery < (int)m_arrPopTable[i] ) {
 				equipeTypeIndex = i;
 				break;
 			}
