@@ -192,11 +192,11 @@ public class EnemyData
         this.m_EnemeyUnit.m_strName = strData[C_DATA_COL_NAM];
         this.m_EnemeyUnit.m_clsJob = Job.JobCreate(int.Parse(strData[C_DATA_COL_JOB]));
         this.m_EnemeyUnit.m_nImageIndex = int.Parse(strData[C_DATA_COL_IMG]);
-        string[] array = strData[C_DATA_COL_COL].Split(new char[]
+        string[] arrData = strData[C_DATA_COL_COL].Split(new char[]
         {
             ';'
         });
-        this.m_Color = new Color(float.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2]));
+        this.m_Color = new Color(float.Parse(arrData[0]), float.Parse(arrData[1]), float.Parse(arrData[2]));
         this.m_CaptureFlg = int.Parse(strData[C_DATA_COL_CAPTURE]);
         this.m_Size = int.Parse(strData[C_DATA_COL_SIZE]);
         this.m_EnemeyUnit.m_sprImage = this.GetEnemyImage(this.m_EnemeyUnit.m_nImageIndex);
@@ -220,12 +220,12 @@ public class EnemyData
         {
             if (strData[C_DATA_COL_STEEL] != string.Empty)
             {
-                array = strData[C_DATA_COL_STEEL].Split(new char[]
+                arrData = strData[C_DATA_COL_STEEL].Split(new char[]
                 {
                     ';'
                 });
-                this.m_SteelItem = int.Parse(array[0]);
-                this.m_SteelRate = int.Parse(array[1]);
+                this.m_SteelItem = int.Parse(arrData[0]);
+                this.m_SteelRate = int.Parse(arrData[1]);
             }
             else
             {
@@ -233,12 +233,12 @@ public class EnemyData
             }
             if (strData[C_DATA_COL_DROP1] != string.Empty)
             {
-                array = strData[C_DATA_COL_DROP1].Split(new char[]
+                arrData = strData[C_DATA_COL_DROP1].Split(new char[]
                 {
                     ';'
                 });
-                this.m_DropItem1 = int.Parse(array[0]);
-                this.m_DropRate1 = int.Parse(array[1]);
+                this.m_DropItem1 = int.Parse(arrData[0]);
+                this.m_DropRate1 = int.Parse(arrData[1]);
             }
             else
             {
@@ -246,28 +246,28 @@ public class EnemyData
             }
             if (strData[C_DATA_COL_DROP2] != string.Empty)
             {
-                array = strData[C_DATA_COL_DROP2].Split(new char[]
+                arrData = strData[C_DATA_COL_DROP2].Split(new char[]
                 {
                     ';'
                 });
-                this.m_DropItem2 = int.Parse(array[0]);
-                this.m_DropRate2 = this.m_DropRate1 + int.Parse(array[1]);
+                this.m_DropItem2 = int.Parse(arrData[0]);
+                this.m_DropRate2 = this.m_DropRate1 + int.Parse(arrData[1]);
             }
             else
             {
                 this.m_DropItem2 = -1;
             }
-            array = strData[C_DATA_COL_TYPE].Split(new char[]
+            arrData = strData[C_DATA_COL_TYPE].Split(new char[]
             {
                 ';'
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < arrData.Length; i++)
             {
-                if (array[0] == string.Empty)
+                if (arrData[0] == string.Empty)
                 {
                     break;
                 }
-                this.m_EnemeyUnit.m_clsBaseStatus.m_arrTypeList.Add(int.Parse(array[i]));
+                this.m_EnemeyUnit.m_clsBaseStatus.m_arrTypeList.Add(int.Parse(arrData[i]));
             }
         }
     }
@@ -302,80 +302,80 @@ public class EnemyData
             return;
         }
         Pos toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos);
-        int num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+        int nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
         int nMaxHate = -999;
         int nMinDistance = 999;
-        UnitData unitData = null;
-        if (num <= this.m_Eye && !GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(BuffData.C_DIV_SMORK))
+        UnitData clsTarget = null;
+        if (nDistance <= this.m_Eye && !GameMain.m_PlayerData.m_PlayerUnit.CheckBuff(BuffData.C_DIV_SMORK))
         {
             nMaxHate = GameMain.m_PlayerData.m_PlayerUnit.m_Hate;
-            nMinDistance = num;
-            unitData = GameMain.m_PlayerData.m_PlayerUnit;
+            nMinDistance = nDistance;
+            clsTarget = GameMain.m_PlayerData.m_PlayerUnit;
         }
         for (int i = 0; i < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; i++)
         {
             FriendData friendData = (FriendData)GameMain.m_AdvInf.m_NowMapData.m_FriendArray[i];
             toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(friendData.m_FriendUnit.m_clsPos);
-            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-            if (num <= this.m_Eye)
+            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+            if (nDistance <= this.m_Eye)
             {
-                if (nMinDistance > num)
+                if (nMinDistance > nDistance)
                 {
-                    nMinDistance = num;
+                    nMinDistance = nDistance;
                     nMaxHate = friendData.m_FriendUnit.m_Hate;
-                    unitData = friendData.m_FriendUnit;
+                    clsTarget = friendData.m_FriendUnit;
                 }
                 else if (nMaxHate < friendData.m_FriendUnit.m_Hate)
                 {
-                    unitData = friendData.m_FriendUnit;
+                    clsTarget = friendData.m_FriendUnit;
                     nMaxHate = friendData.m_FriendUnit.m_Hate;
                 }
             }
         }
-        if (unitData != null)
+        if (clsTarget != null)
         {
-            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
             switch (this.m_AINo)
             {
                 case C_AI_WALK:
                 case C_AI_SERCH:
                 case C_AI_ROOT_MOVE:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     this.MoveToTarget(toDistance);
                     return;
 
                 case C_AI_SPEED_MOVE:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     this.MoveToTarget_Speed(toDistance, 2);
                     return;
 
                 case C_AI_STOP:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     return;
 
                 case C_AI_KYOUGEKI:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 50)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 115, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 115, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -386,7 +386,7 @@ public class EnemyData
 
                 case C_AI_FIRE:
                 case C_AI_ROOT_FIRE:
-                    if (!this.OutRangeAttack(toDistance, num, 132, 10))
+                    if (!this.OutRangeAttack(toDistance, nDistance, 132, 10))
                     {
                         this.MoveToTarget(toDistance);
                         return;
@@ -394,7 +394,7 @@ public class EnemyData
                     break;
 
                 case C_AI_HELFIRE:
-                    if (!this.OutRangeAttack(toDistance, num, 135, 4))
+                    if (!this.OutRangeAttack(toDistance, nDistance, 135, 4))
                     {
                         this.MoveToTarget(toDistance);
                         return;
@@ -402,7 +402,7 @@ public class EnemyData
                     break;
 
                 case C_AI_HIFIRE:
-                    if (!this.OutRangeAttack(toDistance, num, 137, 10))
+                    if (!this.OutRangeAttack(toDistance, nDistance, 137, 10))
                     {
                         this.MoveToTarget(toDistance);
                         return;
@@ -410,7 +410,7 @@ public class EnemyData
                     break;
 
                 case C_AI_QUEEN:
-                    if (!this.OutRangeAttack(toDistance, num, 229, 10))
+                    if (!this.OutRangeAttack(toDistance, nDistance, 229, 10))
                     {
                         this.MoveToTarget(toDistance);
                         return;
@@ -418,14 +418,14 @@ public class EnemyData
                     break;
 
                 case C_AI_POISON:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 30)
                         {
-                            this.OutRangeAttack(toDistance, num, 142, 10);
+                            this.OutRangeAttack(toDistance, nDistance, 142, 10);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -435,15 +435,15 @@ public class EnemyData
                     return;
 
                 case C_AI_WEPONNOCK:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 218, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 218, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -453,15 +453,15 @@ public class EnemyData
                     return;
 
                 case C_AI_WEPONBREAK:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 10)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 220, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 220, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -471,14 +471,14 @@ public class EnemyData
                     return;
 
                 case C_AI_SUMI:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
-                            this.OutRangeAttack(toDistance, num, 226, 2);
+                            this.OutRangeAttack(toDistance, nDistance, 226, 2);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -489,89 +489,89 @@ public class EnemyData
 
                 case C_AI_GOLEM:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
+                        int nRate = GameMain.rnd.Next(0, 100);
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                        if (unitData.CheckBuff(10) && num == 1)
+                        if (clsTarget.CheckBuff(BuffData.C_DIV_STUN) && nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 124, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 124, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num4 < 30 && num == 1)
+                        if (nRate < 30 && nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 121, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 121, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num4 < 60 && num == 1)
+                        if (nRate < 60 && nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 122, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 122, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
                     }
                 case C_AI_LIZARD:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
-                        if (num == 2)
+                        int nRate = GameMain.rnd.Next(0, 100);
+                        if (nDistance == 2)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
                             return;
                         }
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp <= 50)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 126, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 126, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num4 < 20)
+                        if (nRate < 20)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 141, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 141, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
                     }
                 case C_AI_DORAGON:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
-                        if (num > 2)
+                        int nRate = GameMain.rnd.Next(0, 100);
+                        if (nDistance > 2)
                         {
-                            if (this.OutRangeAttack(toDistance, num, 132, 10))
+                            if (this.OutRangeAttack(toDistance, nDistance, 132, 10))
                             {
                                 return;
                             }
                         }
                         else
                         {
-                            if (num == 2)
+                            if (nDistance == 2)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
                                 return;
                             }
-                            if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp < this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2 && this.m_EnemeyUnit.CheckBuff(5))
+                            if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp < this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2 && this.m_EnemeyUnit.CheckBuff(BuffData.C_DIV_UPTURN_ADD))
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 159, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 159, UnitData.m_AtackFrame, true);
                                 return;
                             }
-                            if (num4 < 50)
+                            if (nRate < 50)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 115, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 115, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
@@ -582,39 +582,39 @@ public class EnemyData
                         this.m_AiCnt++;
                         if (this.m_AiCnt >= 5)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
                             this.m_AiCnt = 0;
                             return;
                         }
-                        if (num >= 2)
+                        if (nDistance >= 2)
                         {
-                            if (this.OutRangeAttack(toDistance, num, 132, 10))
+                            if (this.OutRangeAttack(toDistance, nDistance, 132, 10))
                             {
                                 return;
                             }
-                            if (num <= 2)
+                            if (nDistance <= 2)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 132, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 132, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
                     }
                 case C_AI_ASIBARAI:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 219, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 219, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -624,15 +624,15 @@ public class EnemyData
                     return;
 
                 case C_AI_LEVELDOWN:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 222, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 222, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -642,15 +642,15 @@ public class EnemyData
                     return;
 
                 case C_AI_DEVIL_LEADER:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (GameMain.rnd.Next(0, 100) < 70)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 222, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 222, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
                     else
@@ -660,20 +660,20 @@ public class EnemyData
                     return;
 
                 case C_AI_STAMINA:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                        this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 227, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 227, UnitData.m_AtackFrame, true);
                         return;
                     }
                     this.MoveToTarget(toDistance);
                     return;
 
                 case C_AI_HIGH_STAMINA:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                        this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 233, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 233, UnitData.m_AtackFrame, true);
                         return;
                     }
                     this.MoveToTarget(toDistance);
@@ -686,16 +686,16 @@ public class EnemyData
                             this.EscapeFromTarget(new Pos(toDistance.pX * -1, toDistance.pY * -1));
                             return;
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            int num4 = GameMain.rnd.Next(0, 100);
-                            if (num4 < 50)
+                            int nRate = GameMain.rnd.Next(0, 100);
+                            if (nRate < 50)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 212, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 212, UnitData.m_AtackFrame, true);
                                 return;
                             }
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         else
@@ -705,17 +705,17 @@ public class EnemyData
                         return;
                     }
                 case C_AI_ARMOR:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                        this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
                         return;
                     }
                     this.MoveToTarget(toDistance);
                     return;
 
                 case C_AI_WAITFIRE:
-                    this.OutRangeAttack(toDistance, num, 132, 10);
+                    this.OutRangeAttack(toDistance, nDistance, 132, 10);
                     break;
 
                 case C_AI_DEVILEYE:
@@ -724,11 +724,11 @@ public class EnemyData
                         bool bAttack;
                         if (GameMain.rnd.Next(0, 100) < 20)
                         {
-                            bAttack = this.OutRangeAttack(toDistance, num, 144, 10);
+                            bAttack = this.OutRangeAttack(toDistance, nDistance, 144, 10);
                         }
                         else
                         {
-                            bAttack = this.OutRangeAttack(toDistance, num, 142, 10);
+                            bAttack = this.OutRangeAttack(toDistance, nDistance, 142, 10);
                         }
                         if (bAttack)
                         {
@@ -739,7 +739,7 @@ public class EnemyData
                     }
                     else
                     {
-                        this.OutRangeAttack(toDistance, num, 137, 10);
+                        this.OutRangeAttack(toDistance, nDistance, 137, 10);
                         this.m_AiCnt = 0;
                         return;
                     }
@@ -747,7 +747,7 @@ public class EnemyData
                 case C_AI_KUJIRA:
                     if (this.m_AiCnt >= 6)
                     {
-                        this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
                         this.m_AiCnt = 0;
                         return;
                     }
@@ -760,11 +760,11 @@ public class EnemyData
                     if (this.m_AiCnt >= 1)
                     {
                         GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は体を休めている");
-                        this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos, 150, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos, 150, UnitData.m_AtackFrame, true);
                         this.m_AiCnt++;
                         return;
                     }
-                    if (this.OutRangeAttack(toDistance, num, 229, 10))
+                    if (this.OutRangeAttack(toDistance, nDistance, 229, 10))
                     {
                         this.m_AiCnt++;
                         return;
@@ -776,9 +776,9 @@ public class EnemyData
                     {
                         this.m_AiCnt = 0;
                     }
-                    if (num == 1 && this.m_AiCnt >= 2)
+                    if (nDistance == 1 && this.m_AiCnt >= 2)
                     {
-                        this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 132, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 132, UnitData.m_AtackFrame, true);
                     }
                     if (this.m_AiCnt == 1)
                     {
@@ -793,7 +793,7 @@ public class EnemyData
                     return;
 
                 case C_AI_MINOTAUROS:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
                         if (this.m_AiCnt == 0)
                         {
@@ -802,7 +802,7 @@ public class EnemyData
                             return;
                         }
                         Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                        this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 118, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 118, UnitData.m_AtackFrame, true);
                         this.m_AiCnt = 0;
                         return;
                     }
@@ -811,24 +811,24 @@ public class EnemyData
                     return;
 
                 case C_AI_GERYUON:
-                    if (num == 1)
+                    if (nDistance == 1)
                     {
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         return;
                     }
-                    this.OutRangeAttack(toDistance, num, 142, 10);
+                    this.OutRangeAttack(toDistance, nDistance, 142, 10);
                     return;
 
                 case C_AI_MAOU_1:
                     {
                         GameMain.rnd.Next(0, 100);
-                        if (num > 3 && this.m_AiCnt == 0)
+                        if (nDistance > 3 && this.m_AiCnt == 0)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 135, UnitData.m_AtackFrame, true);
                             this.m_AiCnt++;
                             return;
                         }
-                        if (!this.OutRangeAttack(toDistance, num, 133, 10))
+                        if (!this.OutRangeAttack(toDistance, nDistance, 133, 10))
                         {
                             this.MoveToTarget(toDistance);
                             return;
@@ -837,32 +837,32 @@ public class EnemyData
                     }
                 case C_AI_MAOU_2:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
+                        int nRate = GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2)
                         {
                             this.m_AiCnt++;
                             if (this.m_AiCnt == 6)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 137, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 137, UnitData.m_AtackFrame, true);
                                 this.m_AiCnt = 0;
                                 return;
                             }
                             if (this.m_AiCnt >= 5)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 172, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 172, UnitData.m_AtackFrame, true);
                                 return;
                             }
-                            if (num4 < 30)
+                            if (nRate < 30)
                             {
-                                if (this.OutRangeAttack(toDistance, num, 137, 10))
+                                if (this.OutRangeAttack(toDistance, nDistance, 137, 10))
                                 {
                                     return;
                                 }
                             }
-                            else if (num4 < 60 && num == 1)
+                            else if (nRate < 60 && nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
@@ -871,82 +871,82 @@ public class EnemyData
                             this.m_AiCnt++;
                             if (this.m_AiCnt == 6)
                             {
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 126, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 126, UnitData.m_AtackFrame, true);
                                 this.m_AiCnt = 0;
                                 return;
                             }
                             if (this.m_AiCnt == 5)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 172, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 172, UnitData.m_AtackFrame, true);
                                 return;
                             }
                             if (this.m_AiCnt >= 4)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 144, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 144, UnitData.m_AtackFrame, true);
                                 this.m_AiCnt = 4;
                                 return;
                             }
-                            if (num4 < 30)
+                            if (nRate < 30)
                             {
-                                if (this.OutRangeAttack(toDistance, num, 137, 10))
+                                if (this.OutRangeAttack(toDistance, nDistance, 137, 10))
                                 {
                                     return;
                                 }
                             }
-                            else if (num4 < 60 && num == 1)
+                            else if (nRate < 60 && nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num <= 3)
+                        if (nDistance <= 3)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
                     }
                 case C_AI_MAOU_RE_BASE:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
+                        int nRate = GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp / 2)
                         {
-                            if (num4 < 30)
+                            if (nRate < 30)
                             {
-                                if (this.OutRangeAttack(toDistance, num, 137, 10))
+                                if (this.OutRangeAttack(toDistance, nDistance, 137, 10))
                                 {
                                     return;
                                 }
                             }
-                            else if (num4 < 60 && num == 1)
+                            else if (nRate < 60 && nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num <= 3 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 1)
+                        if (nDistance <= 3 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
                     }
                 case C_AI_MAOU_RE_RIGHT:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
-                        if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && num > 2)
+                        int nRate = GameMain.rnd.Next(0, 100);
+                        if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && nDistance > 2)
                         {
                             break;
                         }
@@ -955,22 +955,22 @@ public class EnemyData
                         {
                             this.m_AiCnt = 0;
                         }
-                        if (num4 < 30 && num == 1)
+                        if (nRate < 30 && nDistance == 1)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 121, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 121, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (num4 < 40 && num == 1)
+                        if (nRate < 40 && nDistance == 1)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 218, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 218, UnitData.m_AtackFrame, true);
                             this.m_AiCnt = 1;
                             return;
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
                         this.MoveToTarget(toDistance);
@@ -978,8 +978,8 @@ public class EnemyData
                     }
                 case C_AI_MAOU_RE_LEFT:
                     {
-                        int num4 = GameMain.rnd.Next(0, 100);
-                        if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && num > 2)
+                        int nRate = GameMain.rnd.Next(0, 100);
+                        if (GameMain.m_PlayerData.m_PlayerUnit.m_clsPos.pY > this.m_EnemeyUnit.m_clsPos.pY + 3 && nDistance > 2)
                         {
                             break;
                         }
@@ -988,13 +988,13 @@ public class EnemyData
                         {
                             this.m_AiCnt = 0;
                         }
-                        if (num4 < 20 && num == 1)
+                        if (nRate < 20 && nDistance == 1)
                         {
                             Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                            this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 122, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 122, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        if (!this.OutRangeAttack(toDistance, num, 132, 10))
+                        if (!this.OutRangeAttack(toDistance, nDistance, 132, 10))
                         {
                             this.MoveToTarget(toDistance);
                             return;
@@ -1006,15 +1006,15 @@ public class EnemyData
                         GameMain.rnd.Next(0, 100);
                         if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp * 0.7f)
                         {
-                            if (num == 1)
+                            if (nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 128, UnitData.m_AtackFrame, true);
                                 return;
                             }
-                            if (num <= 3 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 1)
+                            if (nDistance <= 3 && GameMain.m_AdvInf.m_NowMapData.m_EnemyArray.Count == 1)
                             {
-                                this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
                                 return;
                             }
                         }
@@ -1027,7 +1027,7 @@ public class EnemyData
                             GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject = null;
                             GameObject gameObject = this.CreateObject_Transform("ObjectEnemy_00", new Color(0.5f, 0.5f, 1f), default(Vector2));
                             GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject = gameObject;
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
                             this.m_AiCnt = 0;
                             SkillData.SetEffect(gameObject, 15, 5, 1, 5);
                             return;
@@ -1037,19 +1037,19 @@ public class EnemyData
                 case C_AI_BERUZEBUBU:
                     if (this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp >= this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp * 0.4f)
                     {
-                        if (this.m_AiCnt == 0 || (num > 4 && this.m_AiCnt < 5))
+                        if (this.m_AiCnt == 0 || (nDistance > 4 && this.m_AiCnt < 5))
                         {
                             this.m_AiCnt++;
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "はサモンモンスターを使用した");
                             this.SammonEnemy(3, this.m_EnemeyUnit.m_clsPos);
                             return;
                         }
-                        if (num == 1)
+                        if (nDistance == 1)
                         {
-                            this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                             return;
                         }
-                        this.OutRangeAttack(toDistance, num, 137, 10);
+                        this.OutRangeAttack(toDistance, nDistance, 137, 10);
                         break;
                     }
                     else
@@ -1063,7 +1063,7 @@ public class EnemyData
                         this.m_EnemeyUnit.m_sprImage = this.GetEnemyImage(83);
                         GameObject gameObject = this.CreateObject_Transform("ObjectEnemy_00", new Color(1f, 1f, 1f), new Vector2(50f, 65f));
                         GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject = gameObject;
-                        this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 221, UnitData.m_AtackFrame, true);
                         this.m_AiCnt = 0;
                         this.m_EnemeyUnit.m_clsRealStatus.m_arrTypeList = new ArrayList();
                         this.m_EnemeyUnit.m_clsRealStatus.m_arrTypeList.Add(4);
@@ -1076,7 +1076,7 @@ public class EnemyData
                 case C_AI_LUCIFER:
                     if (this.m_AiCnt == 0)
                     {
-                        this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 162, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 162, UnitData.m_AtackFrame, true);
                         this.m_AiCnt = 1;
                         return;
                     }
@@ -1090,20 +1090,20 @@ public class EnemyData
                         return;
                     }
                     this.MoveToTarget_Speed(toDistance, 2);
-                    toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                    num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-                    if (num == 1 && this.m_AiCnt == 2)
+                    toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                    nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                    if (nDistance == 1 && this.m_AiCnt == 2)
                     {
-                        this.m_EnemeyUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), unitData.m_clsPos, -1, UnitData.m_AtackFrame, true);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), clsTarget.m_clsPos, -1, UnitData.m_AtackFrame, true);
                         this.m_AiCnt = 3;
                         return;
                     }
                     this.m_AiCnt = 2;
-                    if (!this.OutRangeAttack(toDistance, num, 137, 10))
+                    if (!this.OutRangeAttack(toDistance, nDistance, 137, 10))
                     {
-                        if (num <= 3)
+                        if (nDistance <= 3)
                         {
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
                             return;
                         }
                         break;
@@ -1124,14 +1124,14 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.MoveToTarget_Speed(toDistance, 3);
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-                            if (num == 1)
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            if (nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 116, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 116, UnitData.m_AtackFrame, true);
                             }
-                            else if (!this.OutRangeAttack(toDistance, num, 132, 10))
+                            else if (!this.OutRangeAttack(toDistance, nDistance, 132, 10))
                             {
                                 GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は弁当を食べている");
                                 return;
@@ -1144,9 +1144,9 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.MoveToTarget_Speed(toDistance, 3);
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-                            this.OutRangeAttack(toDistance, num, 120, 10);
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            this.OutRangeAttack(toDistance, nDistance, 120, 10);
                             this.m_AiCnt++;
                             return;
                         }
@@ -1155,15 +1155,15 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.MoveToTarget_Speed(toDistance, 3);
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
                             if (this.m_AiCnt / 6 == 0)
                             {
-                                this.OutRangeAttack(toDistance, num, 142, 10);
+                                this.OutRangeAttack(toDistance, nDistance, 142, 10);
                             }
                             else
                             {
-                                this.OutRangeAttack(toDistance, num, 143, 10);
+                                this.OutRangeAttack(toDistance, nDistance, 143, 10);
                             }
                             this.m_AiCnt++;
                             return;
@@ -1173,9 +1173,9 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.EscapeFromTarget(new Pos(toDistance.pX * -1, toDistance.pY * -1));
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 136, UnitData.m_AtackFrame, true);
                             this.m_AiCnt++;
                             return;
                         }
@@ -1184,8 +1184,8 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.EscapeFromTarget(new Pos(toDistance.pX * -1, toDistance.pY * -1));
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は大きな弁当を食べている");
                             this.m_AiCnt++;
                             if (this.m_AiCnt >= 12)
@@ -1204,7 +1204,7 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は奇跡の薬を使用し体力を回復した");
                             this.m_EnemeyUnit.m_clsRealStatus.m_nNowHp = this.m_EnemeyUnit.m_clsRealStatus.m_nMaxHp;
                             SkillData.SetEffect(GameMain.m_AdvInf.m_NowMapData.m_MapData[this.m_EnemeyUnit.m_clsPos.pY][this.m_EnemeyUnit.m_clsPos.pX].m_UnitObject, 15, 5, 1, 5);
-                            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 168, UnitData.m_AtackFrame, true);
+                            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), 168, UnitData.m_AtackFrame, true);
                             this.m_AiCnt = 14;
                             return;
                         }
@@ -1213,12 +1213,12 @@ public class EnemyData
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は連続行動を使用した");
                             GameMain.SetMessageLog(this.m_EnemeyUnit.m_strName + "は縮地を使用した");
                             this.MoveToTarget_Speed(toDistance, 2);
-                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(unitData.m_clsPos);
-                            num = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
-                            if (num == 1)
+                            toDistance = this.m_EnemeyUnit.m_clsPos.GetToDistance(clsTarget.m_clsPos);
+                            nDistance = Mathf.Abs(toDistance.pX) + Mathf.Abs(toDistance.pY);
+                            if (nDistance == 1)
                             {
                                 Pos dir = this.DirToPos(this.WherePlayer(toDistance));
-                                this.m_EnemeyUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 129, UnitData.m_AtackFrame, true);
+                                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(dir), 129, UnitData.m_AtackFrame, true);
                                 this.m_AiCnt++;
                             }
                             if (this.m_AiCnt > 16)
@@ -1255,7 +1255,7 @@ public class EnemyData
                     Pos pDst = new Pos(GameMain.rnd.Next(-1, 2), GameMain.rnd.Next(-1, 2));
                     if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pDst)))
                     {
-                        this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
                         return;
                     }
                     break;
@@ -1332,7 +1332,7 @@ public class EnemyData
                                 return;
                             }
                         }
-                        this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
+                        this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
                         return;
                     }
                     switch (this.m_EnemeyUnit.m_nDirection)
@@ -1417,7 +1417,7 @@ public class EnemyData
                             }
                         }
                     }
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pDst), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
         }
@@ -1449,7 +1449,7 @@ public class EnemyData
                 this.m_EnemeyUnit.m_nDirection = num;
             }
             Pos pos = this.DirToPos(num);
-            this.m_EnemeyUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), nSkillId, UnitData.m_AtackFrame, true);
+            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), nSkillId, UnitData.m_AtackFrame, true);
             return true;
         }
         return false;
@@ -1529,18 +1529,18 @@ public class EnemyData
             Pos pos = new Pos(clsDistance.pX / Mathf.Abs(clsDistance.pX), clsDistance.pY / Mathf.Abs(clsDistance.pY));
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), -1, UnitData.m_MoveFrame, false);
                 return;
             }
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
                 pos.pX = 0;
                 return;
             }
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
                 pos.pY = 0;
                 return;
             }
@@ -1552,17 +1552,17 @@ public class EnemyData
                 Pos pos = new Pos(0, clsDistance.pY / Mathf.Abs(clsDistance.pY));
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0))))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0))))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
             }
@@ -1571,17 +1571,17 @@ public class EnemyData
                 Pos pos = new Pos(clsDistance.pX / Mathf.Abs(clsDistance.pX), 0);
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1))))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);
                     return;
                 }
                 if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1))))
                 {
-                    this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);
+                    this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);
                 }
             }
         }
@@ -1589,67 +1589,67 @@ public class EnemyData
 
     public void MoveToTarget_Speed(Pos clsDistance, int nMoveNum)
     {
-        Pos pos = clsDistance.Clone();
-        Pos pos2 = new Pos(0, 0);
+        Pos clsRest = clsDistance.Clone();
+        Pos clsMoved = new Pos(0, 0);
         for (int i = 0; i < nMoveNum; i++)
         {
-            pos = new Pos(clsDistance.pX - pos2.pX, clsDistance.pY - pos2.pY);
-            if (Mathf.Abs(pos.pX) + Mathf.Abs(pos.pY) == 1)
+            clsRest = new Pos(clsDistance.pX - clsMoved.pX, clsDistance.pY - clsMoved.pY);
+            if (Mathf.Abs(clsRest.pX) + Mathf.Abs(clsRest.pY) == 1)
             {
                 break;
             }
-            if (pos.pX != 0 && pos.pY != 0)
+            if (clsRest.pX != 0 && clsRest.pY != 0)
             {
-                Pos pos3 = new Pos(pos.pX / Mathf.Abs(pos.pX), pos.pY / Mathf.Abs(pos.pY));
-                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(pos3))))
+                Pos clsStep = new Pos(clsRest.pX / Mathf.Abs(clsRest.pX), clsRest.pY / Mathf.Abs(clsRest.pY));
+                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(clsStep))))
                 {
-                    pos2 = pos2.Add(pos3);
+                    clsMoved = clsMoved.Add(clsStep);
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(0, pos3.pY)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(0, clsStep.pY)))))
                 {
-                    pos2 = pos2.Add(new Pos(0, pos3.pY));
+                    clsMoved = clsMoved.Add(new Pos(0, clsStep.pY));
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(pos3.pX, 0)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(clsStep.pX, 0)))))
                 {
-                    pos2 = pos2.Add(new Pos(pos3.pX, 0));
+                    clsMoved = clsMoved.Add(new Pos(clsStep.pX, 0));
                 }
             }
-            else if (pos.pX == 0 && pos.pY != 0)
+            else if (clsRest.pX == 0 && clsRest.pY != 0)
             {
-                Pos pos3 = new Pos(0, pos.pY / Mathf.Abs(pos.pY));
-                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(pos3))))
+                Pos clsStep = new Pos(0, clsRest.pY / Mathf.Abs(clsRest.pY));
+                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(clsStep))))
                 {
-                    pos2 = pos2.Add(new Pos(0, pos3.pY));
+                    clsMoved = clsMoved.Add(new Pos(0, clsStep.pY));
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(1, 0)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(1, 0)))))
                 {
-                    pos2 = pos2.Add(new Pos(1, 0));
+                    clsMoved = clsMoved.Add(new Pos(1, 0));
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(-1, 0)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(-1, 0)))))
                 {
-                    pos2 = pos2.Add(new Pos(-1, 0));
+                    clsMoved = clsMoved.Add(new Pos(-1, 0));
                 }
             }
-            else if (pos.pX != 0 && pos.pY == 0)
+            else if (clsRest.pX != 0 && clsRest.pY == 0)
             {
-                Pos pos3 = new Pos(pos.pX / Mathf.Abs(pos.pX), 0);
-                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(pos3))))
+                Pos clsStep = new Pos(clsRest.pX / Mathf.Abs(clsRest.pX), 0);
+                if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(clsStep))))
                 {
-                    pos2 = pos2.Add(new Pos(pos3.pX, 0));
+                    clsMoved = clsMoved.Add(new Pos(clsStep.pX, 0));
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(0, 1)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(0, 1)))))
                 {
-                    pos2 = pos2.Add(new Pos(0, 1));
+                    clsMoved = clsMoved.Add(new Pos(0, 1));
                 }
-                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos2.Add(new Pos(0, -1)))))
+                else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(clsMoved.Add(new Pos(0, -1)))))
                 {
-                    pos2 = pos2.Add(new Pos(0, -1));
+                    clsMoved = clsMoved.Add(new Pos(0, -1));
                 }
             }
         }
-        if (pos2.pX != 0 || pos2.pY != 0)
+        if (clsMoved.pX != 0 || clsMoved.pY != 0)
         {
-            this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos2), -1, UnitData.m_MoveFrame, false);
+            this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(clsMoved), -1, UnitData.m_MoveFrame, false);
         }
     }
 
@@ -1662,18 +1662,18 @@ public class EnemyData
             Pos pos = new Pos(clsDistance.pX / Mathf.Abs(clsDistance.pX), clsDistance.pY / Mathf.Abs(clsDistance.pY));
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(pos), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
                 pos.pX = 0;
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
                 pos.pY = 0;
                 bMoved = true;
             }
@@ -1683,17 +1683,17 @@ public class EnemyData
             Pos pos = new Pos(0, clsDistance.pY / Mathf.Abs(clsDistance.pY));
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, pos.pY)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
         }
@@ -1702,17 +1702,17 @@ public class EnemyData
             Pos pos = new Pos(clsDistance.pX / Mathf.Abs(clsDistance.pX), 0);
             if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(pos)))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(pos.pX, 0)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
             else if (this.MovePermission(this.m_EnemeyUnit.m_clsPos, this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1))))
             {
-                this.m_EnemeyUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);
+                this.m_EnemeyUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(this.m_EnemeyUnit.m_clsPos), this.m_EnemeyUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);
                 bMoved = true;
             }
         }
@@ -1746,43 +1746,43 @@ public class EnemyData
     public bool MovePermission(Pos posFrom, Pos posTo)
     {
         Pos toDistance = posFrom.GetToDistance(posTo);
-        return GameMain.m_AdvInf.m_NowMapData.m_MapData[posTo.pY][posTo.pX].m_CellNo == 0 &&
+        return GameMain.m_AdvInf.m_NowMapData.m_MapData[posTo.pY][posTo.pX].m_CellNo == MapData.C_CELL_ROOM &&
             GameMain.m_AdvInf.m_NowMapData.m_MapData[posTo.pY][posTo.pX].m_UnitData == null &&
-            GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY][posFrom.pX + toDistance.pX].m_CellNo == 0 &&
-            GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY + toDistance.pY][posFrom.pX].m_CellNo == 0;
+            GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY][posFrom.pX + toDistance.pX].m_CellNo == MapData.C_CELL_ROOM &&
+            GameMain.m_AdvInf.m_NowMapData.m_MapData[posFrom.pY + toDistance.pY][posFrom.pX].m_CellNo == MapData.C_CELL_ROOM;
     }
 
     public Sprite[] GetEnemyImage(int nIndex)
     {
-        string text = "image/Enemy/mons_" + nIndex.ToString("000");
-        Sprite[] array = Resources.LoadAll<Sprite>(text);
-        Sprite[] array2;
+        string strPath = "image/Enemy/mons_" + nIndex.ToString("000");
+        Sprite[] arrLoaded = Resources.LoadAll<Sprite>(strPath);
+        Sprite[] arrSprite;
         if (this.m_Size == 1 || this.m_Size == 2)
         {
-            array2 = new Sprite[1];
-            array2[0] = array[0];
+            arrSprite = new Sprite[1];
+            arrSprite[0] = arrLoaded[0];
         }
         else if (this.m_Size == 4 || this.m_Size == 5 || this.m_Size == 6)
         {
-            array2 = array;
+            arrSprite = arrLoaded;
         }
         else
         {
-            array2 = new Sprite[12];
-            array2[0] = array[6];
-            array2[1] = array[7];
-            array2[2] = array[8];
-            array2[3] = array[9];
-            array2[4] = array[10];
-            array2[5] = array[11];
-            array2[6] = array[3];
-            array2[7] = array[4];
-            array2[8] = array[5];
-            array2[9] = array[0];
-            array2[10] = array[1];
-            array2[11] = array[2];
+            arrSprite = new Sprite[12];
+            arrSprite[0] = arrLoaded[6];
+            arrSprite[1] = arrLoaded[7];
+            arrSprite[2] = arrLoaded[8];
+            arrSprite[3] = arrLoaded[9];
+            arrSprite[4] = arrLoaded[10];
+            arrSprite[5] = arrLoaded[11];
+            arrSprite[6] = arrLoaded[3];
+            arrSprite[7] = arrLoaded[4];
+            arrSprite[8] = arrLoaded[5];
+            arrSprite[9] = arrLoaded[0];
+            arrSprite[10] = arrLoaded[1];
+            arrSprite[11] = arrLoaded[2];
         }
-        return array2;
+        return arrSprite;
     }
 
     public GameObject CreateObject(string strName, Color color, Vector2 imageSize)
