@@ -417,7 +417,7 @@ public DungeonObject Create( Pos pos ){
 		  		//命中アニメーション終了時
 				if(dstCell.m_UnitData != null)
 				{
-					((SkillData)m_Value).ExecuteSkill(4, m_clsUnit, dstCell.m_UnitData);//スキル効果演算
+					((SkillData)m_Value).ExecuteSkill(SkillData.C_TMG_FLYNG_HIT, m_clsUnit, dstCell.m_UnitData);//スキル効果演算
 				}
             	m_HitExtFlg = false;
 			}

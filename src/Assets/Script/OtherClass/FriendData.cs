@@ -126,21 +126,21 @@ public class FriendData {
 						&& (distance == 2)												//距離２
 						&& (m_FriendUnit.m_clsRealStatus.m_arrBuffer.Count == 0)) {		//防御力バフ無し
 						playerDir = DirToPos(WherePlayer(targetNearDirection));
-						m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 154, UnitData.m_AtackFrame, true);  
+						m_FriendUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 154, UnitData.m_AtackFrame, true);  
 					} else {
 						if (distance == 1) {
 							if (m_FriendUnit.m_clsJob.m_nJobNo >= 2) {
 								if (GameMain.rnd.Next(0, 100) < 50) {
-									m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 121, UnitData.m_AtackFrame, true);
+									m_FriendUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 121, UnitData.m_AtackFrame, true);
 								} else {
 									if (m_FriendUnit.m_clsJob.m_nJobNo >= 5) {							//15職以上
-										m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 122, UnitData.m_AtackFrame, true);
+										m_FriendUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 122, UnitData.m_AtackFrame, true);
 									} else {
-										m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+										m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 									}
 								}
 							} else {
-								m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+								m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 							}
 						} else {
 							MoveToTarget(m_FriendUnit.m_clsPos.GetToDistance(targetUnit.m_clsPos));			//ターゲットに近づく
@@ -151,19 +151,19 @@ public class FriendData {
 					if ((m_FriendUnit.m_clsJob.m_nJobNo >= 2)							//４職以上
 						&& (distance == 2) 												//距離２
 						&& (m_FriendUnit.m_clsRealStatus.m_arrBuffer.Count == 0)) {		//攻撃力バフ無し
-						m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 153, UnitData.m_AtackFrame, true);							//攻撃力バフ
+						m_FriendUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 153, UnitData.m_AtackFrame, true);							//攻撃力バフ
 					} else {
 						if ((m_FriendUnit.m_clsJob.m_nJobNo >= 5) 						//15職以上
 							&& (m_FriendUnit.m_clsRealStatus.m_nMaxHp > m_FriendUnit.m_clsRealStatus.m_nNowHp)
 							&& (GameMain.rnd.Next(0, 100) < 10)) {					
-							m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 150, UnitData.m_AtackFrame, true);								//ヒール
+							m_FriendUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 150, UnitData.m_AtackFrame, true);								//ヒール
 						} else {
 							if (distance == 1) {
 								if ((m_FriendUnit.m_clsJob.m_nJobNo >= 4) 						//12職以上
 									&& (GameMain.rnd.Next(0, 100) < 30)) {
-									m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 127, UnitData.m_AtackFrame, true);							//ディオ系
+									m_FriendUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 127, UnitData.m_AtackFrame, true);							//ディオ系
 								} else {
-									m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);							//通常攻撃
+									m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);							//通常攻撃
 								}
 							} else {
 								MoveToTarget(m_FriendUnit.m_clsPos.GetToDistance(targetUnit.m_clsPos));		//ターゲットに近づく
@@ -202,7 +202,7 @@ public class FriendData {
 					switch(m_AttackType) {
 						case	C_ATTACK_NORMAL:	//通常攻撃
 							if (distance == 1) {
-								m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+								m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 							} else {
 								MoveToTarget(targetNearDirection);
 							}
@@ -226,7 +226,7 @@ public class FriendData {
 								if (GameMain.rnd.Next(0, 100) < 30) {
 									OutRangeAttack(targetNearDirection, distance, 142, 10);	//毒属性攻撃
 								} else {
-									m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+									m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 								}
 							} else {
 								MoveToTarget(targetNearDirection);
@@ -237,7 +237,7 @@ public class FriendData {
 								if (GameMain.rnd.Next(0, 100) < 20) {
 									OutRangeAttack(targetNearDirection, distance, 226, 2);	//スミ属性攻撃
 								} else {
-									m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+									m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 								}
 							} else {
 								MoveToTarget(targetNearDirection);
@@ -247,9 +247,9 @@ public class FriendData {
 							if (distance == 1) {
 								if (GameMain.rnd.Next(0, 100) < 40) {
 									playerDir = DirToPos(WherePlayer(targetNearDirection));
-									m_FriendUnit.MotionSet(4, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 222, UnitData.m_AtackFrame, true);							//防御力デバフ
+									m_FriendUnit.MotionSet(UnitData.C_MTN_FRONT_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 222, UnitData.m_AtackFrame, true);							//防御力デバフ
 								} else {
-									m_FriendUnit.MotionSet(2, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
+									m_FriendUnit.MotionSet(UnitData.C_MTN_ATTACK, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), targetUnit.m_clsPos, -1, UnitData.m_AtackFrame, true);						//通常攻撃
 								}
 							} else {
 								MoveToTarget(targetNearDirection);
@@ -283,7 +283,7 @@ public class FriendData {
 				if ((m_FriendUnit.m_clsJob.m_nJobNo >= 5) 						//15職以上
 					&& (m_FriendUnit.m_clsRealStatus.m_nMaxHp > m_FriendUnit.m_clsRealStatus.m_nNowHp)
 					&& (GameMain.rnd.Next(0, 100) < 10)) {					
-					m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 150, UnitData.m_AtackFrame, true);								//ヒール
+					m_FriendUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(playerDir), 150, UnitData.m_AtackFrame, true);								//ヒール
 				}
 				break;
 			}
@@ -312,7 +312,7 @@ public class FriendData {
 			}
 
 			pos = DirToPos(nDir);
-			m_FriendUnit.MotionSet(5, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(pos), nSkillId, UnitData.m_AtackFrame, true);						//スキル
+			m_FriendUnit.MotionSet(UnitData.C_MTN_NONTARGET_SKILL, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(pos), nSkillId, UnitData.m_AtackFrame, true);						//スキル
 			return true;
 		}
 
@@ -374,12 +374,12 @@ public class FriendData {
 		if ((clsDistance.pX != 0) && (clsDistance.pY != 0)) {
 			tmpPos = new Pos((clsDistance.pX)/Mathf.Abs(clsDistance.pX), (clsDistance.pY)/Mathf.Abs(clsDistance.pY));
 			if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(tmpPos))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(tmpPos), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(tmpPos), -1, UnitData.m_MoveFrame, false);						//移動
 			} else if (MovePermission(m_FriendUnit.m_clsPos, m_FriendUnit.m_clsPos.Add(new Pos(0, tmpPos.pY)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, tmpPos.pY)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, tmpPos.pY)), -1, UnitData.m_MoveFrame, false);						//移動
 				tmpPos.pX = 0;
 			} else if (MovePermission(m_FriendUnit.m_clsPos, m_FriendUnit.m_clsPos.Add(new Pos(tmpPos.pX, 0)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(tmpPos.pX, 0)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(tmpPos.pX, 0)), -1, UnitData.m_MoveFrame, false);						//移動
 				tmpPos.pY = 0;
 			}
 
@@ -387,22 +387,22 @@ public class FriendData {
 		} else if ((clsDistance.pX == 0) && (clsDistance.pY != 0)) {
 			tmpPos = new Pos(0, (clsDistance.pY)/Mathf.Abs(clsDistance.pY));
 			if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(tmpPos))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, tmpPos.pY)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, tmpPos.pY)), -1, UnitData.m_MoveFrame, false);						//移動
 			} else if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(new Pos(1, 0)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(1, 0)), -1, UnitData.m_MoveFrame, false);						//移動
 			} else if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(new Pos(-1, 0)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(-1, 0)), -1, UnitData.m_MoveFrame, false);						//移動
 			}
 
 		//移動対象がXのみずれている時
 		} else if ((clsDistance.pX != 0) && (clsDistance.pY == 0)) {
 			tmpPos = new Pos((clsDistance.pX)/Mathf.Abs(clsDistance.pX), 0);
 			if (MovePermission(m_FriendUnit.m_clsPos, m_FriendUnit.m_clsPos.Add(tmpPos))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(tmpPos.pX, 0)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(tmpPos.pX, 0)), -1, UnitData.m_MoveFrame, false);						//移動
 			} else if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(new Pos(0, 1)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, 1)), -1, UnitData.m_MoveFrame, false);						//移動
 			} else if (MovePermission(m_FriendUnit.m_clsPos , m_FriendUnit.m_clsPos.Add(new Pos(0, -1)))) {
-				m_FriendUnit.MotionSet(1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);						//移動
+				m_FriendUnit.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(m_FriendUnit.m_clsPos), m_FriendUnit.m_clsPos.Add(new Pos(0, -1)), -1, UnitData.m_MoveFrame, false);						//移動
 			}
 		}
 	}
