@@ -620,7 +620,7 @@ public class SkillData {
 
                   UnitData.AtackCalc( from, to, ( num_mv + num + rate ) );
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   if (to.m_clsRealStatus.m_nNowHp <= 0) { ret = 0; }
 				  else {
                       ret = 1;
@@ -647,7 +647,7 @@ public class SkillData {
                           to.SetBuff("気絶", BuffData.C_DIV_STUN, null, 2, 149);
                       }
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       break;
 
                   case SkillData.C_ECT_ATTACK_CNT:	//連続単体攻撃
@@ -661,7 +661,7 @@ public class SkillData {
                                     * (this.m_clsStatus.m_nAtackRate / 100f));
                       UnitData.AtackCalc(from, to, (num_mv + num));
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       if (to.m_clsRealStatus.m_nNowHp <= 0) { ret = 0; }
                       else {
                           ret = 1;
@@ -677,7 +677,7 @@ public class SkillData {
                       from.SetBuff(m_strName, 12, this.m_clsStatus, this.m_nTurnNum, 157);
                       from.SetRealStatus();
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       break;
 
                   case SkillData.C_ECT_SHIELD:	//シールドバッシュ
@@ -685,7 +685,7 @@ public class SkillData {
                       UnitData.AtackCalc(from, to, num_mv);
                       to.SetBuff("気絶", BuffData.C_DIV_STUN, null, 2, 149);
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       break;
 
                   case SkillData.C_ECT_TUMUJIKAZE:	//つむじ風一閃
@@ -699,7 +699,7 @@ public class SkillData {
                                             * (this.m_clsStatus.m_nAtackRate / 100f));
                               UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, num_mv);
                               SetEffect(clsEnemy.m_EnemeyUnit);
-                              clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                              clsEnemy.m_EnemeyUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                           }
                       }
                       break;
@@ -712,7 +712,7 @@ public class SkillData {
                       rate = GameMain.rnd.Next(0, rate);
                       UnitData.AtackCalc(from, to, (num_mv + (num_mv * rate) / 100));
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       if (to.m_clsRealStatus.m_nNowHp <= 0) { ret = 0; }
                       else {
                           ret = 1;
@@ -730,7 +730,7 @@ public class SkillData {
                           num = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * (this.m_clsStatus.m_nStr / 100f));
                           UnitData.AtackCalc(from, GameMain.m_PlayerData.m_PlayerUnit, (num + rate));
                           SetEffect(GameMain.m_PlayerData.m_PlayerUnit);
-                          GameMain.m_PlayerData.m_PlayerUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                          GameMain.m_PlayerData.m_PlayerUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(GameMain.m_PlayerData.m_PlayerUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       }
                       if (from.m_nUnitDiv == 1) {
                           for (num = 0; num < GameMain.m_AdvInf.m_NowMapData.m_FriendArray.Count; num++) {
@@ -744,7 +744,7 @@ public class SkillData {
                                   num_mv = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * (this.m_clsStatus.m_nStr / 100f));
                                   UnitData.AtackCalc(from, clsFriend.m_FriendUnit, (num_mv + rate));
                                   SetEffect(clsFriend.m_FriendUnit);
-                                  clsFriend.m_FriendUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsFriend.m_FriendUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                                  clsFriend.m_FriendUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsFriend.m_FriendUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                                   if (this.m_nEffectNo == C_ECT_FIRE_RANGE) {
                                       KomugiExprodProc(clsFriend.m_FriendUnit, from);
                                   }
@@ -762,7 +762,7 @@ public class SkillData {
                               num_mv = Mathf.CeilToInt(from.m_clsRealStatus.m_nStr * (this.m_clsStatus.m_nStr / 100f));
                               UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, (num_mv + rate));
                               SetEffect(clsEnemy.m_EnemeyUnit);
-                              clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                              clsEnemy.m_EnemeyUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                               if (this.m_nEffectNo == C_ECT_FIRE_RANGE) {
                                   KomugiExprodProc(clsEnemy.m_EnemeyUnit, from);
                               }
@@ -785,7 +785,7 @@ public class SkillData {
                                   num_mv = BulletDamageCulc(from, clsEnemy.m_EnemeyUnit);
                                   UnitData.AtackCalc(from, clsEnemy.m_EnemeyUnit, num_mv * m_BulletNum);
                                   SetEffect(clsEnemy.m_EnemeyUnit);
-                                  clsEnemy.m_EnemeyUnit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                                  clsEnemy.m_EnemeyUnit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(clsEnemy.m_EnemeyUnit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                               }
                           }                          
                       }
@@ -865,7 +865,7 @@ public class SkillData {
                               rate = MagicDamageCommonCulc(rate, from, unit, true);
                               UnitData.AtackCalc(from, unit, rate);
                               KomugiExprodProc(unit, from);
-                              unit.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(unit.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                              unit.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(unit.m_clsPos), null, -1, UnitData.m_DamageFrame);
                           }
                           SetEffect(checkPos);
                           checkPos = checkPos.Add(poscheck);
@@ -883,7 +883,7 @@ public class SkillData {
                           if( GameMain.m_AdvInf.m_NowMapData.GetCellUnitData( poscheck ) != null || GameMain.m_AdvInf.m_NowMapData.GetCellData( poscheck ).m_CellNo != 0 ) {
                               continue ;
                           }
-                          to.MotionSet( 1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( to.m_clsPos ), poscheck, -1, 3 ) ;
+                          to.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( to.m_clsPos ), poscheck, -1, 3 ) ;
                           break ;
                       }
                   }
@@ -1238,7 +1238,7 @@ public class SkillData {
                                     * (this.m_clsStatus.m_nAtackRate / 100f));
                       UnitData.AtackCalc(from, to, num_mv);
                       SetEffect(to);
-                      to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                      to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                       if (to.m_clsRealStatus.m_nNowHp <= 0) { ret = 0; }
                       else {
                           ret = 1;
@@ -1444,7 +1444,7 @@ public class SkillData {
                                     (from.m_clsRealStatus.m_nStr - to.m_clsRealStatus.m_nVit));
                   UnitData.AtackCalc(from, to, num_mv);
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   if (to.m_clsRealStatus.m_nNowHp <= 0) {
                       if (GameMain.m_PlayerData.m_FriendArray.Count >= GameMain.m_PlayerData.m_PetMax) {
                           GameMain.SetMessageLog("モンスターの所持数上限を超えているため捕獲に失敗しました");
@@ -1705,7 +1705,7 @@ public class SkillData {
 						if( GameMain.m_AdvInf.m_NowMapData.GetCellUnitData( poscheck ) != null || GameMain.m_AdvInf.m_NowMapData.GetCellData( poscheck ).m_CellNo != 0 ) {
 							continue ;
 						}
-						unit.MotionSet( 1, gameDisp.m_PlayerObject, poscheck, -1, 0 ) ;
+						unit.MotionSet(UnitData.C_MTN_MOVE, gameDisp.m_PlayerObject, poscheck, -1, 0 ) ;
 						unit.Motion() ;
 						gameDisp.CameraMoveSet( unit.m_clsPos, 0 ) ;
 						break ;
@@ -1758,7 +1758,7 @@ public class SkillData {
 						if( GameMain.m_AdvInf.m_NowMapData.GetCellUnitData( poscheck ) != null || GameMain.m_AdvInf.m_NowMapData.GetCellData( poscheck ).m_CellNo != 0 ) {
 							continue ;
 						}
-						from.MotionSet( 1, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( from.m_clsPos ), poscheck, -1, 3, true ) ;
+						from.MotionSet(UnitData.C_MTN_MOVE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject( from.m_clsPos ), poscheck, -1, 3, true ) ;
 						break ;
 					}
 				}
@@ -1773,7 +1773,7 @@ public class SkillData {
 				  from.m_DamageArray.Add( num ) ;
 				  GameMain.SetMessageLog( "火炎草が燃えて" + from.m_strName + "に" + num.ToString() + "のダメージ" ) ;
                     SetEffect(from);
-                  from.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(from.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  from.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(from.m_clsPos), null, -1, UnitData.m_DamageFrame);
 				  if( from.m_clsRealStatus.m_nNowHp <= 0 ) {
 					from.DeathProc() ;
 				  }
@@ -1841,7 +1841,7 @@ public class SkillData {
                   }
                   UnitData.AtackCalc( from, to, ( num_mv + num + rate ) ) ;
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   if (this.m_nEffectNo == C_ECT_FIRE_ONE) {
                       KomugiExprodProc(to, from);
                   }
@@ -1850,7 +1850,7 @@ public class SkillData {
                   case SkillData.C_ECT_ZENINAGE:	//銭投げ
                   UnitData.AtackCalc(from, to, m_Money / 100);
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
 
                   case SkillData.C_ECT_FAR_BUFF:	//単体遠距離バフ
@@ -1864,7 +1864,7 @@ public class SkillData {
                   rate = ArrowDamageCulc(from, to);
                   UnitData.AtackCalc( from, to, rate ) ;
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
 
                   case SkillData.C_ECT_DOUBLE_SHOT :	//二連射
@@ -1873,21 +1873,21 @@ public class SkillData {
                   rate = BulletDamageCulc(from, to);
                   UnitData.AtackCalc( from, to, rate ) ;
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
 
                   case C_ECT_GATLING:	//ガトリング
                   rate = BulletDamageCulc(from, to);
                   UnitData.AtackCalc(from, to, rate * m_BulletNum);
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
                     
                   case C_ECT_RELEASE_CURSE:	//呪い浄化
                   num = m_CurseDamage - to.m_clsRealStatus.m_nVit;
                   UnitData.AtackCalc(from, to, num);
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
 
                   case C_ECT_ELEMENT_ARROW:	//属性矢
@@ -1895,7 +1895,7 @@ public class SkillData {
                   rate += Mathf.CeilToInt(from.m_clsRealStatus.m_nInt * 0.5f);
                   UnitData.AtackCalc(from, to, rate);
                   SetEffect(to);
-                  to.MotionSet(3, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
+                  to.MotionSet(UnitData.C_MTN_DAMAGE, GameMain.m_AdvInf.m_NowMapData.GetCellUnitObject(to.m_clsPos), null, -1, UnitData.m_DamageFrame);
                   break;
 			}
 			break;
@@ -2098,10 +2098,10 @@ public class SkillData {
             GameMain.SetMessageLog(target.m_strName + "は" + damage + "のダメージを受けた");
             target.m_DamageArray.Add(damage);
             if (target.m_nUnitDiv == 0) {
-                target.MotionSet(3, cell.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
+                target.MotionSet(UnitData.C_MTN_DAMAGE, cell.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
             }
             else {
-                target.MotionSet(3, cell.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
+                target.MotionSet(UnitData.C_MTN_DAMAGE, cell.m_UnitObject, null, -1, UnitData.m_DamageFrame, true);
             }
             if (target.m_clsRealStatus.m_nNowHp <= 0) {
                 target.DeathProc();
